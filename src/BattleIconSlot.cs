@@ -1,0 +1,43 @@
+using UnityEngine;
+using MeltaNix;
+
+public struct BattleIconSlot{
+	public int battleInfoID;
+	public byte idPosition;
+	public byte iconID;
+
+	/// <summary>
+	/// The position is always replaced by the configured one when the battle config is found.
+	/// </summary>
+	public BattleIconSlot(int battleInfoID , byte iconID, byte idPosition){
+		this.battleInfoID = battleInfoID;
+		this.iconID = iconID;
+		this.idPosition = idPosition;
+		this.RecheckID();
+	}
+
+    /// <summary>
+    /// Gets its position from the battle config, with 0 for both fields when the ID is not found.
+    /// </summary>
+    public BattleIconSlot(int battleInfoID) {
+        this.battleInfoID = battleInfoID;
+        var temp= SingletonMono<GameController>.instance.GetConfigByID(battleInfoID);
+        if (temp != null)
+        {
+            iconID = 0;
+            idPosition = temp.idPosition;
+        }
+        else
+        { 
+            iconID = 0;
+            idPosition = 0;
+        }
+    }
+
+	public void RecheckID(){
+		var temp = SingletonMono<GameController>.instance.GetConfigByID(battleInfoID);
+		if( temp != null && temp.idPosition != idPosition){
+			idPosition = temp.idPosition;
+		}
+	}
+}

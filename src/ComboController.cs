@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class ComboController : UiPanel
+{
+    public Combo combo;
+
+    public override void Hide(params object[] params2)
+    {
+        base.Hide(params2);
+    }
+
+    public override GameObject Init()
+    {
+        // The prefab root must carry a Combo. Show uses combo, so Init must run first.
+        guiObject = Object.Instantiate(Resources.Load(PrefabPath + PrefabName)) as GameObject;
+        combo = guiObject.GetComponent<Combo>();
+        combo.Init();
+        return base.Init();
+    }
+
+    public override void Show(params object[] params2)
+    {
+        combo.ShowMe();
+        base.Show(params2);
+    }
+}

@@ -1,0 +1,36 @@
+namespace MeltaNix
+{
+    using System;
+    using UnityEngine;
+
+    /// <summary>
+    /// Settings screen controller; it builds the GUI from a Resources prefab and forwards Show to
+    /// the PlayerSettingGui component on it.
+    /// </summary>
+    public class PlayerSettingController : GuiBaseController
+    {
+        private PlayerSettingGui guiEvent;
+
+        public override void Hide(params object[] params2)
+        {
+            base.Hide(params2);
+        }
+
+        public override UnityEngine.GameObject Init()
+        {
+            Debug.Log("GuiPlayerSettingController");
+            this.guiObject = UnityEngine.Object.Instantiate(Resources.Load(this.PrefabPath + this.PrefabName)) as UnityEngine.GameObject;
+            // guiEvent is set here, so Show must not be called before Init or it has nothing to
+            // call.
+            this.guiEvent = this.guiObject.GetComponent<PlayerSettingGui>();
+            this.guiEvent.Init();
+            return base.Init();
+        }
+
+        public override void Show(params object[] params2)
+        {
+            this.guiEvent.Show();
+            base.Show(params2);
+        }
+    }
+}

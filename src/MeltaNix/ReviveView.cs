@@ -1,0 +1,41 @@
+using UnityEngine;
+
+namespace MeltaNix
+{
+    public class ReviveView : UiPanel
+    {
+        private ReviveController reviveUI;
+
+        public ReviveView()
+        {
+        }
+
+        public override void Hide(params object[] params2)
+        {
+            base.Hide(params2);
+            reviveUI.Hide();
+        }
+
+        public override GameObject Init()
+        {
+            guiObject =
+                Object.Instantiate(Resources.Load(PrefabPath + PrefabName)) as GameObject;
+
+            reviveUI = guiObject.GetComponent<ReviveController>();
+
+            // Placed far above the scene at y 1000 so it stays out of the game view.
+            var objPosition = new Vector3(0, 1000, -0.2436011f);
+            guiObject.transform.position = objPosition;
+
+            return base.Init();
+        }
+
+        public override void Show(params object[] params2)
+        {
+            // The controller is shown before the panel base logic, but on Hide it is hidden after.
+            reviveUI.Show();
+
+            base.Show(params2);
+        }
+    }
+}

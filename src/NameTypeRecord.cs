@@ -1,0 +1,14 @@
+using FileHelpers;
+
+[IgnoreFirst(1)]
+[DelimitedRecord("\t")]
+[IgnoreCommentedLines("//")]
+public class NameTypeRecord
+{
+
+    public string name;
+
+    public string type;
+
+
+}

@@ -1,0 +1,710 @@
+using System;
+using System.Collections.Generic;
+using MeltaNix;
+using FileHelpers;
+using Holoville.HOTween;
+using Holoville.HOTween.Core;
+using Holoville.HOTween.Plugins;
+using UnityEngine;
+
+/// <summary>
+/// Singleton quest screen showing rank, skull progress toward the next rank, next-level rewards and
+/// the quest list. Many steps pick NGUI tweens by tweenGroup number, so those numbers must match
+/// the groups set on the prefab's tweeners.
+/// </summary>
+public class QuestPanel : SingletonMono<QuestPanel>
+{
+	public GameObject gridContainer;
+
+	public Transform container;
+
+	private Tweener tweener;
+
+	public RankIconControl rankIconControl;
+
+	public UILabel lbNumRank;
+
+	public UILabel lbNameRank;
+
+	public UILabel lbNumNeed;
+
+	public UILabel lbNumCollected;
+
+	public UILabel lbTotalSkull;
+
+	public GameObject overReward;
+
+	public GameObject goLockNextRank;
+
+	public GameObject tipGO;
+
+	public UILabel lbNameZBTip;
+
+	public UISprite spPic;
+
+	public UnlockItemControl[] listUnlockItemControl;
+
+	public UILabel lbTip;
+
+	public UISlider progressBarSkull;
+
+	private int curLevelShow;
+
+	private int indexRewardControl;
+
+	private int tempPosShowIndex;
+
+	private int curTipquestid;
+
+	public UnlockItem unlockitemUI;
+
+	public GameObject[] uiItems = new GameObject[3];
+
+	private int temptemp = -1;
+
+	private bool isreset = true;
+
+	private float timeMove = 0.5f;
+
+	/// <summary>
+	/// Fills one QuestItem per saved quest, in dictionary order. It reuses the object already held
+	/// in the same uiItems slot and instantiates the prefab only for empty slots. Returns false,
+	/// touching nothing, when the current mission level has no record.
+	/// </summary>
+	private bool _LoadItem()
+	{
+		int levelQuestMission = SingletonMono<GameController>.instance.levelQuestMission;
+		if (Singleton<ConfigManager>.instance.configQuestMission.GetMissionRecord(levelQuestMission) == null)
+		{
+			return false;
+		}
+		int num = 0;
+		using (Dictionary<int, QuestMissionData>.ValueCollection.Enumerator enumerator = SingletonMono<GameController>.instance.userData.questMissionData.Values.GetEnumerator())
+		{
+			while (enumerator.MoveNext())
+			{
+				QuestMissionData current = enumerator.Current;
+				GameObject gameObject;
+				if (uiItems[num] == null)
+				{
+					gameObject = (UnityEngine.Object.Instantiate(Resources.Load("Prefab/UI/Quest/QuestItem")) as GameObject);
+					uiItems[num] = gameObject;
+				}
+				else
+				{
+					gameObject = uiItems[num];
+				}
+				QuestItem component = gameObject.GetComponent<QuestItem>();
+				component.useDelay = component.outTimeDelay1;
+				component.ItemQShow(this, current.questId);
+				num++;
+			}
+		}
+		return true;
+	}
+
+	public void AutoHideSlider(UISlider slider)
+	{
+		if (slider.foregroundWidget != null)
+		{
+			// Truncates at 1e-5 steps: 0.000009 gives 0 and hides the fill, while 0.00001 gives 1
+			// and shows it.
+			if ((int)(slider.sliderValue * 100000f) == 0)
+			{
+				slider.foregroundWidget.gameObject.SetActiveRecursively(false);
+			}
+			else
+			{
+				slider.foregroundWidget.gameObject.SetActiveRecursively(true);
+			}
+		}
+	}
+
+	private void CurrSkullChange()
+	{
+		// Skull counts belong to the current level; when another level is shown, nothing here
+		// changes.
+		if (curLevelShow != SingletonMono<GameController>.instance.level)
+		{
+			return;
+		}
+		lbNumCollected.text = SingletonMono<GameController>.instance.currSkull.ToString();
+		lbTotalSkull.text = SingletonMono<GameController>.instance.currSkull.ToString();
+		QuestMissionRecord missionRecord = Singleton<ConfigManager>.instance.configQuestMission.GetMissionRecord(SingletonMono<GameController>.instance.levelQuestMission);
+		if (missionRecord == null)
+		{
+			return;
+		}
+		// The old value is read before it is overwritten so the bounce tween can start from the
+		// old/new ratio. Going from 0.25 to 0.5 starts group 101 at x 0.5 and grows it to 1.
+		float sliderValue = progressBarSkull.sliderValue;
+		progressBarSkull.sliderValue = (float)SingletonMono<GameController>.instance.currSkull / (float)missionRecord.numberOfSkull;
+		TweenScale[] componentsInChildren = gameObject.transform.GetComponentsInChildren<TweenScale>();
+		foreach (TweenScale tweenScale in componentsInChildren)
+		{
+			if (tweenScale.tweenGroup == 101)
+			{
+				// A new value below 1e-7 starts from 0 instead of dividing by it.
+				Vector3 from = new Vector3((int)(progressBarSkull.sliderValue * 1E+07f) == 0 ? 0f : (sliderValue / progressBarSkull.sliderValue), 1f, 1f);
+				tweenScale.from = from;
+				tweenScale.ResetToBeginning();
+				tweenScale.Play(true);
+			}
+		}
+	}
+
+	/// <summary>
+	/// idQuest arrives as a boxed int quest id. Only the first matching item is redrawn, with the
+	/// second delay, and its group 0 tweens are replayed.
+	/// </summary>
+	private void guiSkipQuest_OnClosed(object idQuest)
+	{
+		QuestItem[] componentsInChildren = gridContainer.GetComponentsInChildren<QuestItem>();
+		foreach (QuestItem questItem in componentsInChildren)
+		{
+			if (questItem.questRecord != null && questItem.questRecord.questId == (int)idQuest)
+			{
+				questItem.useDelay = questItem.outTimeDelay2;
+				questItem.ItemQShow(this, (int)idQuest);
+				UITweener[] componentsInChildren2 = questItem.gameObject.transform.GetComponentsInChildren<UITweener>();
+				foreach (UITweener uITweener in componentsInChildren2)
+				{
+					if (uITweener.tweenGroup == 0)
+					{
+						uITweener.ResetToBeginning();
+						uITweener.Play(true);
+					}
+				}
+				break;
+			}
+		}
+	}
+
+	public void Hide()
+	{
+		// Clears the sub-map state only when this panel set it, so another screen's state is left
+		// alone.
+		if (SingletonMono<GameController>.instance.subMapState == MapState.MAP_STATE_QUEST)
+		{
+			SingletonMono<GameController>.instance.subMapState = MapState.MAP_STATE_NONE;
+			SingletonMono<GameController>.instance.CheckForShowingAd();
+		}
+		SingletonMono<MainUIManager>.instance.HideHide(gameObject);
+		if (SingletonMono<GameController>.instance.isShowRate)
+		{
+			SingletonMono<GameController>.instance.isShowRate = false;
+		}
+	}
+
+	internal void HideTip()
+	{
+		tipGO.SetActiveRecursively(false);
+	}
+
+	/// <summary>
+	/// Returns whether the tip has something to show, judged by a non-empty sprite name. The same
+	/// quest id reuses the previous result without rebuilding.
+	/// </summary>
+	public bool InitInfoTip(QuestRecord questRecord)
+	{
+		if (curTipquestid == questRecord.questId)
+		{
+			if (spPic.spriteName == string.Empty)
+			{
+				return false;
+			}
+			return true;
+		}
+		// Cleared first so that a quest type with no case below yields false.
+		spPic.spriteName = string.Empty;
+		lbTip.text = string.Empty;
+		int num = 0;
+		bool flag = false;
+		QuestRecord2 quest = Singleton<ConfigManager>.instance.configQuestType.GetQuest(questRecord.questType);
+		if (quest != null)
+		{
+			num = quest.questHintIDString;
+		}
+		// The type checks below run in order, but their type groups do not overlap, so at most one
+		// of them applies.
+		if (questRecord.questType == 18 || questRecord.questType == 19)
+		{
+			switch (questRecord.idObject)
+			{
+			case 1:
+			case 11:
+			case 12:
+				spPic.spriteName = "homeless";
+				lbNameZBTip.text = "homeless zombie";
+				// These sprites get a fixed size; the others take their atlas size through
+				// MakePixelPerfect.
+				spPic.width = 268;
+				spPic.height = 400;
+				break;
+			case 2:
+			case 16:
+				spPic.spriteName = "Venom";
+				lbNameZBTip.text = "Venom zombie";
+				spPic.MakePixelPerfect();
+				break;
+			case 13:
+				spPic.spriteName = "Dog";
+				lbNameZBTip.text = "Dog zombie";
+				spPic.MakePixelPerfect();
+				break;
+			case 6:
+				spPic.spriteName = "Spider";
+				lbNameZBTip.text = "spider zombie";
+				spPic.MakePixelPerfect();
+				break;
+			case 9:
+				spPic.spriteName = "ROCKY";
+				lbNameZBTip.text = "ROCKY zombie";
+				spPic.MakePixelPerfect();
+				break;
+			case 20:
+				spPic.spriteName = "Toad";
+				lbNameZBTip.text = "Toad zombie";
+				spPic.MakePixelPerfect();
+				break;
+			case 14:
+				spPic.spriteName = "Machinist";
+				lbNameZBTip.text = "Machinist zombie";
+				spPic.width = 268;
+				spPic.height = 400;
+				break;
+			case 17:
+				spPic.spriteName = "Policeman";
+				lbNameZBTip.text = "Police zombie";
+				spPic.width = 208;
+				spPic.height = 400;
+				break;
+			case 15:
+				spPic.spriteName = "Desmodus";
+				lbNameZBTip.text = "Desmodus Zombie";
+				spPic.MakePixelPerfect();
+				break;
+			case 18:
+				spPic.spriteName = "Boomer";
+				lbNameZBTip.text = "Boomer zombie";
+				spPic.MakePixelPerfect();
+				break;
+			case 19:
+				spPic.spriteName = "Troll";
+				lbNameZBTip.text = "Troll zombie";
+				spPic.MakePixelPerfect();
+				break;
+			}
+		}
+		if (questRecord.questType == 23 || questRecord.questType == 22)
+		{
+			spPic.spriteName = "ROCKY";
+			lbNameZBTip.text = "Rocky The Boss";
+			spPic.MakePixelPerfect();
+		}
+		if (questRecord.questType == 32 || questRecord.questType == 34)
+		{
+			spPic.spriteName = "fueltank";
+			lbNameZBTip.text = "barrel";
+			spPic.MakePixelPerfect();
+		}
+		if (questRecord.questType == 33 || questRecord.questType == 35)
+		{
+			spPic.spriteName = "nitrotank";
+			lbNameZBTip.text = "nitro tank";
+			spPic.MakePixelPerfect();
+		}
+		if (questRecord.questType == 41)
+		{
+			lbNameZBTip.text = "Hint";
+			flag = true;
+			lbTip.text = "Kill 2 or more zombies at the same time. Tip: use shotgun, magnum with boost or use grenade.";
+			// A text-only hint still needs a non-empty sprite name to count as showable, so a
+			// placeholder name is set and the picture is scaled to zero.
+			spPic.spriteName = "123";
+			spPic.gameObject.transform.localScale = Vector3.zero;
+		}
+		if (questRecord.questType == 46)
+		{
+			lbNameZBTip.text = "Hint";
+			flag = true;
+			lbTip.text = "after using gun, throw grenade to kill all remaining zombies";
+			spPic.spriteName = "123";
+			spPic.gameObject.transform.localScale = Vector3.zero;
+		}
+		if (questRecord.questType == 49)
+		{
+			lbNameZBTip.text = "Hint";
+			flag = true;
+			lbTip.text = "shoot the hat off before killing them";
+			spPic.spriteName = "123";
+			spPic.gameObject.transform.localScale = Vector3.zero;
+		}
+		if (questRecord.questType == 48)
+		{
+			lbNameZBTip.text = "Hint";
+			flag = true;
+			lbTip.text = "don't use Magnum, it can pierce through shield";
+			spPic.spriteName = "123";
+			spPic.gameObject.transform.localScale = Vector3.zero;
+		}
+		if (questRecord.questType == 4)
+		{
+			lbNameZBTip.text = "Hint";
+			flag = true;
+			lbTip.text = "FreeGold";
+			spPic.spriteName = "123";
+			spPic.gameObject.transform.localScale = Vector3.zero;
+		}
+		// The localized hint replaces the built-in text only for text-hint types that have a
+		// configured id.
+		if (num != 0 && flag)
+		{
+			lbTip.text = EffectPaths.GetString(num);
+		}
+		curTipquestid = questRecord.questId;
+		if (spPic.spriteName == string.Empty)
+		{
+			return false;
+		}
+		return true;
+	}
+
+	public void MoveAllOut()
+	{
+		// Plays the exit tweens: group 2 on the panel, and groups 2 and 4 on the rank icon.
+		UITweener[] componentsInChildren = gameObject.transform.GetComponentsInChildren<UITweener>();
+		foreach (UITweener uITweener in componentsInChildren)
+		{
+			if (uITweener.tweenGroup == 2)
+			{
+				uITweener.ResetToBeginning();
+				uITweener.Play(true);
+			}
+		}
+		componentsInChildren = rankIconControl.transform.GetComponentsInChildren<UITweener>();
+		foreach (UITweener uITweener2 in componentsInChildren)
+		{
+			if (uITweener2.tweenGroup == 2 || uITweener2.tweenGroup == 4)
+			{
+				uITweener2.ResetToBeginning();
+				uITweener2.Play(true);
+			}
+		}
+	}
+
+	public void OnBtnExitClick()
+	{
+		// Saves before leaving. Outside the map scene, exit loads the map instead of just hiding
+		// the panel.
+		SingletonMono<GameController>.instance.SaveGame();
+		if (SingletonMono<GameController>.instance.curSceneID != SceneId.Map)
+		{
+			SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_LOADING_MAP);
+			ReviveController.isNeedPauseZB = false;
+		}
+		else
+		{
+			Hide();
+		}
+	}
+
+	public void QuestPanelUpdateReward()
+	{
+		QuestItem[] componentsInChildren = gridContainer.GetComponentsInChildren<QuestItem>();
+		foreach (QuestItem questItem in componentsInChildren)
+		{
+			questItem.ItemQuestUpdateReward();
+		}
+	}
+
+	/// <summary>
+	/// Rebuilds the header and reward strip for a level. Rewards fill listUnlockItemControl in a
+	/// fixed order: gun, armor, boost, pay money, game money. indexRewardControl ends as the number
+	/// of rewards shown.
+	/// </summary>
+	public void RefreshInfo(int level)
+	{
+		curLevelShow = level;
+		lbNumRank.text = level.ToString();
+		overReward.SetActiveRecursively(true);
+		goLockNextRank.SetActiveRecursively(false);
+		tipGO.SetActiveRecursively(false);
+		rankIconControl.InitIcon(level);
+		lbNameRank.text = string.Empty;
+		QuestMissionRecord missionRecord = Singleton<ConfigManager>.instance.configQuestMission.GetMissionRecord(SingletonMono<GameController>.instance.levelQuestMission);
+		if (missionRecord != null)
+		{
+			lbNumNeed.text = missionRecord.numberOfSkull.ToString();
+		}
+		// When the next mission level has no record, the player is marked as max rank and the lock
+		// is shown.
+		if (Singleton<ConfigManager>.instance.configQuestMission.GetMissionRecord(SingletonMono<GameController>.instance.levelQuestMission + 1) == null)
+		{
+			goLockNextRank.SetActiveRecursively(true);
+			SingletonMono<GameController>.instance.isMaxRank = true;
+		}
+		CurrSkullChange();
+		indexRewardControl = 0;
+		int typeItem = 0;
+		string nextNameGunpicGunUnlock = Singleton<ConfigManager>.instance.configItem.GetNextNameGunpicGunUnlock(level, out typeItem);
+		// An empty name means no gun unlocks next, and an item already owned is not offered.
+		if (nextNameGunpicGunUnlock != string.Empty && !SingletonMono<GameController>.instance.userData.unlockinventory.ContainsKey(typeItem))
+		{
+			listUnlockItemControl[indexRewardControl].ShowGun(nextNameGunpicGunUnlock);
+			indexRewardControl++;
+		}
+		if (level + 1 == EquipSlot.Default_LevelGetArmor)
+		{
+			listUnlockItemControl[indexRewardControl].ShowpArmor();
+			indexRewardControl++;
+		}
+		LevelUpgradeData configByLevel = Singleton<ConfigManager>.instance.configLevelUp.GetConfigByLevel((byte)(level + 1));
+		if (configByLevel != null)
+		{
+			if (configByLevel.iconName != string.Empty && configByLevel.boostNum != 0)
+			{
+				ShopPriceRecord configByTypeA = Singleton<ConfigManager>.instance.configPayment.GetConfigByTypeA(configByLevel.boostID);
+				string textNotice = "unlock";
+				if (configByTypeA != null)
+				{
+					textNotice = EffectPaths.GetString((int)configByTypeA.idText);
+				}
+				listUnlockItemControl[indexRewardControl].ShowBoost(configByLevel.iconName, configByLevel.boostNum, textNotice);
+				indexRewardControl++;
+			}
+			if (configByLevel.payMoney != 0)
+			{
+				listUnlockItemControl[indexRewardControl].ShowpMoney("jinbi2", configByLevel.payMoney);
+				indexRewardControl++;
+			}
+			if (configByLevel.gameMoney != 0)
+			{
+				listUnlockItemControl[indexRewardControl].ShowpMoney("chaopiao2", configByLevel.gameMoney);
+				indexRewardControl++;
+			}
+			// Past maxLevelConfig the rank name gets a numeric suffix: with 50 and a next level of
+			// 53 it ends in 3.
+			if (level + 1 > Singleton<ConfigManager>.instance.configLevelUp.maxLevelConfig)
+			{
+				lbNameRank.text = EffectPaths.GetString((int)configByLevel.idNameRank) + (level + 1 - Singleton<ConfigManager>.instance.configLevelUp.maxLevelConfig);
+			}
+			else
+			{
+				lbNameRank.text = EffectPaths.GetString((int)configByLevel.idNameRank);
+			}
+		}
+		// The placeholder stays visible only when no reward is shown.
+		if (indexRewardControl > 0)
+		{
+			overReward.SetActiveRecursively(false);
+		}
+		// Snaps the reward strip to its first slot before any scrolling.
+		TweenPosition[] componentsInChildren = gameObject.transform.GetComponentsInChildren<TweenPosition>();
+		foreach (TweenPosition tweenPosition in componentsInChildren)
+		{
+			if (tweenPosition.tweenGroup == 100)
+			{
+				tweenPosition.from = Vector3.zero;
+				tweenPosition.to = Vector3.zero;
+				tweenPosition.ResetToBeginning();
+				tweenPosition.Play(true);
+				break;
+			}
+		}
+		// With two or more rewards, the strip starts scrolling by one slot.
+		if (indexRewardControl >= 2)
+		{
+			ShowUnlockArmor();
+		}
+	}
+
+	/// <summary>
+	/// Claims the sub-map state and shows the panel. It then either offers a skip or loads the
+	/// quest list, refreshes the header and replays the intro tweens.
+	/// </summary>
+	public void ShowQuest()
+	{
+		if (SingletonMono<GameController>.instance.subMapState == MapState.MAP_STATE_NONE)
+		{
+			SingletonMono<GameController>.instance.subMapState = MapState.MAP_STATE_QUEST;
+			SingletonMono<GameController>.instance.CheckForHidingAd();
+		}
+		SingletonMono<MainUIManager>.instance.ShowShow(gameObject);
+		gameObject.SetActiveRecursively(true);
+		rankIconControl.InitPos();
+		UISlider[] componentsInChildren = gameObject.GetComponentsInChildren<UISlider>();
+		foreach (UISlider uISlider in componentsInChildren)
+		{
+			float sliderValue = uISlider.sliderValue;
+			// Moving the value and restoring it makes each slider repaint even when its value is
+			// unchanged.
+			uISlider.sliderValue += 1f;
+			uISlider.sliderValue = sliderValue;
+		}
+		bool flag = false;
+		using (Dictionary<int, QuestMissionData>.ValueCollection.Enumerator enumerator = SingletonMono<GameController>.instance.userData.questMissionData.Values.GetEnumerator())
+		{
+			while (enumerator.MoveNext())
+			{
+				QuestMissionData current = enumerator.Current;
+				QuestRecord quest = Singleton<ConfigManager>.instance.configQuest.GetQuest(current.questId);
+				// The first unfinished quest whose offer counter has reached battleSkip opens the
+				// skip dialog. Resetting the counter to 0 keeps the dialog from reopening, and the
+				// quest list is not reloaded while it is up.
+				if (current.oneTimeOffer >= quest.battleSkip && current.currCounter < current.counterObjective)
+				{
+					object[] values = new object[1] { quest.questId };
+					SingletonMono<MainUIManager>.instance.Show<GUISkipQuest>(SingletonMono<MainUIManager>.instance.guiSkipQuest, values);
+					flag = true;
+					SingletonMono<GameController>.instance.userData.questMissionData[current.questId].oneTimeOffer = 0;
+					break;
+				}
+			}
+		}
+		if (!flag)
+		{
+			_LoadItem();
+		}
+		RefreshInfo(SingletonMono<GameController>.instance.level);
+		UITweener[] componentsInChildren2 = gameObject.transform.GetComponentsInChildren<UITweener>();
+		UITweener[] array = componentsInChildren2;
+		// All matching tweens are disabled in one pass before any of them is restarted in the
+		// next.
+		foreach (UITweener uITweener in array)
+		{
+			if (uITweener.tweenGroup == 0 || uITweener.tweenGroup == 1 || uITweener.tweenGroup == 12)
+			{
+				uITweener.enabled = false;
+			}
+		}
+		array = componentsInChildren2;
+		foreach (UITweener uITweener2 in array)
+		{
+			if (uITweener2.tweenGroup == 0 || uITweener2.tweenGroup == 1 || uITweener2.tweenGroup == 12)
+			{
+				uITweener2.ResetToBeginning();
+				uITweener2.Play(true);
+			}
+		}
+		componentsInChildren2 = rankIconControl.transform.GetComponentsInChildren<UITweener>();
+		array = componentsInChildren2;
+		foreach (UITweener uITweener3 in array)
+		{
+			if (uITweener3.tweenGroup == 0 || uITweener3.tweenGroup == 1)
+			{
+				uITweener3.ResetToBeginning();
+				uITweener3.Play(true);
+			}
+		}
+		SingletonMono<MainUIManager>.instance.mapGO.SetActive(false);
+		// Frame 3 follows the panel's active state after showing.
+		if (gameObject.activeSelf)
+		{
+			SingletonMono<ItemManager>.instance.frames[3].SetActive(true);
+		}
+		else
+		{
+			SingletonMono<ItemManager>.instance.frames[3].SetActive(false);
+		}
+	}
+
+	internal void ShowTip(QuestRecord questRecord)
+	{
+		if (InitInfoTip(questRecord))
+		{
+			tipGO.SetActiveRecursively(true);
+		}
+	}
+
+	/// <summary>
+	/// Steps the reward strip one slot left, 300 units per slot, wrapping by the reward count. With
+	/// three rewards the target cycles through -300, -600, 0. Each move starts from the previous
+	/// target.
+	/// </summary>
+	public void ShowUnlockArmor()
+	{
+		if (indexRewardControl >= 2)
+		{
+			tempPosShowIndex++;
+			TweenPosition[] componentsInChildren = gameObject.transform.GetComponentsInChildren<TweenPosition>();
+			foreach (TweenPosition tweenPosition in componentsInChildren)
+			{
+				if (tweenPosition.tweenGroup == 100)
+				{
+					tweenPosition.from = tweenPosition.to;
+					tweenPosition.to = new Vector3(tempPosShowIndex % indexRewardControl * -300, 0f, 0f);
+					tweenPosition.ResetToBeginning();
+					tweenPosition.Play(true);
+					break;
+				}
+			}
+		}
+	}
+
+	private void Start()
+	{
+		rankIconControl.InitIcon(SingletonMono<GameController>.instance.level);
+		SingletonMono<MainUIManager>.instance.guiSkipQuest.OnClosed += guiSkipQuest_OnClosed;
+		// Skull changes only restart the group 11 tweens here; the labels and bar update through
+		// CurrSkullChange.
+		SingletonMono<GameController>.instance.CurrSkullChange += UpdateNumSkullDelay;
+	}
+
+	private void UpdateNumSkull()
+	{
+		CurrSkullChange();
+	}
+
+	private void UpdateNumSkullDelay()
+	{
+		UITweener[] componentsInChildren = gameObject.transform.GetComponentsInChildren<UITweener>();
+		foreach (UITweener uITweener in componentsInChildren)
+		{
+			if (uITweener.tweenGroup == 11)
+			{
+				uITweener.ResetToBeginning();
+				uITweener.Play(true);
+			}
+		}
+	}
+
+	private void OnEnable()
+	{
+		// If the map is up, both the map and the panel are hidden first.
+		if (SingletonMono<MainUIManager>.instance.mapGO.activeSelf)
+		{
+			base.gameObject.SetActive(false);
+			SingletonMono<MainUIManager>.instance.mapGO.SetActive(false);
+		}
+		// The QuestOpen flag is used once: a value of 1 keeps the panel open and is cleared, and
+		// any other value hides the panel and brings the map back.
+		if (PlayerPrefs.GetInt("QuestOpen") == 1)
+		{
+			base.gameObject.SetActive(true);
+			PlayerPrefs.SetInt("QuestOpen", 0);
+		}
+		else
+		{
+			base.gameObject.SetActive(false);
+			SingletonMono<MainUIManager>.instance.mapGO.SetActive(true);
+		}
+		// The Close flag, when seen while the panel is open, hides the panel and is cleared.
+		if (PlayerPrefs.GetInt("Close") == 1 && base.gameObject.activeSelf)
+		{
+			PlayerPrefs.SetInt("Close", 0);
+			base.transform.gameObject.SetActive(false);
+		}
+	}
+
+	public void Update()
+	{
+		// Polled every frame; the flag is cleared before hiding so this runs once.
+		if (PlayerPrefs.GetInt("Alright") == 33)
+		{
+			PlayerPrefs.SetInt("Alright", 0);
+			SingletonMono<ItemManager>.instance.HideAll();
+			base.gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using FendaRel;
+
+/// <summary>
+/// Resource string config table.
+/// </summary>
+public class ResourceStringTable : GConfigDataTable<ResourceStringRecord>
+{
+
+    public ResourceStringTable()
+        : base("ConfigResourceString")
+    {
+
+    }
+
+    public ResourceStringRecord GetConfigByID(int id)
+    {
+        return FindRecordByIndex("id", id);
+    }
+
+    /// <summary>
+    /// The lookup is case-insensitive because keys are stored lower-cased from the English column.
+    /// </summary>
+    public ResourceStringRecord GetConfigByTextE(string text)
+    {
+        text = text.ToLower();
+
+        return FindRecordByIndex("strKey", text);
+    }
+
+    /// <summary>
+    /// strKey must be filled in before its index is rebuilt, or lookups by text find nothing.
+    /// </summary>
+    protected override void OnDataLoaded()
+    {
+        foreach (var item in records)
+        {
+            item.strKey = item.English.ToLower();
+        }
+
+        RebuildIndexField("strKey");
+        RebuildIndexField("id");
+    }
+}

@@ -1,0 +1,94 @@
+using UnityEngine;
+using MeltaNix;
+
+/// <summary>
+/// Projectile that damages whatever it passes through, counts kills, and reports the kill count
+/// when its lifetime ends.
+/// </summary>
+public class ShockWave : MonoBehaviour {
+    private enum eShockWave
+    {
+        Init,
+        Move,
+        Destroy
+    }
+    private eShockWave currentState;
+    Vector3 move;
+    float currentTime;
+    public float lifeTime;
+    public float speed;
+    public int damage,kills;
+    public bool isCrit;
+
+    public void AddKill()
+    {
+        kills++;
+    }
+
+    /// <summary>
+    /// Kills are reset because the object is reused from a pool.
+    /// </summary>
+    public void Init(Vector3 des, int damage, bool isCrit)
+    {
+        move = des - transform.position;
+
+        currentState = eShockWave.Init;
+        this.damage = damage;
+        this.isCrit = isCrit;
+        kills = 0;
+    }
+
+    void OnCollisionEnter(Collision collision)
+    {
+        Debug.LogWarning(collision.gameObject.name);
+    }
+    void OnTriggerEnter(Collider collider)
+    {
+        ZombieBase zombie = collider.GetComponent<ZombieBase>();
+        DestructibleObject carFireExplosion = collider.GetComponent<DestructibleObject>();
+        // Reads the parent of the collider, so a collider with no parent transform would throw
+        // here.
+        VirusShockZombie zbVirusShock = collider.transform.parent.GetComponent<VirusShockZombie>();
+        if (zombie != null)
+        {
+            zombie.BeHitSkill(BodyPart.None,SkillType.Fire, damage, transform.position, (zombie.transform.position + Vector3.up - transform.position) * 2f,SkillWeaponType.None, true, this);
+
+        }
+        else if (carFireExplosion != null)
+        {
+            carFireExplosion.BeHit(Vector3.zero, HitType.Lightning);
+        }
+        else if (zbVirusShock != null)
+        {
+            zbVirusShock.Behit(Vector3.zero, this.damage, this.isCrit);
+        }
+    }
+    void Update()
+    {
+        if (currentState == eShockWave.Init)
+        {
+            currentState = eShockWave.Move;
+            currentTime = 0;
+        }
+        else if(currentState == eShockWave.Move)
+        {
+            currentTime += Time.deltaTime;
+            if (currentTime >= lifeTime)
+            {
+                currentState = eShockWave.Destroy;
+            }
+            else
+            {
+                // Speed scales the full offset to the target, so the distance covered depends on
+                // that offset, not on speed alone.
+                transform.Translate(move * speed * Time.deltaTime, Space.World);
+            }
+        }
+        else if(currentState == eShockWave.Destroy)
+        {
+            // Reported only once, since despawning ends the Destroy state.
+            SingletonMono<MainUIManager>.instance.mainUIController.mainUIEvent.CheckMultiKill(kills);
+            SingletonMono<HpBarManager>.instance.DeSpawnEff(this.gameObject.transform);
+        }
+    }
+}

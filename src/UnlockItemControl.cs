@@ -1,0 +1,78 @@
+using MeltaNix;
+using UnityEngine;
+
+public class UnlockItemControl : MonoBehaviour
+{
+	public UISprite iconGun;
+
+	public UISprite iconItem;
+
+	public UILabel lbNum;
+
+	public UILabel lbInfo;
+
+	public UILabel lbX;
+
+	/// <summary>
+	/// Boost reward: item icon at native size, "x" and count, plus the given info text.
+	/// </summary>
+	internal void ShowBoost(string p, int p_2, string temp)
+	{
+		iconGun.gameObject.SetActiveRecursively(false);
+		iconItem.gameObject.SetActiveRecursively(true);
+		iconItem.spriteName = p;
+		EffectPaths.CheckAtlatHaveSprite(iconItem);
+		iconItem.MakePixelPerfect();
+		lbInfo.text = temp;
+		lbNum.text = p_2.ToString();
+		lbX.text = "x";
+	}
+
+	/// <summary>
+	/// Gun reward: icon at native size, then scale reset to 1. No count or "x".
+	/// </summary>
+	internal void ShowGun(string gunpic)
+	{
+		iconGun.gameObject.SetActiveRecursively(true);
+		iconItem.gameObject.SetActiveRecursively(false);
+		iconGun.spriteName = gunpic;
+		EffectPaths.CheckAtlatHaveSprite(iconGun);
+		iconGun.MakePixelPerfect();
+		Vector3 localScale = new Vector3(1f, 1f, 1f);
+		iconGun.transform.localScale = localScale;
+		lbInfo.text = "Unlock gun";
+		lbNum.text = string.Empty;
+		lbX.text = string.Empty;
+	}
+
+	internal void ShowpArmor()
+	{
+		iconGun.gameObject.SetActiveRecursively(true);
+		iconItem.gameObject.SetActiveRecursively(false);
+		iconGun.spriteName = "ItemArmor";
+		EffectPaths.CheckAtlatHaveSprite(iconGun);
+		// Armor uses a fixed 300×160 size instead of native size, and the -1 x scale mirrors it
+		// horizontally.
+		iconGun.SetDimensions(300, 160);
+		Vector3 localScale = new Vector3(-1f, 1f, 1f);
+		iconGun.transform.localScale = localScale;
+		lbInfo.text = "Unlock armor";
+		lbNum.text = string.Empty;
+		lbX.text = string.Empty;
+	}
+
+	/// <summary>
+	/// Money reward: the count is shown without "x" and with no info text.
+	/// </summary>
+	internal void ShowpMoney(string p, int p_2)
+	{
+		iconGun.gameObject.SetActiveRecursively(false);
+		iconItem.gameObject.SetActiveRecursively(true);
+		iconItem.spriteName = p;
+		EffectPaths.CheckAtlatHaveSprite(iconItem);
+		iconItem.MakePixelPerfect();
+		lbInfo.text = string.Empty;
+		lbNum.text = p_2.ToString();
+		lbX.text = string.Empty;
+	}
+}
