@@ -16,7 +16,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
 
     public UISprite spMedal;
 
-    public ODATASORX poolAchi;
+    public SpawnPool poolAchi;
 
     public Transform itemTrans;
 
@@ -42,9 +42,9 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
     {
         // Restores map state and ads only if Show switched them, so opening over another sub-map
         // leaves that state alone.
-        if (GameController.instance.subMapState == MapState.MAP_STATE_ACHIEVEMENT)
+        if (GameController.instance.subMapState == SubMapState.MAP_STATE_ACHIEVEMENT)
         {
-            GameController.instance.subMapState = MapState.MAP_STATE_NONE;
+            GameController.instance.subMapState = SubMapState.MAP_STATE_NONE;
             GameController.instance.CheckForShowingAd();
         }
         AchievementItem[] items = gridContainer.GetComponentsInChildren<AchievementItem>();
@@ -63,7 +63,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
     {
         GameController.instance.SaveGame();
         UIPageManager.instance.OnBtnQuit();
-        NIVGZYEGW_d6.instance.frames[2].SetActive(false);
+        ItemManager.instance.frames[2].SetActive(false);
     }
 
     private void OnChallengeFriend()
@@ -73,7 +73,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
             int totalSkull = 0;
             foreach (int achievedId in GameController.instance.userData.listAchievedId)
             {
-                AchievementRecord achievement = Singleton<RTMY_d1>.instance.configAchievement.GetAchievement(achievedId);
+                AchievementRecord achievement = Singleton<ConfigManager>.instance.configAchievement.GetAchievement(achievedId);
                 if (achievement != null)
                 {
                     totalSkull += achievement.skull;
@@ -138,9 +138,9 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
 
     private void RefreshMedal(int sumSkull)
     {
-        // Needs numMedalChange > 0. Example: 100 total skulls and 6 medals give a step of 20, and
-        // 45 skulls give 45 / 20 + 1 = 3.
-        int medalLevel = sumSkull / numMedalChange;
+        // Example: 100 total skulls and 6 medals give a step of 20, and 45 skulls give 45 / 20 +
+        // 1 = 3. A step of 0 (too few skulls in the table) gives the first medal.
+        int medalLevel = numMedalChange > 0 ? sumSkull / numMedalChange : 0;
         medalLevel++;
         // Clamped to 1..6 regardless of numMedal, matching sprites KillZombies1 to KillZombies6.
         if (medalLevel > 6)
@@ -160,19 +160,19 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
         int achievedSkull = 0;
         foreach (int achievedId in GameController.instance.userData.listAchievedId)
         {
-            AchievementRecord achievement = Singleton<RTMY_d1>.instance.configAchievement.GetAchievement(achievedId);
+            AchievementRecord achievement = Singleton<ConfigManager>.instance.configAchievement.GetAchievement(achievedId);
             if (achievement != null)
             {
                 achievedSkull += achievement.skull;
             }
         }
         int totalSkull = 0;
-        foreach (AchievementRecord record in Singleton<RTMY_d1>.instance.configAchievement.records)
+        foreach (AchievementRecord record in Singleton<ConfigManager>.instance.configAchievement.records)
         {
             totalSkull += record.skull;
         }
         completedCounter.text = achievedSkull.ToString();
-        // Skulls per medal step. Total skulls below numMedal - 1 make this 0.
+        // Skulls per medal step; total skulls below numMedal - 1 make this 0.
         numMedalChange = totalSkull / (numMedal - 1);
         RefreshMedal(achievedSkull);
     }
@@ -222,12 +222,16 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
 
     public void Show()
     {
+        if (poolAchi == null)
+        {
+            poolAchi = PoolManager.Pools["PoolAchievementItem"];
+        }
         poolAchi.ClearAll();
         // Claims the achievement sub-map state only from NONE. Hide releases it only from
         // ACHIEVEMENT.
-        if (GameController.instance.subMapState == MapState.MAP_STATE_NONE)
+        if (GameController.instance.subMapState == SubMapState.MAP_STATE_NONE)
         {
-            GameController.instance.subMapState = MapState.MAP_STATE_ACHIEVEMENT;
+            GameController.instance.subMapState = SubMapState.MAP_STATE_ACHIEVEMENT;
             GameController.instance.CheckForHidingAd();
         }
         MainUIManager.instance.ShowShow(base.gameObject);
@@ -253,7 +257,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
                 continue;
             }
             int progress = achievementData[achievementType];
-            AchievementRecord achievement = Singleton<RTMY_d1>.instance.configAchievement.GetAchievement(currAchievement.achievementId);
+            AchievementRecord achievement = Singleton<ConfigManager>.instance.configAchievement.GetAchievement(currAchievement.achievementId);
             // First pass: goal reached but reward not yet taken. These go at the top.
             if (achievement != null && progress >= achievement.counter && !GameController.instance.userData.listAchievedId.Contains(achievement.achievementId))
             {
@@ -279,10 +283,6 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
             // first-pass rows.
             if (currAchievement2 != null && !listAdded.Contains(achievementType2))
             {
-                if (poolAchi == null)
-                {
-                    poolAchi = LWMMERGU.Pools["PoolAchievementItem"];
-                }
                 UnityEngine.GameObject itemObject2 = poolAchi.Spawn(itemTrans).gameObject;
                 itemObject2.name = "AchievementItem" + currAchievement2.achievementId;
                 AchievementItem item2 = itemObject2.GetComponent<AchievementItem>();

@@ -174,7 +174,7 @@ public class AnalyticsTracker : MonoBehaviour {
 	/// example, two buys with clipSize 30 give amount 60 and times 2. The (int) cast drops any
 	/// fractional part of clipSize.
 	/// </summary>
-	public void AmmoPurchased(WeaponConfig curWeaponConfig)
+	public void AmmoPurchased(UpgradeItemConfigRecord curWeaponConfig)
 	{
 		if (!SingletonMono<GameController>.instance.userData.skipTracking)
 		{
@@ -202,7 +202,7 @@ public class AnalyticsTracker : MonoBehaviour {
 		}
 	}
 	
-	public void ArmorRepaired(int lastDurability, ArmorInfo curInfo, int price, PriceType priceType)
+	public void ArmorRepaired(int lastDurability, ArmorData curInfo, int price, PriceType priceType)
 	{
 		if (!SingletonMono<GameController>.instance.userData.skipTracking)
 		{
@@ -233,7 +233,7 @@ public class AnalyticsTracker : MonoBehaviour {
 		}
 	}
 	
-	public void ArmorUpgraded(ArmorInfo info, int price, PriceType priceType)
+	public void ArmorUpgraded(ArmorData info, int price, PriceType priceType)
 	{
 		if (!SingletonMono<GameController>.instance.userData.skipTracking)
 		{
@@ -429,7 +429,7 @@ public class AnalyticsTracker : MonoBehaviour {
 	/// that may switch tracking off, posts a tab-separated record to the "payment" endpoint, and
 	/// logs a social-network payment event.
 	/// </summary>
-	public void EndIAPSession(PurchaseResult result, IAPItem item, ShopPriceRecord config, PaymentStore store)
+	public void EndIAPSession(PurchaseResult result, PurchasableItem item, ShopPriceRecord config, PaymentStore store)
 	{
 		if (!SingletonMono<GameController>.instance.userData.skipTracking)
 		{
@@ -578,9 +578,9 @@ public class AnalyticsTracker : MonoBehaviour {
 	        {
 				Dictionary<string, object> param = new Dictionary<string, object>();
 
-				// The difference is divided by 60 and rounded with Mathf.Round, which sends exact
-				// halves to the even number. The result is then added to playingTimeInMin.
-				int playingMinutes = (int)Mathf.Round((Time.realtimeSinceStartup - SingletonMono<GameController>.instance.playingTimeInMin) / 60);
+				// The minutes of this session, rounded with Mathf.Round (exact halves go to the even
+				// number), are added to the stored playingTimeInMin.
+				int playingMinutes = (int)Mathf.Round((Time.realtimeSinceStartup - SingletonMono<GameController>.instance.realTimeStartPlayingGame) / 60);
 				param.Add("Playing Minutes", SingletonMono<GameController>.instance.playingTimeInMin + playingMinutes);
 				param.Add("Playing Days", SingletonMono<GameController>.instance.playingTimeInDay);
 				param.Add("Playing Sessions", SingletonMono<GameController>.instance.playingSession);
@@ -589,11 +589,11 @@ public class AnalyticsTracker : MonoBehaviour {
 				// first successful IAP is logged as FIRST_PAYMENT_EVENT.
 				if (SingletonMono<GameController>.instance.userData.isFirstIAPSession)
 		        {
-					SingletonMono<GameController>.instance.facebookEventManager.LogEvent(FacebookEventManager.FIRST_PAYMENT_EVENT, priceInUsd, param);
+					SingletonMono<GameController>.instance.facebookEventManager.LogEvent(AnalyticsEvents.FIRST_PAYMENT_EVENT, priceInUsd, param);
 		        }
 		        else
 		        {
-					SingletonMono<GameController>.instance.facebookEventManager.LogEvent(FacebookEventManager.PAYMENT_EVENT, priceInUsd, param);
+					SingletonMono<GameController>.instance.facebookEventManager.LogEvent(AnalyticsEvents.PAYMENT_EVENT, priceInUsd, param);
 		        }
 
 				// Cleared only on success, so failed or cancelled sessions still count as before
@@ -610,8 +610,8 @@ public class AnalyticsTracker : MonoBehaviour {
 			// The battle config and equipped guns are read at mission end. The ammo counts reflect
 			// purchases made since the last StartMission.
 			BattleConfig curConfig = SingletonMono<BattleManager>.instance.GetBattleConfig();
-			WeaponConfig curGun1Config = SingletonMono<GameController>.instance.GetCurEquipedGun(MeltaNix.EquipSlot.Default_SlotEqui1);
-			WeaponConfig curGun2Config = SingletonMono<GameController>.instance.GetCurEquipedGun(MeltaNix.EquipSlot.Default_SlotEqui2);
+			UpgradeItemConfigRecord curGun1Config = SingletonMono<GameController>.instance.GetCurEquipedGun(MeltaNix.DefaultValues.Default_SlotEqui1);
+			UpgradeItemConfigRecord curGun2Config = SingletonMono<GameController>.instance.GetCurEquipedGun(MeltaNix.DefaultValues.Default_SlotEqui2);
 			
 			int gun1PurchasedAmount = 0;
 			int gun1PurchasedTimes = 0;
@@ -821,8 +821,8 @@ public class AnalyticsTracker : MonoBehaviour {
 			// The battle config must be non-null. It is dereferenced without a check, while the
 			// guns may be null and are then left out.
 			BattleConfig curConfig = SingletonMono<BattleManager>.instance.GetBattleConfig();
-			WeaponConfig curGun1Config = SingletonMono<GameController>.instance.GetCurEquipedGun(MeltaNix.EquipSlot.Default_SlotEqui1);
-			WeaponConfig curGun2Config = SingletonMono<GameController>.instance.GetCurEquipedGun(MeltaNix.EquipSlot.Default_SlotEqui2);
+			UpgradeItemConfigRecord curGun1Config = SingletonMono<GameController>.instance.GetCurEquipedGun(MeltaNix.DefaultValues.Default_SlotEqui1);
+			UpgradeItemConfigRecord curGun2Config = SingletonMono<GameController>.instance.GetCurEquipedGun(MeltaNix.DefaultValues.Default_SlotEqui2);
 			
 			Dictionary<string, string> dictionaryParam = new Dictionary<string, string>();
 			dictionaryParam.Add("UserId", userId);
@@ -925,7 +925,7 @@ public class AnalyticsTracker : MonoBehaviour {
 		}
 	}
 	
-	public void StartIAPSession(IAPItem item, PaymentStore store)
+	public void StartIAPSession(PurchasableItem item, PaymentStore store)
 	{
 		if (!SingletonMono<GameController>.instance.userData.skipTracking)
 		{
@@ -949,8 +949,8 @@ public class AnalyticsTracker : MonoBehaviour {
 		if (!SingletonMono<GameController>.instance.userData.skipTracking)
 		{
 			BattleConfig curConfig = SingletonMono<BattleManager>.instance.GetBattleConfig();
-			WeaponConfig curGun1Config = SingletonMono<GameController>.instance.GetCurEquipedGun(MeltaNix.EquipSlot.Default_SlotEqui1);
-			WeaponConfig curGun2Config = SingletonMono<GameController>.instance.GetCurEquipedGun(MeltaNix.EquipSlot.Default_SlotEqui2);
+			UpgradeItemConfigRecord curGun1Config = SingletonMono<GameController>.instance.GetCurEquipedGun(MeltaNix.DefaultValues.Default_SlotEqui1);
+			UpgradeItemConfigRecord curGun2Config = SingletonMono<GameController>.instance.GetCurEquipedGun(MeltaNix.DefaultValues.Default_SlotEqui2);
 			
 			// Per-mission counters are reset here. Ammo, grenade, aid-kit and gift counts cover
 			// only the mission that starts now.

@@ -66,7 +66,7 @@ public class AnimationEffectTrigger : MonoBehaviour {
 			// one run.
 			batAanim=false;
 			
-			if(TenAnimation!=null){
+			if(!string.IsNullOrEmpty(TenAnimation)){
 				StartCoroutine(PlayAnimation(DelayAnimation));
 			}
 			

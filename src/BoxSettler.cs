@@ -28,12 +28,12 @@ public class BoxSettler : MonoBehaviour
                 var pos = new Vector3(vector.x, 0.1f, cucBox.transform.position.z);
                 cucBox.transform.position = pos;
                 limitTime = 0f;
+                // With isOneTime set, the box is pinned once only.
+                if (isOneTime)
+                {
+                    oneTime = false;
+                }
             }
-        }
-        // With isOneTime set, only the first Update runs the timer.
-        if (isOneTime)
-        {
-            oneTime = false;
         }
     }
 }

@@ -104,7 +104,7 @@ public class BulletShotRegistry : MonoBehaviour
 	{
 		yield return new WaitForSeconds(time);
 
-		List<GameObject>.Enumerator e = SingletonMono<OBRM>.instance.itemDropGOs.GetEnumerator();
+		List<GameObject>.Enumerator e = SingletonMono<BattleManager>.instance.itemDropGOs.GetEnumerator();
 		try
 		{
 			while (e.MoveNext())
@@ -118,27 +118,27 @@ public class BulletShotRegistry : MonoBehaviour
 			e.Dispose();
 		}
 
-		List<PFII>.Enumerator e2 = SingletonMono<OBRM>.instance.itemDrops.GetEnumerator();
+		List<RewardData>.Enumerator e2 = SingletonMono<BattleManager>.instance.itemDrops.GetEnumerator();
 		try
 		{
 			while (e2.MoveNext())
 			{
-				PFII itemDrop = e2.Current;
+				RewardData itemDrop = e2.Current;
 				switch (itemDrop.typeGift)
 				{
-				case XDPO_d1.ExpPlus:
+				case GiftType.ExpPlus:
 					UILabel lbTmp = itemDrop.goAct.GetComponentInChildren<UILabel>();
 					lbTmp.color = Color.yellow;
 					lbTmp.text = itemDrop.number.ToString();
 					
 					break;
-				case XDPO_d1.ExpUsed:
+				case GiftType.ExpUsed:
 					break;
-				case XDPO_d1.GameMoney:
+				case GiftType.GameMoney:
 					break;
-				case XDPO_d1.PayMoney:
+				case GiftType.PayMoney:
 					break;
-				case XDPO_d1.ObtainGun:
+				case GiftType.ObtainGun:
 					break;
 				}
 				// Each item waits time/10 before it pops, e.g. 1.5s gives 0.15s between items.
@@ -162,7 +162,7 @@ public class BulletShotRegistry : MonoBehaviour
 		yield return new WaitForSeconds(time);
 		
 		// Shows the reward slots, then fills them one by one in totalReward order.
-		List<GameObject>.Enumerator e = SingletonMono<OBRM>.instance.goTotalRewards.GetEnumerator();
+		List<GameObject>.Enumerator e = SingletonMono<BattleManager>.instance.goTotalRewards.GetEnumerator();
 		try
 		{
 			while (e.MoveNext())
@@ -176,28 +176,28 @@ public class BulletShotRegistry : MonoBehaviour
 			e.Dispose();
 		}
 		yield return new WaitForSeconds(time / 10f);
-		List<PFII>.Enumerator e2 = SingletonMono<OBRM>.instance.totalReward.GetEnumerator();
+		List<RewardData>.Enumerator e2 = SingletonMono<BattleManager>.instance.totalReward.GetEnumerator();
 		try
 		{
 			while (e2.MoveNext())
 			{
-				PFII reward = e2.Current;
+				RewardData reward = e2.Current;
 				Debug.LogError(reward.typeGift+" "+reward.value+" "+reward.number);
 				switch (reward.typeGift)
 				{
-				case XDPO_d1.ExpPlus:
+				case GiftType.ExpPlus:
 					Debug.LogError(reward.number);
 					break;
-				case XDPO_d1.ExpUsed:
-					// The shown amounts are also stored on OBRM; game money is added to gamepay
-					// only when that instance exists.
-					SingletonMono<OBRM>.instance.xpUsed = reward.number;
+				case GiftType.ExpUsed:
+					// The shown amounts are also stored on BattleManager; game money is paid through
+					// gamepay and pay money straight away.
+					SingletonMono<BattleManager>.instance.xpUsed = reward.number;
 					UILabel lbTmpXP = reward.goAct.GetComponentInChildren<UILabel>();
 					lbTmpXP.color = Color.red;
 					lbTmpXP.text = EffectPaths.GetStringFormatNum(reward.number);
 					break;
-				case XDPO_d1.GameMoney:
-					SingletonMono<OBRM>.instance.gm = reward.number;
+				case GiftType.GameMoney:
+					SingletonMono<BattleManager>.instance.gm = reward.number;
 					if (gamepay._gamepay != null) {
 						gamepay._gamepay.Add(reward.number);
 					}
@@ -205,13 +205,14 @@ public class BulletShotRegistry : MonoBehaviour
 					lbTmpGM.color = Color.yellow;
 					lbTmpGM.text = EffectPaths.GetStringFormatNum(reward.number);
 					break;
-				case XDPO_d1.PayMoney:
-					SingletonMono<OBRM>.instance.pm = reward.number;
+				case GiftType.PayMoney:
+					SingletonMono<BattleManager>.instance.pm = reward.number;
+					SingletonMono<GameController>.instance.AddPayMoney(reward.number);
 					UILabel lbTmpPM = reward.goAct.GetComponentInChildren<UILabel>();
 					lbTmpPM.color = Color.yellow;
 					lbTmpPM.text = EffectPaths.GetStringFormatNum(reward.number);
 					break;
-				case XDPO_d1.ObtainGun:
+				case GiftType.ObtainGun:
 					break;
 				}
 				yield return new WaitForSeconds(time / 10f);
@@ -289,7 +290,7 @@ public class BulletShotRegistry : MonoBehaviour
 		}
 
 		isEndBattle = true;
-		SingletonMono<GameController>.instance.isGameEnded = false;
+		SingletonMono<GameController>.instance.isGameEnded = true;
 		SingletonMono<MainUIManager>.instance.comboController.combo.EndCombo();
 		SingletonMono<MainUIManager>.instance.mainUIController.mainUIEvent.DisableEffect();
 		SingletonMono<MainUIManager>.instance.mainUIController.mainUIEvent.StopGunAnimation();
@@ -440,7 +441,7 @@ public class BulletShotRegistry : MonoBehaviour
 				GameController singletonMono = SingletonMono<GameController>.instance;
 				singletonMono.consWin++;
 				SingletonMono<GameController>.instance.questManager.CheckProperty(QuestType.ConsWin, SingletonMono<GameController>.instance.consWin);
-				if (!SingletonMono<OBRM>.instance.isAttacked)
+				if (!SingletonMono<BattleManager>.instance.isAttacked)
 				{
 					SingletonMono<GameController>.instance.questManager.Counter(QuestType.WinWithoutZombieAttacked);
 				}
@@ -448,12 +449,12 @@ public class BulletShotRegistry : MonoBehaviour
 				{
 					SingletonMono<GameController>.instance.questManager.Counter(QuestType.WinWithoutHeadShot);
 				}
-				if ((SingletonMono<OBRM>.instance.deadByShotBody == 0))
+				if ((SingletonMono<BattleManager>.instance.deadByShotBody == 0))
 				{
 					SingletonMono<GameController>.instance.questManager.Counter(QuestType.WinOnlyHeadShot);
 				}
-				SingletonMono<GameController>.instance.questManager.CheckProperty2(QuestType.WinWithXXBullet, SingletonMono<OBRM>.instance.numberOfShootedAmmo);
-				if ((SingletonMono<OBRM>.instance.numberOfShootedAmmo == 0))
+				SingletonMono<GameController>.instance.questManager.CheckProperty2(QuestType.WinWithXXBullet, SingletonMono<BattleManager>.instance.numberOfShootedAmmo);
+				if ((SingletonMono<BattleManager>.instance.numberOfShootedAmmo == 0))
 				{
 					SingletonMono<GameController>.instance.questManager.Counter(QuestType.WinOnlyUseGrenades);
 				}
@@ -479,7 +480,7 @@ public class BulletShotRegistry : MonoBehaviour
 			}
 			else
 			{
-				int totalZombie = SingletonMono<OBRM>.instance.totalZombie;
+				int totalZombie = SingletonMono<BattleManager>.instance.totalZombie;
 				// With no zombies there is no kill ratio to scale by, and this avoids dividing by
 				// zero.
 				if ((totalZombie == 0))
@@ -492,8 +493,8 @@ public class BulletShotRegistry : MonoBehaviour
 					// A loss pays a share scaled by the kill ratio. For example, at 50 percent
 					// with 200 money and 30 of 60 kills, 0.5 × 200 × 0.5 = 50. The ushort cast
 					// drops the fraction.
-					payMoney = (ushort)((int)EquipSlot.Default_PercentGetMoneyLose / 100f * payMoney * ((float)zombieKilled / totalZombie));
-					gameMoney = (ushort)((int)EquipSlot.Default_PercentGetMoneyLose / 100f * gameMoney * ((float)zombieKilled / totalZombie));
+					payMoney = (ushort)((int)DefaultValues.Default_PercentGetMoneyLose / 100f * payMoney * ((float)zombieKilled / totalZombie));
+					gameMoney = (ushort)((int)DefaultValues.Default_PercentGetMoneyLose / 100f * gameMoney * ((float)zombieKilled / totalZombie));
 				}
 				GameController singletonMono3 = SingletonMono<GameController>.instance;
 				singletonMono3.countLose++;
@@ -508,40 +509,41 @@ public class BulletShotRegistry : MonoBehaviour
 			}
 			
 			// Accuracy is shots that hit zombies as a percent of shots fired, e.g. 45 of 60 gives
-			// 75.
-			SingletonMono<GameController>.instance.questManager.CheckProperty(QuestType.Accuracy, (int)((float)SingletonMono<OBRM>.instance.numberOfShootedAmmoOnZombie / (float)SingletonMono<OBRM>.instance.numberOfShootedAmmo * 100f));
+			// 75. A battle won with grenades only has no accuracy.
+			if (SingletonMono<BattleManager>.instance.numberOfShootedAmmo > 0)
+				SingletonMono<GameController>.instance.questManager.CheckProperty(QuestType.Accuracy, (int)((float)SingletonMono<BattleManager>.instance.numberOfShootedAmmoOnZombie / (float)SingletonMono<BattleManager>.instance.numberOfShootedAmmo * 100f));
 			// Each counter is reported and then reset, so the next battle starts from zero.
-			if ((SingletonMono<OBRM>.instance.CountZBDeadAtOneReload != 0))
+			if ((SingletonMono<BattleManager>.instance.CountZBDeadAtOneReload != 0))
 			{
-				SingletonMono<GameController>.instance.achievementManager.CheckProperty(AchievementType.KillZBSeriesNoReload, SingletonMono<OBRM>.instance.CountZBDeadAtOneReload);
-				SingletonMono<OBRM>.instance.CountZBDeadAtOneReload = 0;
+				SingletonMono<GameController>.instance.achievementManager.CheckProperty(AchievementType.KillZBSeriesNoReload, SingletonMono<BattleManager>.instance.CountZBDeadAtOneReload);
+				SingletonMono<BattleManager>.instance.CountZBDeadAtOneReload = 0;
 			}
-			if ((SingletonMono<OBRM>.instance.CountPlayerBehit != 0))
+			if ((SingletonMono<BattleManager>.instance.CountPlayerBehit != 0))
 			{
-				SingletonMono<GameController>.instance.achievementManager.CheckProperty(AchievementType.BehitCount, SingletonMono<OBRM>.instance.CountPlayerBehit);
-				SingletonMono<OBRM>.instance.CountPlayerBehit = 0;
+				SingletonMono<GameController>.instance.achievementManager.CheckProperty(AchievementType.BehitCount, SingletonMono<BattleManager>.instance.CountPlayerBehit);
+				SingletonMono<BattleManager>.instance.CountPlayerBehit = 0;
 			}
 
 			// Kills count up at 0.5s and headshots at 1s, in step with the label pulses below.
 			StartCoroutine(RunLikeGameZBK_HS(0.5f, zombieKilled, lbZBKill));
 			StartCoroutine(RunLikeGameZBK_HS(1f, headShots, lbHS));
 
-			PFII zombieKill = new PFII();
-			zombieKill.typeGift = XDPO_d1.GameMoney;
+			RewardData zombieKill = new RewardData();
+			zombieKill.typeGift = GiftType.GameMoney;
 			zombieKill.value = 0;
 			zombieKill.number = gameMoney;
-			SingletonMono<OBRM>.instance.AddTotalReward(zombieKill);
-			zombieKill = new PFII();
-			zombieKill.typeGift = XDPO_d1.PayMoney;
+			SingletonMono<BattleManager>.instance.AddTotalReward(zombieKill);
+			zombieKill = new RewardData();
+			zombieKill.typeGift = GiftType.PayMoney;
 			zombieKill.value = 0;
 			zombieKill.number = payMoney;
-			SingletonMono<OBRM>.instance.AddTotalReward(zombieKill);
+			SingletonMono<BattleManager>.instance.AddTotalReward(zombieKill);
 			// Rewards and drops are shown in ascending typeGift order.
-			SingletonMono<OBRM>.instance.totalReward.Sort((x, y) => (byte)x.typeGift >= (byte)y.typeGift ? 1 : -1);
-			SingletonMono<OBRM>.instance.itemDrops.Sort((x, y) => (byte)x.typeGift >= (byte)y.typeGift ? 1 : -1);
+			SingletonMono<BattleManager>.instance.totalReward.Sort((x, y) => ((byte)x.typeGift).CompareTo((byte)y.typeGift));
+			SingletonMono<BattleManager>.instance.itemDrops.Sort((x, y) => ((byte)x.typeGift).CompareTo((byte)y.typeGift));
 			StartCoroutine(CreateItemDrop(1.5f));
 			// With drops, rewards wait until 2.5s so the drops starting at 1.5s can play first.
-			if (SingletonMono<OBRM>.instance.itemDrops.Count == 0)
+			if (SingletonMono<BattleManager>.instance.itemDrops.Count == 0)
 			{
 				StartCoroutine(CreateTotalReward(1.5f));
 			}
@@ -552,7 +554,7 @@ public class BulletShotRegistry : MonoBehaviour
 			SingletonMono<GameController>.instance.player.gun.ReAddBullet();
 			StartCoroutine(ChaylbZBKill(0.5f));
 			StartCoroutine(ChayHitShot(1f));
-			SingletonMono<TPPEP>.instance.DespawnAll();
+			SingletonMono<SpawnPoolManager>.instance.DespawnAll();
 			// dicBulShtCo is static, so it must be cleared after use or the next battle would add
 			// to it.
 			SingletonMono<GameController>.instance.IncreaseOverheat(dicBulShtCo);

@@ -30,6 +30,8 @@ public class DailyGiftDialog : MonoBehaviour
 
     private int curGiftIndex;
 
+    private int curDay;
+
     [HideInInspector] public List<GiftItem> listItem = new List<GiftItem>();
 
     private void BtnAcceptClick()
@@ -56,7 +58,7 @@ public class DailyGiftDialog : MonoBehaviour
                 XLabel.text = "x";
                 CountLabel.text = gift.config.num.ToString();
                 PlainCountLabel.text = string.Empty;
-                ShopPriceRecord configByTypeA = Singleton<RTMY_d1>.instance.configPayment.GetConfigByTypeA(gift.config.type);
+                ShopPriceRecord configByTypeA = Singleton<ConfigManager>.instance.configPayment.GetConfigByTypeA(gift.config.type);
                 if (configByTypeA != null && configByTypeA.idText != 0)
                 {
                     nameItemGot.text = EffectPaths.GetString((int)configByTypeA.idText);
@@ -71,7 +73,8 @@ public class DailyGiftDialog : MonoBehaviour
         }
         goDialogInfo.SetActiveRecursively(false);
         goDialogOk.SetActiveRecursively(true);
-        // Saved right after giving, so the claimed day persists.
+        // The day counts as claimed only here, and is saved right after giving.
+        GameController.instance.countLastDayGift = curDay;
         GameController.instance.SaveGame();
     }
 
@@ -87,12 +90,12 @@ public class DailyGiftDialog : MonoBehaviour
 
     public void Init()
     {
-        if (Singleton<RTMY_d1>.instance.configDailyBonus == null)
+        if (Singleton<ConfigManager>.instance.configDailyBonus == null)
         {
-            Singleton<RTMY_d1>.instance.Init();
+            Singleton<ConfigManager>.instance.Init();
         }
         // Only item1 is set up here, from the day-1 config.
-        COAJE configByDay = Singleton<RTMY_d1>.instance.configDailyBonus.GetConfigByDay(1);
+        DailyBonusRecord configByDay = Singleton<ConfigManager>.instance.configDailyBonus.GetConfigByDay(1);
         if (configByDay != null)
         {
             item1.Init(configByDay, this);
@@ -103,9 +106,9 @@ public class DailyGiftDialog : MonoBehaviour
     {
         // Shown only outside the tutorial, once the tutorial end step is reached and at least 3
         // battles are played.
-        if (!TutorialManager.isTutorialPlay && GameController.instance.userData.tutorialStep >= Singleton<RTMY_d1>.instance.configTutorial.GetEndTuto() && GameController.instance.userData.playBatleTime >= 3)
+        if (!TutorialManager.isTutorialPlay && GameController.instance.userData.tutorialStep >= Singleton<ConfigManager>.instance.configTutorial.GetEndTuto() && GameController.instance.userData.playBatleTime >= 3)
         {
-            int numberOfDayFromMilestone = EffectPaths.GetNumberOfDayFromMilestone(realDateTime.DayOfYear);
+            int numberOfDayFromMilestone = (int)(realDateTime.Date.Ticks / TimeSpan.TicksPerDay);
             // A value of 0 means no cycle has started, so today becomes its first day.
             if (GameController.instance.dayFirstGetGift == 0)
             {
@@ -117,14 +120,12 @@ public class DailyGiftDialog : MonoBehaviour
             if (GameController.instance.countLastDayGift == 0 || GameController.instance.countLastDayGift + 1 == numberOfDayFromMilestone)
             {
                 isGiveGift = true;
-                GameController.instance.countLastDayGift = numberOfDayFromMilestone;
             }
             else if (GameController.instance.countLastDayGift + 1 < numberOfDayFromMilestone)
             {
                 // A gap of more than one day restarts the cycle at today, so the index returns to
                 // 1.
                 isGiveGift = true;
-                GameController.instance.countLastDayGift = numberOfDayFromMilestone;
                 GameController.instance.dayFirstGetGift = numberOfDayFromMilestone;
             }
             // A repeat visit on the same day gives no gift, and the dialog stays hidden.
@@ -132,6 +133,7 @@ public class DailyGiftDialog : MonoBehaviour
             {
                 // Example: first day 10, today 16, countGift 5 gives 6 % 5 + 1 = 2.
                 curGiftIndex = (numberOfDayFromMilestone - GameController.instance.dayFirstGetGift) % countGift + 1;
+                curDay = numberOfDayFromMilestone;
                 foreach (GiftItem gift in listItem)
                 {
                     gift.Refresh(curGiftIndex);

@@ -11,7 +11,7 @@ public class FacebookRewardController : MonoBehaviour
     /// The page-like check ends with the same result either way: the reward is granted once,
     /// guarded by isReceiveGoldLiked, and later calls just close the message box.
     /// </summary>
-    void CheckLikedPageExc()
+    public void CheckLikedPageExc()
     {
         facebookManager.isLikedPage("YOUR_FACEBOOK_PAGE_ID", (LikeCheckResult resultCheckLiked) =>
         {
@@ -59,7 +59,7 @@ public class FacebookRewardController : MonoBehaviour
     /// (receiveGoldInvited). isFirstInvited is set after the payout, so the payout branch reads the
     /// flag's value from before this call.
     /// </summary>
-    private void GetGoldInvitedFB()
+    public void GetGoldInvitedFB()
     {
         SingletonMono<GameController>.instance.sr_GuiFreeGoldFB.ShowIconInviteFB(false);
         SingletonMono<GameController>.instance.isReceiveGoldInvited = true;

@@ -77,8 +77,8 @@ public class GameMenuPanel : MonoBehaviour
 
     private void OnResumeClick()
     {
-        SingletonMono<MainUIManager>.instance.Show<MainUIPanel>(SingletonMono<MainUIManager>.instance.mainUIController);
-        SingletonMono<MainUIManager>.instance.Hide<PauseUIPanel>(SingletonMono<MainUIManager>.instance.pauseGameUIController);
+        SingletonMono<MainUIManager>.instance.Show<MainUIController>(SingletonMono<MainUIManager>.instance.mainUIController);
+        SingletonMono<MainUIManager>.instance.Hide<PauseGameDialog>(SingletonMono<MainUIManager>.instance.pauseGameUIController);
 
         SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_ACTION_PHRASE);
 

@@ -30,10 +30,10 @@ public class GiftRouteRewardTable : GConfigDataTable<SkillEffectRecord>
         return null;
     }
 
-    public SkillEffectRecord GetRadomZombieGiftReward(int percent)
+    public SkillEffectRecord GetRadomZombieGiftReward(float percent)
     {
-        // The roll is 0..99, so a percent of 99 or more always reaches the weighted draw.
-        if (GameController.instance.random.Next(0, 100) > percent)
+        // The roll is 0..99, so a percent of 100 always reaches the weighted draw and 0 never.
+        if (GameController.instance.random.Next(0, 100) >= percent)
         {
             return null;
         }

@@ -27,7 +27,7 @@ public class ItemInfoPanel : MonoBehaviour
         // The label is cleared first, so an unknown id leaves it empty while the previous sprite
         // stays.
         namelb.text = string.Empty;
-        ItemConfigRecord guninfo = Singleton<ConfigManager>.instance.configItem.GetConfigByID(id);
+        GunConfig guninfo = Singleton<ConfigManager>.instance.configItem.GetConfigByID(id);
         if (guninfo!=null)
         {
             picsp.spriteName = guninfo.picName;

@@ -211,7 +211,7 @@ public class LoadingManager : SingletonMono<LoadingManager>, ILoadingHandler, IL
 	    		{
 	    			// GetRecord returns null once every tip is shown and the random pick misses,
 	    			// and then the plain fade is used.
-	    			LoadingTipRecord configLoadingTip = Singleton<ConfigDataManager>.instance.configLoadingTip.GetRecord();
+	    			LoadingTipRecord configLoadingTip = Singleton<ConfigManager>.instance.configLoadingTip.GetRecord();
 	    			if (configLoadingTip!=null)
 	    			{
 	    				UnityEngine.Color color =new UnityEngine.Color(1,1,1,1);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using MeltaNix;
 using FendaRel;
 
-public class LuckyMissionGiftTable : GConfigDataTable<PFII>
+public class LuckyMissionGiftTable : GConfigDataTable<RewardData>
 {
     public float sumPercent;
 
@@ -16,11 +16,11 @@ public class LuckyMissionGiftTable : GConfigDataTable<PFII>
     /// Each record is rolled on its own in table order. At most one gift is kept per typeGift and
     /// at most 4 gifts in total, and the list may come back empty.
     /// </summary>
-    public List<PFII> GetRandomListLuckyMissionGift()
+    public List<RewardData> GetRandomListLuckyMissionGift()
     {
-        var gifts = new List<PFII>();
+        var gifts = new List<RewardData>();
         var pickedTypes = new List<int>();
-        foreach (PFII gift in records)
+        foreach (RewardData gift in records)
         {
             // Next() is non-negative, so the roll is 0..99. A percent of 30 gives a 30% chance.
             int roll = GameController.instance.random.Next() % 100;
@@ -40,7 +40,7 @@ public class LuckyMissionGiftTable : GConfigDataTable<PFII>
     protected override void OnDataLoaded()
     {
         RebuildIndexField<byte>("ID");
-        foreach (PFII gift in records)
+        foreach (RewardData gift in records)
         {
             gift.ParseData();
         }

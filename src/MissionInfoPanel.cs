@@ -84,7 +84,7 @@ public class MissionInfoPanel : MonoBehaviour
         goEquiped.gameObject.SetActive(true);
         if (SingletonMono<GameController>.instance.CheckHaveGun(idGunRecommend))
         {
-            if (SingletonMono<GameController>.instance.userData.equipedItems.ContainsKey(EquipSlot.Default_SlotEqui1) && SingletonMono<GameController>.instance.userData.equipedItems[EquipSlot.Default_SlotEqui1] == idGunRecommend)
+            if (SingletonMono<GameController>.instance.userData.equipedItems.ContainsKey(DefaultValues.Default_SlotEqui1) && SingletonMono<GameController>.instance.userData.equipedItems[DefaultValues.Default_SlotEqui1] == idGunRecommend)
             {
                 btnBuy.gameObject.gameObject.transform.localScale = Vector3.zero;
                 goEquiped_lable.transform.GetComponent<UILabel>().text = "Equiped";
@@ -100,7 +100,7 @@ public class MissionInfoPanel : MonoBehaviour
                     goEquiped.gameObject.SetActive(true);
                 }
             }
-            else if (SingletonMono<GameController>.instance.userData.equipedItems.ContainsKey(EquipSlot.Default_SlotEqui2) && SingletonMono<GameController>.instance.userData.equipedItems[EquipSlot.Default_SlotEqui2] == idGunRecommend)
+            else if (SingletonMono<GameController>.instance.userData.equipedItems.ContainsKey(DefaultValues.Default_SlotEqui2) && SingletonMono<GameController>.instance.userData.equipedItems[DefaultValues.Default_SlotEqui2] == idGunRecommend)
             {
                 btnBuy.gameObject.gameObject.transform.localScale = Vector3.zero;
                 goEquiped_lable.transform.GetComponent<UILabel>().text = "Equiped";
@@ -130,14 +130,14 @@ public class MissionInfoPanel : MonoBehaviour
         if (SingletonMono<GameController>.instance.CheckHaveGun(idGunRecommend))
         {
             Dictionary<int, int> equipedItems = SingletonMono<GameController>.instance.userData.equipedItems;
-            if (!equipedItems.ContainsKey(EquipSlot.Default_SlotEqui1))
+            if (!equipedItems.ContainsKey(DefaultValues.Default_SlotEqui1))
             {
-                SingletonMono<GameController>.instance.EquipedItems(EquipSlot.Default_SlotEqui1, idGunRecommend);
+                SingletonMono<GameController>.instance.EquipedItems(DefaultValues.Default_SlotEqui1, idGunRecommend);
                 
             }
-            else if (!equipedItems.ContainsKey(EquipSlot.Default_SlotEqui2))
+            else if (!equipedItems.ContainsKey(DefaultValues.Default_SlotEqui2))
             {
-                SingletonMono<GameController>.instance.EquipedItems(EquipSlot.Default_SlotEqui2, idGunRecommend);               
+                SingletonMono<GameController>.instance.EquipedItems(DefaultValues.Default_SlotEqui2, idGunRecommend);               
             }
             else if (!equipedItems.ContainsValue(idGunRecommend))
             {
@@ -207,17 +207,17 @@ public class MissionInfoPanel : MonoBehaviour
 
         // A nonzero debug selector id overrides the clicked mission, but only when a config exists
         // for that id.
-        if (SingletonMono<MissionDebugSelector>.instance.missionID != 0)
+        if (SingletonMono<MissionSelector>.instance.missionID != 0)
         {
-            if (SingletonMono<GameController>.instance.GetConfigByID(SingletonMono<MissionDebugSelector>.instance.missionID) != null )
+            if (SingletonMono<GameController>.instance.GetConfigByID(SingletonMono<MissionSelector>.instance.missionID) != null )
             {
-                curMissionSelect = SingletonMono<MissionDebugSelector>.instance.missionID;
+                curMissionSelect = SingletonMono<MissionSelector>.instance.missionID;
                 Debug.LogError("Mission missionID");
                 curMissionData = new BattleIconSlot(curMissionSelect);
             }
             else
             {
-                Debug.LogError(SingletonMono<MissionDebugSelector>.instance.missionID + " NOT FOUND");
+                Debug.LogError(SingletonMono<MissionSelector>.instance.missionID + " NOT FOUND");
             }
         }
 
@@ -225,8 +225,8 @@ public class MissionInfoPanel : MonoBehaviour
         if (battle != null)
         {
 
-            // The mission number comes from the LevelId preference, not from idMark.
-            this.descript.text = string.Format(Singleton<ConfigManager>.instance.configLocalizeStatic.GetCurLocalizeText("Mission {0}"), PlayerPrefs.GetInt("LevelId")) + " : " + EffectPaths.GetString(battle.desID);
+            // The mission number is the player's current mission (CurMis), not idMark.
+            this.descript.text = string.Format(Singleton<ConfigManager>.instance.configLocalizeStatic.GetCurLocalizeText("Mission {0}"), SingletonMono<GameController>.instance.CurMis) + " : " + EffectPaths.GetString(battle.desID);
             switch (battle.difficultInfo)
             {
                 // Any difficulty outside 1 to 3 leaves the previous text in place.
@@ -309,7 +309,7 @@ public class MissionInfoPanel : MonoBehaviour
 
             idGunRecommend = battle.suggestGun;
             lvGunRecommend = battle.suggestGunLevel;
-            ParamItemResearch paramGunRecom = Singleton<ConfigManager>.instance.configItem.GetConfigByID(idGunRecommend);
+            GunConfig paramGunRecom = Singleton<ConfigManager>.instance.configItem.GetConfigByID(idGunRecommend);
 
             picGunRecommend.spriteName = "Empty";
             if (paramGunRecom != null)
@@ -374,7 +374,7 @@ public class MissionInfoPanel : MonoBehaviour
     string picShow = string.Empty;
     if (battle.bossID != 0)
     {
-    ParamZombieResource zbBoss = Singleton<ConfigManager>.instance.configZombie.GetZombieRecord(battle.bossID);
+    ZombieRecord zbBoss = Singleton<ConfigManager>.instance.configZombie.GetZombieRecord(battle.bossID);
     if (zbBoss != null)
     {
     if (zbBoss.zombieType == 19)
@@ -389,7 +389,7 @@ public class MissionInfoPanel : MonoBehaviour
             return string.Empty;
     foreach(MissionWaveRecord z in listZB)
     {
-    ParamZombieResource paramZombie = Singleton<ConfigManager>.instance.configZombie.GetZombieRecord(z.IDZombie);
+    ZombieRecord paramZombie = Singleton<ConfigManager>.instance.configZombie.GetZombieRecord(z.IDZombie);
     if (paramZombie == null)
         continue;
     if (paramZombie.hatId != 0 && !curReturn.Contains("Hat"))
@@ -410,7 +410,7 @@ public class MissionInfoPanel : MonoBehaviour
 
     foreach (MissionWaveRecord z in listZB)
     {
-    ParamZombieResource paramZombie = Singleton<ConfigManager>.instance.configZombie.GetZombieRecord(z.IDZombie);
+    ZombieRecord paramZombie = Singleton<ConfigManager>.instance.configZombie.GetZombieRecord(z.IDZombie);
     if (paramZombie == null)
     continue;
     if ((int)paramZombie.zombieType == 13 && !curReturn.Contains("Dog"))
@@ -438,9 +438,9 @@ public class MissionInfoPanel : MonoBehaviour
     /// </summary>
     void HideMe()
     {
-        if (SingletonMono<GameController>.instance.subMapState == MAPSTATE.MAP_STATE_BATLE)
+        if (SingletonMono<GameController>.instance.subMapState == SubMapState.MAP_STATE_BATLE)
         {
-            SingletonMono<GameController>.instance.subMapState = MAPSTATE.MAP_STATE_NONE;
+            SingletonMono<GameController>.instance.subMapState = SubMapState.MAP_STATE_NONE;
             SingletonMono<GameController>.instance.CheckForShowingAd();
         }
         SingletonMono<MainUIManager>.instance.HideHide(gameObject);  
@@ -466,9 +466,9 @@ public class MissionInfoPanel : MonoBehaviour
     /// </summary>
     void ShowMe()
     {
-        if (SingletonMono<GameController>.instance.subMapState == MAPSTATE.MAP_STATE_NONE)
+        if (SingletonMono<GameController>.instance.subMapState == SubMapState.MAP_STATE_NONE)
         {
-            SingletonMono<GameController>.instance.subMapState = MAPSTATE.MAP_STATE_BATLE;
+            SingletonMono<GameController>.instance.subMapState = SubMapState.MAP_STATE_BATLE;
             SingletonMono<GameController>.instance.CheckForHidingAd();
         }
         SingletonMono<MainUIManager>.instance.ShowShow(gameObject);

@@ -25,7 +25,7 @@ public class OverHeatView : MonoBehaviour
 
     private int idGunOH = 0;
     private int coolDownPrice;
-    private UpgradeWeaponRecord upgradeWeaponRecord;
+    private UpgradeItemConfigRecord upgradeWeaponRecord;
     /// <summary>
     /// RGB 255, 128, 0 scaled to the 0–1 range.
     /// </summary>
@@ -65,15 +65,12 @@ public class OverHeatView : MonoBehaviour
             delegate()
         {
             SingletonMono<MessageBox>.instance.Hide();
-            // Money is deducted before the balance check below, so the check sees the balance
-            // after the deduction.
-            SingletonMono<GameController>.instance.AddGameMoney(-
-                                                             coolDownPrice);
-
             if (GameController.instance.userData.inventoryOverHeat.ContainsKey(idGunOH)
                 && GameController.
                     instance.gameMoney >= coolDownPrice)
             {
+                SingletonMono<GameController>.instance.AddGameMoney(-
+                                                             coolDownPrice);
                 // Storing the current time as the end time clears the remaining cooldown.
                 GameController.instance.userData.inventoryOverHeat[idGunOH] =
                     EffectPaths.GetNumberOfSecondsFromMilestone().ToString();
@@ -82,7 +79,7 @@ public class OverHeatView : MonoBehaviour
             }
         },
             okAction,
-            new MessageBoxOptions(
+            new ShopItemInfo(
             false),
             coolDownPrice,
             PriceType.PriceTypeGame, idGunOH);
@@ -90,7 +87,7 @@ public class OverHeatView : MonoBehaviour
 
     void OnEnable()
     {
-        if (Game.instance.configUpgradeItem != null)
+        if (ConfigManager.instance.configUpgradeItem != null)
         {
             ForceRefreshView();
         }
@@ -131,7 +128,7 @@ public class OverHeatView : MonoBehaviour
             int idGunEquiped = itemEquiped.Value;
             int level = GetLevelItem(idGunEquiped);
 
-            UpgradeWeaponRecord upgradeWeaponRecordLocal = Game.instance.configUpgradeItem.GetConfigByIdLevel(
+            UpgradeItemConfigRecord upgradeWeaponRecordLocal = ConfigManager.instance.configUpgradeItem.GetConfigByIdLevel(
                 idGunEquiped,
                 level);
 
@@ -260,7 +257,7 @@ public class OverHeatView : MonoBehaviour
     {
         idGunOH = idGun;
         int level = GetLevelItem(idGunOH);
-        upgradeWeaponRecord = Game.instance.configUpgradeItem.GetConfigByIdLevel(
+        upgradeWeaponRecord = ConfigManager.instance.configUpgradeItem.GetConfigByIdLevel(
             idGunOH,
             level);
 
@@ -283,7 +280,7 @@ public class OverHeatView : MonoBehaviour
         {
             picSprite.spriteName = "Empty";
 
-            ItemRecord itemConfig = Game.instance.configItem.GetConfigByID(idGunOH);
+            GunConfig itemConfig = ConfigManager.instance.configItem.GetConfigByID(idGunOH);
             if (itemConfig != null)
             {
                 picSprite.spriteName = itemConfig.picName;

@@ -5,9 +5,9 @@ public class ParticleTexture : MonoBehaviour {
 	public ParticleSystem particle;
 	
 	/// <summary>
-	/// Replaces texture slot 0 on the particle renderer's material.
+	/// Replaces the main texture of the particle renderer's material.
 	/// </summary>
 	public void Init(Texture2D tex){
-		particle.renderer.material.SetTexture(0,tex);
+		particle.renderer.material.mainTexture = tex;
 	}
 }

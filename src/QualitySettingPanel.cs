@@ -17,7 +17,7 @@ public class QualitySettingPanel : MonoBehaviour
 
 	public UIToggle cbLowPoly;
 
-	private GraphicsQuality nextQuality;
+	private ZombieQuality nextQuality;
 
 	public void Hide()
 	{
@@ -53,7 +53,7 @@ public class QualitySettingPanel : MonoBehaviour
 			// zombieQuality here.
 			if (nextQuality == SingletonMono<GameController>.instance.zombieQuality)
 			{
-				SingletonMono<MainUIManager>.instance.Show<GUIMainUIController>(SingletonMono<MainUIManager>.instance.mainUIController);
+				SingletonMono<MainUIManager>.instance.Show<MainUIController>(SingletonMono<MainUIManager>.instance.mainUIController);
 				SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_ACTION_PHRASE);
 			}
 			else
@@ -69,7 +69,7 @@ public class QualitySettingPanel : MonoBehaviour
 		cbHighPoly.isChecked = true;
 		cbMidPoly.isChecked = false;
 		cbLowPoly.isChecked = false;
-		nextQuality = GraphicsQuality.High;
+		nextQuality = ZombieQuality.High;
 	}
 
 	private void SetQualityLow()
@@ -77,7 +77,7 @@ public class QualitySettingPanel : MonoBehaviour
 		cbHighPoly.isChecked = false;
 		cbMidPoly.isChecked = false;
 		cbLowPoly.isChecked = true;
-		nextQuality = GraphicsQuality.Low;
+		nextQuality = ZombieQuality.Low;
 	}
 
 	private void SetQualityMid()
@@ -85,7 +85,7 @@ public class QualitySettingPanel : MonoBehaviour
 		cbHighPoly.isChecked = false;
 		cbMidPoly.isChecked = true;
 		cbLowPoly.isChecked = false;
-		nextQuality = GraphicsQuality.Mid;
+		nextQuality = ZombieQuality.Mid;
 	}
 
 	public void Show()
@@ -96,15 +96,15 @@ public class QualitySettingPanel : MonoBehaviour
 	{
 		// Seeded first so that pressing OK without picking keeps the current quality.
 		nextQuality = SingletonMono<GameController>.instance.zombieQuality;
-		if (SingletonMono<GameController>.instance.zombieQuality == GraphicsQuality.High)
+		if (SingletonMono<GameController>.instance.zombieQuality == ZombieQuality.High)
 		{
 			SetQualityHigh();
 		}
-		else if (SingletonMono<GameController>.instance.zombieQuality == GraphicsQuality.Mid)
+		else if (SingletonMono<GameController>.instance.zombieQuality == ZombieQuality.Mid)
 		{
 			SetQualityMid();
 		}
-		else if (SingletonMono<GameController>.instance.zombieQuality == GraphicsQuality.Low)
+		else if (SingletonMono<GameController>.instance.zombieQuality == ZombieQuality.Low)
 		{
 			SetQualityLow();
 		}

@@ -129,12 +129,12 @@ public class QuestPanel : SingletonMono<QuestPanel>
 			return;
 		}
 		lbNumCollected.text = SingletonMono<GameController>.instance.currSkull.ToString();
-		lbTotalSkull.text = SingletonMono<GameController>.instance.currSkull.ToString();
 		QuestMissionRecord missionRecord = Singleton<ConfigManager>.instance.configQuestMission.GetMissionRecord(SingletonMono<GameController>.instance.levelQuestMission);
 		if (missionRecord == null)
 		{
 			return;
 		}
+		lbTotalSkull.text = missionRecord.numberOfSkull.ToString();
 		// The old value is read before it is overwritten so the bounce tween can start from the
 		// old/new ratio. Going from 0.25 to 0.5 starts group 101 at x 0.5 and grows it to 1.
 		float sliderValue = progressBarSkull.sliderValue;
@@ -184,9 +184,9 @@ public class QuestPanel : SingletonMono<QuestPanel>
 	{
 		// Clears the sub-map state only when this panel set it, so another screen's state is left
 		// alone.
-		if (SingletonMono<GameController>.instance.subMapState == MapState.MAP_STATE_QUEST)
+		if (SingletonMono<GameController>.instance.subMapState == SubMapState.MAP_STATE_QUEST)
 		{
-			SingletonMono<GameController>.instance.subMapState = MapState.MAP_STATE_NONE;
+			SingletonMono<GameController>.instance.subMapState = SubMapState.MAP_STATE_NONE;
 			SingletonMono<GameController>.instance.CheckForShowingAd();
 		}
 		SingletonMono<MainUIManager>.instance.HideHide(gameObject);
@@ -454,7 +454,7 @@ public class QuestPanel : SingletonMono<QuestPanel>
 			listUnlockItemControl[indexRewardControl].ShowGun(nextNameGunpicGunUnlock);
 			indexRewardControl++;
 		}
-		if (level + 1 == EquipSlot.Default_LevelGetArmor)
+		if (level + 1 == DefaultValues.Default_LevelGetArmor)
 		{
 			listUnlockItemControl[indexRewardControl].ShowpArmor();
 			indexRewardControl++;
@@ -525,11 +525,13 @@ public class QuestPanel : SingletonMono<QuestPanel>
 	/// </summary>
 	public void ShowQuest()
 	{
-		if (SingletonMono<GameController>.instance.subMapState == MapState.MAP_STATE_NONE)
+		if (SingletonMono<GameController>.instance.subMapState == SubMapState.MAP_STATE_NONE)
 		{
-			SingletonMono<GameController>.instance.subMapState = MapState.MAP_STATE_QUEST;
+			SingletonMono<GameController>.instance.subMapState = SubMapState.MAP_STATE_QUEST;
 			SingletonMono<GameController>.instance.CheckForHidingAd();
 		}
+		// OnEnable keeps the panel open only with QuestOpen set.
+		PlayerPrefs.SetInt("QuestOpen", 1);
 		SingletonMono<MainUIManager>.instance.ShowShow(gameObject);
 		gameObject.SetActiveRecursively(true);
 		rankIconControl.InitPos();

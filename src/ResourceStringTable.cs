@@ -28,6 +28,15 @@ public class ResourceStringTable : GConfigDataTable<ResourceStringRecord>
     }
 
     /// <summary>
+    /// The text for an English key, or the key itself when the table has none.
+    /// </summary>
+    public string GetCurLocalizeText(string key)
+    {
+        ResourceStringRecord record = GetConfigByTextE(key);
+        return record == null ? key : record.English;
+    }
+
+    /// <summary>
     /// strKey must be filled in before its index is rebuilt, or lookups by text find nothing.
     /// </summary>
     protected override void OnDataLoaded()

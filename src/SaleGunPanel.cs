@@ -34,8 +34,8 @@ public class SaleGunPanel : MonoBehaviour {
             MeltaNix.GameController.instance.idGunSale = id;
             // The sale id and end time are stored before the config lookup, so an id with no
             // config still starts the countdown without showing the panel.
-            MeltaNix.GameController.instance.userData.timeSaleEnd = EffectPaths.GetNumberOfSecondsFromMilestone() + MeltaNix.EquipSlot.Default_SaleInSeconds;
-            ItemConfigRecord WeaponInfo = MeltaNix.ConfigManager.instance.configItem.GetConfigByID(id);
+            MeltaNix.GameController.instance.userData.timeSaleEnd = EffectPaths.GetNumberOfSecondsFromMilestone() + MeltaNix.DefaultValues.Default_SaleInSeconds;
+            GunConfig WeaponInfo = MeltaNix.ConfigManager.instance.configItem.GetConfigByID(id);
             if (WeaponInfo != null)
             {
                 this.gameObject.SetActiveRecursively(true);

@@ -21,7 +21,10 @@ public class ServerConfig : SingletonMono<ServerConfig>
     public System.Int64 lServerTime;
     public string eventconfig;
     #endregion
-    public string serverLink = "http://event.example:8002/checkConfig";
+    /// <summary>
+    /// The remote config API on the game server (HttpManager's base URL setting).
+    /// </summary>
+    public string serverLink = "checkConfig";
 
     void Awake()
     {

@@ -92,7 +92,7 @@ public class SettingsPanel : MonoBehaviour {
 		// back to the action phase.
 		case "OptionOKBtn":
 			RefreshGameBySetting();
-			SingletonMono<MainUIManager>.instance.Show<UIGameOption>(SingletonMono<MainUIManager>.instance.mainUIController);
+			SingletonMono<MainUIManager>.instance.Show<MainUIController>(SingletonMono<MainUIManager>.instance.mainUIController);
 			gameObject.SetActiveRecursively(false);
 			SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_ACTION_PHRASE);
 			break;

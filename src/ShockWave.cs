@@ -48,7 +48,7 @@ public class ShockWave : MonoBehaviour {
         DestructibleObject carFireExplosion = collider.GetComponent<DestructibleObject>();
         // Reads the parent of the collider, so a collider with no parent transform would throw
         // here.
-        VirusShockZombie zbVirusShock = collider.transform.parent.GetComponent<VirusShockZombie>();
+        Zombie zbVirusShock = collider.transform.parent.GetComponent<Zombie>();
         if (zombie != null)
         {
             zombie.BeHitSkill(BodyPart.None,SkillType.Fire, damage, transform.position, (zombie.transform.position + Vector3.up - transform.position) * 2f,SkillWeaponType.None, true, this);

@@ -14,7 +14,7 @@ public class ShopItemView : SingletonMono<ShopItemView>
     public GameObject obSale;
     public OverHeatView overHeat;
     
-    public ItemRecord itemConfig;
+    public GunConfig itemConfig;
 
     public void OnClick()
     {
@@ -75,7 +75,7 @@ public class ShopItemView : SingletonMono<ShopItemView>
                 goLockIcon.gameObject.SetActiveRecursively(false);
             }
 
-            lbLevelUnlock.text = string.Format(Game.instance.configLocalizeStatic.GetCurLocalizeText("RANK {0}"),
+            lbLevelUnlock.text = string.Format(ConfigManager.instance.configLocalizeStatic.GetCurLocalizeText("RANK {0}"),
                 itemConfig.levelUnlock.ToString());
 
             // The sale badge is reset first, then shown only for guns on sale that the player does
@@ -99,7 +99,7 @@ public class ShopItemView : SingletonMono<ShopItemView>
     /// A null config clears the item and returns without refreshing, so the old visuals stay on
     /// screen.
     /// </summary>
-    public void SetDataView(ItemRecord itemConfig, UIScrollView dragablePanel)
+    public void SetDataView(GunConfig itemConfig, UIScrollView dragablePanel)
     {
         if (itemConfig == null)
         {

@@ -424,10 +424,6 @@ public class ReviveController : UnityEngine.MonoBehaviour
 
 	private void OkClick()
 	{
-		isCheckAutoDie = false;
-		isNeedPauseZB = false;
-		// The flag is set while the player revives and cleared afterwards.
-		isUsingRevive = true;
 		if (MeltaNix.GameController.instance.payMoney >= price)
 		{
 			MeltaNix.GameController.instance.AddPayMoney(-price);
@@ -437,6 +433,10 @@ public class ReviveController : UnityEngine.MonoBehaviour
 			MeltaNix.MainUIManager.instance.ShowNotice(new object[0]);
 			return;
 		}
+		isCheckAutoDie = false;
+		isNeedPauseZB = false;
+		// The flag is set while the player revives and cleared afterwards.
+		isUsingRevive = true;
 		Hide();
 		ResumeAllZombie();
 		MeltaNix.GameController.instance.player.Revive();
@@ -480,7 +480,7 @@ public class ReviveController : UnityEngine.MonoBehaviour
 			isNeedPauseZB = true;
 			PauseAllZombie();
 			gameObject.SetActiveRecursively(true);
-			MeltaNix.DamageTracker.instance.CountPlayerBehit = 0;
+			MeltaNix.BattleManager.instance.CountPlayerBehit = 0;
 			MeltaNix.GameController.instance.isGameAskRevive = true;
 		}
 	}

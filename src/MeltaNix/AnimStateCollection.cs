@@ -10,20 +10,20 @@ namespace MeltaNix
     public class AnimStateCollection
     {
         private int globalSateIdx;
-        public AnimStateOwner owner;
+        public AnimationController owner;
 
         /// <summary>
         /// Creates the loader and loads all states if needed, and loads this index alone if its
         /// entry is still null. The owner must not be null; it starts at the default state with
         /// zero time.
         /// </summary>
-        public AnimStateCollection(GlobalStateType gState, AnimStateOwner _owner)
+        public AnimStateCollection(GlobalState gState, AnimationController _owner)
         {
             this.globalSateIdx = (int) gState;
             this.owner = _owner;
             if (SingletonMono<GameController>.instance.animLoader == null)
             {
-                SingletonMono<GameController>.instance.animLoader = new AnimStateLoader();
+                SingletonMono<GameController>.instance.animLoader = new AnimationLoader();
             }
             if (SingletonMono<GameController>.instance.animLoader.animStates == null)
             {
@@ -41,7 +41,7 @@ namespace MeltaNix
         {
             if (SingletonMono<GameController>.instance.animLoader == null)
             {
-                SingletonMono<GameController>.instance.animLoader = new AnimStateLoader();
+                SingletonMono<GameController>.instance.animLoader = new AnimationLoader();
             }
             if (SingletonMono<GameController>.instance.animLoader.animStates == null)
             {
@@ -98,7 +98,7 @@ namespace MeltaNix
         /// Unlike the constructor, this neither creates the loader nor loads states. The loader
         /// must already hold an entry for gState.
         /// </summary>
-        public void Reset(GlobalStateType gState, AnimStateOwner _owner)
+        public void Reset(GlobalState gState, AnimationController _owner)
         {
             this.globalSateIdx = (int) gState;
             this.owner = _owner;
@@ -123,7 +123,7 @@ namespace MeltaNix
             {
                 if (SingletonMono<GameController>.instance.animLoader == null)
                 {
-                    SingletonMono<GameController>.instance.animLoader = new AnimStateLoader();
+                    SingletonMono<GameController>.instance.animLoader = new AnimationLoader();
                 }
                 if (SingletonMono<GameController>.instance.animLoader.animStates == null)
                 {

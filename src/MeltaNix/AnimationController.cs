@@ -20,7 +20,7 @@ namespace MeltaNix
 
 		public AnimationVariables				animVars;
 
-		public AnimationStates				animStates;
+		public AnimStateCollection				animStates;
 
 		public AnimationTransitions				animTrans;
 
@@ -48,7 +48,7 @@ namespace MeltaNix
 			if (animMap == null)
 				animMap = new AnimationMap(gState, this);
 			if (animStates == null)
-				animStates = new AnimationStates(gState, this);
+				animStates = new AnimStateCollection(gState, this);
 			if (animTrans == null)
 			{
 				animTrans = new AnimationTransitions(gState, this);
@@ -404,7 +404,7 @@ namespace MeltaNix
 				// update delta time
 				curDeltaTime += Time.deltaTime * curAnimSpeed;
 
-				if (curDeltaTime >= curStateTime)
+				if (curDeltaTime >= curStateTime - animTrans.curTransFadeLength)
 				{
 					// set flag for extra play same animation
 					// because some animation need repeat!!!

@@ -63,10 +63,10 @@ namespace MeltaNix
 		/// Spawns a hit particle at the impact point, then takes one health point; once health
 		/// reaches zero the object enters BeDestroy only if it is not already on a destroy path.
 		/// </summary>
-		internal void BeHit(Vector3 pointHit, GunType typeGun)
+		internal void BeHit(Vector3 pointHit, HitType typeGun)
 		{
 			string particle = string.Empty;
-			if (typeGun == GunType.ShotGun)
+			if (typeGun == HitType.ShotGun)
 			{
 				particle = EffectPaths.GetPathEffByID(EffectId.ShotGunHitWall);
 			}
@@ -282,7 +282,7 @@ namespace MeltaNix
 					currentState = eState.Destroy;
 					// Shooting plays the explosion sound; an auto destroy via Destroying skips it,
 					// though both paths spawn the destroy effect.
-					SingletonMono<AudioManager>.instance.PlayAudio2D(EffectPaths.GetPathEffByID(EffectId.Grenades_Explose));
+					SingletonMono<SoundManager>.instance.PlayAudio2D(EffectPaths.GetPathEffByID(EffectId.Grenades_Explose));
 					break;
 
 				case eState.Destroying:
@@ -336,7 +336,7 @@ namespace MeltaNix
 					Vector3 scalA = new Vector3(0.0001f, 0.0001f, 0.0001f);
 					transform.localScale = scalA;
 					currentState = eState.Destroy;
-					SingletonMono<AudioManager>.instance.PlayAudio2D(EffectPaths.GetPathEffByID(EffectId.GetGift));
+					SingletonMono<SoundManager>.instance.PlayAudio2D(EffectPaths.GetPathEffByID(EffectId.GetGift));
 					break;
 
 				case eState.Destroying:

@@ -2,12 +2,15 @@ namespace MeltaNix {
 	using UnityEngine;
 
 	/// <summary>
-	/// Forwards an NGUI press or release on this button to target.
+	/// Forwards an NGUI press or release on this button to target, by default the battle's player.
 	/// </summary>
 	public class FireButtonRelay : MonoBehaviour {
 		public GameObject target;
 
 		private void OnPress(bool pressed) {
+			if (target == null) {
+				target = GameController.instance.player.gameObject;
+			}
 			if (target != null) {
 				// DontRequireReceiver means a target without OnFireBtnPressEvent is ignored
 				// without an error.

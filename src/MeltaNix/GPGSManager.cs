@@ -37,13 +37,14 @@ namespace MeltaNix
         public void LoadFromCloud(GPGSLoadCloudCallback callback)
         {
             Debug.Log("Loading game progress from the cloud.");
-            // Only registers the callback, replacing any earlier one. The result is delivered
+            // Registers the callback, replacing any earlier one. The result is delivered
             // through OnStateLoaded.
             this.loadCloudCallback = null;
             if (callback != null)
             {
                 this.loadCloudCallback += new GPGSLoadCloudCallback(callback);
             }
+            CloudSave.Load(0, this.OnStateLoaded);
         }
 
         public void LoadMetaDataLeaderBoard(string leaderboardID, Action<IScore[]> callback)
@@ -149,6 +150,7 @@ namespace MeltaNix
                     this.saveCloudCallback += new GPGSSaveCloudCallback(callback);
                 }
                 byte[] bytes = Encoding.Default.GetBytes(data);
+                CloudSave.Save(0, bytes, this.OnStateSaved);
             }
         }
 

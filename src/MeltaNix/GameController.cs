@@ -33,15 +33,15 @@ namespace MeltaNix
         public bool isGameEnded;
         [HideInInspector]
         public bool isGameAskRevive;
-        public InputController inputManager;
+        public TouchCameraController inputManager;
         public PlayerController player;
         public ZombieBase boss;
         public PrefabPool explorerPool;
         public PrefabPool meshPool;
         public ZombiePool zombilePool;
-        public GameSceneManager sceneManager;
+        public SceneController sceneManager;
         public CloudSaveClient client;
-        public FacebookEventManager facebookEventManager;
+        public FacebookRewardController facebookEventManager;
         public AchievementManager achievementManager;
         public QuestManager questManager;
         public AnalyticsTracker trackingManager;
@@ -54,11 +54,11 @@ namespace MeltaNix
         [HideInInspector]
         public float[] lastRealTimeFreeSpin;
         [HideInInspector]
-        public PromoPack promoPacks1;
+        public PromoPack promoPacks1 = new PromoPack { goldAmount = 50, cashAmount = 5000, aidKidAmount = 2, grenadeAmount = 2 };
         [HideInInspector]
-        public PromoPack promoPacks2;
+        public PromoPack promoPacks2 = new PromoPack { gunID = 2, goldAmount = 100, cashAmount = 10000, aidKidAmount = 3, grenadeAmount = 3 };
         [HideInInspector]
-        public PromoPack promoPacks3;
+        public PromoPack promoPacks3 = new PromoPack { gunID = 3, goldAmount = 200, cashAmount = 20000, aidKidAmount = 5, grenadeAmount = 5, listBoost = { new BoostItem { type = BoostItemType.DoubleGold, amount = 3 } } };
         public bool isMaxRank;
         [HideInInspector]
         public long playingTimeInMin;
@@ -130,7 +130,7 @@ namespace MeltaNix
         public readonly int receiveGoldInvited = 10;
         public readonly int receivCashInvited = 5000;
         [HideInInspector]
-        public GooglePlayGamesManager gPGSManager = new GooglePlayGamesManager();
+        public GPGSManager gPGSManager = new GPGSManager();
         public DataNetworkTransfer.UserSaveData userData = new DataNetworkTransfer.UserSaveData();
         [HideInInspector]
         public bool[] curBoostItemUsed = new bool[7];
@@ -336,7 +336,7 @@ namespace MeltaNix
                 catch (sexy_falcon_failtodecrypt)
                 {
                     userData.gameMoney = real = 5000;
-                    SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly,
+                    SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly,
                             "Error", EffectPaths.GetString("Fail to retrieve data from your device.\n\nYour cash has been reset to 5000."));
                     SingletonMono<GameController>.instance.trackingManager.StopTracking(AnalyticsTracker.StopTrackingReason.FAIL_TO_DECRYPT_GAMEMONEY);
                 }
@@ -489,7 +489,7 @@ namespace MeltaNix
                 // Winning records the last hit on the main UI. Setting false only clears the flag.
                 if (isWin)
                 {
-                    SingletonMono<UiManager>.instance.mainUIController.mainUIEvent.SetLastHit();
+                    SingletonMono<MainUIManager>.instance.mainUIController.mainUIEvent.SetLastHit();
                 }
             }
         }
@@ -531,9 +531,9 @@ namespace MeltaNix
                 AddArmor();
                 AutoUnlockInventory();
 
-                if (Singleton<GameConfigContainer>.instance.configMoneyHeadShot != null)
+                if (Singleton<ConfigManager>.instance.configMoneyHeadShot != null)
                 {
-                    this.headShotPlusGold = Singleton<GameConfigContainer>.instance.configMoneyHeadShot.GetGoldAtCombo(value);
+                    this.headShotPlusGold = Singleton<ConfigManager>.instance.configMoneyHeadShot.GetGoldAtCombo(value);
                 }
                 // Status change
                 if (LevelChange != null)
@@ -613,7 +613,7 @@ namespace MeltaNix
                 {
                     SingletonMono<GameController>.instance.trackingManager.StopTracking(AnalyticsTracker.StopTrackingReason.FAIL_TO_DECRYPT_PAYMONEY);
                     userData.gameMoney = real = 0;
-                    SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly,
+                    SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly,
                             "Error", EffectPaths.GetString("Fail to retrieve data from your device.\nYour gold has been reset to 0."));
                 }
                 // Gold above 50,000 only stops tracking; the value is still returned.
@@ -712,11 +712,11 @@ namespace MeltaNix
             // armor as soon as its level is applied.
             if (SingletonMono<GameController>.instance.userData.armor.Count == 0 && SingletonMono<GameController>.instance.level >= DefaultValues.Default_LevelGetArmor)
             {
-                if (Singleton<GameConfigContainer>.instance.configPlayerArmor == null)
+                if (Singleton<ConfigManager>.instance.configPlayerArmor == null)
                 {
-                    Singleton<GameConfigContainer>.instance.Init();
+                    Singleton<ConfigManager>.instance.Init();
                 }
-                foreach (ArmorConfigRecord recordArmor in Singleton<GameConfigContainer>.instance.configPlayerArmor.GetAllConfigRecord())
+                foreach (ArmorConfigRecord recordArmor in Singleton<ConfigManager>.instance.configPlayerArmor.GetAllConfigRecord())
                 {
                     if (!userData.armor.ContainsKey(recordArmor.ID))
                     {
@@ -860,8 +860,8 @@ namespace MeltaNix
                         gameMoney += value;
                     else
                     {
-                        if (!SingletonMono<UiManager>.instance.dialogNotEnoughController.isShowing)
-                            SingletonMono<UiManager>.instance.Show<NotEnoughMoneyDialog>(SingletonMono<UiManager>.instance.dialogNotEnoughController, MoneyTypes.eTypeMoney.GameMoney);
+                        if (!SingletonMono<MainUIManager>.instance.dialogNotEnoughController.isShowing)
+                            SingletonMono<MainUIManager>.instance.Show<NotEnoughMoneyDialog>(SingletonMono<MainUIManager>.instance.dialogNotEnoughController, MoneyTypes.eTypeMoney.GameMoney);
                     }
                 }
             }
@@ -944,8 +944,8 @@ namespace MeltaNix
                         payMoney += value;
                     else
                     {
-                        if (!SingletonMono<UiManager>.instance.dialogNotEnoughController.isShowing)
-                            SingletonMono<UiManager>.instance.Show<NotEnoughMoneyDialog>(SingletonMono<UiManager>.instance.dialogNotEnoughController, MoneyTypes.eTypeMoney.PayMoney);
+                        if (!SingletonMono<MainUIManager>.instance.dialogNotEnoughController.isShowing)
+                            SingletonMono<MainUIManager>.instance.Show<NotEnoughMoneyDialog>(SingletonMono<MainUIManager>.instance.dialogNotEnoughController, MoneyTypes.eTypeMoney.PayMoney);
                     }
                 }
             }
@@ -991,11 +991,11 @@ namespace MeltaNix
         /// </summary>
         private void AutoUnlockInventory()
         {
-            if (Singleton<GameConfigContainer>.instance.configItem == null)
+            if (Singleton<ConfigManager>.instance.configItem == null)
             {
-                Singleton<GameConfigContainer>.instance.Init();
+                Singleton<ConfigManager>.instance.Init();
             }
-            foreach (ItemRecord record in Singleton<GameConfigContainer>.instance.configItem.GetAllConfig())
+            foreach (GunConfig record in Singleton<ConfigManager>.instance.configItem.GetAllConfig())
             {
                 if (record.levelUnlock <= this.level)
                 {
@@ -1081,7 +1081,7 @@ namespace MeltaNix
             {
                 curLevelItem = SingletonMono<GameController>.instance.userData.inventory[idItem];
             }
-            RecordUpgradeItemV2 record = Singleton<GameConfigContainer>.instance.configUpgradeItem.GetConfigByIdLevel(idItem, curLevelItem);
+            UpgradeItemConfigRecord record = Singleton<ConfigManager>.instance.configUpgradeItem.GetConfigByIdLevel(idItem, curLevelItem);
 
             if (record != null)
             {
@@ -1092,7 +1092,7 @@ namespace MeltaNix
                     {
                         if (SingletonMono<GameController>.instance.gameMoney < record.ammoPrice)
                         {
-                            SingletonMono<UiManager>.instance.ShowNotice();
+                            SingletonMono<MainUIManager>.instance.ShowNotice();
                             return;
                         }
 
@@ -1102,7 +1102,7 @@ namespace MeltaNix
                     {
                         if (SingletonMono<GameController>.instance.payMoney < record.ammoPrice)
                         {
-                            SingletonMono<UiManager>.instance.ShowNotice();
+                            SingletonMono<MainUIManager>.instance.ShowNotice();
                             return;
                         }
 
@@ -1155,7 +1155,7 @@ namespace MeltaNix
             {
                 curLevelItem = SingletonMono<GameController>.instance.userData.inventory[idItem];
             }
-            RecordUpgradeItemV2 record = Singleton<GameConfigContainer>.instance.configUpgradeItem.GetConfigByIdLevel(idItem, curLevelItem);
+            UpgradeItemConfigRecord record = Singleton<ConfigManager>.instance.configUpgradeItem.GetConfigByIdLevel(idItem, curLevelItem);
 
             if (record == null)
             {
@@ -1377,9 +1377,9 @@ namespace MeltaNix
                 PlayerPrefs.DeleteKey("equipedItems");
             }
 
-            if (PlayerPrefs.HasKey("dicMission"))
+            if (PlayerPrefs.HasKey("dicMissionV2"))
             {
-                PlayerPrefs.DeleteKey("dicMission");
+                PlayerPrefs.DeleteKey("dicMissionV2");
             }
 
             if (PlayerPrefs.HasKey("armor"))
@@ -1407,9 +1407,9 @@ namespace MeltaNix
                 PlayerPrefs.DeleteKey("currAchievementData");
             }
 
-            if (PlayerPrefs.HasKey("currQuestMission"))
+            if (PlayerPrefs.HasKey("unlockinventory"))
             {
-                PlayerPrefs.DeleteKey("currQuestMission");
+                PlayerPrefs.DeleteKey("unlockinventory");
             }
 
             if (PlayerPrefs.HasKey("levelQuestMission"))
@@ -1567,6 +1567,24 @@ namespace MeltaNix
             {
                 PlayerPrefs.DeleteKey("realTimeLockGiftCode");
             }
+            PlayerPrefs.DeleteKey("_tutorialStep");
+            PlayerPrefs.DeleteKey("ammoInventory");
+            PlayerPrefs.DeleteKey("countBattleInit");
+            PlayerPrefs.DeleteKey("curIndexMission");
+            PlayerPrefs.DeleteKey("dataEvent");
+            PlayerPrefs.DeleteKey("dataPreviewZombie");
+            PlayerPrefs.DeleteKey("dayHaveBonusMission");
+            PlayerPrefs.DeleteKey("eventItems");
+            PlayerPrefs.DeleteKey("idGunSale");
+            PlayerPrefs.DeleteKey("inventoryOverHeat");
+            PlayerPrefs.DeleteKey("isAutoBuyAmmo");
+            PlayerPrefs.DeleteKey("isEnableSoundBG");
+            PlayerPrefs.DeleteKey("isEnableSoundEffect");
+            PlayerPrefs.DeleteKey("listBattleWaitInit");
+            PlayerPrefs.DeleteKey("moneyGameRewardLimit");
+            PlayerPrefs.DeleteKey("sensitivity");
+            PlayerPrefs.DeleteKey("showDamageType");
+            PlayerPrefs.DeleteKey("timeSaleEnd");
             // After the keys are deleted, the in-memory data must be reset too. Otherwise the next
             // save would write the old values back.
             InitGameData();
@@ -1591,7 +1609,7 @@ namespace MeltaNix
             // The popup shows only after the tutorial, outside map loading and in states up to the
             // action phase. It then checks again every second for as long as the popup object
             // exists.
-            if ((goPopup != null) && (SingletonMono<GameController>.instance.userData.tutorialStep >= Singleton<GameConfigContainer>.instance.configTutorial.GetEndTuto()))
+            if ((goPopup != null) && (SingletonMono<GameController>.instance.userData.tutorialStep >= Singleton<ConfigManager>.instance.configTutorial.GetEndTuto()))
             {
                 if ((SingletonMono<GameController>.instance.gameCurState != GameState.GAME_STATE_LOADING_MAP) &&
                     ((int)SingletonMono<GameController>.instance.gameCurState <= (int)GameState.GAME_STATE_ACTION_PHRASE))
@@ -1620,7 +1638,7 @@ namespace MeltaNix
         {
             //In tutorial, skip saving.
             bool isSave = true;
-            if (userData.tutorialStep < Singleton<GameConfigContainer>.instance.configTutorial.GetEndTuto() && isShowFirstPlay)
+            if (userData.tutorialStep < Singleton<ConfigManager>.instance.configTutorial.GetEndTuto() && isShowFirstPlay)
             {
                 Debug.LogWarning("Should not save this time : undone tutorial.");
                 isSave = false;
@@ -1631,8 +1649,9 @@ namespace MeltaNix
                 isSave = false;
             }
 
-            int minutes = Mathf.RoundToInt((Time.realtimeSinceStartup - playingTimeInMin) / 60f);
+            int minutes = Mathf.RoundToInt((Time.realtimeSinceStartup - realTimeStartPlayingGame) / 60f);
             playingTimeInMin += minutes;
+            realTimeStartPlayingGame = Time.realtimeSinceStartup;
 
             //Save data to local
             if (isSave)
@@ -1787,11 +1806,11 @@ namespace MeltaNix
             if (userData.armor.ContainsKey(userData.curArmor))
             {
                 int level = userData.armor[userData.curArmor].level;
-                if (Singleton<GameConfigContainer>.instance.configPlayerArmor == null)
+                if (Singleton<ConfigManager>.instance.configPlayerArmor == null)
                 {
-                    Singleton<GameConfigContainer>.instance.Init();
+                    Singleton<ConfigManager>.instance.Init();
                 }
-                ArmorConfigRecord record = Singleton<GameConfigContainer>.instance.configPlayerArmor.GetConfigPlayerRecordByID(userData.curArmor);
+                ArmorConfigRecord record = Singleton<ConfigManager>.instance.configPlayerArmor.GetConfigPlayerRecordByID(userData.curArmor);
 
                 if (record != null)
                 {
@@ -1816,13 +1835,13 @@ namespace MeltaNix
 
             if (!dicBattleConfig.ContainsKey(id))
             {
-                if (Singleton<GameConfigContainer>.instance.configBattle == null)
+                if (Singleton<ConfigManager>.instance.configBattle == null)
                 {
-                    Singleton<GameConfigContainer>.instance.Init();
+                    Singleton<ConfigManager>.instance.Init();
                 }
                 // A missing battle is also cached as null. The lookup returns that null without
                 // asking config again until the cache is reset.
-                dicBattleConfig[id] = Singleton<GameConfigContainer>.instance.configBattle.GetConfigByID(id);
+                dicBattleConfig[id] = Singleton<ConfigManager>.instance.configBattle.GetConfigByID(id);
             }
             if (dicBattleConfig.ContainsKey(id))
             {
@@ -1842,11 +1861,11 @@ namespace MeltaNix
             if (this.userData.armor.ContainsKey(this.userData.curArmor))
             {
                 int level = this.userData.armor[userData.curArmor].level;
-                if (Singleton<GameConfigContainer>.instance.configPlayerArmor == null)
+                if (Singleton<ConfigManager>.instance.configPlayerArmor == null)
                 {
-                    Singleton<GameConfigContainer>.instance.Init();
+                    Singleton<ConfigManager>.instance.Init();
                 }
-                ArmorConfigRecord record = Singleton<GameConfigContainer>.instance.configPlayerArmor.GetConfigPlayerRecordByID(userData.curArmor);
+                ArmorConfigRecord record = Singleton<ConfigManager>.instance.configPlayerArmor.GetConfigPlayerRecordByID(userData.curArmor);
                 if (record != null)
                 {
                     return record.GoldRepair(this.userData.armor[userData.curArmor].durability, level);
@@ -1867,11 +1886,11 @@ namespace MeltaNix
             if (this.userData.armor.ContainsKey(this.userData.curArmor))
             {
                 int level = this.userData.armor[userData.curArmor].level;
-                if (Singleton<GameConfigContainer>.instance.configPlayerArmor == null)
+                if (Singleton<ConfigManager>.instance.configPlayerArmor == null)
                 {
-                    Singleton<GameConfigContainer>.instance.Init();
+                    Singleton<ConfigManager>.instance.Init();
                 }
-                ArmorConfigRecord record = Singleton<GameConfigContainer>.instance.configPlayerArmor.GetConfigPlayerRecordByID(userData.curArmor);
+                ArmorConfigRecord record = Singleton<ConfigManager>.instance.configPlayerArmor.GetConfigPlayerRecordByID(userData.curArmor);
 
                 if (record != null)
                 {
@@ -1899,18 +1918,18 @@ namespace MeltaNix
         /// The get cur equiped gun.
         /// </summary>
         /// <param name="indexEquip"></param>
-        /// <returns> The <see cref="RecordUpgradeItemV2"/>. </returns>
-        public RecordUpgradeItemV2 GetCurEquipedGun(int indexEquip)
+        /// <returns> The <see cref="UpgradeItemConfigRecord"/>. </returns>
+        public UpgradeItemConfigRecord GetCurEquipedGun(int indexEquip)
         {
             if (userData.equipedItems.ContainsKey(indexEquip))
             {
-                ItemRecord itemRecord = Singleton<GameConfigContainer>.instance.configItem.GetConfigByID(userData.equipedItems[indexEquip]);
+                GunConfig itemRecord = Singleton<ConfigManager>.instance.configItem.GetConfigByID(userData.equipedItems[indexEquip]);
                 if (itemRecord != null)
                 {
                     if (userData.inventory.ContainsKey(itemRecord.idItem))
                     {
                         int currLevel = userData.inventory[itemRecord.idItem];
-                        return Singleton<GameConfigContainer>.instance.configUpgradeItem.GetConfigByIdLevel(itemRecord.idItem, currLevel);
+                        return Singleton<ConfigManager>.instance.configUpgradeItem.GetConfigByIdLevel(itemRecord.idItem, currLevel);
                     }
                 }
             }
@@ -1923,9 +1942,9 @@ namespace MeltaNix
             return mission;
         }
 
-        public RecordUpgradeItemV2 GetDefaultGun()
+        public UpgradeItemConfigRecord GetDefaultGun()
         {
-            return Singleton<GameConfigContainer>.instance.configUpgradeItem.GetConfigByIdLevel(1, 1);
+            return Singleton<ConfigManager>.instance.configUpgradeItem.GetConfigByIdLevel(1, 1);
         }
 
         /// <summary>
@@ -1937,7 +1956,7 @@ namespace MeltaNix
         {
             foreach (KeyValuePair<int, BattleIconSlot> missD in userData.dicMission)
             {
-                IconOnMapConfig iconRecord = Singleton<GameConfigContainer>.instance.configIconOnMapUI.GetConfigByID(missD.Value.iconID);
+                IconOnMapConfig iconRecord = Singleton<ConfigManager>.instance.configIconOnMapUI.GetConfigByID(missD.Value.iconID);
                 if (iconRecord != null)
                 {
                     BattleConfig record = SingletonMono<GameController>.instance.GetConfigByID(missD.Value.battleInfoID);
@@ -1950,7 +1969,7 @@ namespace MeltaNix
 
             foreach (KeyValuePair<int, BattleIconSlot> missD in userData.dicMission)
             {
-                IconOnMapConfig iconRecord = Singleton<GameConfigContainer>.instance.configIconOnMapUI.GetConfigByID(missD.Value.iconID);
+                IconOnMapConfig iconRecord = Singleton<ConfigManager>.instance.configIconOnMapUI.GetConfigByID(missD.Value.iconID);
                 if (iconRecord != null)
                 {
                     BattleConfig record = SingletonMono<GameController>.instance.GetConfigByID(missD.Value.battleInfoID);
@@ -1963,7 +1982,7 @@ namespace MeltaNix
 
             foreach (KeyValuePair<int, BattleIconSlot> missD in userData.dicMission)
             {
-                IconOnMapConfig iconRecord = Singleton<GameConfigContainer>.instance.configIconOnMapUI.GetConfigByID(missD.Value.iconID);
+                IconOnMapConfig iconRecord = Singleton<ConfigManager>.instance.configIconOnMapUI.GetConfigByID(missD.Value.iconID);
                 if (iconRecord != null)
                 {
                     BattleConfig record = SingletonMono<GameController>.instance.GetConfigByID(missD.Value.battleInfoID);
@@ -2000,10 +2019,10 @@ namespace MeltaNix
         {
             percentDam = 100;
             OverHeatView.LevelOverHeat result = OverHeatView.LevelOverHeat.Level1;
-            RecordUpgradeItemV2 gunRecord = null;
+            UpgradeItemConfigRecord gunRecord = null;
             int itemLevel = GetLevelItem(gunID);
 
-            gunRecord = Singleton<GameConfigContainer>.instance.configUpgradeItem.GetConfigByIdLevel(gunID, itemLevel);
+            gunRecord = Singleton<ConfigManager>.instance.configUpgradeItem.GetConfigByIdLevel(gunID, itemLevel);
 
             if (gunRecord == null)
             {
@@ -2037,9 +2056,9 @@ namespace MeltaNix
         {
             percentDam = 100;
             OverHeatView.LevelOverHeat result = OverHeatView.LevelOverHeat.Level1;
-            RecordUpgradeItemV2 gunRecord = null;
+            UpgradeItemConfigRecord gunRecord = null;
             int itemLevel = GetLevelItem(gunID);
-            gunRecord = Singleton<GameConfigContainer>.instance.configUpgradeItem.GetConfigByIdLevel(gunID, itemLevel);
+            gunRecord = Singleton<ConfigManager>.instance.configUpgradeItem.GetConfigByIdLevel(gunID, itemLevel);
 
             if (gunRecord != null)
             {
@@ -2129,7 +2148,7 @@ namespace MeltaNix
 
             SkillStats totalSkill = new SkillStats();
 
-            foreach (SkillStats skill in Singleton<GameConfigContainer>.instance.configSkillSpAb.records)
+            foreach (SkillStats skill in Singleton<ConfigManager>.instance.configSkillSpAb.records)
             {
                 // Branch 0 sums every record, including null ones, across all trees. Any other
                 // branch sums only tree-1 records of that branch.
@@ -2170,31 +2189,31 @@ namespace MeltaNix
             Debug.Log("GPlusClick");
             if (this.gPGSManager != null)
             {
-                SingletonMono<DialogManager>.instance.Show(DialogButtons.Blank, "Notice", "Please wait");
+                SingletonMono<MessageBox>.instance.Show(MessageBoxType.Blank, "Notice", "Please wait");
 
                 // The waiting dialog stays open until sign-in returns. On success the Google+
                 // button is hidden.
-                this.gPGSManager.SignIn((GooglePlaySignInResult ret) =>
+                this.gPGSManager.SignIn((GpgsRetCode ret) =>
                 {
-                    if (ret == GooglePlaySignInResult.SUCCESS)
+                    if (ret == GpgsRetCode.SUCCESS)
                     {
-                        SingletonMono<DialogManager>.instance.Show(
-                            DialogButtons.OKBtnOnly, "Notice", "Login google successful.", () =>
+                        SingletonMono<MessageBox>.instance.Show(
+                            MessageBoxType.OKBtnOnly, "Notice", "Login google successful.", () =>
                                 {
                                     if (this.btnPlus != null)
                                     {
                                         this.btnPlus.SetActive(false);
                                     }
 
-                                    SingletonMono<DialogManager>.instance.Hide();
+                                    SingletonMono<MessageBox>.instance.Hide();
                                 });
                     }
                     else
                     {
-                        SingletonMono<DialogManager>.instance.Show(
-                                DialogButtons.OKBtnOnly, "Notice", "Failed to login google.", () =>
+                        SingletonMono<MessageBox>.instance.Show(
+                                MessageBoxType.OKBtnOnly, "Notice", "Failed to login google.", () =>
                                 {
-                                    SingletonMono<DialogManager>.instance.Hide();
+                                    SingletonMono<MessageBox>.instance.Hide();
                                 });
                     }
                 });
@@ -2214,14 +2233,14 @@ namespace MeltaNix
                 int gunID = 0;
                 int bulletCount = 0;
                 int itemLevel = 1;
-                RecordUpgradeItemV2 record = null;
+                UpgradeItemConfigRecord record = null;
                 foreach (KeyValuePair<int, int> d in dicBulletCount)
                 {
                     gunID = d.Key;
                     bulletCount = d.Value;
                     itemLevel = GetLevelItem(gunID);
 
-                    record = Singleton<GameConfigContainer>.instance.configUpgradeItem.GetConfigByIdLevel(gunID, itemLevel);
+                    record = Singleton<ConfigManager>.instance.configUpgradeItem.GetConfigByIdLevel(gunID, itemLevel);
 
                     if (record != null)
                     {
@@ -2289,12 +2308,12 @@ namespace MeltaNix
             }
             inputManager.player = player.gameObject;
 
-            SingletonMono<UiManager>.instance.Show<MainUIController>(SingletonMono<UiManager>.instance.mainUIController);
-            SingletonMono<UiManager>.instance.Show<PlayerHitController>(SingletonMono<UiManager>.instance.playerBehitController);
-            SingletonMono<UiManager>.instance.Show<ShotPopupController>(SingletonMono<UiManager>.instance.shotPopupController);
-            SingletonMono<UiManager>.instance.Show<ComboController>(SingletonMono<UiManager>.instance.comboController);
-            SingletonMono<UiManager>.instance.Show<GiftController>(SingletonMono<UiManager>.instance.giftController);
-            SingletonMono<UiManager>.instance.Show<RadarController>(SingletonMono<UiManager>.instance.radaController);
+            SingletonMono<MainUIManager>.instance.Show<MainUIController>(SingletonMono<MainUIManager>.instance.mainUIController);
+            SingletonMono<MainUIManager>.instance.Show<PlayerHitController>(SingletonMono<MainUIManager>.instance.playerBehitController);
+            SingletonMono<MainUIManager>.instance.Show<ShotPopupController>(SingletonMono<MainUIManager>.instance.shotPopupController);
+            SingletonMono<MainUIManager>.instance.Show<ComboController>(SingletonMono<MainUIManager>.instance.comboController);
+            SingletonMono<MainUIManager>.instance.Show<GiftController>(SingletonMono<MainUIManager>.instance.giftController);
+            SingletonMono<MainUIManager>.instance.Show<RadarController>(SingletonMono<MainUIManager>.instance.radaController);
 
             Debug.Log("GAARPSAI Initbase.transform.localEulerAngles====" + player.transform.localEulerAngles);
         }
@@ -2335,9 +2354,9 @@ namespace MeltaNix
             userData.curLevelBossMission = DefaultValues.Default_LevelBossMission;
             userData.countBattleInit = DefaultValues.Default_CountBattleInit;
             userData.curIndexMission = 0;
-            if (Singleton<GameConfigContainer>.instance.configSkillSpAb == null)
+            if (Singleton<ConfigManager>.instance.configSkillSpAb == null)
             {
-                Singleton<GameConfigContainer>.instance.Init();
+                Singleton<ConfigManager>.instance.Init();
             }
 
             // Armor
@@ -2424,7 +2443,7 @@ namespace MeltaNix
 
             // Default items start owned at the default gun level with default ammo. Items flagged
             // for slot 1 or slot 2 are equipped there.
-            foreach (ItemRecord itemRecord in Singleton<GameConfigContainer>.instance.configItem.GetAllConfigDefault())
+            foreach (GunConfig itemRecord in Singleton<ConfigManager>.instance.configItem.GetAllConfigDefault())
             {
                 // Add data
                 userData.inventory[itemRecord.idItem] = DefaultValues.Default_LevelGun;
@@ -2496,6 +2515,7 @@ namespace MeltaNix
 
         public void InitGameData()
         {
+            userData = new DataNetworkTransfer.UserSaveData();
             InitDataPlayerDefault();
         }
 
@@ -2514,7 +2534,7 @@ namespace MeltaNix
         /// </summary>
         private bool IsBossMission(BattleIconSlot misssionInfo)
         {
-            BattleConfig config = Singleton<GameConfigContainer>.instance.configBattle.GetConfigByID(misssionInfo.battleInfoID);
+            BattleConfig config = Singleton<ConfigManager>.instance.configBattle.GetConfigByID(misssionInfo.battleInfoID);
             if (config != null && (config.type == "B" || config.bossID != 0))
             {
                 return true;
@@ -2739,10 +2759,10 @@ namespace MeltaNix
         public void LoadFromCloud()
         {
             string msg = "Do you want to check and load saved data on cloud ?";
-            SingletonMono<DialogManager>.instance.Show(
-                DialogButtons.Question, "Notice", msg, () =>
+            SingletonMono<MessageBox>.instance.Show(
+                MessageBoxType.Question, "Notice", msg, () =>
                 {
-                    SingletonMono<DialogManager>.instance.Hide();
+                    SingletonMono<MessageBox>.instance.Hide();
                     this.isConfirmedLoadData = true;
                     this.checkingLoadDataState = CheckLoadDataState.CHECKLOADDATA_STATE_LOGIN;
                     this.btnLoad.SetActive(false);
@@ -2752,7 +2772,7 @@ namespace MeltaNix
                 {
                     // Refusing the cloud load is remembered so that it is not asked again.
                     PlayerPrefs.SetInt("isAskedLoadData", 1);
-                    SingletonMono<DialogManager>.instance.Hide();
+                    SingletonMono<MessageBox>.instance.Hide();
                 });
         }
 
@@ -2908,8 +2928,7 @@ namespace MeltaNix
                     userData.equipedItems = LoadDictionaryIntInt("equipedItems");
                 }
 
-                // Missions are read from the "dicMissionV2" key. ClearDataLocal deletes only
-                // "dicMission", so this key survives a clear.
+                // Missions are read from the "dicMissionV2" key.
                 if (PlayerPrefs.HasKey("dicMissionV2"))
                 {
                     userData.dicMission = LoadMission("dicMissionV2");
@@ -3136,7 +3155,7 @@ namespace MeltaNix
                 // The error is logged and a dialog is shown. Quitting only happens after the
                 // player presses OK.
                 Debug.LogError("Loi ne: " + ex.Message.ToString());
-                SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly,
+                SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly,
                             "Error", EffectPaths.GetString("Something wrong when loading your saved file.\nSome data may not be incorrect."), () =>
                             {
                                 this.DoPreApplicationQuit();
@@ -3344,11 +3363,11 @@ namespace MeltaNix
                 }
                 else if (gameCurState == GameState.GAME_STATE_ACTION_PHRASE && isGameStarted && !isGameEnded && !isGameAskRevive)
                 {
-                    if (userData.tutorialStep >= Singleton<GameConfigContainer>.instance.configTutorial.GetEndTuto() || !isShowFirstPlay)
+                    if (userData.tutorialStep >= Singleton<ConfigManager>.instance.configTutorial.GetEndTuto() || !isShowFirstPlay)
                     {
-                        SingletonMono<UiManager>.instance.Hide<MainUIController>(SingletonMono<UiManager>.instance.mainUIController);
-                        SingletonMono<UiManager>.instance.Show<PauseGameDialog>(
-                            SingletonMono<UiManager>.instance.pauseGameUIController);
+                        SingletonMono<MainUIManager>.instance.Hide<MainUIController>(SingletonMono<MainUIManager>.instance.mainUIController);
+                        SingletonMono<MainUIManager>.instance.Show<PauseGameDialog>(
+                            SingletonMono<MainUIManager>.instance.pauseGameUIController);
                         gameNextState = GameState.GAME_STATE_IGM;
                         gameOldState = gameCurState;
                         gameCurState = gameNextState;
@@ -3419,7 +3438,7 @@ namespace MeltaNix
                     if (!isConfirmedLoadData)
                     {
                         string msg = "Save data was canceled.";
-                        SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly,
+                        SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly,
                                 "Notice", msg, () =>
                                 {
                                     if (goSuperMenu != null)
@@ -3430,7 +3449,7 @@ namespace MeltaNix
                                     {
                                         DestroyImmediate(goLangChoose);
                                     }
-                                    SingletonMono<DialogManager>.instance.Hide();
+                                    SingletonMono<MessageBox>.instance.Hide();
                                     isClickPlay = true;
                                     SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_LOADING_MAP);
                                 });
@@ -3438,7 +3457,7 @@ namespace MeltaNix
                     else
                     {
                         string msg = "Load data was canceled.";
-                        SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly,
+                        SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly,
                                 "Notice", msg, () =>
                                 {
                                     if (goSuperMenu != null)
@@ -3449,7 +3468,7 @@ namespace MeltaNix
                                     {
                                         DestroyImmediate(goLangChoose);
                                     }
-                                    SingletonMono<DialogManager>.instance.Hide();
+                                    SingletonMono<MessageBox>.instance.Hide();
                                     isClickPlay = true;
                                     SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_LOADING_MAP);
                                 });
@@ -3629,11 +3648,11 @@ namespace MeltaNix
             if (this.userData.armor.ContainsKey(this.userData.curArmor))
             {
                 int level = this.userData.armor[this.userData.curArmor].level;
-                if (Singleton<GameConfigContainer>.instance.configPlayerArmor == null)
+                if (Singleton<ConfigManager>.instance.configPlayerArmor == null)
                 {
-                    Singleton<GameConfigContainer>.instance.Init();
+                    Singleton<ConfigManager>.instance.Init();
                 }
-                ArmorConfigRecord record = Singleton<GameConfigContainer>.instance.configPlayerArmor.GetConfigPlayerRecordByID(this.userData.curArmor);
+                ArmorConfigRecord record = Singleton<ConfigManager>.instance.configPlayerArmor.GetConfigPlayerRecordByID(this.userData.curArmor);
                 if (record != null)
                 {
                     int gold = record.GoldRepair(this.userData.armor[this.userData.curArmor].durability, level);
@@ -3642,7 +3661,7 @@ namespace MeltaNix
                     // the dialog is open.
                     if (gold > GameController.instance.gameMoney)
                     {
-                        SingletonMono<DialogManager>.instance.Show(DialogButtons.Information,
+                        SingletonMono<MessageBox>.instance.Show(MessageBoxType.Information,
                                 EffectPaths.GetString(3009), EffectPaths.GetString(3012));
                         Debug.Log("Cant RepairCurrentArmor");
                         return;
@@ -3650,20 +3669,20 @@ namespace MeltaNix
 
                     if (this.userData.armor[this.userData.curArmor].durability >= record.GetTotalArmor(level))
                     {
-                        SingletonMono<DialogManager>.instance.Show(DialogButtons.Information,
+                        SingletonMono<MessageBox>.instance.Show(MessageBoxType.Information,
                                 EffectPaths.GetString(3009), EffectPaths.GetString(3011));
                         Debug.Log("Cant RepairCurrentArmor");
                         return;
                     }
 
-                    SingletonMono<DialogManager>.instance.Show(DialogButtons.Question,
+                    SingletonMono<MessageBox>.instance.Show(MessageBoxType.Question,
                             EffectPaths.GetString(3005), EffectPaths.GetString(3013), () =>
                             {
                                 this.RepairCurrentArmorOK();
-                                SingletonMono<DialogManager>.instance.Hide();
+                                SingletonMono<MessageBox>.instance.Hide();
                             }, () =>
                             {
-                                SingletonMono<DialogManager>.instance.Hide();
+                                SingletonMono<MessageBox>.instance.Hide();
                             });
                 }
             }
@@ -3677,11 +3696,11 @@ namespace MeltaNix
             if (this.userData.armor.ContainsKey(this.userData.curArmor))
             {
                 int level = this.userData.armor[this.userData.curArmor].level;
-                if (Singleton<GameConfigContainer>.instance.configPlayerArmor == null)
+                if (Singleton<ConfigManager>.instance.configPlayerArmor == null)
                 {
-                    Singleton<GameConfigContainer>.instance.Init();
+                    Singleton<ConfigManager>.instance.Init();
                 }
-                ArmorConfigRecord record = Singleton<GameConfigContainer>.instance.configPlayerArmor.GetConfigPlayerRecordByID(this.userData.curArmor);
+                ArmorConfigRecord record = Singleton<ConfigManager>.instance.configPlayerArmor.GetConfigPlayerRecordByID(this.userData.curArmor);
                 if (record != null)
                 {
                     try
@@ -3864,7 +3883,7 @@ namespace MeltaNix
         public void SaveGame()
         {
             //In tutorial, skip saving.
-            if (userData.tutorialStep < Singleton<GameConfigContainer>.instance.configTutorial.GetEndTuto() && isShowFirstPlay)
+            if (userData.tutorialStep < Singleton<ConfigManager>.instance.configTutorial.GetEndTuto() && isShowFirstPlay)
             {
                 Debug.LogWarning("Should not save this time : undone tutorial.");
                 return;
@@ -4185,10 +4204,10 @@ namespace MeltaNix
         public void SaveToCloud()
         {
             string msg = "Do you want to save data to cloud ?";
-            SingletonMono<DialogManager>.instance.Show(
-                DialogButtons.Question, "Notice", msg, () =>
+            SingletonMono<MessageBox>.instance.Show(
+                MessageBoxType.Question, "Notice", msg, () =>
                 {
-                    SingletonMono<DialogManager>.instance.Hide();
+                    SingletonMono<MessageBox>.instance.Hide();
                     // Uses the same flow as loading from the cloud, but marked as a save, so the
                     // sync steps in Update upload instead of download.
                     this.isConfirmedLoadData = false;
@@ -4198,7 +4217,7 @@ namespace MeltaNix
                     this.btnSyned.SetActive(false);
                 }, () =>
                 {
-                    SingletonMono<DialogManager>.instance.Hide();
+                    SingletonMono<MessageBox>.instance.Hide();
                 });
         }
 
@@ -4289,13 +4308,13 @@ namespace MeltaNix
         {
             SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_CHECK_REQUIREMENT);
 
-            if (Singleton<GameConfigContainer>.instance.configQuestMission == null)
+            if (Singleton<ConfigManager>.instance.configQuestMission == null)
             {
-                Singleton<GameConfigContainer>.instance.Init();
+                Singleton<ConfigManager>.instance.Init();
             }
 
             // Max rank is reached when no quest record exists for the next level.
-            QuestMissionRecord missionRecord = Singleton<GameConfigContainer>.instance.configQuestMission.GetMissionRecord(SingletonMono<GameController>.instance.levelQuestMission + 1);
+            QuestMissionRecord missionRecord = Singleton<ConfigManager>.instance.configQuestMission.GetMissionRecord(SingletonMono<GameController>.instance.levelQuestMission + 1);
             isMaxRank = false;
             if (missionRecord == null)
             {
@@ -4306,7 +4325,7 @@ namespace MeltaNix
             SingletonMono<GameController>.instance.DownloadConfig(SingletonMono<ServerConfig>.instance.serverLink);
 
             // Players still in the tutorial always start on mission 1.
-            if (SingletonMono<GameController>.instance.userData.tutorialStep < Singleton<GameConfigContainer>.instance.configTutorial.GetEndTuto())
+            if (SingletonMono<GameController>.instance.userData.tutorialStep < Singleton<ConfigManager>.instance.configTutorial.GetEndTuto())
             {
                 SingletonMono<GameController>.instance.CurMis = 1;
             }
@@ -4461,14 +4480,14 @@ namespace MeltaNix
                 {
                     if (this.gameCurState == GameState.GAME_STATE_MAP)
                     {
-                        if (SingletonMono<UiManager>.instance.mapGO.active)
+                        if (SingletonMono<MainUIManager>.instance.mapGO.active)
                         {
                             SochoSdk.Instance.OpenQuitGame();
                         }
                     }
                     else if (this.gameCurState == GameState.GAME_STATE_CHECK_SAVEGAME)
                     {
-                        SingletonMono<DialogManager>.instance.Show(DialogButtons.Question,
+                        SingletonMono<MessageBox>.instance.Show(MessageBoxType.Question,
                                 EffectPaths.GetString(3003),
                                 EffectPaths.GetString(3004),
                                 () =>
@@ -4476,7 +4495,7 @@ namespace MeltaNix
                                     this.DoPreApplicationQuit();
                                 }, () =>
                                 {
-                                    SingletonMono<DialogManager>.instance.Hide();
+                                    SingletonMono<MessageBox>.instance.Hide();
                                 });
                     }
                 }
@@ -4501,8 +4520,8 @@ namespace MeltaNix
 
                     case GameState.GAME_STATE_CHECK_SAVEGAME:
                         this.checkingLoadDataState = CheckLoadDataState.CHECKLOADDATA_STATE_NONE;
-                        SingletonMono<UiManager>.instance.bigMap.Hide();
-                        SingletonMono<UiManager>.instance.lockAllControl.SetActive(false);
+                        SingletonMono<MainUIManager>.instance.bigMap.Hide();
+                        SingletonMono<MainUIManager>.instance.lockAllControl.SetActive(false);
                         this.sceneManager.HideSplash();
                         this.LangClick(null);
                         goOver.transform.position = arrLangOB[(int)langUseByCountry].transform.position;
@@ -4581,7 +4600,7 @@ namespace MeltaNix
                         }
                         else
                         {
-                            MissionPositionConfig position = Singleton<GameConfigContainer>.instance.configPosition.GetConfigByID(curMission.idPosition);
+                            MissionPositionConfig position = Singleton<ConfigManager>.instance.configPosition.GetConfigByID(curMission.idPosition);
                             if (position != null)
                             {
                                 // Config scene IDs 2 to 6 map to battle scenes. Any other ID loads
@@ -4620,6 +4639,10 @@ namespace MeltaNix
                         else if (SingletonMono<CurrentSceneTracker>.instance.sceneID == SceneId.Bridge)
                         {
                             SingletonMono<LoadingManager>.instance.LoadToScene(SceneId.Bridge);
+                        }
+                        else if (SingletonMono<CurrentSceneTracker>.instance.sceneID == SceneId.Prison)
+                        {
+                            SingletonMono<LoadingManager>.instance.LoadToScene(SceneId.Prison);
                         }
                         else if (SingletonMono<CurrentSceneTracker>.instance.sceneID == SceneId.Subway_Station)
                         {
@@ -4680,15 +4703,15 @@ namespace MeltaNix
             {
                 if (this.checkingLoadDataState == CheckLoadDataState.CHECKLOADDATA_STATE_LOGIN)
                 {
-                    SingletonMono<DialogManager>.instance.Show(DialogButtons.Blank, "Notice", "Please wait");
+                    SingletonMono<MessageBox>.instance.Show(MessageBoxType.Blank, "Notice", "Please wait");
 
                     this.checkingLoadDataState = CheckLoadDataState.CHECKLOADDATA_STATE_NONE;
 
                     if (!SingletonMono<GameController>.instance.gPGSManager.isSignedIn())
                     {
-                        SingletonMono<GameController>.instance.gPGSManager.SignIn((GooglePlaySignInResult ret) =>
+                        SingletonMono<GameController>.instance.gPGSManager.SignIn((GpgsRetCode ret) =>
                         {
-                            if (ret == GooglePlaySignInResult.SUCCESS)
+                            if (ret == GpgsRetCode.SUCCESS)
                             {
                                 Debug.Log("Load Cloud: Sign in successful.");
                                 this.checkingLoadDataState = CheckLoadDataState.CHECKLOADDATA_STATE_OPENCOMPAREDATA;
@@ -4708,13 +4731,13 @@ namespace MeltaNix
                 else if (this.checkingLoadDataState == CheckLoadDataState.CHECKLOADDATA_STATE_OPENCOMPAREDATA)
                 {
                     this.checkingLoadDataState = CheckLoadDataState.CHECKLOADDATA_STATE_NONE;
-                    SingletonMono<UiManager>.instance.Show<SyncDataDialog>(
-                        SingletonMono<UiManager>.instance.guiSyncDataController,
+                    SingletonMono<MainUIManager>.instance.Show<SyncDataDialog>(
+                        SingletonMono<MainUIManager>.instance.guiSyncDataController,
                         new object[]
                             {
                                 this.isConfirmedLoadData ? SyncDialogMode.BtnLoadData : SyncDialogMode.BtnSaveData, true
                             });
-                    SingletonMono<DialogManager>.instance.Hide();
+                    SingletonMono<MessageBox>.instance.Hide();
                 }
                 else if (this.checkingLoadDataState == CheckLoadDataState.CHECKLOADDATA_STATE_LOADDATA)
                 {
@@ -4762,7 +4785,7 @@ namespace MeltaNix
                     if (this.isConfirmedLoadData)
                     {
                         PlayerPrefs.SetInt("isAskedLoadData", 1);
-                        SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly,
+                        SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly,
                                 "Notice", "Load data from cloud successful.", () =>
                                 {
                                     if (goSuperMenu != null)
@@ -4773,14 +4796,14 @@ namespace MeltaNix
                                     {
                                         DestroyImmediate(goLangChoose);
                                     }
-                                    SingletonMono<DialogManager>.instance.Hide();
+                                    SingletonMono<MessageBox>.instance.Hide();
                                     isClickPlay = true;
                                     SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_LOADING_MAP);
                                 });
                     }
                     else
                     {
-                        SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly,
+                        SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly,
                                 "Notice", "Save data to cloud successful.", () =>
                                 {
                                     if (goSuperMenu != null)
@@ -4791,7 +4814,7 @@ namespace MeltaNix
                                     {
                                         DestroyImmediate(goLangChoose);
                                     }
-                                    SingletonMono<DialogManager>.instance.Hide();
+                                    SingletonMono<MessageBox>.instance.Hide();
                                     isClickPlay = true;
                                     SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_LOADING_MAP);
                                 });
@@ -4803,7 +4826,7 @@ namespace MeltaNix
                     if (this.isConfirmedLoadData)
                     {
                         string msg = "Failed to load data or there is no data on cloud.";
-                        SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly,
+                        SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly,
                                 "Notice", msg, () =>
                                 {
                                     if (goSuperMenu != null)
@@ -4814,7 +4837,7 @@ namespace MeltaNix
                                     {
                                         DestroyImmediate(goLangChoose);
                                     }
-                                    SingletonMono<DialogManager>.instance.Hide();
+                                    SingletonMono<MessageBox>.instance.Hide();
                                     isClickPlay = true;
                                     SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_LOADING_MAP);
                                 });
@@ -4822,7 +4845,7 @@ namespace MeltaNix
                     else
                     {
                         string msg = "Failed to save data to cloud.";
-                        SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly,
+                        SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly,
                                 "Notice", msg, () =>
                                 {
                                     if (goSuperMenu != null)
@@ -4833,7 +4856,7 @@ namespace MeltaNix
                                     {
                                         DestroyImmediate(goLangChoose);
                                     }
-                                    SingletonMono<DialogManager>.instance.Hide();
+                                    SingletonMono<MessageBox>.instance.Hide();
                                     isClickPlay = true;
                                     SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_LOADING_MAP);
                                 });
@@ -4853,11 +4876,11 @@ namespace MeltaNix
             if (this.userData.armor.ContainsKey(this.userData.curArmor))
             {
                 level = this.userData.armor[this.userData.curArmor].level;
-                if (Singleton<GameConfigContainer>.instance.configPlayerArmor == null)
+                if (Singleton<ConfigManager>.instance.configPlayerArmor == null)
                 {
-                    Singleton<GameConfigContainer>.instance.Init();
+                    Singleton<ConfigManager>.instance.Init();
                 }
-                record = Singleton<GameConfigContainer>.instance.configPlayerArmor.GetConfigPlayerRecordByID(this.userData.curArmor);
+                record = Singleton<ConfigManager>.instance.configPlayerArmor.GetConfigPlayerRecordByID(this.userData.curArmor);
                 if (record == null)
                 {
                     return;
@@ -4869,14 +4892,14 @@ namespace MeltaNix
             }
             if (check)
             {
-                SingletonMono<DialogManager>.instance.Show(DialogButtons.Question,
+                SingletonMono<MessageBox>.instance.Show(MessageBoxType.Question,
                                 EffectPaths.GetString(3005), EffectPaths.GetString(3007), () =>
                                 {
                                     UpgradeCurrentArmorOK();
-                                    SingletonMono<DialogManager>.instance.Hide();
+                                    SingletonMono<MessageBox>.instance.Hide();
                                 }, () =>
                                 {
-                                    SingletonMono<DialogManager>.instance.Hide();
+                                    SingletonMono<MessageBox>.instance.Hide();
                                 });
             }
             else
@@ -4885,12 +4908,12 @@ namespace MeltaNix
                 // enough money".
                 if (record != null && level >= record.GetMaxLevelUpgrade())
                 {
-                    SingletonMono<DialogManager>.instance.Show(DialogButtons.Information,
+                    SingletonMono<MessageBox>.instance.Show(MessageBoxType.Information,
                                 EffectPaths.GetString(3009), EffectPaths.GetString(3010));
                 }
                 else
                 {
-                    SingletonMono<DialogManager>.instance.Show(DialogButtons.Information,
+                    SingletonMono<MessageBox>.instance.Show(MessageBoxType.Information,
                             EffectPaths.GetString(3009), EffectPaths.GetString(3012));
                 }
             }
@@ -4906,11 +4929,11 @@ namespace MeltaNix
 
             if (typePrice != PriceType.Unknown)
             {
-                if (Singleton<GameConfigContainer>.instance.configPlayerArmor == null)
+                if (Singleton<ConfigManager>.instance.configPlayerArmor == null)
                 {
-                    Singleton<GameConfigContainer>.instance.Init();
+                    Singleton<ConfigManager>.instance.Init();
                 }
-                ArmorConfigRecord config = Singleton<GameConfigContainer>.instance.configPlayerArmor.GetConfigPlayerRecordByID(this.userData.curArmor);
+                ArmorConfigRecord config = Singleton<ConfigManager>.instance.configPlayerArmor.GetConfigPlayerRecordByID(this.userData.curArmor);
                 if (config != null)
                 {
                     if (this.userData.armor.ContainsKey(this.userData.curArmor))

@@ -29,7 +29,7 @@ namespace MeltaNix{
 				float delt = Time.realtimeSinceStartup - SingletonMono<GameController>.instance.realTimeLockGiftCode;
 				if(delt > 0 && delt < LOCK_GIFT_CODE_TIME) {
 					int numMinute = Mathf.RoundToInt((LOCK_GIFT_CODE_TIME-delt)/ 60);
-					SingletonMono<MessageBox>.instance.Show ( MessageBoxType.OKBtnOnly, "Notice", string.Format(BulletHitUtil.GetString(5098), numMinute), () => {
+					SingletonMono<MessageBox>.instance.Show ( MessageBoxType.OKBtnOnly, "Notice", string.Format(EffectPaths.GetString(5098), numMinute), () => {
 						SingletonMono<MessageBox>.instance.Hide ();
 					}, null);
 					return;
@@ -55,7 +55,7 @@ namespace MeltaNix{
 			_req ["country"] = "US"; 
 			String _dataJson = _req.ToString ();
 			if(_dataJson == null || _dataJson == String.Empty || SingletonMono<GameController>.instance.CheckUsedGiftCode(inCode.text)){
-				SingletonMono<MessageBox>.instance.Show ( MessageBoxType.OKBtnOnly, "Notice", BulletHitUtil.GetString(5090), () => {
+				SingletonMono<MessageBox>.instance.Show ( MessageBoxType.OKBtnOnly, "Notice", EffectPaths.GetString(5090), () => {
 					SingletonMono<MessageBox>.instance.Hide ();
 				}, null);
 			}else{
@@ -79,7 +79,7 @@ namespace MeltaNix{
 								SingletonMono<GameController>.instance.AddPayMoney(amount);
 								SingletonMono<GameController>.instance.AddUsedGiftCode(inCode.text);
 								SingletonMono<GameController>.instance.SaveGame();
-								SingletonMono<MessageBox>.instance.Show ( MessageBoxType.OKBtnOnly, "Notice", string.Format(BulletHitUtil.GetString(5092), amount), () => {
+								SingletonMono<MessageBox>.instance.Show ( MessageBoxType.OKBtnOnly, "Notice", string.Format(EffectPaths.GetString(5092), amount), () => {
 									SingletonMono<MessageBox>.instance.Hide ();
 								}, null);
 								break;
@@ -87,7 +87,7 @@ namespace MeltaNix{
 								SingletonMono<GameController>.instance.AddGameMoney(amount);
 								SingletonMono<GameController>.instance.AddUsedGiftCode(inCode.text);
 								SingletonMono<GameController>.instance.SaveGame();
-								SingletonMono<MessageBox>.instance.Show ( MessageBoxType.OKBtnOnly, "Notice", string.Format(BulletHitUtil.GetString(5093), amount), () => {
+								SingletonMono<MessageBox>.instance.Show ( MessageBoxType.OKBtnOnly, "Notice", string.Format(EffectPaths.GetString(5093), amount), () => {
 									SingletonMono<MessageBox>.instance.Hide ();
 								}, null);
 								break;
@@ -98,13 +98,13 @@ namespace MeltaNix{
 							{
 								SingletonMono<GameController>.instance.realTimeLockGiftCode = Time.realtimeSinceStartup;
 							}
-							SingletonMono<MessageBox>.instance.Show ( MessageBoxType.OKBtnOnly, "Notice", BulletHitUtil.GetString(5090), () => {
+							SingletonMono<MessageBox>.instance.Show ( MessageBoxType.OKBtnOnly, "Notice", EffectPaths.GetString(5090), () => {
 								SingletonMono<MessageBox>.instance.Hide ();
 							}, null);
 						}
 						
 					}else{
-						SingletonMono<MessageBox>.instance.Show ( MessageBoxType.OKBtnOnly, "Notice", BulletHitUtil.GetString(5091), () => {
+						SingletonMono<MessageBox>.instance.Show ( MessageBoxType.OKBtnOnly, "Notice", EffectPaths.GetString(5091), () => {
 							SingletonMono<MessageBox>.instance.Hide ();
 						}, null);
 					} 

@@ -57,7 +57,7 @@ namespace MeltaNix
 
         /// <summary>
         /// The buttons run their callback but do not hide the box. The callback must call Hide if
-        /// it wants the box closed.
+        /// it wants the box closed; only OK with no callback hides it.
         /// </summary>
         private void OnBtnNo()
         {
@@ -76,6 +76,10 @@ namespace MeltaNix
             {
                 this.YesAction();
             }
+            else
+            {
+                this.Hide();
+            }
         }
 
         private void OnBtnYes()
@@ -86,12 +90,12 @@ namespace MeltaNix
             }
         }
 
-        public void Show(MessageBoxType type, string title, string caption, Action yesAction, Action noAction)
+        public void Show(MessageBoxType type, string title, string caption, Action yesAction = null, Action noAction = null)
         {
-            this.Show(type, title, caption, yesAction, noAction, new ItemDisplayInfo(false));
+            this.Show(type, title, caption, yesAction, noAction, new ShopItemInfo(false));
         }
 
-        public void Show(MessageBoxType type, string title, string caption, Action yesAction, Action noAction, ItemDisplayInfo itemInfoShow)
+        public void Show(MessageBoxType type, string title, string caption, Action yesAction, Action noAction, ShopItemInfo itemInfoShow)
         {
             this.Show(type, title, caption, yesAction, noAction, itemInfoShow, 0, PriceType.Unknown, 0);
         }
@@ -99,7 +103,7 @@ namespace MeltaNix
         /// <summary>
         /// isClickPlay is forced on while the box is set up, then restored to its earlier value.
         /// </summary>
-        public void Show(MessageBoxType type, string title, string caption, Action yesAction, Action noAction, ItemDisplayInfo itemInfoShow, int priceQuestion, PriceType priceTypeQuestion, int idGun)
+        public void Show(MessageBoxType type, string title, string caption, Action yesAction, Action noAction, ShopItemInfo itemInfoShow, int priceQuestion, PriceType priceTypeQuestion, int idGun)
         {
             bool isClickPlay = GameController.instance.isClickPlay;
             GameController.instance.isClickPlay = true;
@@ -141,15 +145,15 @@ namespace MeltaNix
                 this.GroupOK.SetActiveRecursively(false);
                 this.GroupPrice.SetActiveRecursively(true);
                 this.priceLBQuestion.text = priceQuestion.ToString();
-                BulletHitUtil.GetString("The");
-                ItemConfig configByID = ConfigManager.instance.configItem.GetConfigByID(idGun);
+                EffectPaths.GetString("The");
+                GunConfig configByID = ConfigManager.instance.configItem.GetConfigByID(idGun);
                 string nameGun = string.Empty;
                 // An unknown idGun leaves the name empty, so only "The" shows.
                 if (configByID != null)
                 {
-                    nameGun = BulletHitUtil.GetString((int)configByID.idName);
+                    nameGun = EffectPaths.GetString((int)configByID.idName);
                 }
-                string[] textArray2 = new string[] { "[ffffff]", BulletHitUtil.GetString("The"), "  [ffbf3a]", nameGun, "[ffffff]" };
+                string[] textArray2 = new string[] { "[ffffff]", EffectPaths.GetString("The"), "  [ffbf3a]", nameGun, "[ffffff]" };
                 this.lbNameWithThe.text = string.Concat(textArray2);
                 // Turns off the currency icon that does not match the price type.
                 if (priceTypeQuestion == PriceType.PriceTypeGame)

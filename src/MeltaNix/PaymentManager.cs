@@ -15,7 +15,23 @@ public class PaymentManager : SingletonMono<PaymentManager>
         curIAPUserID = SingletonMono<GameController>.instance.userData.udid;
     LoadPayment();
     paymnetStore = AnalyticsTracker.PaymentStore.GOOGLE_PLAY;
-        if (Resources.Load("unibillInventory.json") == null) this.gameObject.SetActive(false);
+        if (Resources.Load("unibillInventory") == null) this.gameObject.SetActive(false);
+        Biller.onPurchased += onPurchased;
+        Biller.onFailed += onFailed;
+        Biller.onCancelled += onCancelled;
+        Biller.onTransactionsRestored += onTransactionsRestored;
+        Biller.onBillerReady += onBillerReady;
+        Biller.Initialise();
+        items = Biller.AllPurchasableItems;
+    }
+
+    void OnDestroy()
+    {
+        Biller.onPurchased -= onPurchased;
+        Biller.onFailed -= onFailed;
+        Biller.onCancelled -= onCancelled;
+        Biller.onTransactionsRestored -= onTransactionsRestored;
+        Biller.onBillerReady -= onBillerReady;
     }
 
     string curIAPPayload = string.Empty;
@@ -39,17 +55,17 @@ public class PaymentManager : SingletonMono<PaymentManager>
         switch (curState)
         {
             case PaymentState.PAYMENT_STATE_INIT:
-                if (paymentData.isNeedServerRetry && paymentData.sectionID != string.Empty && curIAPUserID != string.Empty && paymentData.sectionID != string.Empty)
+                if (paymentData.isNeedServerRetry && paymentData.sectionID != string.Empty && curIAPUserID != string.Empty && paymentData.payload != string.Empty)
                 {
                     curIAPSectionID = paymentData.sectionID;
                     curIAPPayload = paymentData.payload;
                     curState = PaymentState.PAYMENT_STATE_VERIFY_PURCHASE;
-                    SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly, "Notice", "Verify old receipt.");
+                    SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly, "Notice", "Verify old receipt.");
                 }
                 else
                     {
                     curState = PaymentState.PAYMENT_STATE_REQUEST_PAYLOAD;
-                    SingletonMono<DialogManager>.instance.Show(DialogButtons.Blank, "Notice","Please wait");
+                    SingletonMono<MessageBox>.instance.Show(MessageBoxType.Blank, "Notice","Please wait");
                 }
                 break;
             case PaymentState.PAYMENT_STATE_REQUEST_PAYLOAD:
@@ -118,19 +134,24 @@ public class PaymentManager : SingletonMono<PaymentManager>
                 break;            
             case PaymentState.PAYMENT_STATE_PURCHASE:
                 curState = PaymentState.PAYMENT_STATE_PURCHASE_WAITING;
+                Biller.purchase(items[curItemidx], curIAPPayload);
+                break;
+            case PaymentState.PAYMENT_STATE_PURCHASE_WAITING:
+                // The store shows its own purchase screen; the "Please wait" box must not cover it.
+                SingletonMono<MessageBox>.instance.Hide();
                 break;
             case PaymentState.PAYMENT_STATE_PURCHASE_FAILED:
                 curState = PaymentState.PAYMENT_STATE_NONE;
-                SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly, "Notice","Your purchase was failed.", () =>
+                SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly, "Notice","Your purchase was failed.", () =>
                 {
-                    SingletonMono<DialogManager>.instance.Hide();
+                    SingletonMono<MessageBox>.instance.Hide();
                 });                
                 break;
             case PaymentState.PAYMENT_STATE_PURCHASE_CANCEL:
                 curState = PaymentState.PAYMENT_STATE_NONE;
-                SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly, "Notice", "Your purchase was canceled.", () =>
+                SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly, "Notice", "Your purchase was canceled.", () =>
                 {
-                    SingletonMono<DialogManager>.instance.Hide();
+                    SingletonMono<MessageBox>.instance.Hide();
                 });
                 break;
             case PaymentState.PAYMENT_STATE_PURCHASE_SUCCESS:
@@ -144,7 +165,7 @@ public class PaymentManager : SingletonMono<PaymentManager>
                         if (node["json"] == null || node["json"].ToString() == string.Empty) curState = PaymentState.PAYMENT_STATE_PURCHASE_FAILED;
                         else
                         {
-                            if (JsonParser.Parse((string)node["json"])["developerPayload"] == null || node["developerPayload"].ToString() == string.Empty)
+                            if (JsonParser.Parse((string)node["json"])["developerPayload"] == null || JsonParser.Parse((string)node["json"])["developerPayload"].ToString() == string.Empty)
                             {
                                 curState = PaymentState.PAYMENT_STATE_NONE;
                                 ApplyPurchaseItem(purchasedItem);
@@ -180,7 +201,8 @@ public class PaymentManager : SingletonMono<PaymentManager>
                         if (purchasedItem != null && purchasedItem.receipt != null && purchasedItem.receipt != string.Empty)
                         {
                             node = JsonParser.Parse(purchasedItem.receipt);
-                            if (node["developerPayload"] == null || node["developerPayload"].ToString() == string.Empty || node["signature"] == null || node["signature"].ToString() == string.Empty || node["json"] == null || node["json"].ToString() == string.Empty)
+                            JsonNode payload = JsonParser.Parse((string)node["json"])["developerPayload"];
+                            if (payload == null || payload.ToString() == string.Empty || node["signature"] == null || node["signature"].ToString() == string.Empty || node["json"] == null || node["json"].ToString() == string.Empty)
                                 curState = PaymentState.PAYMENT_STATE_VERIFY_PURCHASE_FAILED;
                             else
                             {
@@ -188,7 +210,7 @@ public class PaymentManager : SingletonMono<PaymentManager>
                                 JsonObject bodytr = new JsonObject();
                                 bodytr["userID"] = curIAPUserID;
                                 bodytr["sessionID"] = curIAPSectionID;
-                                bodytr["payloadID"] = node["developerPayload"];
+                                bodytr["payloadID"] = payload;
                                 bodytr["signature"] = node["signature"];
                                 JsonNode receiptjs = JsonParser.Parse((string)node["json"]);
                                 bodytr["receipt"] = receiptjs;
@@ -250,9 +272,9 @@ public class PaymentManager : SingletonMono<PaymentManager>
                         paymentData.payload = string.Empty;
                         paymentData.isNeedServerRetry = false;
                         SavePayment();
-                        SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly, "Notice","Verify purchase was failed.", () =>
+                        SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly, "Notice","Verify purchase was failed.", () =>
                         {
-                            SingletonMono<DialogManager>.instance.Hide();
+                            SingletonMono<MessageBox>.instance.Hide();
                         });                        
                     }
                 }
@@ -269,9 +291,9 @@ public class PaymentManager : SingletonMono<PaymentManager>
                         paymentData.payload = curIAPPayload;
                         paymentData.isNeedServerRetry = true;
                         SavePayment();
-                        SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly, "Notice","Verify purchase was failed.", () =>
+                        SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly, "Notice","Verify purchase was failed.", () =>
                         {
-                            SingletonMono<DialogManager>.instance.Hide();
+                            SingletonMono<MessageBox>.instance.Hide();
                         });
                         
                     }
@@ -290,9 +312,9 @@ public class PaymentManager : SingletonMono<PaymentManager>
                         paymentData.payload = curIAPPayload;
                         paymentData.isNeedServerRetry = true;
                         SavePayment();
-                        SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly, "Notice","Verify purchase was time out.", () =>
+                        SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly, "Notice","Verify purchase was time out.", () =>
                         {
-                            SingletonMono<DialogManager>.instance.Hide();
+                            SingletonMono<MessageBox>.instance.Hide();
                         });
                         
                     }
@@ -664,9 +686,9 @@ public class PaymentManager : SingletonMono<PaymentManager>
             default:
                 break;
         }
-        SingletonMono<DialogManager>.instance.Show(DialogButtons.OKBtnOnly, "Notice", "Thank you! Your purchase was successful.", () =>
+        SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly, "Notice", "Thank you! Your purchase was successful.", () =>
         {
-            SingletonMono<DialogManager>.instance.Hide();
+            SingletonMono<MessageBox>.instance.Hide();
         });
         SingletonMono<GameController>.instance.trackingManager.EndIAPSession(AnalyticsTracker.PurchaseResult.SUCCEEDED, item, itemCur, paymnetStore);
     }

@@ -7,7 +7,7 @@ namespace MeltaNix
     /// Settings screen controller; it builds the GUI from a Resources prefab and forwards Show to
     /// the PlayerSettingGui component on it.
     /// </summary>
-    public class PlayerSettingController : GuiBaseController
+    public class PlayerSettingController : UiPanel
     {
         private PlayerSettingGui guiEvent;
 

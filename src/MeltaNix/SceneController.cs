@@ -5,6 +5,7 @@ namespace MeltaNix
     public class SceneController : MonoBehaviour
     {
         public UnityEngine.GameObject uiLoading;
+        public UnityEngine.GameObject splash;
 
         public SceneId GetCurrentScene()
         {
@@ -15,6 +16,7 @@ namespace MeltaNix
 
         public void HideSplash()
         {
+            this.splash.SetActive(false);
         }
 
         public void LoadScene(SceneId scene)
@@ -24,8 +26,8 @@ namespace MeltaNix
 
         public void LoadSceneWithLoading(SceneId scene)
         {
-            // Goes through SceneLoadManager instead of loading the level directly.
-            SingletonMono<SceneLoadManager>.instance.LoadToScene(scene);
+            // Goes through LoadingManager instead of loading the level directly.
+            SingletonMono<LoadingManager>.instance.LoadToScene(scene);
         }
 
         private void Start()

@@ -47,7 +47,7 @@ namespace MeltaNix
                     if ((componet != current) && current.IsInitialized())
                     {
                         zombiePosition = current.transform.position;
-                        if (MathHelper.Approx(position, zombiePosition, areaOfEffect) && !current.isDead())
+                        if (FendaRel.VectorExtensions.Approx(position, zombiePosition, areaOfEffect) && !current.isDead())
                         {
                             this.zombiesAffected.Add(new ZombieHitInfo(Vector3.Distance(position, zombiePosition), current));
                         }
@@ -122,11 +122,11 @@ namespace MeltaNix
             // How many of the nearest zombies get the full effect. High gives 3, Medium 1,
             // anything else 0; the rest get the reduced flag.
             int fullEffectCount;
-            if (PerformanceSettings.instance.performanceLevel == PerformanceSettings.PerformanceLevel.High)
+            if (DevicePerformance.instance.performanceLevel == DevicePerformance.PerformanceLevel.High)
             {
                 fullEffectCount = 3;
             }
-            else if (PerformanceSettings.instance.performanceLevel == PerformanceSettings.PerformanceLevel.Medium)
+            else if (DevicePerformance.instance.performanceLevel == DevicePerformance.PerformanceLevel.Medium)
             {
                 fullEffectCount = 1;
             }

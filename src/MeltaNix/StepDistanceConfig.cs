@@ -4,7 +4,7 @@ using FendaRel;
 
 namespace MeltaNix
 {
-    public class StepDistanceConfig : GConfigDataTable<StepDistanceRecord>
+    public class StepDistanceConfig : GConfigDataTable<ZombieSpawnRecord>
     {
         public StepDistanceConfig()
             : base("ConfigStepDistance")
@@ -16,18 +16,18 @@ namespace MeltaNix
         /// </summary>
         public float GetSpeed(int zombieType, AnimationKind animType, SpeedKind speedType)
         {
-            StepDistanceRecord tmpDistance = GetStepDistancebyTypes(zombieType, animType, speedType);
+            ZombieSpawnRecord tmpDistance = GetStepDistancebyTypes(zombieType, animType, speedType);
 
             return tmpDistance.distance/tmpDistance.time;
         }
 
-        public StepDistanceRecord GetStepDistance(int id)
+        public ZombieSpawnRecord GetStepDistance(int id)
         {
-            StepDistanceRecord data = FindRecordByIndex("id", id);
+            ZombieSpawnRecord data = FindRecordByIndex("id", id);
             return data;
         }
 
-        public StepDistanceRecord GetStepDistancebyTypes(int zombieType, AnimationKind animType, SpeedKind speedType)
+        public ZombieSpawnRecord GetStepDistancebyTypes(int zombieType, AnimationKind animType, SpeedKind speedType)
         {
             // The id packs the three keys as zombieType hundreds, animType tens, speedType units;
             // this only stays unique while animType and speedType are below 10. Example: 3, 2, 1

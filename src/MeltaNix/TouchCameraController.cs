@@ -21,7 +21,7 @@ namespace MeltaNix {
 		/// Runs only during the action phase after the scene has finished loading.
 		/// </summary>
 		private void LateUpdate() {
-			if (GameController.instance.gameCurState == GameState.GAME_STATE_ACTION_PHRASE && SceneLoadManager.instance.IsFinished()) {
+			if (GameController.instance.gameCurState == GameState.GAME_STATE_ACTION_PHRASE && LoadingManager.instance.IsFinished()) {
 				if (Input.touchCount > 0) {
 					for (int i = 0; i < Input.touchCount; i++) {
 						Touch touch = Input.GetTouch(i);

@@ -56,9 +56,13 @@ namespace MeltaNix
             // (level - max) times. With max 10, level 13 and loop price 500, the price becomes the
             // top price plus 1500.
             int maxLevelByIdConfig = this.GetMaxLevelByIdConfig(idItem);
+            if (maxLevelByIdConfig == 0)
+            {
+                return null;
+            }
             UpgradeItemConfigRecord config = this.GetConfigByIdLevel(idItem, maxLevelByIdConfig).Clone();
             config.level = level;
-            UpgradeLoopConfig loopConfig = Singleton<ConfigManager>.instance.configUpgradeWeaponLoopInfi.GetConfigByID((byte)idItem);
+            WeaponLoopUpgradeConfig loopConfig = Singleton<ConfigManager>.instance.configUpgradeWeaponLoopInfi.GetConfigByID((byte)idItem);
             if ((config == null) || (loopConfig == null))
             {
                 return null;

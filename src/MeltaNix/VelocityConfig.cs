@@ -36,9 +36,9 @@ namespace MeltaNix
             RATE_NORMAL_FAST = ConfigManager.instance.configVelocity.GetValue(7);
             RATE_NORMAL_NORMAL = ConfigManager.instance.configVelocity.GetValue(8);
             RATE_NORMAL_SLOW = ConfigManager.instance.configVelocity.GetValue(9);
-            RATE_DIFFICULT_FAST = ConfigManager.instance.configVelocity.GetValue(7);
-            RATE_DIFFICULT_NORMAL = ConfigManager.instance.configVelocity.GetValue(8);
-            RATE_DIFFICULT_SLOW = ConfigManager.instance.configVelocity.GetValue(9);
+            RATE_DIFFICULT_FAST = ConfigManager.instance.configVelocity.GetValue(10);
+            RATE_DIFFICULT_NORMAL = ConfigManager.instance.configVelocity.GetValue(11);
+            RATE_DIFFICULT_SLOW = ConfigManager.instance.configVelocity.GetValue(12);
         }
     }
 }

@@ -52,12 +52,12 @@ namespace MeltaNix
 		public ZombieSbApEffControl zombieSbApEffControl;
 		public bool isDeadByIceExplosion;
 		protected int numOfDeadPart;
-		public ZombieConfig zombieConfig;
+		public ZombieRecord zombieConfig;
 		[HideInInspector] public Ragdoll myRagdoll;
 		protected RagdollEffect myRagdollEff;
 		public GameObject[] skinnedMesh;
 		private List<BodyPart> _beHitPart;
-		[HideInInspector] public ZombieAnimManager animManager;
+		[HideInInspector] public AnimationController animManager;
 		public bool isAnimPause;
 		private int _curTotalHP;
 		private Vector3 _dir;
@@ -99,7 +99,7 @@ namespace MeltaNix
 		public event Action OnZombieDie;
 		public event Action OnZombieInit;
 
-		public void Appear(ApType apType)
+		public void Appear(AppearType apType)
 		{
 			if (stateManager != null)
 			{
@@ -228,7 +228,7 @@ namespace MeltaNix
 						break;
 					case BodyPart.BodyUpper:
 					case BodyPart.BodyBelow:
-						ZombieStats.headShotContinuously = 0;
+						BulletShotRegistry.headShotContinuously = 0;
 						if (curBodyHP > 0)
 						{
 							curBodyHP -= damage;
@@ -253,7 +253,7 @@ namespace MeltaNix
 						break;
 					case BodyPart.LeftArmUpper:
 					case BodyPart.LeftArmBelow:
-						ZombieStats.headShotContinuously = 0;
+						BulletShotRegistry.headShotContinuously = 0;
 						if (curLArmHP > 0)
 						{
 							curLArmHP -= damage;
@@ -282,7 +282,7 @@ namespace MeltaNix
 						break;
 					case BodyPart.RightArmUpper:
 					case BodyPart.RightArmBelow:
-						ZombieStats.headShotContinuously = 0;
+						BulletShotRegistry.headShotContinuously = 0;
 						if (curRArmHP > 0)
 						{
 							curRArmHP -= damage;
@@ -308,7 +308,7 @@ namespace MeltaNix
 						break;
 					case BodyPart.LeftLegUpper:
 					case BodyPart.LeftLegBelow:
-						ZombieStats.headShotContinuously = 0;
+						BulletShotRegistry.headShotContinuously = 0;
 						if (curLLegHP > 0)
 						{
 							curLLegHP -= damage;
@@ -334,7 +334,7 @@ namespace MeltaNix
 						break;
 					case BodyPart.RightLegUpper:
 					case BodyPart.RightLegBelow:
-						ZombieStats.headShotContinuously = 0;
+						BulletShotRegistry.headShotContinuously = 0;
 						if (curRLegHP > 0)
 						{
 							curRLegHP -= damage;
@@ -359,7 +359,7 @@ namespace MeltaNix
 						}
 						break;
 					case BodyPart.Shield:
-						ZombieStats.headShotContinuously = 0;
+						BulletShotRegistry.headShotContinuously = 0;
 						if (zombieEquipment != null && zombieEquipment.ShieldEquip != null)
 						{
 							zombieEquipment.ShieldEquip.BeHit(damage);
@@ -461,7 +461,7 @@ namespace MeltaNix
 					// A frozen zombie dies at once instead of waiting for BeHitDelay. The last
 					// entry of _beHitPart must exist here, so a Shield or Hat hit is only safe
 					// when an earlier body hit is already queued.
-					Dead(_beHitPart[_beHitPart.Count - 1], SkillType.None, DeathStrength.Normal);
+					Dead(_beHitPart[_beHitPart.Count - 1], SkillType.None, HitStrength.Normal);
 				}
 			}
 		}
@@ -538,7 +538,7 @@ namespace MeltaNix
 
 					// This uses the most recent body part hit as the cause of death. An empty
 					// list, for example when only shields or hats were hit, would throw here.
-					Dead(beHitPart[beHitPart.Count - 1], SkillType.None, DeathStrength.Normal);
+					Dead(beHitPart[beHitPart.Count - 1], SkillType.None, HitStrength.Normal);
 					beHitPart.Clear();
 				}
 			}
@@ -723,11 +723,11 @@ namespace MeltaNix
 					var rd = Random.Range(1, 11);
 					// A random single bit from 2 to 1024 stands in for the body part that killed
 					// the zombie. Value 1 is never chosen, so this path never picks bit 1.
-					Dead((BodyPart) (1 << rd), SkillType.None, DeathStrength.Normal, _Skill_Type);
+					Dead((BodyPart) (1 << rd), SkillType.None, HitStrength.Normal, _Skill_Type);
 				}
 				else
 				{
-					Dead(BodyPart.None, skill, DeathStrength.Normal, _Skill_Type);
+					Dead(BodyPart.None, skill, HitStrength.Normal, _Skill_Type);
 				}
 
 				var gift = Singleton<ConfigManager>.instance.configGiftReward.GetRadomZombieGiftReward(zombieConfig.giftPercent);
@@ -832,7 +832,7 @@ namespace MeltaNix
 					{
 					
 						distance = Vector3.Distance(fromPoint, pointHit);
-						BulletHitUtil.AddBulletHit(new BulletHit()
+						EffectPaths.AddBulletHit(new BulletHit()
 						{
 							hitObject = fastCollider.transform,
 							hitPosition = pointHit,
@@ -881,7 +881,7 @@ namespace MeltaNix
 				if (zombieEquipment != null && zombieEquipment.hasHat)
 				{
 					HatCollider headEquipmentObj = zombieEquipment.HatEquip.GetComponent<HatCollider>();
-					BulletHitUtil.AddBulletHit(new BulletHit()
+					EffectPaths.AddBulletHit(new BulletHit()
 					{
 						hitObject = headEquipmentObj.rigidCollider.transform,
 						hitPosition = pointHit,
@@ -890,7 +890,7 @@ namespace MeltaNix
 					localPenetrate++;
 				}
 				
-				BulletHitUtil.AddBulletHit(new BulletHit()
+				EffectPaths.AddBulletHit(new BulletHit()
 				{
 					hitObject = headCollider.transform,
 					hitPosition = pointHit,
@@ -902,7 +902,7 @@ namespace MeltaNix
 			return result;
 		}
 
-		public virtual void Dead(BodyPart part, SkillType skill, DeathStrength strength)
+		public virtual void Dead(BodyPart part, SkillType skill, HitStrength strength)
 		{
 			// Gifts and combos are granted here only once per death. Skill deaths go through
 			// BeHitSkill, which grants these itself and calls the four-argument overload directly.
@@ -923,7 +923,7 @@ namespace MeltaNix
 			}
 		}
 
-		public void Dead(BodyPart part, SkillType skill, DeathStrength strength, SkillWeaponType skillType)
+		public void Dead(BodyPart part, SkillType skill, HitStrength strength, SkillWeaponType skillType)
 		{
 			if (!isDeadAlready)
 			{
@@ -969,7 +969,7 @@ namespace MeltaNix
 					SingletonMono<BattleManager>.instance.deadByShotBody -= 1;
 				}
 
-				ZombieStats.zombieKilled += 1;
+				BulletShotRegistry.zombieKilled += 1;
 				SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillZombies);
 				SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillingZombie_Type,
 					(int) zombieConfig.zombieType);
@@ -1007,7 +1007,7 @@ namespace MeltaNix
 				}
 
 				SingletonMono<GameController>.instance.achievementManager.Counter(AchievementType.KillZombie);
-				var achievement = AchievementQuery.GetCurrAchievementByType(AchievementType.KillZBSeriesZBType);
+				var achievement = AchievementManager.GetCurrAchievementByType(AchievementType.KillZBSeriesZBType);
 				if (achievement != null)
 				{
 					if (achievement.IdObject == zombieConfig.zombieType)
@@ -1108,7 +1108,7 @@ namespace MeltaNix
 
 		public virtual void DropBodyParts(BodyPart part, Vector3 dir)
 		{
-			var gun = SingletonMono<GameController>.instance.GetCurEquipedGun(EquipSlot.Default_SlotEqui1);
+			var gun = SingletonMono<GameController>.instance.GetCurEquipedGun(DefaultValues.Default_SlotEqui1);
 			float dametaken = gun.dame_taken;
 			Vector3 position = SingletonMono<GameController>.instance.player.transform.position;
 			Vector3 zombiePosition = transform.position;
@@ -1230,7 +1230,7 @@ namespace MeltaNix
 				var smesh = transform.FindChild(meshName);
 				if (smesh != null && Singleton<ZombieMeshConfig>.instance.SupportLOD(ZOMBIE_TYPE, i))
 				{
-					var tritMng = smesh.GetComponent<ZombieMeshLod>();
+					var tritMng = smesh.GetComponent<MeshPartGenerator>();
 					if (tritMng != null)
 					{
 						return tritMng.GenerateMissingMesh(index);
@@ -1378,14 +1378,14 @@ namespace MeltaNix
 				{
 					if (Singleton<ZombieMeshConfig>.instance.SupportLOD(ZOMBIE_TYPE, i))
 					{
-						var tritMng = smesh.GetComponent<ZombieMeshLod>();
+						var tritMng = smesh.GetComponent<MeshPartGenerator>();
 						if (tritMng != null)
 						{
 							tritMng.GenerateMeshes();
 						}
 						else
 						{
-							if (PerformanceSettings.instance.performanceLevel == PerformanceLevel.low)
+							if (DevicePerformance.instance.performanceLevel == DevicePerformance.PerformanceLevel.Low)
 							{
 								smesh.GetComponent<SkinnedMeshRenderer>().material.shader = Shader.Find("Mobile/Diffuse");
 							}
@@ -1744,7 +1744,7 @@ namespace MeltaNix
 					myRagdollEff = null;
 				}
 
-				Dead(BodyPart.None, skill, DeathStrength.Normal);
+				Dead(BodyPart.None, skill, HitStrength.Normal);
 			}
 		}
 
@@ -1914,11 +1914,11 @@ namespace MeltaNix
 				var posCenterTarget =
 					SingletonMono<MainUIManager>.instance.mainUIController.mainUIEvent.targetPanel.Center.transform.position;
 				SingletonMono<GameController>.instance.achievementManager.Counter(AchievementType.Headshot);
-				ZombieStats.headShotContinuously++;
-				if (ZombieStats.headShotContinuously >= 2)
+				BulletShotRegistry.headShotContinuously++;
+				if (BulletShotRegistry.headShotContinuously >= 2)
 				{
 					SingletonMono<GameController>.instance.achievementManager.CheckProperty(AchievementType.HeadshotContinuously,
-						ZombieStats.headShotContinuously);
+						BulletShotRegistry.headShotContinuously);
 				}
 
 				SingletonMono<GameController>.instance.questManager.Counter(QuestType.Headshot);
@@ -1941,7 +1941,7 @@ namespace MeltaNix
 
 				}
 
-				ZombieStats.headShots++;
+				BulletShotRegistry.headShots++;
 			}
 
 			if (curHeadHP > 0)

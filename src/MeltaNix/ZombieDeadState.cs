@@ -120,7 +120,7 @@ namespace MeltaNix
         /// Runs on animator state transitions. Each branch matches exact state names, so renaming a
         /// state in the controller silently skips its branch.
         /// </summary>
-        public override void OnStateChanged(AnimStateInfo previous, AnimStateInfo current)
+        public override void OnStateChanged(AnimatorState previous, AnimatorState current)
         {
             this.currentAnimationInfo = current;
             if (current.IsName("Toad.Idle"))

@@ -1,0 +1,7 @@
+namespace MeltaNix
+{
+    public enum ActionStatus
+    {
+        Ready
+    }
+}

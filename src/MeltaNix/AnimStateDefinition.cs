@@ -1,0 +1,9 @@
+namespace MeltaNix
+{
+    /// <summary>
+    /// Base of AnimStateBase.
+    /// </summary>
+    public class AnimStateDefinition
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace MeltaNix
+{
+    /// <summary>
+    /// Base of the typed transition conditions.
+    /// </summary>
+    public class AnimationCondition
+    {
+    }
+}

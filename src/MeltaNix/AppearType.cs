@@ -1,0 +1,12 @@
+namespace MeltaNix
+{
+    public enum AppearType
+    {
+        None,
+        ClimbUp,
+        CreepOut,
+        FallDown,
+        JumpLeft,
+        JumpRight
+    }
+}

@@ -1,0 +1,8 @@
+namespace MeltaNix {
+	/// <summary>
+	/// Bone layout of a ragdoll.
+	/// </summary>
+	public enum BoneType {
+		HumanBone
+	}
+}

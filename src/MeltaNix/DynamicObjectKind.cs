@@ -1,0 +1,9 @@
+namespace MeltaNix {
+	/// <summary>
+	/// Kinds of destructible scene objects.
+	/// </summary>
+	public enum DynamicObjectKind {
+		Barrel,
+		Car
+	}
+}

@@ -1,0 +1,18 @@
+namespace MeltaNix
+{
+	using UnityEngine;
+
+	/// <summary>
+	/// The battle scene's fly routes, its child MovementRoutes.
+	/// </summary>
+	public class EPISSQK : SingletonMono<EPISSQK>
+	{
+		public void Init()
+		{
+			foreach (MovementRoute route in GetComponentsInChildren<MovementRoute>())
+			{
+				route.CalculateSegments();
+			}
+		}
+	}
+}

@@ -1,0 +1,162 @@
+namespace MeltaNix {
+	using System.Collections.Generic;
+	using UnityEngine;
+
+	/// <summary>
+	/// The player's gun (on the player, the target of the fire button). While the button is held
+	/// it shoots every fireInterval seconds along the camera's view: a bullet from the clip, a hit
+	/// test against the zombies in action, damage to the nearest part hit, and a bullet trail.
+	/// </summary>
+	public class GunController : MonoBehaviour {
+		private const float Range = 100f;
+		private const float CritChance = 0.1f;
+
+		public GunSetting gunConfig = new GunSetting();
+		public float fireInterval = 0.2f;
+		/// <summary>
+		/// The bullet trail prefab (with BulletTrail).
+		/// </summary>
+		public GameObject trailPrefab;
+		[HideInInspector]
+		public int gunID;
+		[HideInInspector]
+		public bool isEndBattle;
+		/// <summary>
+		/// Set when the ammo may have changed outside the battle view (the pause menu); an empty
+		/// clip is then reloaded.
+		/// </summary>
+		[HideInInspector]
+		public bool isChangeBulletNum;
+		private UpgradeItemConfigRecord weapon;
+		private int damagePercent;
+		private int bulletInClip;
+		private bool isFiring;
+		private float nextShotTime;
+		private List<GameObject> freeTrails = new List<GameObject>();
+
+		/// <summary>
+		/// Takes the gun equipped in slot 1, its overheat damage and a first clip.
+		/// </summary>
+		public void Init() {
+			GameController gc = GameController.instance;
+			weapon = gc.GetCurEquipedGun(DefaultValues.Default_SlotEqui1);
+			gunID = weapon.idItem;
+			gc.GetOverHeatLevel(gunID, out damagePercent);
+			bulletInClip = gc.ReloadAmmo(0, weapon.clipSize, gunID);
+			isEndBattle = false;
+			isFiring = false;
+		}
+
+		public int GetDamage(out bool crit) {
+			crit = Random.Range(0f, 1f) < CritChance;
+			int damage = weapon.damage * damagePercent / 100;
+			return crit ? damage * 2 : damage;
+		}
+
+		/// <summary>
+		/// Puts the bullets left in the clip back into the reserve.
+		/// </summary>
+		public void ReAddBullet() {
+			GameController.instance.AddBulletGun(gunID, bulletInClip);
+			bulletInClip = 0;
+		}
+
+		public void Despawn(GameObject trail) {
+			trail.SetActive(false);
+			freeTrails.Add(trail);
+		}
+
+		private void OnFireBtnPressEvent(bool pressed) {
+			isFiring = pressed;
+		}
+
+		private void Update() {
+			if (isChangeBulletNum) {
+				isChangeBulletNum = false;
+				if (bulletInClip == 0) {
+					Reload();
+				}
+			}
+			if (!isFiring || isEndBattle || GameController.instance.isGameAskRevive || Time.time < nextShotTime) {
+				return;
+			}
+			nextShotTime = Time.time + fireInterval;
+			if (bulletInClip == 0) {
+				Reload();
+				if (bulletInClip == 0) {
+					return;
+				}
+			}
+			Shoot();
+		}
+
+		/// <summary>
+		/// Refills the clip from the reserve; the kills since the last reload count for the
+		/// no-reload series.
+		/// </summary>
+		private void Reload() {
+			bulletInClip = GameController.instance.ReloadAmmo(bulletInClip, weapon.clipSize, gunID);
+			BattleManager battle = BattleManager.instance;
+			if (battle.CountZBDeadAtOneReload != 0) {
+				GameController.instance.achievementManager.CheckProperty(AchievementType.KillZBSeriesNoReload, battle.CountZBDeadAtOneReload);
+				battle.CountZBDeadAtOneReload = 0;
+			}
+		}
+
+		private void Shoot() {
+			bulletInClip--;
+			BattleManager battle = BattleManager.instance;
+			battle.numberOfShootedAmmo++;
+			int shots;
+			BulletShotRegistry.dicBulShtCo.TryGetValue(gunID, out shots);
+			BulletShotRegistry.dicBulShtCo[gunID] = shots + 1;
+			PlayerController player = GameController.instance.player;
+			player.lastAct = PlayerAction.FireGun;
+			Transform cam = player.mainCamera.transform;
+			Vector3 from = cam.position;
+			Vector3 to = from + cam.forward * Range;
+			// Nearest zombies first: the first part hit uses up the bullet.
+			List<ZombieBase> zombies = new List<ZombieBase>(GameController.instance.zombilePool.activeZombies);
+			zombies.Sort((a, b) => Vector3.Distance(from, a.transform.position).CompareTo(Vector3.Distance(from, b.transform.position)));
+			List<BulletHit> hits = new List<BulletHit>();
+			int penetrate = 0;
+			foreach (ZombieBase zombie in zombies) {
+				zombie.IsBulletHit(from, to, 0f, ref hits, 1, false, ref penetrate);
+			}
+			HeadPart part = null;
+			if (hits.Count > 0) {
+				part = hits[0].hitObject.GetComponent<HeadPart>();
+				to = hits[0].hitPosition;
+				bool crit;
+				int damage = GetDamage(out crit);
+				part.zombieRoot.GetComponent<ZombieBase>().BeHit(damage, part.part, to, to - from, crit);
+				MainUIManager.instance.ShowDamage(damage, crit, to);
+				battle.numberOfShootedAmmoOnZombie++;
+			}
+			GameObject trail = SpawnTrail();
+			trail.transform.position = from;
+			trail.GetComponent<BulletTrail>().Init(this, part, to);
+		}
+
+		private GameObject SpawnTrail() {
+			if (freeTrails.Count == 0) {
+				return Instantiate(trailPrefab) as GameObject;
+			}
+			GameObject trail = freeTrails[freeTrails.Count - 1];
+			freeTrails.RemoveAt(freeTrails.Count - 1);
+			trail.SetActive(true);
+			return trail;
+		}
+
+		/// <summary>
+		/// What the gun does to a dying zombie: a shotgun (gunType 2) throws it as a ragdoll with
+		/// ragdollForce when within ragdollDistance.
+		/// </summary>
+		[System.Serializable]
+		public class GunSetting {
+			public int gunType;
+			public float ragdollDistance;
+			public float ragdollForce;
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace MeltaNix {
+	/// <summary>
+	/// Detail of a zombie mesh.
+	/// </summary>
+	public enum MeshDetailLevel {
+		Full
+	}
+}

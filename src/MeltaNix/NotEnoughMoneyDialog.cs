@@ -1,0 +1,25 @@
+namespace MeltaNix
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// Tells which currency is short. Args: { MoneyTypes.eTypeMoney }. Its child "BtnClose"
+    /// closes it.
+    /// </summary>
+    public class NotEnoughMoneyDialog : UiPanel
+    {
+        public override GameObject Init()
+        {
+            base.Init();
+            PanelButton.Bind(guiObject, "BtnClose", () => Hide());
+            return guiObject;
+        }
+
+        public override void Show(params object[] params2)
+        {
+            bool gold = (MoneyTypes.eTypeMoney)params2[0] == MoneyTypes.eTypeMoney.PayMoney;
+            guiObject.GetComponentInChildren<UILabel>().text = gold ? "Not enough gold" : "Not enough cash";
+            base.Show(params2);
+        }
+    }
+}

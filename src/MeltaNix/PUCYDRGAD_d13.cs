@@ -1,0 +1,18 @@
+namespace MeltaNix
+{
+	using UnityEngine;
+
+	/// <summary>
+	/// The battle scene's holes: Init closes (hides) every hole, its children, for a new battle.
+	/// </summary>
+	public class PUCYDRGAD_d13 : SingletonMono<PUCYDRGAD_d13>
+	{
+		public void Init()
+		{
+			foreach (Transform hole in transform)
+			{
+				hole.gameObject.SetActive(false);
+			}
+		}
+	}
+}

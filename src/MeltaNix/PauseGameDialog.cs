@@ -1,0 +1,25 @@
+namespace MeltaNix
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// The in-battle pause menu; its prefab root carries the GameMenuPanel.
+    /// </summary>
+    public class PauseGameDialog : UiPanel
+    {
+        private GameMenuPanel gameMenu;
+
+        public override GameObject Init()
+        {
+            base.Init();
+            gameMenu = guiObject.GetComponent<GameMenuPanel>();
+            return guiObject;
+        }
+
+        public override void Show(params object[] params2)
+        {
+            base.Show(params2);
+            gameMenu.Show();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace MeltaNix
+{
+	public enum ProgressStatus
+	{
+		Pending,
+		Running,
+		Finished
+	}
+}

@@ -1,0 +1,9 @@
+namespace MeltaNix
+{
+    /// <summary>
+    /// The battle radar; it is only shown and hidden.
+    /// </summary>
+    public class RadarController : UiPanel
+    {
+    }
+}

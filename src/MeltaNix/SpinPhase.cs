@@ -1,0 +1,10 @@
+namespace MeltaNix
+{
+    /// <summary>
+    /// The phase of the spin wheel.
+    /// </summary>
+    public enum SpinPhase
+    {
+        None
+    }
+}

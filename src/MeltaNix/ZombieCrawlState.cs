@@ -1,0 +1,10 @@
+namespace MeltaNix {
+	/// <summary>
+	/// A zombie crawling on the ground (animator layer Crawl).
+	/// </summary>
+	public class ZombieCrawlState : StateManagerBase {
+		public ZombieCrawlState() {
+			currentStateManager = StateManagerType.Crawl;
+		}
+	}
+}

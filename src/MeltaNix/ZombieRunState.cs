@@ -1,0 +1,7 @@
+namespace MeltaNix {
+	/// <summary>
+	/// A running zombie (animator layer Normal).
+	/// </summary>
+	public class ZombieRunState : StateManagerBase {
+	}
+}

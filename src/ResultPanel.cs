@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// The battle result screen; its prefab root carries the BulletShotRegistry that fills it.
+/// </summary>
+public class ResultPanel : UiPanel
+{
+    private BulletShotRegistry result;
+
+    public override GameObject Init()
+    {
+        base.Init();
+        result = guiObject.GetComponent<BulletShotRegistry>();
+        return guiObject;
+    }
+
+    public override void Show(params object[] params2)
+    {
+        base.Show(params2);
+        result.ShowMe();
+    }
+}
