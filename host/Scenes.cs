@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using MeltaNix;
 using UnityEngine;
@@ -162,6 +163,11 @@ public static class Scenes
 		MainUIManager ui = Child<MainUIManager>(root);
 		Fill(ui, null, true);
 		ui.damageLabel.gameObject.SetActive(false);
+		ShopItemView cell = Child<ShopItemView>(ui.bigMap.controlShop.gameObject, "ShopItem");
+		cell.gameObject.AddComponent<UIDragScrollView>();
+		Fill(cell, null, true);
+		cell.gameObject.SetActive(false);
+		ui.bigMap.controlShop.itemTemplate = cell;
 		TouchPopup preview = Child<TouchPopup>(root);
 		Fill(preview);
 		ui.uiZombie3DController.guiObject = preview.gameObject;
@@ -171,7 +177,7 @@ public static class Scenes
 		mission.goEquiped_lable.AddComponent<UILabel>();
 
 		foreach (Type t in new[] { typeof(SoundManager), typeof(TutorialManager), typeof(SpawnPoolManager), typeof(CountryCodeDetector),
-			typeof(ServerConfig), typeof(GlobalCoroutineHost), typeof(EffectManager), typeof(HpBarManager), typeof(MissionSelector), typeof(NpcDialogController) })
+			typeof(ServerConfig), typeof(GlobalCoroutineHost), typeof(EffectManager), typeof(HpBarManager), typeof(MissionSelector), typeof(NpcDialogController), typeof(HttpManager) })
 			Fill((Component)Child(root, t.Name, t));
 		QuestPanel quests = Child<QuestPanel>(ui.gameObject);
 		AchievementPanel achievements = Child<AchievementPanel>(ui.gameObject);
@@ -191,7 +197,7 @@ public static class Scenes
 		Wire(gc, "trackingManager", "sceneManager", "client", "facebookEventManager", "sr_GuiFreeGoldFB", "inputManager", "questManager", "achievementManager");
 		Child<UILabel>(gc.goSuperMenu, "lbPlay").text = "Play";
 		gc.lbAcceptBtn.transform.parent = gc.lbLang.transform.parent = gc.btnPlus.transform.parent = gc.goSuperMenu.transform;
-		gc.arrLangOB = Many(gc.goLangChoose, Enum.GetNames(typeof(LanguageCountry)));
+		gc.arrLangOB = Many(gc.goLangChoose, new[] { "Close" }.Concat(Enum.GetNames(typeof(LanguageCountry))).ToArray());
 		gc.goLangChoose.SetActive(false);
 		gc.goPopup.SetActive(false);
 		gc.lbNotify.transform.parent = gc.tweenAlpha.transform;
@@ -235,8 +241,9 @@ public static class Scenes
 		player.gun = player.gameObject.AddComponent<GunController>();
 		Fill(player);
 		Fill(player.gun);
-		player.gun.trailPrefab.AddComponent<BulletTrail>();
-		player.gun.trailPrefab.SetActive(false);
+		BulletTrail trail = player.gun.trailPrefab.AddComponent<BulletTrail>();
+		trail.speed = 50f;
+		Fill(trail);
 		player.mainCamera.transform.localPosition = new Vector3(0, 1.6f, 0);
 		return player.gameObject;
 	}
@@ -309,8 +316,13 @@ public static class Scenes
 		if (panelScripts.TryGetValue(panel, out script))
 			Fill((Component)go.AddComponent(script), null, true);
 		Child<UILabel>(go, "label");
+		foreach (string button in new[] { "BtnOK", "BtnClose", "BtnLoadData", "BtnSaveData", "BtnSkip" })
+			Child(go, button, typeof(GameObject));
 		if (panel == typeof(MainUIController))
 			Child<FireButtonRelay>(go, "FireButton");
+		if (panel == typeof(OptionsPanel))
+			foreach (UIButton button in go.GetComponentsInChildren<UIButton>(true))
+				Child<UILabel>(button.gameObject, "label");
 		if (panel == typeof(ShotPopupController))
 		{
 			GameObject[] popups = go.GetComponent<ShotPopupPool>().popups = Many(go, Enum.GetNames(typeof(ShotEffectType)));

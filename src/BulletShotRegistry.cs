@@ -436,6 +436,7 @@ public class BulletShotRegistry : MonoBehaviour
 				{
 					SingletonMono<GameController>.instance.CurMis++;
 				}
+				SingletonMono<GameController>.instance.RemoveMission(SingletonMono<GameController>.instance.curMissionSelect);
 				StartCoroutine(ShowBtnQuit(3.5f));
 				SingletonMono<GameController>.instance.questManager.Counter(QuestType.WinBattle);
 				GameController singletonMono = SingletonMono<GameController>.instance;

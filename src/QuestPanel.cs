@@ -159,6 +159,9 @@ public class QuestPanel : SingletonMono<QuestPanel>
 	/// </summary>
 	private void guiSkipQuest_OnClosed(object idQuest)
 	{
+		// The list was not loaded while the dialog was up, and a skip may have raised the rank.
+		_LoadItem();
+		RefreshInfo(SingletonMono<GameController>.instance.level);
 		QuestItem[] componentsInChildren = gridContainer.GetComponentsInChildren<QuestItem>();
 		foreach (QuestItem questItem in componentsInChildren)
 		{

@@ -82,7 +82,7 @@ namespace MeltaNix
         public int countLoseToAd;
         public int idGunRecommand;
         public AnimationLoader animLoader;
-        public bool isLoadData;
+        public bool isLoadData = true;
         public bool isShowFirstPlay;
         public bool isUseCheat;
         public GameObject paymentObj;
@@ -3384,10 +3384,9 @@ namespace MeltaNix
                 {
                     ResumeGame();
                 }
+                // The like check answers a player who is not logged in too, so it runs either way.
                 if (SingletonMono<GameController>.instance.sr_GuiFreeGoldFB.isChecking)
-                    if (facebookEventManager.facebookManager.IsLoggedIn())
-                    {
-                    }
+                    facebookEventManager.CheckLikedPageExc();
             }
         }
 
@@ -4306,7 +4305,8 @@ namespace MeltaNix
 
         private void Start()
         {
-            SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_CHECK_REQUIREMENT);
+            if (gameNextState != GameState.GAME_STATE_FASTLOGIN)
+                SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_CHECK_REQUIREMENT);
 
             if (Singleton<ConfigManager>.instance.configQuestMission == null)
             {
@@ -4582,6 +4582,7 @@ namespace MeltaNix
 
                     case GameState.GAME_STATE_MAP:
                         SingletonMono<GameController>.instance.subMapState = SubMapState.MAP_STATE_NONE;
+                        SingletonMono<MainUIManager>.instance.bigMap.gameObject.SetActive(true);
                         SingletonMono<SpawnPoolManager>.instance.DespawnAll();
                         if (this.paymentObj != null && !this.paymentObj.activeSelf)
                         {

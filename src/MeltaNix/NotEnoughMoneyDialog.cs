@@ -17,9 +17,9 @@ namespace MeltaNix
 
         public override void Show(params object[] params2)
         {
+            base.Show(params2);
             bool gold = (MoneyTypes.eTypeMoney)params2[0] == MoneyTypes.eTypeMoney.PayMoney;
             guiObject.GetComponentInChildren<UILabel>().text = gold ? "Not enough gold" : "Not enough cash";
-            base.Show(params2);
         }
     }
 }

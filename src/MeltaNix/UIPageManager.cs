@@ -15,6 +15,7 @@ namespace MeltaNix
             {
                 if (page != null)
                 {
+                    page.SendMessage("Hide", null, SendMessageOptions.DontRequireReceiver);
                     page.SetActive(false);
                 }
             }

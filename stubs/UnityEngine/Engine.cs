@@ -147,6 +147,36 @@ namespace UnityEngine
 			return g;
 		}
 
+		/// <summary>As the engine's Instantiate does: fields of the copies that point into the original tree point at the copies.</summary>
+		internal static GameObject Remap(GameObject src, GameObject clone)
+		{
+			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+			Pair(src, clone, map);
+			object to;
+			foreach (object k in map.Values.ToArray())
+				for (Type t = k.GetType(); k is Component && !(k is Transform) && t != typeof(Component); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						object v = f.GetValue(k);
+						Array a = v as Array;
+						if (v != null && map.TryGetValue(v, out to)) f.SetValue(k, to);
+						else if (a != null && a.Rank == 1 && a.Cast<object>().Any(e => e != null && map.ContainsKey(e)))
+						{
+							Array b = (Array)a.Clone();
+							for (int i = 0; i < b.Length; i++) if (b.GetValue(i) != null && map.TryGetValue(b.GetValue(i), out to)) b.SetValue(to, i);
+							f.SetValue(k, b);
+						}
+					}
+			return clone;
+		}
+
+		static void Pair(GameObject a, GameObject b, Dictionary<object, object> map)
+		{
+			map[a] = b;
+			for (int i = 0; i < a.components.Count; i++) map[a.components[i]] = b.components[i];
+			for (int i = 0; i < a.transform.children.Count; i++) Pair(a.transform.children[i].gameObject, b.transform.children[i].gameObject, map);
+		}
+
 		static void Flush()
 		{
 			while (pending.Count > 0)

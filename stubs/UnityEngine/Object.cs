@@ -30,7 +30,7 @@ namespace UnityEngine
 		{
 			GameObject go = original is Component ? ((Component)original).gameObject : original as GameObject;
 			if ((object)go == null) return original.Copy();
-			GameObject clone = go.builder != null ? Engine.Build(go.builder, false, true) : Engine.Build(() => Engine.CloneTree(go, null), false, false);
+			GameObject clone = go.builder != null ? Engine.Build(go.builder, false, true) : Engine.Build(() => Engine.Remap(go, Engine.CloneTree(go, null)), false, false);
 			clone.name = go.name + "(Clone)";
 			return original is Component ? clone.GetComponent(original.GetType()) : (Object)clone;
 		}

@@ -110,6 +110,6 @@ namespace UnityEngine
 				+ Escape(p.Value is float ? ((float)p.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
 		}
 
-		internal static void Clear() { data = new Dictionary<string, object>(); }
+		internal static void Clear() { data = null; }
 	}
 }

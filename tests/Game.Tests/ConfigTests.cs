@@ -54,7 +54,8 @@ public class ConfigTests : GameTest
 	[Fact]
 	public void LoadingTipsShowEachTipOnceBeforeRandomPicks()
 	{
-		LoadingTipConfig tips = Config().configLoadingTip;
+		LoadingTipConfig tips = null;
+		FendaRel.ConfigLoader.LoadDataConfig(ref tips, "Config/ConfigLoadingTip");
 		var seen = Enumerable.Range(0, tips.records.Count).Select(i => tips.GetRecord().ID).ToList();
 		Assert.Equal(tips.records.Select(r => r.ID), seen);
 		Assert.NotNull(tips.GetRecord());

@@ -1,0 +1,209 @@
+using System.Collections.Generic;
+using System.Linq;
+using MeltaNix;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J08-J14: money, ammo, boosts, inventory, gun sale, armor and overheat.</summary>
+public class EconomyTests : GameTest
+{
+	static void Yes() { GameObject.Find("MessageBox").SendMessage("OnBtnYes"); }
+
+	static string Caption() { return MessageBox.instance.txtCaption.text; }
+
+	/// <summary>The overheat view of the gun's cell in the shop, opened on that gun.</summary>
+	static OverHeatView ShopHeat(int gun)
+	{
+		ShopController shop = MainUIManager.instance.bigMap.controlShop;
+		shop.ShowShop(gun);
+		return shop.GetComponentsInChildren<ShopItemView>().First(v => v.itemConfig.idItem == gun).overHeat;
+	}
+
+	static void NoErrors() { Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error:")); }
+
+	[Fact]
+	public void CurrenciesChangeAndAChargePastTheBalanceShowsTheNotEnoughDialog()
+	{
+		GameController g = BootToMap();
+		int changes = 0;
+		g.GamemoneyChange += () => changes++;
+		NotEnoughMoneyDialog dialog = MainUIManager.instance.dialogNotEnoughController;
+		g.AddGameMoney(250);
+		g.AddPayMoney(5);
+		Assert.Equal((5250, 15, 1), (g.gameMoney, g.payMoney, changes));
+		g.AddGameMoney(-6000);
+		Assert.Equal((5250, true, "Not enough cash"), (g.gameMoney, dialog.isShowing, dialog.guiObject.GetComponentInChildren<UILabel>().text));
+		dialog.guiObject.transform.Find("BtnClose").SendMessage("OnClick");
+		Assert.False(dialog.isShowing);
+		g.AddPayMoney(-16);
+		Assert.Equal((15, "Not enough gold"), (g.payMoney, dialog.guiObject.GetComponentInChildren<UILabel>().text));
+	}
+
+	[Fact]
+	public void BoughtClipIsChargedInCashAndLoadedIntoTheGunInBattle()
+	{
+		GameController g = BootToMap();
+		Assert.True(g.CheckCanBuySomeBullet(1));
+		g.BuySomeBullet(1);
+		Assert.Equal((4990, 72), (g.gameMoney, g.GetCurBulletGun(1)));
+		Scenes.StartMission(1);
+		Engine.Frames(150);
+		Assert.Equal(60, g.GetCurBulletGun(1));
+		GameObject.Find("TouchPopup").SendMessage("OnTouch");
+		GameObject.Find("FireButton").SendMessage("OnPress", true);
+		Engine.Frames(100);
+		Assert.Equal(48, g.GetCurBulletGun(1));
+		NoErrors();
+	}
+
+	[Fact]
+	public void AmmoIsRefusedWhenTheCashIsShort()
+	{
+		GameController g = BootToMap();
+		g.gameMoney = 9;
+		Assert.False(g.CheckCanBuySomeBullet(1));
+		g.BuySomeBullet(1);
+		Assert.Equal((9, 60, "Not enough money"), (g.gameMoney, g.GetCurBulletGun(1), g.lbNotify.text));
+		Assert.False(g.CheckCanBuySomeBullet(99));
+	}
+
+	[Fact]
+	public void BoostItemsCountUpAndATakePastTheCountIsRefused()
+	{
+		GameController g = BootToMap();
+		g.AddBoostItems(14, 2);
+		Assert.True(g.CheckHaveBoostItems(BoostItemType.DoubleGold));
+		Assert.True(g.SubBoostItems(BoostItemType.DoubleGold, 1));
+		Assert.False(g.SubBoostItems(BoostItemType.DoubleGold, 2));
+		Assert.Equal(1, g.userData.inventoryBoostItem[(int)BoostItemType.DoubleGold]);
+		Assert.False(g.CheckHaveBoostItems(BoostItemType.DoubleXP));
+		g.AddBoostItems(BoostItemType.NeverReload, 1);
+		g.AddBoostItems(11, 1);
+		Assert.True(g.SubBoostItems(BoostItemType.NeverReload, 1));
+		Assert.Equal(1, g.userData.inventoryBoostItem[(int)BoostItemType.NeverReload]);
+	}
+
+	[Fact]
+	public void RankRiseUnlocksItsGunAndGrantsArmorAndEquippedGunsSwap()
+	{
+		GameController g = BootToMap();
+		Assert.False(g.userData.unlockinventory.ContainsKey(2));
+		Assert.Empty(g.userData.armor);
+		g.levelQuestMission++;
+		Assert.Equal(2, g.userData.unlockinventory[2]);
+		Assert.Contains(2, GunSaleManager.listIDGun);
+		Assert.False(g.userData.unlockinventory.ContainsKey(3));
+		Assert.Equal((1, 1, 100), (g.userData.curArmor, g.userData.armor[1].level, g.userData.armor[1].durability));
+		ShopController shop = MainUIManager.instance.bigMap.controlShop;
+		g.AddPayMoney(200);
+		shop.ShowShop(1);
+		shop.ctrInfoItemShop.UpgradeThisItem();
+		Assert.Equal((2, 10), (g.userData.inventory[1], g.payMoney));
+		shop.SendMessage("EquipItem", 2);
+		MissionInfoPanel mission = MainUIManager.instance.mapGO.GetComponentsInChildren<MissionInfoPanel>(true)[0];
+		mission.gameObject.SetActive(true);
+		mission.SendMessage("ShowMissionInfo", 1);
+		mission.SendMessage("OnBuyClick");
+		Assert.Equal((2, 1), (g.userData.equipedItems[1], g.userData.equipedItems[2]));
+		GameObject.Find("GameController").SendMessage("SwitchItemsEquiped");
+		Assert.Equal((1, 2), (g.userData.equipedItems[1], g.userData.equipedItems[2]));
+		NoErrors();
+	}
+
+	[Fact]
+	public void TimedGunSaleShowsItsPricesAndEndsAtItsTime()
+	{
+		GameController g = BootToMap();
+		SaleGunPanel sale = MainUIManager.instance.GetComponentsInChildren<SaleGunPanel>(true)[0];
+		sale.ShowSale(3);
+		sale.ShowSale(4);
+		Engine.Frame();
+		Assert.True(sale.gameObject.activeSelf);
+		Assert.Equal((3, true, false), (g.idGunSale, g.IsGunSale(3), g.IsGunSale(4)));
+		Assert.Equal(("30", "40", "25%"), (sale.price.text, sale.priceOld.text, sale.percent.text));
+		Assert.Matches("^Remain Time : (24:00:00|23:59:59)$", sale.remainTime.text);
+		g.userData.timeSaleEnd -= DefaultValues.Default_SaleInSeconds + 1;
+		Engine.Frame();
+		Assert.Equal(("Time Out.", true), (sale.remainTime.text, sale.DisBuyGO.activeSelf));
+		Assert.False(g.IsGunSale(3));
+		Assert.Equal(0, g.idGunSale);
+	}
+
+	[Fact]
+	public void ArmorRepairAndUpgradeChargeCashOrAreRefusedWithTheirMessages()
+	{
+		GameController g = BootToMap();
+		g.levelQuestMission++;
+		ArmorData armor = g.userData.armor[1];
+		g.RepairCurrentArmor();
+		Assert.Equal(EffectPaths.GetString(3011), Caption());
+		armor.durability = 40;
+		g.RepairCurrentArmor();
+		Yes();
+		Assert.Equal((100, 4940), (armor.durability, g.gameMoney));
+		g.UpgradeCurrentArmor();
+		Assert.Equal(EffectPaths.GetString(3007), Caption());
+		Yes();
+		Assert.Equal((2, 150, 4440), (armor.level, armor.durability, g.gameMoney));
+		g.gameMoney = 10;
+		g.UpgradeCurrentArmor();
+		Assert.Equal(EffectPaths.GetString(3012), Caption());
+		armor.durability = 0;
+		g.RepairCurrentArmor();
+		Assert.Equal((EffectPaths.GetString(3012), 0, 10), (Caption(), armor.durability, g.gameMoney));
+		armor.level = 4;
+		g.UpgradeCurrentArmor();
+		Assert.Equal(EffectPaths.GetString(3010), Caption());
+	}
+
+	[Fact]
+	public void ShotsHeatTheGunAtBattleEndAndTheShopCountsDownAndCoolsForCash()
+	{
+		GameController g = BootToMap();
+		Scenes.StartMission(1);
+		Engine.Frames(150);
+		GameObject.Find("TouchPopup").SendMessage("OnTouch");
+		GameObject.Find("FireButton").SendMessage("OnPress", true);
+		Engine.Frames(100);
+		GameObject.Find("GameController").SendMessage("OnApplicationPause", true);
+		GameObject.Find("PauseGameDialog(Clone)").SendMessage("OnExitClick");
+		Yes();
+		Engine.Frames(300);
+		Assert.Equal(GameState.GAME_STATE_MAP, g.gameCurState);
+		long heat = long.Parse(g.userData.inventoryOverHeat[1]) - EffectPaths.GetNumberOfSecondsFromMilestone();
+		Assert.InRange(heat, 47, 48);
+		OverHeatView view = ShopHeat(1);
+		Assert.Equal(EffectPaths.TimeToString((int)heat), view.timeLB.text);
+		Assert.Equal("5", view.priceCD.text);
+		Engine.Frames(31);
+		Assert.Equal(EffectPaths.TimeToString((int)heat - 1), view.timeLB.text);
+		int cash = g.gameMoney;
+		view.SendMessage("OnCoolDownGunClick");
+		Assert.Equal("5", MessageBox.instance.priceLBQuestion.text);
+		Yes();
+		Assert.Equal((cash - 5, ""), (g.gameMoney, view.timeLB.text));
+		Assert.Equal(OverHeatView.LevelOverHeat.Level1, g.GetOverHeatLevel(1, out int damage));
+		Assert.Equal(100, damage);
+		NoErrors();
+	}
+
+	[Fact]
+	public void HeatIsCappedAtOneCooldownAndCutsDamageByItsLevel()
+	{
+		GameController g = BootToMap();
+		g.IncreaseOverheat(new Dictionary<int, int> { { 1, 1000 }, { 99, 5 } });
+		Assert.InRange(long.Parse(g.userData.inventoryOverHeat[1]) - EffectPaths.GetNumberOfSecondsFromMilestone(), 599, 600);
+		Assert.False(g.userData.inventoryOverHeat.ContainsKey(99));
+		Assert.Equal(OverHeatView.LevelOverHeat.Level4, g.GetOverHeatLevel(1, out int damage));
+		Assert.Equal(40, damage);
+		Assert.Equal(OverHeatView.LevelOverHeat.Level2, g.GetOverHeatLevel(1, out damage, 45));
+		Assert.Equal(80, damage);
+		string coolAt = g.userData.inventoryOverHeat[1];
+		OverHeatView view = ShopHeat(1);
+		Assert.Equal("50", view.priceCD.text);
+		g.gameMoney = 10;
+		view.SendMessage("OnCoolDownGunClick");
+		Yes();
+		Assert.Equal((10, coolAt), (g.gameMoney, g.userData.inventoryOverHeat[1]));
+	}
+}

@@ -1,0 +1,190 @@
+using System;
+using System.IO;
+using MeltaNix;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J01-J07: boot, title, map, language, local save and reload, wipe, back key, app pause.</summary>
+public class FlowTests : GameTest
+{
+	static string PrefsFile { get { return Environment.GetEnvironmentVariable("GAME_PREFS_PATH"); } }
+
+	static void Send(string name, string method, object arg = null)
+	{
+		GameObject.Find(name).SendMessage(method, arg);
+	}
+
+	static void Escape()
+	{
+		Input.PressKey(KeyCode.Escape);
+		Engine.Frames(2);
+	}
+
+	[Fact]
+	public void BootShowsTheTitleWithDefaults()
+	{
+		Boot();
+		Assert.Equal(GameState.GAME_STATE_CHECK_SAVEGAME, Game.gameCurState);
+		Assert.Equal(GameState.GAME_STATE_CHECK_REQUIREMENT, Game.gameOldState);
+		Assert.NotNull(ConfigManager.instance.configQuestMission);
+		Assert.True(Game.goSuperMenu.activeSelf);
+		Assert.Equal(DefaultValues.Default_GameMoney, Game.gameMoney);
+		Assert.Equal(DefaultValues.Default_PayMoney, Game.payMoney);
+		Assert.Equal(1, Game.level);
+		Assert.Equal(DefaultValues.Default_AldreadyEqui1, Game.userData.equipedItems[DefaultValues.Default_SlotEqui1]);
+	}
+
+	[Fact]
+	public void StartInABattleSceneFastLogsInToTheActionPhase()
+	{
+		Scenes.Boot(SceneId.Hospital);
+		Engine.Frames(5);
+		Assert.Equal(GameState.GAME_STATE_FASTLOGIN, Game.gameCurState);
+		Engine.Frames(150);
+		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
+		Assert.Equal(GameState.GAME_STATE_FASTLOGIN, Game.gameOldState);
+		Assert.NotNull(Game.player);
+	}
+
+	[Fact]
+	public void PlayLoadsTheMapThroughTheLoadingManager()
+	{
+		Boot();
+		Send("GameController", "SuperMenuPlay");
+		Engine.Frame();
+		Assert.Equal(GameState.GAME_STATE_LOADING_MAP, Game.gameCurState);
+		Engine.Frames(300);
+		Assert.Equal(GameState.GAME_STATE_MAP, Game.gameCurState);
+		Assert.Equal((int)SceneId.Map, Application.loadedLevel);
+		Assert.Contains("Load Scene Map", Engine.Log);
+		Assert.True(Game.goSuperMenu == null);
+	}
+
+	[Fact]
+	public void LanguageChoiceIsStoredAndLabelled()
+	{
+		Boot();
+		Send("GameController", "ChooseLangClick");
+		Assert.True(Game.goLangChoose.activeSelf);
+		Send("GameController", "LangClick", Game.arrLangOB[(int)LanguageCountry.FR]);
+		Assert.Equal(LanguageCountry.FR, Game.langUseByCountry);
+		Assert.Equal("FR", Game.userData.countryCode);
+		Assert.Equal("France", Game.lbLang.text);
+		Send("GameController", "LangClick", Game.arrLangOB[0]);
+		Assert.False(Game.goLangChoose.activeSelf);
+	}
+
+	[Fact]
+	public void SaveIsReadBackTheSameOnTheNextBoot()
+	{
+		Boot();
+		Send("GameController", "LangClick", Game.arrLangOB[(int)LanguageCountry.VN]);
+		Send("GameController", "SuperMenuPlay");
+		Engine.Frames(300);
+		var d = Game.userData;
+		Game.AddGameMoney(321);
+		Game.AddPayMoney(7);
+		d.XP = 9;
+		d.sensitivity = 1.25f;
+		d.isAutoBuyAmmo = true;
+		d.timeSaleEnd = 1234567890123L;
+		d.lastTimeFreeSpin = new[] { 5L, 6L };
+		d.usedGiftCode.Add("ABC");
+		d.listAchievedId.Add(3);
+		d.armor[2] = new ArmorData { level = 2, durability = 40 };
+		d.inventoryOverHeat[1] = "77";
+		d.eventItems["x"] = 4;
+		d.currAchievementData[AchievementType.Headshot] = 5;
+		d.questReceivedStatus[1] = true;
+		Game.AddMissionToData(3, 2, 4);
+		Game.SaveGame();
+		string saved = d.ToJsonClass().ToString().Replace("\"sessionId\":0", "\"sessionId\":1");
+
+		Engine.Reset();
+		Boot();
+		Assert.Equal(saved, Game.userData.ToJsonClass().ToString());
+		Assert.Equal("Việt Nam", Game.lbLang.text);
+	}
+
+	[Fact]
+	public void MalformedSaveShowsAnErrorAndIsNeverOverwritten()
+	{
+		File.WriteAllText(PrefsFile, "s\tgameMoney\tabc\n");
+		Boot();
+		Assert.False(Game.isDataLoadOK);
+		Assert.True(MessageBox.instance.mainUI.activeSelf);
+		Assert.StartsWith("Something wrong", MessageBox.instance.txtCaption.text);
+		Game.SaveGame();
+		Send("MessageBox", "OnBtnOK");
+		Assert.Contains("Application.Quit", Engine.Log);
+		Assert.Contains("s\tgameMoney\tabc", File.ReadAllLines(PrefsFile));
+	}
+
+	[Fact]
+	public void ClearDataRemovesTheSavedKeysAndRestoresDefaults()
+	{
+		BootToMap();
+		Game.AddGameMoney(500);
+		Game.userData.inventory[2] = 1;
+		Game.SaveGame();
+		Game.ClearData();
+		Assert.False(PlayerPrefs.HasKey("gameMoney"));
+		Assert.False(PlayerPrefs.HasKey("inventory"));
+		Assert.Equal(DefaultValues.Default_GameMoney, Game.gameMoney);
+		Assert.False(Game.userData.inventory.ContainsKey(2));
+		Assert.True(Game.userData.inventory.ContainsKey(DefaultValues.Default_AldreadyEqui1));
+	}
+
+	[Fact]
+	public void BackKeyToastsInTutorialAsksOnTitleAndQuitsOnMap()
+	{
+		Boot();
+		TutorialManager.isTutorialPlay = true;
+		Escape();
+		TutorialManager.isTutorialPlay = false;
+		Assert.Equal("In tutorial mode, can't exit.", Game.lbNotify.text);
+		Assert.False(MessageBox.instance.mainUI.activeSelf);
+
+		Escape();
+		Assert.True(MessageBox.instance.GroupYesNo.activeSelf);
+		Assert.Equal(EffectPaths.GetString(3004), MessageBox.instance.txtCaption.text);
+		Send("MessageBox", "OnBtnNo");
+		Assert.False(MessageBox.instance.mainUI.activeSelf);
+		Send("MessageBox", "OnBtnYes");
+		Assert.Contains("Application.Quit", Engine.Log);
+
+		Send("GameController", "SuperMenuPlay");
+		Engine.Frames(300);
+		Engine.Log.Clear();
+		Game.listBtnBack.Add(Game.gameObject);
+		Escape();
+		Assert.DoesNotContain("Application.Quit", Engine.Log);
+		Game.listBtnBack.Clear();
+		Escape();
+		Assert.Contains("Application.Quit", Engine.Log);
+	}
+
+	[Fact]
+	public void AppPauseSavesOnTheMapAndOpensThePauseMenuInBattle()
+	{
+		BootToMap();
+		Game.AddGameMoney(40);
+		Send("GameController", "OnApplicationPause", true);
+		Assert.Equal(0, Time.timeScale);
+		Assert.Contains("s\tgameMoney\t5040", File.ReadAllLines(PrefsFile));
+		Send("GameController", "OnApplicationPause", false);
+		Assert.Equal(1, Time.timeScale);
+
+		Scenes.StartMission(1);
+		Engine.Frames(150);
+		Send("LoadingManager", "OnTouchToPlay");
+		Send("TouchPopup", "OnTouch");
+		Engine.Frames(5);
+		Assert.True(Game.isGameStarted);
+		Send("GameController", "OnApplicationPause", true);
+		Assert.Equal(GameState.GAME_STATE_IGM, Game.gameCurState);
+		Assert.True(MainUIManager.instance.pauseGameUIController.isShowing);
+		Send("GameController", "OnApplicationPause", false);
+		Assert.Equal(0, Time.timeScale);
+	}
+}

@@ -1,0 +1,234 @@
+using System;
+using System.Text;
+using System.Threading;
+using MeltaNix;
+using SimpleJSON;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J34-J38: purchase, cloud save, sign-in and score, analytics, server config and clock.</summary>
+public class ServiceTests : GameTest, IClassFixture<ServiceTests.Server>
+{
+	/// <summary>Runs frames (giving the HTTP answers time) until done, at most max frames.</summary>
+	static void Until(Func<bool> done, int max = 2000, int sleepMs = 0)
+	{
+		for (int i = 0; i < max && !done(); i++)
+		{
+			Engine.Frame();
+			Thread.Sleep(sleepMs);
+		}
+		Assert.True(done());
+	}
+
+	/// <summary>One game server for the class (a restarted one on the same port leaves stale client connections).</summary>
+	public sealed class Server : IDisposable
+	{
+		public Server()
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER_PORT", "5191");
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:5191/");
+			GameServer.Start();
+		}
+
+		public void Dispose() { GameServer.Stop(); }
+	}
+
+	static void WithServer(Action test)
+	{
+		GameServer.PaymentPaid = false;
+		GameServer.PaymentLog.Clear();
+		try
+		{
+			test();
+			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
+		}
+		finally { Biller.SetPaidForTests(false); }
+	}
+
+	/// <summary>Buys idx as the shop does and runs frames until the purchase's last message.</summary>
+	static string Buy(ShopItemIndex idx)
+	{
+		MessageBox.instance.txtCaption.text = "";
+		PaymentManager.instance.purchaseItemClick(idx);
+		Until(() => MessageBox.instance.txtCaption.text.StartsWith("Your") || MessageBox.instance.txtCaption.text.StartsWith("Verify") || MessageBox.instance.txtCaption.text.StartsWith("Thank"), 2000, 10);
+		return MessageBox.instance.txtCaption.text;
+	}
+
+	static JsonNode Cloud()
+	{
+		JsonNode saved = null;
+		CloudSave.Load(0, (ok, slot, data) => saved = JsonParser.Parse(Encoding.Default.GetString(data)));
+		return saved;
+	}
+
+	[Fact]
+	public void ExploreX()
+	{
+		WithServer(() =>
+		{
+			BootToMap();
+			Biller.SetPaidForTests(true);
+			GameServer.PaymentPaid = true;
+			for (int k = 0; k < 6; k++)
+			{
+				var sw = System.Diagnostics.Stopwatch.StartNew();
+				float t0 = Time.realtimeSinceStartup;
+				string r = Buy(ShopItemIndex.PayMoney050);
+				Console.WriteLine("TP " + ThreadPool.ThreadCount + " pending " + ThreadPool.PendingWorkItemCount);
+				Console.WriteLine("BUY " + r + " ms " + sw.ElapsedMilliseconds + " rt " + (Time.realtimeSinceStartup - t0) + " log " + GameServer.PaymentLog.Count);
+			}
+		});
+	}
+
+	[Fact]
+	public void PurchaseUnpaidFailsAndGrantsNothing()
+	{
+		WithServer(() =>
+		{
+			BootToMap();
+			int gold = Game.payMoney;
+			Assert.Equal("Your purchase was failed.", Buy(ShopItemIndex.PayMoney005));
+			Assert.Equal(gold, Game.payMoney);
+			Assert.Empty(GameServer.PaymentLog);
+		});
+	}
+
+	[Fact]
+	public void PaidPurchaseGrantsGoldPostsRecordAndStopsTracking()
+	{
+		WithServer(() =>
+		{
+			BootToMap();
+			Biller.SetPaidForTests(true);
+			GameServer.PaymentPaid = true;
+			int gold = Game.payMoney;
+			Assert.Equal("Thank you! Your purchase was successful.", Buy(ShopItemIndex.PayMoney050));
+			Assert.Equal(gold + 500, Game.payMoney);
+			Until(() => GameServer.PaymentLog.Count == 1, 2000, 10);
+			string[] record = GameServer.PaymentLog[0].Split('\t');
+			Assert.Equal(new[] { Game.userData.udid, "com.oblerex.g6.a.zombie.050paymoney", "Google", "9.99" }, new[] { record[0], record[6], record[7], record[8] });
+			Assert.False(Game.userData.skipTracking);
+			Buy(ShopItemIndex.PayMoney100);
+			Assert.Equal(gold + 1500, Game.payMoney);
+			Until(() => GameServer.PaymentLog.Count == 2, 2000, 10);
+			Assert.True(Game.userData.skipTracking); // a 100 and a 50 pack
+		});
+	}
+
+	[Fact]
+	public void PurchaseRefusedVerificationAndStoppedTracking()
+	{
+		WithServer(() =>
+		{
+			BootToMap();
+			Biller.SetPaidForTests(true);
+			int gold = Game.payMoney;
+			Assert.Equal("Verify purchase was failed.", Buy(ShopItemIndex.PayMoney005));
+			Assert.Equal(gold, Game.payMoney);
+			Assert.Empty(GameServer.PaymentLog);
+
+			Game.AddGameMoney(25000000);
+			Assert.True(Game.gameMoney > 25000000 && Game.userData.skipTracking);
+			GameServer.PaymentPaid = true;
+			Buy(ShopItemIndex.PayMoney005);
+			Assert.Equal(gold + 50, Game.payMoney);
+			Thread.Sleep(300);
+			Assert.Empty(GameServer.PaymentLog);
+		});
+	}
+
+	[Fact]
+	public void CloudSaveAndLoad()
+	{
+		Boot();
+		GameObject box = MessageBox.instance.gameObject;
+		Game.AddGameMoney(100);
+		int money = Game.gameMoney;
+		Game.SendMessage("SaveToCloud");
+		box.SendMessage("OnBtnYes");
+		Until(() => GameObject.Find("BtnSaveData") != null);
+		GameObject.Find("BtnSaveData").SendMessage("OnClick");
+		Until(() => MessageBox.instance.txtCaption.text == "Save data to cloud successful.");
+		Assert.True(Game.gPGSManager.isSignedIn() && Game.userData.isSynchonized);
+		Assert.Equal(money, Cloud()["gameMoney"].AsInt);
+
+		Game.AddGameMoney(5);
+		Game.SaveGame();
+		Assert.Equal(money + 5, Cloud()["gameMoney"].AsInt);
+
+		Game.AddGameMoney(1000);
+		Game.SendMessage("LoadFromCloud");
+		box.SendMessage("OnBtnYes");
+		Until(() => GameObject.Find("BtnLoadData") != null);
+		GameObject.Find("BtnLoadData").SendMessage("OnClick");
+		Until(() => MessageBox.instance.txtCaption.text == "Load data from cloud successful.");
+		Assert.Equal(money + 5, Game.gameMoney);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void CloudLoadRefusesNoSignInMalformedAndEmptySaves()
+	{
+		Boot();
+		int result = 0;
+		Game.client.LoadUserData(r => result = r);
+		Assert.Equal(-3, result);
+
+		Game.gPGSManager.SignIn(r => { });
+		Game.userData.isSynchonized = true;
+		int money = Game.gameMoney;
+		foreach (string save in new[] { "{\"gameMoney\": 7", "" })
+		{
+			CloudSave.Save(0, Encoding.Default.GetBytes(save), (ok, slot) => { });
+			result = 0;
+			Game.client.LoadUserData(r => result = r);
+			Assert.Equal(-3, result);
+		}
+		Assert.False(Game.userData.isSynchonized);
+		Assert.Equal(money, Game.gameMoney);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void SignInAndReportScoreOnWin()
+	{
+		Boot();
+		Game.SendMessage("GPlusClick");
+		Assert.Equal("Login google successful.", MessageBox.instance.txtCaption.text);
+		MessageBox.instance.SendMessage("OnBtnOK");
+		Assert.False(Game.btnPlus.activeSelf);
+
+		Game.SendMessage("SuperMenuPlay");
+		Engine.Frames(300);
+		Scenes.StartMission(1);
+		Engine.Frames(150);
+		GameObject.Find("TouchPopup").SendMessage("OnTouch");
+		GameObject.Find("FireButton").SendMessage("OnPress", true);
+		Until(() => GameObject.Find("ResultPanel(Clone)") != null, 3000);
+		Assert.True(Game.IsWin);
+		GameObject.Find("ResultPanel(Clone)").SendMessage("OnCloseClick");
+		int scores = 0;
+		Game.gPGSManager.LoadMetaDataLeaderBoard("YOUR_LEADERBOARD_ID", s => scores = s.Length);
+		Assert.Equal(1, scores);
+	}
+
+	[Fact]
+	public void ServerConfigClockAndCommonConfig()
+	{
+		Boot();
+		string common = "{\"admob\":{},\"version\":[7,8,9],\"popup\":[true,false,false],\"imageurl\":[\"http://127.0.0.1/p.png\",\"\",\"\"],\"desturl\":[\"http://127.0.0.1/d\",\"\",\"\"]}";
+		ServerConfig.instance.InitData("{\"commonconfig\":" + common + ",\"servertime\":\"2015/06/01 12:00:00\",\"eventconfig\":{}}");
+		long start = new DateTime(2015, 6, 1, 12, 0, 0).ToFileTime();
+		Assert.Equal(start, ServerConfig.instance.lServerTime);
+		Engine.Frames(75);
+		Assert.Equal(start + 2 * 10000000L, ServerConfig.instance.lServerTime);
+
+		Game.SetCommonConfig(ServerConfig.instance.commonconfig);
+		Assert.Equal(7, Game.serverVersion);
+		Assert.Equal(1, Game.buildVersion);
+		Assert.True(Game.isHasPopup);
+		Assert.Equal("http://127.0.0.1/p.png", Game.imageURL);
+		Assert.Equal("http://127.0.0.1/d", Game.destURL);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
+	}
+}
