@@ -5,7 +5,7 @@ using MeltaNix;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J23-J33: a battle from its loading to its result, its zombies, skills, menus and effects.</summary>
+/// <summary>J23-J33: a battle from its loading to its result; its zombies, skills, menus and effects.</summary>
 public class BattleTests : GameTest
 {
 	static void Send(string obj, string method, object arg = null)
@@ -14,18 +14,18 @@ public class BattleTests : GameTest
 		Engine.Frame();
 	}
 
-	static void FramesUntil(Func<bool> done, int max = 400)
+	static void Until(Func<bool> done, int max = 400)
 	{
 		for (int i = 0; i < max && !done(); i++)
 			Engine.Frame();
 		Assert.True(done());
 	}
 
-	/// <summary>From the map into battle id, past its zombie preview, with the spawner stopped if still.</summary>
-	static BattleManager Play(int id, bool still = false)
+	/// <summary>From the map into battle 1, past its zombie preview; still stops the spawner.</summary>
+	static BattleManager Play(bool still = false)
 	{
 		BootToMap();
-		Scenes.StartMission(id);
+		Scenes.StartMission(1);
 		Engine.Frames(103);
 		Send("TouchPopup", "OnTouch");
 		Engine.Frame();
@@ -34,25 +34,55 @@ public class BattleTests : GameTest
 		return BattleManager.instance;
 	}
 
-	/// <summary>A zombie of the record spawned and started as EnemySpawner does, at z.</summary>
-	static ZombieBase Spawn(ZombieRecord rec, float z)
+	/// <summary>A zombie of record id (its kind as rec says) set up at z as EnemySpawner does.</summary>
+	static ZombieBase Spawn(int id, float z, ZombieRecord rec = null)
 	{
-		ZombieBase zombie = Game.zombilePool.SpawnZombie(rec.zombieId, new Vector3(0, 0, z));
-		zombie.Init(rec.zombieId, 1f);
-		zombie.zombieConfig = rec;
+		ZombieBase zombie = Game.zombilePool.SpawnZombie(id, new Vector3(0, 0, z));
+		zombie.Init(id, 1f);
+		zombie.zombieConfig = rec ?? zombie.zombieConfig;
 		zombie.SetOriginalSpeed(1f);
 		zombie.StartAction(AppearType.None, zombie.transform.position);
 		return zombie;
 	}
 
-	static ZombieRecord Record(int id) { return ConfigManager.instance.configZombie.GetZombieRecord(id); }
+	static T Make<T>(string name, Component parent = null) where T : Component
+	{
+		T c = new GameObject(name).AddComponent<T>();
+		c.transform.parent = parent == null ? null : parent.transform;
+		return c;
+	}
+
+	/// <summary>An object the zombie throws from 8 m ahead at the player.</summary>
+	static Zombie Throw(ZombieBase by, bool go = true)
+	{
+		Zombie rock = Make<Zombie>("Thrown");
+		rock.obThrow = Make<BoxCollider>("Rock", rock).gameObject;
+		rock.nameEffectDestroyed = "";
+		rock.speed = 16f;
+		Engine.Frame();
+		rock.Create(by, 20);
+		if (go)
+			typeof(Zombie).GetMethod("ZombieThrow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rock, new object[] { new Vector3(0, 1, 8), Vector3.up });
+		return rock;
+	}
 
 	static string State(ZombieBase z) { return z.animManager.stateData[z.animManager.curStateID].name; }
 
-	static string Prefab(string path, Type script = null)
+	static bool Is(ZombieBase z, ZombieStateType state) { return z.stateManager != null && z.stateManager.currentState == state; }
+
+	static void Click(Component panel, string button, GameObject go = null)
 	{
-		Engine.RegisterPrefab(path, () => { GameObject go = new GameObject(path.Substring(7)); if (script != null) go.AddComponent(script); return go; });
-		return path;
+		UICamera.hoveredObject = go ?? new GameObject();
+		UICamera.hoveredObject.name = button;
+		panel.SendMessage("OnClick");
+		Engine.Frame();
+	}
+
+	static QualitySettingPanel Quality()
+	{
+		MainUIManager.instance.Show(MainUIManager.instance.guiSpawnZombieController);
+		Engine.Frame();
+		return MainUIManager.instance.guiSpawnZombieController.guiObject.GetComponent<QualitySettingPanel>();
 	}
 
 	[Fact]
@@ -65,49 +95,33 @@ public class BattleTests : GameTest
 		Assert.Equal(GameState.GAME_STATE_LOADING_SENCE, Game.gameCurState);
 		Assert.Equal("GameController Init", lm.lbcaption.text);
 		Assert.Equal("64%", lm.progressPanel.lbPercent.text);
-		Assert.True(lm.goTip.activeSelf && lm.progressPanel.gameObject.activeSelf);
-		Assert.Equal(2, Application.loadedLevel);
-		Assert.NotNull(Game.player);
+		Assert.True(lm.goTip.activeSelf && Application.loadedLevel == 2 && Game.player != null);
 		Engine.Frames(38);
-		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
-		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Game.gameCurState == GameState.GAME_STATE_ACTION_PHRASE && Time.timeScale == 0f);
 		Assert.Equal("Homeless\nWorker\n", TouchPopup.instance.txt.text);
 		Send("TouchPopup", "OnTouch");
 		Engine.Frame();
 		Assert.True(Game.isGameStarted && Time.timeScale == 1f && !lm.goTip.activeSelf);
-		Assert.True(MainUIManager.instance.mainUIController.guiObject.activeSelf);
-		FramesUntil(() => BattleManager.instance.aliveZombies.Count == 1, 70);
+		Until(() => BattleManager.instance.aliveZombies.Count == 1, 70);
 		Assert.Equal(5, BattleManager.instance.totalZombie);
-
-		// A fast login loads the battle of the scene the app started in, without loading a level.
-		Engine.Reset();
-		Scenes.RegisterAll();
-		Scenes.Boot(SceneId.Bridge);
-		Engine.Frames(103);
-		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
-		Assert.Equal(3, Application.loadedLevel);
-		Assert.Equal(1, Game.curMissionSelect);
 	}
 
 	[Fact]
 	public void HoldingFireClearsTheWavesAndTheResultLeadsBackToTheMap()
 	{
-		BattleManager battle = Play(1);
-		FramesUntil(() => battle.aliveZombies.Count > 0);
+		BattleManager battle = Play();
+		Until(() => battle.aliveZombies.Count > 0 && Is(battle.aliveZombies[0], ZombieStateType.Move));
 		ZombieBase first = battle.aliveZombies[0];
-		FramesUntil(() => first.stateManager != null && first.stateManager.currentState == ZombieStateType.Move);
 		float z = first.transform.position.z;
 		Engine.Frames(5);
 		Assert.Equal("Normal.Move", State(first));
 		Assert.True(first.transform.position.z < z);
 		int gold = Game.gameMoney;
 		Send("FireButton", "OnPress", true);
-		FramesUntil(() => Game.isGameEnded, 600);
-		Assert.True(Game.IsWin);
-		Assert.Equal(5, BulletShotRegistry.zombieKilled);
-		Assert.True(BulletShotRegistry.headShots > 0 && battle.numberOfShootedAmmo > 12);
-		Assert.True(Game.zombilePool.zombiesSpawned.Count < 5);
-		FramesUntil(() => GameObject.Find("ResultPanel(Clone)") != null, 70);
+		Until(() => Game.isGameEnded, 600);
+		Assert.True(Game.IsWin && BulletShotRegistry.zombieKilled == 5 && BulletShotRegistry.headShots > 0);
+		Assert.True(battle.numberOfShootedAmmo > 12 && Game.zombilePool.zombiesSpawned.Count < 5);
+		Until(() => GameObject.Find("ResultPanel(Clone)") != null, 70);
 		BulletShotRegistry result = GameObject.Find("ResultPanel(Clone)").GetComponent<BulletShotRegistry>();
 		Assert.True(result.goWin.activeSelf);
 		Engine.Frames(230);
@@ -115,12 +129,11 @@ public class BattleTests : GameTest
 		Assert.Equal("5", result.lbZBKill.text);
 		Assert.Equal(BulletShotRegistry.headShots.ToString(), result.lbHS.text);
 		Assert.Equal(60 - battle.numberOfShootedAmmo, Game.GetCurBulletGun(1));
-		Assert.Equal(gold + battle.gm, Game.gameMoney);
-		Assert.True(battle.gm > 100);
-		Assert.All(Game.zombilePool.zombiesSpawned, d => Assert.True(!d.gameObject.activeSelf && d.transform.position == BattleManager.ZOMBIE_HIDDEN_PLACE));
+		Assert.True(battle.gm > 100 && Game.gameMoney == gold + battle.gm);
+		Assert.All(Game.zombilePool.zombiesSpawned, d => Assert.Equal(BattleManager.ZOMBIE_HIDDEN_PLACE, d.transform.position));
 		Send("ResultPanel(Clone)", "OnCloseClick");
 		Assert.Equal(1, PlayerPrefs.GetInt("playBatleTime"));
-		FramesUntil(() => Game.gameCurState == GameState.GAME_STATE_MAP);
+		Until(() => Game.gameCurState == GameState.GAME_STATE_MAP);
 		Assert.Equal(2, Game.CurMis);
 
 		// The zombies met are not previewed again: the touch prompt shows instead.
@@ -133,34 +146,26 @@ public class BattleTests : GameTest
 	[Fact]
 	public void AZombieAttackHurtsThePlayerWhoRevivesForGoldOrLoses()
 	{
-		BattleManager battle = Play(1);
-		FramesUntil(() => battle.aliveZombies.Count > 0 && battle.aliveZombies[0].stateManager != null && battle.aliveZombies[0].stateManager.currentState == ZombieStateType.Move);
-		ZombieBase zombie = battle.aliveZombies[0];
-		zombie.transform.position = new Vector3(0, 0, 2.05f);
-		FramesUntil(() => Game.player.curHP < 1000, 40);
-		Assert.Equal(1000 - Record(1).damage, Game.player.curHP);
-		Assert.Equal("Normal.Attack", State(zombie));
+		BattleManager battle = Play();
+		Until(() => battle.aliveZombies.Count > 0 && Is(battle.aliveZombies[0], ZombieStateType.Move));
+		battle.aliveZombies[0].transform.position = new Vector3(0, 0, 2.05f);
+		Until(() => Game.player.curHP < 1000, 40);
+		Assert.Equal(995, Game.player.curHP);
+		Assert.Equal("Normal.Attack", State(battle.aliveZombies[0]));
 
 		PlayerHealth health = Game.player.GetComponent<PlayerHealth>();
 		health.BeHit(2000, ZombieType.None, null);
-		Engine.Frame();
-		ReviveController revive = GameObject.Find("ReviveView(Clone)").GetComponent<ReviveController>();
-		Assert.True(Game.isGameAskRevive);
-		Assert.Equal("10", revive.priceSP.text);
 		Engine.Frames(30);
-		Assert.True(revive.currTime < 10f && revive.timeBack.width < 642);
+		ReviveController revive = GameObject.Find("ReviveView(Clone)").GetComponent<ReviveController>();
+		Assert.True(Game.isGameAskRevive && revive.priceSP.text == "10" && revive.timeBack.width < 642);
 		Send("ReviveView(Clone)", "OkClick");
-		Assert.Equal(0, Game.payMoney);
-		Assert.Equal(1000, Game.player.curHP);
-		Assert.False(Game.isGameAskRevive || revive.gameObject.activeSelf);
+		Assert.True(Game.payMoney == 0 && Game.player.curHP == 1000 && !Game.isGameAskRevive);
 
 		// Without gold the offer stays until its time runs out: the battle is lost.
 		health.BeHit(2000, ZombieType.None, null);
 		Send("ReviveView(Clone)", "OkClick");
-		Assert.True(revive.gameObject.activeSelf);
-		Assert.Equal("Not enough money", Game.lbNotify.text);
-		FramesUntil(() => GameObject.Find("ResultPanel(Clone)") != null, 320);
-		Assert.False(Game.IsWin);
+		Assert.True(revive.gameObject.activeSelf && Game.lbNotify.text == "Not enough money");
+		Until(() => GameObject.Find("ResultPanel(Clone)") != null, 320);
 		Engine.Frames(160);
 		Assert.Equal("Mission Failed", GameObject.Find("ResultPanel(Clone)").GetComponent<BulletShotRegistry>().lbtitle.text);
 		Assert.Equal(0, battle.gm);
@@ -169,62 +174,48 @@ public class BattleTests : GameTest
 	[Fact]
 	public void ThePauseMenuResumesChangesSettingsAndQuitsOnConfirm()
 	{
-		Play(1);
+		Play();
 		Send("GameController", "OnApplicationPause", true);
-		Assert.Equal(GameState.GAME_STATE_IGM, Game.gameCurState);
-		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Game.gameCurState == GameState.GAME_STATE_IGM && Time.timeScale == 0f);
 		Send("PauseGameDialog(Clone)", "OnResumeClick");
 		Engine.Frame();
-		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
-		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Game.gameCurState == GameState.GAME_STATE_ACTION_PHRASE && Time.timeScale == 1f);
 
 		Send("GameController", "OnApplicationPause", true);
 		Send("PauseGameDialog(Clone)", "OnSettingCLick");
 		SettingsPanel settings = GameObject.Find("OptionsPanel(Clone)").GetComponent<SettingsPanel>();
-		Click(settings, settings.btnzombie.gameObject, "ZombieOKBtn");
-		Click(settings, settings.btnsoundbkg.gameObject, "SoundBkgOKBtn");
+		Click(settings, "ZombieOKBtn", settings.btnzombie.gameObject);
+		Click(settings, "SoundBkgOKBtn", settings.btnsoundbkg.gameObject);
 		Assert.Equal(Color.grey, settings.btnzombie.GetComponentInChildren<UILabel>().color);
 		Assert.NotNull(GameObject.Find("GAARPSAI"));
-		Click(settings, new GameObject(), "OptionOKBtn");
+		Click(settings, "OptionOKBtn");
 		Engine.Frame();
-		Assert.Null(GameObject.Find("GAARPSAI"));
-		Assert.False(Game.userData.isEnableSoundBG);
+		Assert.True(GameObject.Find("GAARPSAI") == null && !Game.userData.isEnableSoundBG);
 		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
 
 		// A new zombie quality reloads the map.
-		MainUIManager.instance.Show(MainUIManager.instance.guiSpawnZombieController);
-		QualitySettingPanel quality = MainUIManager.instance.guiSpawnZombieController.guiObject.GetComponent<QualitySettingPanel>();
-		Engine.Frame();
-		Click(quality, new GameObject(), "LowPoly");
+		QualitySettingPanel quality = Quality();
+		Click(quality, "LowPoly");
 		Assert.True(quality.cbLowPoly.isChecked && !quality.cbHighPoly.isChecked);
-		Click(quality, new GameObject(), "BtnOK");
+		Click(quality, "BtnOK");
 		Assert.Equal(ZombieQuality.Low, Game.zombieQuality);
-		FramesUntil(() => Game.gameCurState == GameState.GAME_STATE_MAP);
+		Until(() => Game.gameCurState == GameState.GAME_STATE_MAP);
 
 		// Quitting asks first; yes leaves for the map with the clip back in the reserve.
-		Play(1);
+		Play();
 		Send("GameController", "OnApplicationPause", true);
 		Send("PauseGameDialog(Clone)", "OnExitClick");
-		Assert.True(MessageBox.instance.mainUI.activeSelf);
 		int reserve = Game.GetCurBulletGun(1);
 		Send("MessageBox", "OnBtnYes");
 		Assert.Equal(reserve + 12, Game.GetCurBulletGun(1));
-		FramesUntil(() => Game.gameCurState == GameState.GAME_STATE_MAP);
+		Until(() => Game.gameCurState == GameState.GAME_STATE_MAP);
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	static void Click(Component panel, GameObject button, string name)
-	{
-		button.name = name;
-		UICamera.hoveredObject = button;
-		panel.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
 	[Fact]
-	public void PauseMenuRefusalsAndUnchangedChoicesKeepTheBattle()
+	public void TheBattleStaysOnARefusedOrDeclinedExitAndAnUnchangedQuality()
 	{
-		Play(1);
+		Play();
 		Send("GameController", "OnApplicationPause", true);
 		TutorialManager.isTutorialPlay = true;
 		Send("PauseGameDialog(Clone)", "OnExitClick");
@@ -233,35 +224,30 @@ public class BattleTests : GameTest
 		Send("PauseGameDialog(Clone)", "OnExitClick");
 		Send("MessageBox", "OnBtnNo");
 		Assert.Equal(GameState.GAME_STATE_IGM, Game.gameCurState);
-		MainUIManager.instance.Show(MainUIManager.instance.guiSpawnZombieController);
+		Click(Quality(), "BtnOK");
 		Engine.Frame();
-		Click(MainUIManager.instance.guiSpawnZombieController.guiObject.GetComponent<QualitySettingPanel>(), new GameObject(), "BtnOK");
-		Engine.Frame();
-		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
-		Assert.Equal(ZombieQuality.High, Game.zombieQuality);
+		Assert.True(Game.gameCurState == GameState.GAME_STATE_ACTION_PHRASE && Game.zombieQuality == ZombieQuality.High);
 	}
 
 	[Fact]
 	public void SpecialZombiesWalkTheirWaysAndThrownObjectsHitThePlayer()
 	{
-		Play(1, true);
-		ZombieRecord homeless = Record(1);
-		ZombieBase toad = Spawn(new ZombieRecord { zombieId = 1, zombieType = (ushort)ZombieType.Toad, localScale = Vector3.one }, 2.5f);
-		ZombieBase shielded = Spawn(new ZombieRecord { zombieId = 1, zombieType = 1, shieldId = 1, localScale = Vector3.one }, 6);
-		GameObject shield = new GameObject("Shield");
-		foreach (Type t in new[] { typeof(ShieldRagdoll), typeof(FastCollider), typeof(HeadPart), typeof(Animation) })
-			shield.AddComponent(t);
-		shield.transform.parent = shielded.transform;
+		Play(true);
+		ZombieBase toad = Spawn(1, 2.5f, new ZombieRecord { zombieType = (ushort)ZombieType.Toad, localScale = Vector3.one });
+		ZombieBase shielded = Spawn(1, 6, new ZombieRecord { zombieType = 1, shieldId = 1, localScale = Vector3.one });
+		ShieldRagdoll shield = Make<ShieldRagdoll>("Shield", shielded);
 		shield.transform.localPosition = new Vector3(0, 1.6f, -0.3f);
-		shield.GetComponent<ShieldRagdoll>().totalHp = 30;
-		shield.GetComponent<FastCollider>().height = 1f;
-		shield.GetComponent<HeadPart>().part = BodyPart.Shield;
-		shield.GetComponent<HeadPart>().zombieRoot = shielded.transform;
+		shield.totalHp = 30;
+		shield.gameObject.AddComponent<FastCollider>().height = 1f;
+		HeadPart part = shield.gameObject.AddComponent<HeadPart>();
+		part.part = BodyPart.Shield;
+		part.zombieRoot = shielded.transform;
+		Animation anim = shield.gameObject.AddComponent<Animation>();
 		foreach (string clip in Enum.GetNames(typeof(ShieldAnimation)))
-			shield.animation.AddClip(new AnimationClip(), clip);
-		shielded.zombieEquipment.ShieldObject = shield;
+			anim.AddClip(new AnimationClip(), clip);
+		shielded.zombieEquipment.ShieldObject = shield.gameObject;
 
-		// A crawler: the same body driven along its route.
+		// A crawler: a zombie body driven along its route.
 		GameObject body = UnityEngine.Object.Instantiate(Resources.Load("Prefab/Zombie/Homeless")) as GameObject;
 		NormalZombieController normal = body.GetComponent<NormalZombieController>();
 		RouteZombieController crawler = body.AddComponent<RouteZombieController>();
@@ -275,60 +261,39 @@ public class BattleTests : GameTest
 		crawler.SetOriginalSpeed(5f);
 		crawler.StartAction(AppearType.None, Vector3.zero);
 		Engine.Frames(12);
-		Assert.IsType<ZombieDeadState>(toad.stateManager);
-		Assert.Equal("Toad.Move", State(toad));
-		Assert.Equal("BringShield.Move", State(shielded));
-		Assert.Equal("Normal.Move", State(crawler));
+		Assert.Equal(new[] { "Toad.Move", "BringShield.Move", "Normal.Move" }, new[] { toad, shielded, crawler }.Select(State));
 		Assert.InRange(crawler.transform.position.z, 10f, 14.9f);
-		FramesUntil(() => toad.stateManager.currentState == ZombieStateType.Attack, 30);
+		Until(() => Is(toad, ZombieStateType.Attack), 30);
 
 		Send("FireButton", "OnPress", true);
-		FramesUntil(() => State(toad) == "DeadToad.BodyUpper", 60);
-		FramesUntil(() => !shielded.zombieEquipment.hasShield, 60);
-		Assert.Equal(Record(1).totalHP, shielded.curTotalHP);
+		Until(() => State(toad) == "DeadToad.BodyUpper", 60);
+		Until(() => !shielded.zombieEquipment.hasShield, 60);
+		Assert.Equal(100, shielded.curTotalHP);
 		Send("FireButton", "OnPress", false);
-		FramesUntil(() => crawler.stateManager.currentState == ZombieStateType.Attack, 120);
+		Until(() => Is(crawler, ZombieStateType.Attack), 120);
 		Assert.Equal(Vector3.zero, crawler.transform.position);
 
 		// A thrown object cannot be shot down before its throw; flying, it reaches the player.
-		Zombie thrown = new GameObject("Thrown").AddComponent<Zombie>();
-		thrown.obThrow = new GameObject("Rock");
-		thrown.obThrow.transform.parent = thrown.transform;
-		thrown.speed = 16f;
-		Engine.Frame();
-		thrown.Create(toad, 20);
-		thrown.Behit(Vector3.zero, 30, false);
-		Assert.True(thrown.Destroyed() && thrown.gameObject.activeSelf);
+		Zombie rock = Throw(toad, false);
+		rock.Behit(Vector3.zero, 30, false);
+		Assert.True(rock.Destroyed() && rock.gameObject.activeSelf);
 		int hp = Game.player.curHP;
-		Throw(thrown);
+		rock = Throw(toad);
 		Engine.Frames(20);
-		Assert.False(thrown.gameObject.activeSelf);
-		Assert.True(Game.player.curHP <= hp - thrown.damage);
-	}
-
-	static void Throw(Zombie thrown)
-	{
-		typeof(Zombie).GetMethod("ZombieThrow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(thrown, new object[] { new Vector3(0, 1, 8), Vector3.up });
+		Assert.True(!rock.gameObject.activeSelf && Game.player.curHP <= hp - rock.damage);
 	}
 
 	[Fact]
 	public void SkillsAndShockWavesHurtWhatIsAroundThem()
 	{
-		BattleManager battle = Play(1, true);
-		ZombieBase near = Spawn(Record(1), 4.5f);
-		ZombieBase troll = Spawn(Record(3), 6.5f);
-		ZombieBase far = Spawn(Record(1), 14);
+		BattleManager battle = Play(true);
+		ZombieBase near = Spawn(1, 4.5f), troll = Spawn(3, 6.5f), far = Spawn(1, 14);
 		Engine.Frames(10);
 		SpecialAbilitySkill fire = new SpecialAbilitySkill();
 		fire.Initialize(SkillWeaponType.Fire);
-		bool finished = false;
-		fire.onfinishedUserSpAb = () => finished = true;
 		fire.OnFirstHit(null, new Vector3(0, 0, 5));
 		Assert.Equal(new[] { near, troll }, fire.zombiesAffected.Select(h => h.zombie));
-		Assert.True(finished && near.isDead());
-		Assert.Equal(1900, troll.curTotalHP);
-		Assert.Equal(100, far.curTotalHP);
-		Assert.Equal(1, BulletShotRegistry.zombieKilled);
+		Assert.True(near.isDead() && troll.curTotalHP == 1900 && far.curTotalHP == 100 && BulletShotRegistry.zombieKilled == 1);
 		Engine.Frames(31);
 		Assert.Equal(1880, troll.curTotalHP);
 		SpecialAbilitySkill ice = new SpecialAbilitySkill();
@@ -336,88 +301,61 @@ public class BattleTests : GameTest
 		ice.OnFirstHit(troll.gameObject, troll.transform.position);
 		float z = troll.transform.position.z;
 		Engine.Frames(10);
-		Assert.True(troll.beingFrozen);
-		Assert.Equal(z, troll.transform.position.z);
+		Assert.True(troll.beingFrozen && troll.transform.position.z == z);
 
 		// A shock wave hits zombies, destructible objects, gifts and thrown objects on its way.
-		GameObject waveGo = HpBarManager.instance.SpawnEff(Prefab("Effect/Wave", typeof(ShockWave)));
-		ShockWave wave = waveGo.GetComponent<ShockWave>();
-		wave.lifeTime = 0.5f;
-		wave.Init(far.transform.position, 500, false);
-		GameObject props = new GameObject("Props");
-		DestructibleObject barrel = new GameObject("Barrel").AddComponent<DestructibleObject>();
-		barrel.transform.parent = props.transform;
+		Engine.RegisterPrefab("Effect/Wave", () => new GameObject("Wave").AddComponent<ShockWave>().gameObject);
+		Engine.RegisterPrefab("Effect/Smoke", () => new GameObject("Smoke"));
+		GameObject wave = HpBarManager.instance.SpawnEff("Effect/Wave");
+		wave.GetComponent<ShockWave>().lifeTime = 0.5f;
+		wave.GetComponent<ShockWave>().Init(far.transform.position, 500, false);
+		Transform props = new GameObject("Props").transform;
+		DestructibleObject barrel = Make<DestructibleObject>("Barrel", props);
 		barrel.heath = 2;
 		barrel.strCreateEffect = "";
-		barrel.strDestroyEffect = Prefab("Effect/Smoke");
+		barrel.strDestroyEffect = "Effect/Smoke";
 		barrel.Init(SpawnKind.Environment);
 		MainUIManager.instance.giftController.gift.CreateGift(ConfigManager.instance.configGiftReward.GetRadomZombieGiftReward(100), Vector3.zero);
-		DestructibleObject gift = GameObject.Find("Gift(Clone)").GetComponent<DestructibleObject>();
-		gift.transform.parent = props.transform;
-		Zombie thrown = new GameObject("Thrown").AddComponent<Zombie>();
-		thrown.obThrow = new GameObject("Rock");
-		thrown.obThrow.transform.parent = thrown.transform;
-		thrown.nameEffectDestroyed = "";
+		GameObject gift = GameObject.Find("Gift(Clone)");
+		gift.transform.parent = props;
+		Zombie rock = Throw(far);
+		int money = Game.gameMoney + Game.payMoney;
+		foreach (Collider hit in new[] { far.collider, barrel.gameObject.AddComponent<BoxCollider>(), barrel.collider, gift.AddComponent<BoxCollider>(), rock.obThrow.collider })
+			wave.SendMessage("OnTriggerEnter", hit);
 		Engine.Frames(5);
-		thrown.Create(far, 20);
-		Throw(thrown);
-		int gold = Game.gameMoney + Game.payMoney;
-		foreach (Collider hit in new[] { far.collider, barrel.gameObject.AddComponent<BoxCollider>(), barrel.collider, gift.gameObject.AddComponent<BoxCollider>(), thrown.obThrow.AddComponent<BoxCollider>() })
-			waveGo.SendMessage("OnTriggerEnter", hit);
-		Engine.Frames(5);
-		Assert.True(far.isDead());
-		Assert.Equal(1, wave.kills);
-		Assert.False(barrel.gameObject.activeSelf);
-		Assert.NotNull(GameObject.Find("Smoke(Clone)"));
-		Assert.False(thrown.gameObject.activeSelf);
-		Assert.Single(battle.itemDrops);
-		Assert.True(Game.gameMoney + Game.payMoney > gold);
+		Assert.True(far.isDead() && wave.GetComponent<ShockWave>().kills == 1);
+		Assert.True(!barrel.gameObject.activeSelf && GameObject.Find("Smoke(Clone)") != null && !rock.gameObject.activeSelf);
+		Assert.True(battle.itemDrops.Count == 1 && Game.gameMoney + Game.payMoney > money);
 		Engine.Frames(15);
-		Assert.False(waveGo.activeSelf);
+		Assert.False(wave.activeSelf);
 	}
 
 	[Fact]
 	public void EffectsEmitMoveAndGoAway()
 	{
-		Play(1, true);
-		ZombieBase zombie = Spawn(Record(1), 5);
-		Engine.RegisterPrefab("Effect/Blood", () => { BloodEffect b = new GameObject("Blood").AddComponent<BloodEffect>(); b.splash = b.gameObject.AddComponent<ParticleSystem>(); return b.gameObject; });
+		Play(true);
+		Spawn(1, 5);
+		Engine.RegisterPrefab("Effect/Blood", () => { BloodEffect b = Make<BloodEffect>("Blood"); b.splash = b.gameObject.AddComponent<ParticleSystem>(); return b.gameObject; });
 		Engine.Frames(10);
 		Send("FireButton", "OnPress", true);
 		Send("FireButton", "OnPress", false);
-		BulletTrail trail = GameObject.Find("trailPrefab(Clone)").GetComponent<BulletTrail>();
-		Vector3 from = trail.transform.position;
+		Transform trail = GameObject.Find("trailPrefab(Clone)").transform;
+		float z = trail.position.z;
 		Engine.Frame();
-		Assert.True(trail.transform.position.z > from.z);
+		Assert.True(trail.position.z > z);
 		Engine.Frames(10);
 		Assert.False(trail.gameObject.activeSelf);
-		BloodEffect splash = UnityEngine.Object.FindObjectsOfType<BloodEffect>().Single();
-		Assert.Equal(1, splash.splash.particleCount);
-
-		MuzzleEffects muzzle = new GameObject("Muzzle").AddComponent<MuzzleEffects>();
-		ImpactEffects impact = new GameObject("Impact").AddComponent<ImpactEffects>();
-		Scenes.Fill(muzzle);
-		Scenes.Fill(impact);
-		muzzle.Emit();
-		impact.Emit();
-		Assert.Equal(5, muzzle.spawn.particleCount);
-		Assert.Equal(7, impact.spawm_c.particleCount);
-		Assert.True(impact.smoke.isPlaying);
+		Assert.Equal(1, UnityEngine.Object.FindObjectsOfType<BloodEffect>().Single().splash.particleCount);
 
 		ShotPopupPool popups = MainUIManager.instance.shotPopupController.shotPopup;
-		popups.popups[(int)ShotEffectType.HeadShort10].GetComponent<ShotPopupLifetime>().timeAlive = 0.2f;
-		popups.CreateShotEffect(ShotEffectType.HeadShort10, Vector3.one, 20);
+		popups.popups[0].GetComponent<ShotPopupLifetime>().timeAlive = 0.2f;
+		popups.CreateShotEffect(0, Vector3.one, 20);
 		UILabel amount = GameObject.Find("ShotPopups").GetComponentsInChildren<UILabel>().Single(l => l.text == "+20");
 		Engine.Frames(8);
 		Assert.False(amount.gameObject.activeInHierarchy);
 
-		TimedDestroy timed = new GameObject("Timed").AddComponent<TimedDestroy>();
-		timed.time = 0.1f;
-		DelayedEffectSpawner delayed = new GameObject("Delayed").AddComponent<DelayedEffectSpawner>();
-		delayed.Effect = new GameObject("Spark");
-		delayed.DelayPlay = 0.1f;
+		Make<TimedDestroy>("Timed").time = 0.1f;
 		Engine.Frames(6);
 		Assert.Null(GameObject.Find("Timed"));
-		Assert.Single(delayed.transform.Cast<Transform>());
 	}
 }

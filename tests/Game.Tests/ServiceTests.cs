@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>J34-J38: purchase, cloud save, sign-in and score, analytics, server config and clock.</summary>
-public class ServiceTests : GameTest, IClassFixture<ServiceTests.Server>
+public class ServiceTests : GameTest
 {
 	/// <summary>Runs frames (giving the HTTP answers time) until done, at most max frames.</summary>
 	static void Until(Func<bool> done, int max = 2000, int sleepMs = 0)
@@ -20,29 +20,17 @@ public class ServiceTests : GameTest, IClassFixture<ServiceTests.Server>
 		Assert.True(done());
 	}
 
-	/// <summary>One game server for the class (a restarted one on the same port leaves stale client connections).</summary>
-	public sealed class Server : IDisposable
-	{
-		public Server()
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_PORT", "5191");
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:5191/");
-			GameServer.Start();
-		}
-
-		public void Dispose() { GameServer.Stop(); }
-	}
-
 	static void WithServer(Action test)
 	{
-		GameServer.PaymentPaid = false;
-		GameServer.PaymentLog.Clear();
+		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", "5191");
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:5191/");
+		GameServer.Start();
 		try
 		{
 			test();
 			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
 		}
-		finally { Biller.SetPaidForTests(false); }
+		finally { GameServer.Stop(); Biller.SetPaidForTests(false); }
 	}
 
 	/// <summary>Buys idx as the shop does and runs frames until the purchase's last message.</summary>
@@ -59,25 +47,6 @@ public class ServiceTests : GameTest, IClassFixture<ServiceTests.Server>
 		JsonNode saved = null;
 		CloudSave.Load(0, (ok, slot, data) => saved = JsonParser.Parse(Encoding.Default.GetString(data)));
 		return saved;
-	}
-
-	[Fact]
-	public void ExploreX()
-	{
-		WithServer(() =>
-		{
-			BootToMap();
-			Biller.SetPaidForTests(true);
-			GameServer.PaymentPaid = true;
-			for (int k = 0; k < 6; k++)
-			{
-				var sw = System.Diagnostics.Stopwatch.StartNew();
-				float t0 = Time.realtimeSinceStartup;
-				string r = Buy(ShopItemIndex.PayMoney050);
-				Console.WriteLine("TP " + ThreadPool.ThreadCount + " pending " + ThreadPool.PendingWorkItemCount);
-				Console.WriteLine("BUY " + r + " ms " + sw.ElapsedMilliseconds + " rt " + (Time.realtimeSinceStartup - t0) + " log " + GameServer.PaymentLog.Count);
-			}
-		});
 	}
 
 	[Fact]
