@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The start: builds scene 0 and runs frames, one command a line from standard input:
+/// The start: starts the game server's stand-in, builds scene 0 and runs frames, one command a line from standard input:
 /// send OBJECT METHOD [ARG: int, bool or text] | frames N | show (the active labels) |
 /// mission ID (start battle ID from the map) | quit.
 /// With no input it boots to the title menu and stops.
@@ -11,6 +11,7 @@ public static class Program
 {
 	public static void Main()
 	{
+		GameServer.Start();
 		Scenes.RegisterAll();
 		Scenes.Boot();
 		Engine.Frames(300);

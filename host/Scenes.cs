@@ -305,6 +305,7 @@ public static class Scenes
 		gift.timeScale = 0.5f;
 		gift.timeAutoDestroy = 5;
 		gift.heath = 1;
+		gift.gameObject.AddComponent<FastCollider>().radius = 0.5f;
 		return gift.gameObject;
 	}
 

@@ -1685,6 +1685,17 @@ namespace MeltaNix
 
         private IEnumerator DownloadText(string serverLink)
         {
+            Hashtable header = new Hashtable();
+            header.Add("ContentType", "application/json");
+            HttpManager.instance.RequestDataPOSTResponseJson(serverLink, header, "{}", (code, json) =>
+            {
+                if (code == ResultCode.SUCCESS)
+                {
+                    SingletonMono<ServerConfig>.instance.InitData(json.ToString());
+                    SetCommonConfig(SingletonMono<ServerConfig>.instance.commonconfig);
+                    isDownloadConfig = true;
+                }
+            });
             yield return null;
         }
 

@@ -133,6 +133,18 @@ namespace MeltaNix {
 				MainUIManager.instance.ShowDamage(damage, crit, to);
 				battle.numberOfShootedAmmoOnZombie++;
 			}
+			else {
+				// No zombie in the way: the first gift or prop on the line takes the shot.
+				foreach (DestructibleObject obj in FindObjectsOfType<DestructibleObject>()) {
+					FastCollider body = obj.GetComponent<FastCollider>();
+					Vector3 at;
+					if (body != null && !obj.Destroyed() && body.IsLineSegmentIntersect(from, to, out at)) {
+						obj.BeHit(at, gunConfig.gunType == 2 ? HitType.ShotGun : HitType.AutoAim);
+						to = at;
+						break;
+					}
+				}
+			}
 			GameObject trail = SpawnTrail();
 			trail.transform.position = from;
 			trail.GetComponent<BulletTrail>().Init(this, part, to);

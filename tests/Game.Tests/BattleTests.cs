@@ -144,6 +144,19 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
+	public void AGiftInTheLineOfFireIsShotAndPaid()
+	{
+		BattleManager battle = Play(true);
+		Transform cam = Game.player.mainCamera.transform;
+		SkillEffectRecord gift = ConfigManager.instance.configGiftReward.records[0];
+		MainUIManager.instance.giftController.gift.CreateGift(gift, cam.position + cam.forward * 5);
+		int gold = Game.gameMoney;
+		Send("FireButton", "OnPress", true);
+		Until(() => battle.itemDrops.Count == 1, 60);
+		Assert.Equal(gold + gift.value, Game.gameMoney);
+	}
+
+	[Fact]
 	public void AZombieAttackHurtsThePlayerWhoRevivesForGoldOrLoses()
 	{
 		BattleManager battle = Play();

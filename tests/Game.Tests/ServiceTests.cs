@@ -184,15 +184,20 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void ServerConfigClockAndCommonConfig()
 	{
-		Boot();
 		string common = "{\"admob\":{},\"version\":[7,8,9],\"popup\":[true,false,false],\"imageurl\":[\"http://127.0.0.1/p.png\",\"\",\"\"],\"desturl\":[\"http://127.0.0.1/d\",\"\",\"\"]}";
-		ServerConfig.instance.InitData("{\"commonconfig\":" + common + ",\"servertime\":\"2015/06/01 12:00:00\",\"eventconfig\":{}}");
+		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", "5191");
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:5191/");
+		GameServer.Start(null, "{\"commonconfig\":" + common + ",\"servertime\":\"2015/06/01 12:00:00\",\"eventconfig\":{}}");
+		try
+		{
+			Boot(1);
+			Until(() => Game.isDownloadConfig, 2000, 10);
+		}
+		finally { GameServer.Stop(); }
 		long start = new DateTime(2015, 6, 1, 12, 0, 0).ToFileTime();
 		Assert.Equal(start, ServerConfig.instance.lServerTime);
 		Engine.Frames(75);
 		Assert.Equal(start + 2 * 10000000L, ServerConfig.instance.lServerTime);
-
-		Game.SetCommonConfig(ServerConfig.instance.commonconfig);
 		Assert.Equal(7, Game.serverVersion);
 		Assert.Equal(1, Game.buildVersion);
 		Assert.True(Game.isHasPopup);
