@@ -3395,9 +3395,11 @@ namespace MeltaNix
                 {
                     ResumeGame();
                 }
-                // The like check answers a player who is not logged in too, so it runs either way.
                 if (SingletonMono<GameController>.instance.sr_GuiFreeGoldFB.isChecking)
-                    facebookEventManager.CheckLikedPageExc();
+                    if (facebookEventManager.facebookManager.IsLoggedIn())
+                    {
+                        facebookEventManager.CheckLikedPageExc();
+                    }
             }
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK wrapper: never logged in; events are recorded.
+// Stand-in for the Facebook SDK wrapper: logged out unless loggedIn is set (a logged-in user likes the page); events are recorded.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,9 +9,11 @@ public class FacebookManager : MonoBehaviour
 {
 	public readonly List<string> loggedEvents = new List<string>();
 
-	public bool IsLoggedIn() { return false; }
+	public bool loggedIn;
 
-	public void isLikedPage(string pageId, Action<LikeCheckResult> callback) { callback(LikeCheckResult.NOT_LOGGED_IN); }
+	public bool IsLoggedIn() { return loggedIn; }
+
+	public void isLikedPage(string pageId, Action<LikeCheckResult> callback) { callback(loggedIn ? LikeCheckResult.SUCCESS : LikeCheckResult.NOT_LOGGED_IN); }
 
 	public void LogEvent(string logEvent, float? valueToSum, Dictionary<string, object> parameters) { loggedEvents.Add(logEvent); }
 }

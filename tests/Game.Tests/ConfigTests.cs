@@ -30,6 +30,17 @@ public class ConfigTests : GameTest
 	}
 
 	[Fact]
+	public void GiftDropsFollowTheZombiesPercentAndTheRowWeights()
+	{
+		Boot();
+		GiftRouteRewardTable gifts = ConfigManager.instance.configGiftReward;
+		var picks = Enumerable.Range(0, 1000).Select(i => gifts.GetRadomZombieGiftReward(100f)).ToList();
+		Assert.All(picks, p => Assert.NotNull(p));
+		Assert.InRange(picks.Count(p => p.ID == 1), 600, 800);
+		Assert.All(Enumerable.Range(0, 200), i => Assert.Null(gifts.GetRadomZombieGiftReward(0f)));
+	}
+
+	[Fact]
 	public void UpgradeLevelsPastTheLastRowLoopOnTheTopRow()
 	{
 		ConfigManager c = Config();

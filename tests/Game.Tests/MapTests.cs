@@ -254,6 +254,13 @@ public class MapTests : GameTest
 		GameObject gc = GameObject.Find("GameController");
 		FreeGoldFacebookDialog dialog = Game.sr_GuiFreeGoldFB;
 		int pay = Game.payMoney, cash = Game.gameMoney;
+		gc.SendMessage("FBLikeClick");
+		dialog.SendMessage("OnBtnOK");
+		gc.SendMessage("OnApplicationPause", true);
+		gc.SendMessage("OnApplicationPause", false);
+		Assert.True(dialog.isChecking);
+		Assert.Equal(pay, Game.payMoney);
+		Game.facebookEventManager.facebookManager.loggedIn = true;
 		for (int i = 0; i < 2; i++)
 		{
 			gc.SendMessage("FBLikeClick");
