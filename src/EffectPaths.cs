@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shared helpers: texts from the ResourceStringTable, number and time formats, the game clock
-/// (days and seconds from a fixed milestone), the device id, countries, sorted bullet hits and
+/// (seconds from a fixed milestone), the device id, countries, sorted bullet hits and
 /// the Resources paths of sounds and effects.
 /// </summary>
 public static class EffectPaths
@@ -79,16 +79,6 @@ public static class EffectPaths
 	public static long GetNumberOfSecondsFromMilestone()
 	{
 		return (long)(DateTime.UtcNow - Milestone).TotalSeconds;
-	}
-
-	/// <summary>
-	/// The day number of a day of this year, or of last year when it is later than today.
-	/// </summary>
-	public static int GetNumberOfDayFromMilestone(int dayOfYear)
-	{
-		DateTime today = DateTime.Today;
-		int year = dayOfYear > today.DayOfYear ? today.Year - 1 : today.Year;
-		return (int)(new DateTime(year, 1, 1).AddDays(dayOfYear - 1) - Milestone).TotalDays;
 	}
 
 	public static string TimeToString(int seconds)

@@ -34,11 +34,8 @@ namespace UnityEngine
 	{
 		public Shader shader;
 		public Texture mainTexture;
-		readonly Dictionary<int, Texture> textures = new Dictionary<int, Texture>();
 		internal Material() { }
 		public Material(Shader shader) { this.shader = shader; }
-		/// <summary>By shader property id (no real property has id 0).</summary>
-		public void SetTexture(int nameID, Texture value) { textures[nameID] = value; }
 	}
 
 	public class Texture : Object { }

@@ -44,7 +44,6 @@ namespace UnityEngine
 	{
 		internal string file;
 		public string text { get { return File.ReadAllText(file); } }
-		public byte[] bytes { get { return File.ReadAllBytes(file); } }
 	}
 
 	/// <summary>Kept in memory; read on first use from, and saved to, the file at env GAME_PREFS_PATH (default PlayerPrefs.txt).</summary>
