@@ -9,7 +9,8 @@ namespace MeltaNix
     using UnityEngine;
 
     /// <summary>
-    /// Posts to the game server whose base URL is the environment setting GAME_SERVER_URL. The
+    /// Posts to the game server whose base URL is the environment setting GAME_SERVER_URL (unset:
+    /// 127.0.0.1 at the port GAME_SERVER_PORT, default 5088). The
     /// callback runs inside a frame with ResultCode.SUCCESS and the JSON answer, or with
     /// NOT_CONNECT (no answer) or HTTP_ERROR (an error status) and null.
     /// </summary>
@@ -37,7 +38,7 @@ namespace MeltaNix
 
         private IEnumerator Post(string api, Hashtable headers, string body, Action<int, JsonNode> callback)
         {
-            string baseUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:5088/";
+            string baseUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "5088") + "/";
             Task<HttpResponseMessage> send = client.PostAsync(baseUrl + api, new StringContent(body, Encoding.UTF8, (string)headers["ContentType"]));
             while (!send.IsCompleted)
             {

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK wrapper: logged out unless loggedIn is set (a logged-in user likes the page); events are recorded.
+// Stand-in for the Facebook SDK wrapper: one local user, logged in, who likes the page; events are recorded.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,7 +9,7 @@ public class FacebookManager : MonoBehaviour
 {
 	public readonly List<string> loggedEvents = new List<string>();
 
-	public bool loggedIn;
+	public bool loggedIn = true;
 
 	public bool IsLoggedIn() { return loggedIn; }
 

@@ -21,6 +21,13 @@ public abstract class GameTest
 
 	protected static GameController Game { get { return GameController.instance; } }
 
+	/// <summary>Runs host commands (Program.Run), as a user types them.</summary>
+	protected static void Run(params string[] commands)
+	{
+		foreach (string command in commands)
+			Program.Run(command);
+	}
+
 	/// <summary>Starts scene 0 and runs frames until the title menu is up.</summary>
 	protected static GameController Boot(int frames = 60)
 	{

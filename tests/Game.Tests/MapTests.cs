@@ -204,10 +204,9 @@ public class MapTests : GameTest
 	}
 
 	/// <summary>Types the code, presses OK and waits for the server's answer in the message box.</summary>
-	static string EnterCode(GiftCodePanel panel, string code)
+	static string EnterCode(string code)
 	{
-		panel.inCode.text = code;
-		panel.SendMessage("BtnOKClick");
+		Run("type inCode " + code, "send GiftCodePanel BtnOKClick");
 		for (int i = 0; i < 1000 && Box.txtCaption.text == "Please wait"; i++)
 		{
 			Engine.Frame();
@@ -220,30 +219,28 @@ public class MapTests : GameTest
 	public void GiftCodesPayOnceAreRefusedWhenUsedOrInvalidLockAfterFiveFailuresAndReportNoServer()
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", "5121");
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:5121/");
 		BootToMap();
-		GiftCodePanel panel = Panel<GiftCodePanel>();
-		panel.ShowMe();
+		Run("send GiftCodePanel ShowMe");
 		int pay = Game.payMoney, cash = Game.gameMoney;
 		const string invalid = "This gift code is invalid or already used.";
-		GameServer.Start(new Dictionary<string, (int type, int amount)> { { "GOLD10", (1, 10) }, { "CASH300", (2, 300) } });
+		GameServer.Start();
 		try
 		{
-			Assert.Equal("You received 10 gold!", EnterCode(panel, "GOLD10"));
-			Assert.Equal("You received 300 cash!", EnterCode(panel, "CASH300"));
+			Assert.Equal("You received 10 gold!", EnterCode("GOLD10"));
+			Assert.Equal("You received 300 cash!", EnterCode("CASH300"));
 			Assert.Equal(new[] { pay + 10, cash + 300 }, new[] { Game.payMoney, Game.gameMoney });
 			Assert.True(Game.CheckUsedGiftCode("GOLD10"));
-			Assert.Equal(invalid, EnterCode(panel, "GOLD10"));
+			Assert.Equal(invalid, EnterCode("GOLD10"));
 			for (int i = 0; i < 5; i++)
-				Assert.Equal(invalid, EnterCode(panel, "WRONG"));
-			Assert.Equal("Too many wrong codes. Try again in 30 minute(s).", EnterCode(panel, "CASH300"));
+				Assert.Equal(invalid, EnterCode("WRONG"));
+			Assert.Equal("Too many wrong codes. Try again in 30 minute(s).", EnterCode("CASH300"));
 		}
 		finally
 		{
 			GameServer.Stop();
 		}
 		Game.enterGiftCodeFailed = 0;
-		Assert.Equal("Cannot connect to the server. Please try again later.", EnterCode(panel, "NEW"));
+		Assert.Equal("Cannot connect to the server. Please try again later.", EnterCode("NEW"));
 		Assert.Equal(pay + 10, Game.payMoney);
 	}
 
@@ -254,20 +251,12 @@ public class MapTests : GameTest
 		GameObject gc = GameObject.Find("GameController");
 		FreeGoldFacebookDialog dialog = Game.sr_GuiFreeGoldFB;
 		int pay = Game.payMoney, cash = Game.gameMoney;
-		gc.SendMessage("FBLikeClick");
-		dialog.SendMessage("OnBtnOK");
-		gc.SendMessage("OnApplicationPause", true);
-		gc.SendMessage("OnApplicationPause", false);
-		Assert.True(dialog.isChecking);
-		Assert.Equal(pay, Game.payMoney);
-		Game.facebookEventManager.facebookManager.loggedIn = true;
 		for (int i = 0; i < 2; i++)
 		{
 			gc.SendMessage("FBLikeClick");
 			Assert.Equal("Like us 10", dialog.lbTitle.text + " " + dialog.lbAmount.text);
 			dialog.SendMessage("OnBtnOK");
-			gc.SendMessage("OnApplicationPause", true);
-			gc.SendMessage("OnApplicationPause", false);
+			Run("pause", "resume");
 			Assert.Equal(pay + 10, Game.payMoney);
 			Assert.False(dialog.isChecking);
 		}

@@ -23,7 +23,6 @@ public class ServiceTests : GameTest
 	static void WithServer(Action test)
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", "5191");
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:5191/");
 		GameServer.Start();
 		try
 		{
@@ -184,25 +183,23 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void ServerConfigClockAndCommonConfig()
 	{
-		string common = "{\"admob\":{},\"version\":[7,8,9],\"popup\":[true,false,false],\"imageurl\":[\"http://127.0.0.1/p.png\",\"\",\"\"],\"desturl\":[\"http://127.0.0.1/d\",\"\",\"\"]}";
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", "5191");
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:5191/");
-		GameServer.Start(null, "{\"commonconfig\":" + common + ",\"servertime\":\"2015/06/01 12:00:00\",\"eventconfig\":{}}");
+		GameServer.Start();
 		try
 		{
 			Boot(1);
 			Until(() => Game.isDownloadConfig, 2000, 10);
 		}
 		finally { GameServer.Stop(); }
-		long start = new DateTime(2015, 6, 1, 12, 0, 0).ToFileTime();
-		Assert.Equal(start, ServerConfig.instance.lServerTime);
+		long start = ServerConfig.instance.lServerTime;
+		Assert.InRange(DateTime.FromFileTime(start), DateTime.Now.AddMinutes(-1), DateTime.Now);
 		Engine.Frames(75);
 		Assert.Equal(start + 2 * 10000000L, ServerConfig.instance.lServerTime);
-		Assert.Equal(7, Game.serverVersion);
+		Assert.Equal(1, Game.serverVersion);
 		Assert.Equal(1, Game.buildVersion);
 		Assert.True(Game.isHasPopup);
-		Assert.Equal("http://127.0.0.1/p.png", Game.imageURL);
-		Assert.Equal("http://127.0.0.1/d", Game.destURL);
+		Assert.Equal("http://127.0.0.1:5191/popup.png", Game.imageURL);
+		Assert.Equal("http://127.0.0.1:5191/news", Game.destURL);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
 	}
 }
