@@ -17,15 +17,13 @@ public static class Program
 		Scenes.Boot(args.Length == 0 ? SceneId.DeathzoneCity : Enum.Parse<SceneId>(args[0], true));
 		Engine.Frames(300);
 		Console.WriteLine("State: " + GameController.instance.gameCurState);
-		string line;
-		while ((line = Console.ReadLine()) != null && Run(line))
+		while (Run(Console.ReadLine() ?? "quit"))
 		{
 		}
-		Application.Quit();
 	}
 
 	/// <summary>
-	/// One command; false for quit:
+	/// One command; false after quit (Application.Quit):
 	/// send OBJECT METHOD [ARG: an object's name, int, bool or text] (a click on OBJECT, active or not) |
 	/// key KEYCODE | drag DX DY (a finger on the left half) | pause | resume (the app) |
 	/// type OBJECT TEXT (into an input's label) | mission ID (start battle ID from the map) |
@@ -37,6 +35,7 @@ public static class Program
 		switch (w.Length == 0 ? "" : w[0])
 		{
 		case "quit":
+			Application.Quit();
 			return false;
 		case "mission":
 			Scenes.StartMission(int.Parse(w[1]));

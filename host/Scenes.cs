@@ -26,6 +26,16 @@ public static class Scenes
 		{ typeof(ReviveView), typeof(ReviveController) },
 	};
 
+	/// <summary>
+	/// The buttons of a panel prefab under the names its OnClick dispatches on ("field:Name", or
+	/// ":Name" for a new child), each wired to that OnClick as NGUI's UIButtonMessage does.
+	/// </summary>
+	static readonly Dictionary<Type, string[]> panelButtons = new Dictionary<Type, string[]>
+	{
+		{ typeof(OptionsPanel), new[] { "btnzombie:ZombieOKBtn", "btnfence:FenceOKBtn", "btnwall:WallOKBtn", "btngun:GunOKBtn", "btnsoundbkg:SoundBkgOKBtn", "btnsoundeff:SoundEffOKBtn", ":OptionOKBtn" } },
+		{ typeof(GUISpawnZombieController), new[] { "cbHighPoly:HighPoly", "cbMidPoly:MidPoly", "cbLowPoly:LowPoly", "BtnOK:BtnOK" } },
+	};
+
 	public static void RegisterAll()
 	{
 		Engine.RegisterScene(0, () => Root(SceneId.DeathzoneCity));
@@ -39,6 +49,14 @@ public static class Scenes
 		Engine.RegisterPrefab("Prefab/UI/Quest/QuestItem", QuestItem);
 		foreach (string name in new[] { "Homeless", "Worker", "Troll" })
 			Engine.RegisterPrefab("Prefab/Zombie/" + name, () => Zombie(name));
+		Engine.RegisterPrefab("Effect/Blood", () => Effect("Blood", typeof(BloodEffect)));
+		foreach (string name in new[] { "ExplosionZombie", "IceExplosion" })
+			Engine.RegisterPrefab("Effect/" + name, () => Effect(name, typeof(ParticleSystem)));
+		foreach (EffectId id in new[] { EffectId.GunHitGround, EffectId.GunHitWall, EffectId.ShotGunHitWall })
+			Engine.RegisterPrefab(EffectPaths.GetPathEffByID(id), () => Effect(id.ToString(), typeof(ImpactEffects)));
+		foreach (ZombieType type in new[] { ZombieType.Machinist, ZombieType.Policeman, ZombieType.Homeless })
+			foreach (ZombiePartSlot slot in Enum.GetValues(typeof(ZombiePartSlot)))
+				Engine.RegisterPrefab("Prefab/Zombie/Parts/" + type + "_" + slot, () => Effect(type + "_" + slot, null, 3f));
 		foreach (Type t in typeof(UiPanel).Assembly.GetTypes())
 			if (t.IsSubclassOf(typeof(UiPanel)))
 				Engine.RegisterPrefab("Prefab/UI/" + t.Name, () => Panel(t));
@@ -224,6 +242,7 @@ public static class Scenes
 		for (int i = 0; i < 3; i++)
 			spawner.spawnPoints[i].position = new Vector3(0, 0, 15 + i * 2);
 		Child<EnvironmentManager>(null);
+		Many(null, "Fence", "Scene");
 	}
 
 	/// <summary>A route of two points, from far off to the player, under owner.</summary>
@@ -238,7 +257,7 @@ public static class Scenes
 	{
 		PlayerController player = Child<PlayerController>(null, "Player");
 		player.gameObject.AddComponent<PlayerHealth>();
-		player.gun = player.gameObject.AddComponent<GunController>();
+		player.gun = Child<GunController>(player.gameObject, "Gun");
 		Fill(player);
 		Fill(player.gun);
 		BulletTrail trail = player.gun.trailPrefab.AddComponent<BulletTrail>();
@@ -266,7 +285,8 @@ public static class Scenes
 			HeadPart part = Child<HeadPart>(go, ((BodyPart)(1 << bit)).ToString());
 			part.part = (BodyPart)(1 << bit);
 			part.zombieRoot = go.transform;
-			part.transform.localPosition = new Vector3(bit < 3 ? 0 : bit % 2 == 1 ? -0.3f : 0.3f, bit == 0 ? 1.7f : bit < 3 ? 1.2f : bit < 7 ? 1.3f : 0.5f, 0);
+			part.transform.localPosition = new Vector3(bit < 3 ? 0 : (bit < 7 ? 0.4f : 0.15f) * (bit == 3 || bit == 4 || bit == 7 || bit == 8 ? -1 : 1),
+				new[] { 1.7f, 1.3f, 0.95f, 1.35f, 1.05f, 1.35f, 1.05f, 0.65f, 0.25f, 0.65f, 0.25f }[bit], 0);
 			part.gameObject.AddComponent<FastCollider>().height = bit == 0 ? 0.3f : 0.6f;
 		}
 		zombie.headPart = go.transform.Find("Head").GetComponent<HeadPart>();
@@ -275,6 +295,16 @@ public static class Scenes
 		Child<Renderer>(go, "Shadow");
 		foreach (string lod in Enum.GetNames(typeof(LodLevel)))
 			((GameObject)Child(go, type + "_" + lod + "_" + MeshDetailLevel.Full, typeof(GameObject))).SetActive(false);
+		return go;
+	}
+
+	/// <summary>A one-shot effect (or a dropped part): its script, filled, destroyed after life seconds.</summary>
+	static GameObject Effect(string name, Type script, float life = 1f)
+	{
+		GameObject go = new GameObject(name);
+		if (script != null)
+			Fill((Component)go.AddComponent(script));
+		go.AddComponent<TimedDestroy>().time = life;
 		return go;
 	}
 
@@ -324,12 +354,22 @@ public static class Scenes
 		if (panel == typeof(OptionsPanel))
 			foreach (UIButton button in go.GetComponentsInChildren<UIButton>(true))
 				Child<UILabel>(button.gameObject, "label");
+		string[] buttons;
+		if (panelButtons.TryGetValue(panel, out buttons))
+			foreach (string[] b in buttons.Select(b => b.Split(':')))
+			{
+				GameObject button = b[0] == "" ? (GameObject)Child(go, b[1], typeof(GameObject)) : go.transform.Find(b[0]).gameObject;
+				button.name = b[1];
+				UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+				message.target = go;
+				message.functionName = "OnClick";
+			}
 		if (panel == typeof(ShotPopupController))
 		{
 			GameObject[] popups = go.GetComponent<ShotPopupPool>().popups = Many(go, Enum.GetNames(typeof(ShotEffectType)));
 			foreach (GameObject popup in popups)
 			{
-				popup.AddComponent<ShotPopupLifetime>();
+				popup.AddComponent<ShotPopupLifetime>().timeAlive = 1f;
 				Child<UILabel>(popup, "amount");
 				popup.SetActive(false);
 			}

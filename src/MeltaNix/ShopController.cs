@@ -4,8 +4,8 @@ namespace MeltaNix
     using UnityEngine;
 
     /// <summary>
-    /// The gun shop: one ShopItemView cell per gun, cloned from itemTemplate, and the card of the
-    /// clicked gun.
+    /// The gun shop: one ShopItemView cell per gun, cloned from itemTemplate and named after it and
+    /// the gun's id ("ShopItem3"), and the card of the clicked gun.
     /// </summary>
     public class ShopController : MonoBehaviour
     {
@@ -27,6 +27,7 @@ namespace MeltaNix
                 foreach (GunConfig config in ConfigManager.instance.configItem.GetAllConfig())
                 {
                     GameObject cell = Object.Instantiate(itemTemplate.gameObject) as GameObject;
+                    cell.name = itemTemplate.gameObject.name + config.idItem;
                     cell.transform.parent = itemTemplate.transform.parent;
                     cell.SetActive(true);
                     ShopItemView view = cell.GetComponent<ShopItemView>();

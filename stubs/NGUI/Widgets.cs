@@ -94,3 +94,12 @@ public class UICamera : MonoBehaviour
 {
 	public static GameObject hoveredObject;
 }
+
+/// <summary>Sends functionName to target when its button is clicked, with the button as the argument.</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick() { target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
+}

@@ -70,14 +70,6 @@ public class BattleTests : GameTest
 
 	static bool Is(ZombieBase z, ZombieStateType state) { return z.stateManager != null && z.stateManager.currentState == state; }
 
-	static void Click(Component panel, string button, GameObject go = null)
-	{
-		UICamera.hoveredObject = go ?? new GameObject();
-		UICamera.hoveredObject.name = button;
-		panel.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
 	static QualitySettingPanel Quality()
 	{
 		MainUIManager.instance.Show(MainUIManager.instance.guiSpawnZombieController);
@@ -148,6 +140,8 @@ public class BattleTests : GameTest
 	{
 		BattleManager battle = Play(true);
 		Transform cam = Game.player.mainCamera.transform;
+		Run("drag 200 0");
+		Assert.InRange(cam.eulerAngles.y, 1f, 90f);
 		SkillEffectRecord gift = ConfigManager.instance.configGiftReward.records[0];
 		MainUIManager.instance.giftController.gift.CreateGift(gift, cam.position + cam.forward * 5);
 		int gold = Game.gameMoney;
@@ -188,35 +182,34 @@ public class BattleTests : GameTest
 	public void ThePauseMenuResumesChangesSettingsAndQuitsOnConfirm()
 	{
 		Play();
-		Send("GameController", "OnApplicationPause", true);
+		Run("pause");
 		Assert.True(Game.gameCurState == GameState.GAME_STATE_IGM && Time.timeScale == 0f);
 		Send("PauseGameDialog(Clone)", "OnResumeClick");
 		Engine.Frame();
 		Assert.True(Game.gameCurState == GameState.GAME_STATE_ACTION_PHRASE && Time.timeScale == 1f);
 
-		Send("GameController", "OnApplicationPause", true);
+		Run("pause");
 		Send("PauseGameDialog(Clone)", "OnSettingCLick");
 		SettingsPanel settings = GameObject.Find("OptionsPanel(Clone)").GetComponent<SettingsPanel>();
-		Click(settings, "ZombieOKBtn", settings.btnzombie.gameObject);
-		Click(settings, "SoundBkgOKBtn", settings.btnsoundbkg.gameObject);
+		Run("send ZombieOKBtn OnClick", "send FenceOKBtn OnClick", "send SoundBkgOKBtn OnClick");
 		Assert.Equal(Color.grey, settings.btnzombie.GetComponentInChildren<UILabel>().color);
 		Assert.NotNull(GameObject.Find("GAARPSAI"));
-		Click(settings, "OptionOKBtn");
+		Run("send OptionOKBtn OnClick");
 		Engine.Frame();
-		Assert.True(GameObject.Find("GAARPSAI") == null && !Game.userData.isEnableSoundBG);
+		Assert.True(GameObject.Find("GAARPSAI") == null && GameObject.Find("Fence") == null && GameObject.Find("Scene") != null && !Game.userData.isEnableSoundBG);
 		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
 
 		// A new zombie quality reloads the map.
 		QualitySettingPanel quality = Quality();
-		Click(quality, "LowPoly");
+		Run("send LowPoly OnClick");
 		Assert.True(quality.cbLowPoly.isChecked && !quality.cbHighPoly.isChecked);
-		Click(quality, "BtnOK");
+		Run("send GUISpawnZombieController(Clone)/BtnOK OnClick");
 		Assert.Equal(ZombieQuality.Low, Game.zombieQuality);
 		Until(() => Game.gameCurState == GameState.GAME_STATE_MAP);
 
 		// Quitting asks first; yes leaves for the map with the clip back in the reserve.
 		Play();
-		Send("GameController", "OnApplicationPause", true);
+		Run("pause");
 		Send("PauseGameDialog(Clone)", "OnExitClick");
 		int reserve = Game.GetCurBulletGun(1);
 		Send("MessageBox", "OnBtnYes");
@@ -229,7 +222,7 @@ public class BattleTests : GameTest
 	public void TheBattleStaysOnARefusedOrDeclinedExitAndAnUnchangedQuality()
 	{
 		Play();
-		Send("GameController", "OnApplicationPause", true);
+		Run("pause");
 		TutorialManager.isTutorialPlay = true;
 		Send("PauseGameDialog(Clone)", "OnExitClick");
 		TutorialManager.isTutorialPlay = false;
@@ -237,7 +230,8 @@ public class BattleTests : GameTest
 		Send("PauseGameDialog(Clone)", "OnExitClick");
 		Send("MessageBox", "OnBtnNo");
 		Assert.Equal(GameState.GAME_STATE_IGM, Game.gameCurState);
-		Click(Quality(), "BtnOK");
+		Quality();
+		Run("send GUISpawnZombieController(Clone)/BtnOK OnClick");
 		Engine.Frame();
 		Assert.True(Game.gameCurState == GameState.GAME_STATE_ACTION_PHRASE && Game.zombieQuality == ZombieQuality.High);
 	}
@@ -348,7 +342,6 @@ public class BattleTests : GameTest
 	{
 		Play(true);
 		Spawn(1, 5);
-		Engine.RegisterPrefab("Effect/Blood", () => { BloodEffect b = Make<BloodEffect>("Blood"); b.splash = b.gameObject.AddComponent<ParticleSystem>(); return b.gameObject; });
 		Engine.Frames(10);
 		Send("FireButton", "OnPress", true);
 		Send("FireButton", "OnPress", false);
@@ -361,14 +354,12 @@ public class BattleTests : GameTest
 		Assert.Equal(1, UnityEngine.Object.FindObjectsOfType<BloodEffect>().Single().splash.particleCount);
 
 		ShotPopupPool popups = MainUIManager.instance.shotPopupController.shotPopup;
-		popups.popups[0].GetComponent<ShotPopupLifetime>().timeAlive = 0.2f;
 		popups.CreateShotEffect(0, Vector3.one, 20);
 		UILabel amount = GameObject.Find("ShotPopups").GetComponentsInChildren<UILabel>().Single(l => l.text == "+20");
-		Engine.Frames(8);
+		Engine.Frames(29);
+		Assert.True(amount.gameObject.activeInHierarchy);
+		Engine.Frames(3);
 		Assert.False(amount.gameObject.activeInHierarchy);
-
-		Make<TimedDestroy>("Timed").time = 0.1f;
-		Engine.Frames(6);
-		Assert.Null(GameObject.Find("Timed"));
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<BloodEffect>());
 	}
 }

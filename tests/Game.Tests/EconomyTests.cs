@@ -165,7 +165,7 @@ public class EconomyTests : GameTest
 		GameObject.Find("TouchPopup").SendMessage("OnTouch");
 		GameObject.Find("FireButton").SendMessage("OnPress", true);
 		Engine.Frames(100);
-		GameObject.Find("GameController").SendMessage("OnApplicationPause", true);
+		Run("pause");
 		GameObject.Find("PauseGameDialog(Clone)").SendMessage("OnExitClick");
 		Yes();
 		Engine.Frames(300);

@@ -16,8 +16,8 @@ public class FlowTests : GameTest
 
 	static void Escape()
 	{
-		Input.PressKey(KeyCode.Escape);
-		Engine.Frames(2);
+		Run("key Escape");
+		Engine.Frame();
 	}
 
 	[Fact]
@@ -78,7 +78,7 @@ public class FlowTests : GameTest
 	public void SaveIsReadBackTheSameOnTheNextBoot()
 	{
 		Boot();
-		Send("GameController", "LangClick", Game.arrLangOB[(int)LanguageCountry.VN]);
+		Run("send GameController LangClick VN");
 		Send("GameController", "SuperMenuPlay");
 		Engine.Frames(300);
 		var d = Game.userData;
@@ -121,18 +121,23 @@ public class FlowTests : GameTest
 	}
 
 	[Fact]
-	public void ClearDataRemovesTheSavedKeysAndRestoresDefaults()
+	public void ClearDataRemovesTheSavedKeysAndRestoresDefaultsAlsoAfterARestart()
 	{
 		BootToMap();
 		Game.AddGameMoney(500);
 		Game.userData.inventory[2] = 1;
 		Game.SaveGame();
-		Game.ClearData();
+		Run("send GameController ClearData");
 		Assert.False(PlayerPrefs.HasKey("gameMoney"));
 		Assert.False(PlayerPrefs.HasKey("inventory"));
 		Assert.Equal(DefaultValues.Default_GameMoney, Game.gameMoney);
 		Assert.False(Game.userData.inventory.ContainsKey(2));
 		Assert.True(Game.userData.inventory.ContainsKey(DefaultValues.Default_AldreadyEqui1));
+		Run("quit");
+		Engine.Reset();
+		Boot();
+		Assert.Equal(DefaultValues.Default_GameMoney, Game.gameMoney);
+		Assert.False(Game.userData.inventory.ContainsKey(2));
 	}
 
 	[Fact]
@@ -169,10 +174,10 @@ public class FlowTests : GameTest
 	{
 		BootToMap();
 		Game.AddGameMoney(40);
-		Send("GameController", "OnApplicationPause", true);
+		Run("pause");
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("s\tgameMoney\t5040", File.ReadAllLines(PrefsFile));
-		Send("GameController", "OnApplicationPause", false);
+		Run("resume");
 		Assert.Equal(1, Time.timeScale);
 
 		Scenes.StartMission(1);
@@ -181,10 +186,10 @@ public class FlowTests : GameTest
 		Send("TouchPopup", "OnTouch");
 		Engine.Frames(5);
 		Assert.True(Game.isGameStarted);
-		Send("GameController", "OnApplicationPause", true);
+		Run("pause");
 		Assert.Equal(GameState.GAME_STATE_IGM, Game.gameCurState);
 		Assert.True(MainUIManager.instance.pauseGameUIController.isShowing);
-		Send("GameController", "OnApplicationPause", false);
+		Run("resume");
 		Assert.Equal(0, Time.timeScale);
 	}
 }
