@@ -54,6 +54,14 @@ public static class Scenes
 			Engine.RegisterPrefab("Effect/" + name, () => Effect(name, typeof(ParticleSystem)));
 		foreach (EffectId id in new[] { EffectId.GunHitGround, EffectId.GunHitWall, EffectId.ShotGunHitWall })
 			Engine.RegisterPrefab(EffectPaths.GetPathEffByID(id), () => Effect(id.ToString(), typeof(ImpactEffects)));
+		foreach (string[] row in Resources.Load<TextAsset>("Config/ConfigSkillSpAbEff").text.Split('\n').Skip(1).Select(l => l.TrimEnd('\r').Split('\t')))
+			for (int step = 4; step <= 5 && step < row.Length; step++)
+				if (row[step] != "")
+				{
+					string name = row[step];
+					float life = step == 4 ? 1f : 0f;
+					Engine.RegisterPrefab(row[1] + name, () => Effect(name, typeof(ParticleSystem), life));
+				}
 		foreach (ZombieType type in new[] { ZombieType.Machinist, ZombieType.Policeman, ZombieType.Homeless })
 			foreach (ZombiePartSlot slot in Enum.GetValues(typeof(ZombiePartSlot)))
 				Engine.RegisterPrefab("Prefab/Zombie/Parts/" + type + "_" + slot, () => Effect(type + "_" + slot, null, 3f));
@@ -298,13 +306,14 @@ public static class Scenes
 		return go;
 	}
 
-	/// <summary>A one-shot effect (or a dropped part): its script, filled, destroyed after life seconds.</summary>
+	/// <summary>An effect (or a dropped part): its script, filled; a one-shot one (life above 0) destroyed after life seconds.</summary>
 	static GameObject Effect(string name, Type script, float life = 1f)
 	{
 		GameObject go = new GameObject(name);
 		if (script != null)
 			Fill((Component)go.AddComponent(script));
-		go.AddComponent<TimedDestroy>().time = life;
+		if (life > 0)
+			go.AddComponent<TimedDestroy>().time = life;
 		return go;
 	}
 
