@@ -195,7 +195,8 @@ public static class Scenes
 		GameController gc = Child<GameController>(root);
 		Fill(gc);
 		Wire(gc, "trackingManager", "sceneManager", "client", "facebookEventManager", "sr_GuiFreeGoldFB", "inputManager", "questManager", "achievementManager");
-		Child<UILabel>(gc.goSuperMenu, "lbPlay").text = "Play";
+		UILabel play = Child<UILabel>(gc.goSuperMenu, "lbPlay");
+		play.text = play.key = "Play";
 		gc.lbAcceptBtn.transform.parent = gc.lbLang.transform.parent = gc.btnPlus.transform.parent = gc.goSuperMenu.transform;
 		gc.arrLangOB = Many(gc.goLangChoose, new[] { "Close" }.Concat(Enum.GetNames(typeof(LanguageCountry))).ToArray());
 		gc.goLangChoose.SetActive(false);

@@ -23,12 +23,12 @@ public static class EffectPaths
 	public static string GetString(int id)
 	{
 		ResourceStringRecord record = Strings().GetConfigByID(id);
-		return record != null ? record.English : string.Empty;
+		return record != null ? record.GetCurText() : string.Empty;
 	}
 
 	/// <summary>
 	/// A number is a text id; any other key is an English text, given back as it is when the
-	/// table lacks it.
+	/// table lacks it. The text is in the current language.
 	/// </summary>
 	public static string GetString(string key)
 	{
@@ -38,7 +38,7 @@ public static class EffectPaths
 			return GetString(id);
 		}
 		ResourceStringRecord record = Strings().GetConfigByTextE(key);
-		return record != null ? record.English : key;
+		return record != null ? record.GetCurText() : key;
 	}
 
 	private static ResourceStringTable Strings()

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using FendaRel;
 
 /// <summary>
@@ -28,12 +29,25 @@ public class ResourceStringTable : GConfigDataTable<ResourceStringRecord>
     }
 
     /// <summary>
-    /// The text for an English key, or the key itself when the table has none.
+    /// The text for an English key in the current language, or the key itself when the table has none.
     /// </summary>
     public string GetCurLocalizeText(string key)
     {
         ResourceStringRecord record = GetConfigByTextE(key);
-        return record == null ? key : record.English;
+        return record == null ? key : record.GetCurText();
+    }
+
+    /// <summary>
+    /// Every English key with its text in the current language, as NGUI's Localization takes them.
+    /// </summary>
+    public Dictionary<string, string> GetCurLocalizeTexts()
+    {
+        Dictionary<string, string> texts = new Dictionary<string, string>();
+        foreach (var item in records)
+        {
+            texts[item.English] = item.GetCurText();
+        }
+        return texts;
     }
 
     /// <summary>

@@ -3569,6 +3569,7 @@ namespace MeltaNix
         private void RefreshSuperMenuLang(string nameCountry)
         {
             UILabel[] allLabel = goSuperMenu.GetComponentsInChildren<UILabel>();
+            Localization.Set(langUseByCountry.ToString(), Singleton<ConfigManager>.instance.configLocalizeStatic.GetCurLocalizeTexts());
             // isClickPlay is kept true only while labels refresh, then set back to false.
             isClickPlay = true;
             foreach (UILabel lb in allLabel)

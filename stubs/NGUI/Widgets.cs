@@ -17,9 +17,22 @@ public class UILabel : UIWidget
 {
 	public string text = "";
 	public int lineWidth;
+	/// <summary>The key of the label's text, as its prefab gives it (NGUI's UILocalize key); none for a label the code writes.</summary>
+	public string key;
 
-	// No localization table in the stand-in: the label keeps its last text.
-	public void RefreshLocalize() { }
+	/// <summary>The project's addition: a label with a key gets that key's text in Localization's current language.</summary>
+	public void RefreshLocalize() { if (!string.IsNullOrEmpty(key)) text = Localization.Get(key); }
+}
+
+/// <summary>NGUI's Localization: the current language's texts by key, as the game sets them.</summary>
+public static class Localization
+{
+	static Dictionary<string, string> texts = new Dictionary<string, string>();
+
+	public static void Set(string languageName, Dictionary<string, string> dictionary) { texts = dictionary; }
+
+	/// <summary>The key's text, or the key itself when the language has none.</summary>
+	public static string Get(string key) { string value; return texts.TryGetValue(key, out value) ? value : key; }
 }
 
 public class UISprite : UIWidget

@@ -66,12 +66,16 @@ public class FlowTests : GameTest
 		Boot();
 		Send("GameController", "ChooseLangClick");
 		Assert.True(Game.goLangChoose.activeSelf);
-		Send("GameController", "LangClick", Game.arrLangOB[(int)LanguageCountry.FR]);
+		Run("send GameController LangClick FR");
 		Assert.Equal(LanguageCountry.FR, Game.langUseByCountry);
 		Assert.Equal("FR", Game.userData.countryCode);
 		Assert.Equal("France", Game.lbLang.text);
+		Assert.Equal("Jouer", GameObject.Find("lbPlay").GetComponent<UILabel>().text);
 		Send("GameController", "LangClick", Game.arrLangOB[0]);
 		Assert.False(Game.goLangChoose.activeSelf);
+
+		Run("send GameController SuperMenuPlay", "frames 300", "send MissionInfoPanel ShowMissionInfo 1");
+		Assert.Equal("Mission 1 : Nettoyer le hall de l'hôpital", GameObject.Find("MissionInfoPanel").GetComponent<MissionInfoPanel>().descript.text);
 	}
 
 	[Fact]
@@ -104,6 +108,7 @@ public class FlowTests : GameTest
 		Boot();
 		Assert.Equal(saved, Game.userData.ToJsonClass().ToString());
 		Assert.Equal("Việt Nam", Game.lbLang.text);
+		Assert.Equal("Chơi", GameObject.Find("lbPlay").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
