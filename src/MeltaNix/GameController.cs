@@ -980,9 +980,17 @@ namespace MeltaNix
             this.userData.usedGiftCode.Add(value);
         }
 
+        /// <summary>
+        /// After the delay, a player who has not been asked is asked about loading cloud data; a
+        /// save that failed to load keeps its error box instead.
+        /// </summary>
         private IEnumerator AutoShowPopup(float time)
         {
-            yield return null;
+            yield return new WaitForSeconds(time);
+            if (!this.isAskedLoadData && this.isDataLoadOK)
+            {
+                LoadFromCloud();
+            }
         }
 
         /// <summary>

@@ -144,6 +144,7 @@ public class FlowTests : GameTest
 	public void BackKeyToastsInTutorialAsksOnTitleAndQuitsOnMap()
 	{
 		Boot();
+		Send("MessageBox", "OnBtnNo"); // the cloud data question
 		TutorialManager.isTutorialPlay = true;
 		Escape();
 		TutorialManager.isTutorialPlay = false;

@@ -36,10 +36,11 @@ public abstract class GameTest
 		return GameController.instance;
 	}
 
-	/// <summary>From the title menu to the map, as the Play button does.</summary>
+	/// <summary>From the title menu to the map: No to the cloud data question, then the Play button.</summary>
 	protected static GameController BootToMap()
 	{
 		Boot();
+		GameObject.Find("MessageBox").SendMessage("OnBtnNo");
 		GameObject.Find("GameController").SendMessage("SuperMenuPlay");
 		Engine.Frames(300);
 		return GameController.instance;

@@ -135,6 +135,19 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
+	public void NewPlayerIsAskedAboutCloudDataUntilTheySayNo()
+	{
+		Boot();
+		Assert.Equal("Do you want to check and load saved data on cloud ?", MessageBox.instance.txtCaption.text);
+		Run("send MessageBox OnBtnNo");
+		Assert.False(MessageBox.instance.mainUI.activeSelf);
+		Application.Quit(); // the app closed
+		Engine.Reset();
+		Boot();
+		Assert.False(MessageBox.instance.mainUI.activeSelf);
+	}
+
+	[Fact]
 	public void CloudLoadRefusesNoSignInMalformedAndEmptySaves()
 	{
 		Boot();
