@@ -1615,16 +1615,20 @@ namespace MeltaNix
             yield return new WaitForSeconds(delayTime);
 
             // The popup shows only after the tutorial, outside map loading and in states up to the
-            // action phase. It then checks again every second for as long as the popup object
-            // exists.
-            if ((goPopup != null) && (SingletonMono<GameController>.instance.userData.tutorialStep >= Singleton<ConfigManager>.instance.configTutorial.GetEndTuto()))
+            // action phase. Until then it checks again every second for as long as the popup
+            // object exists.
+            if (goPopup != null)
             {
-                if ((SingletonMono<GameController>.instance.gameCurState != GameState.GAME_STATE_LOADING_MAP) &&
+                if ((SingletonMono<GameController>.instance.userData.tutorialStep >= Singleton<ConfigManager>.instance.configTutorial.GetEndTuto()) &&
+                    (SingletonMono<GameController>.instance.gameCurState != GameState.GAME_STATE_LOADING_MAP) &&
                     ((int)SingletonMono<GameController>.instance.gameCurState <= (int)GameState.GAME_STATE_ACTION_PHRASE))
                 {
                     goPopup.SetActive(true);
                 }
-                StartCoroutine(DelayShowPopup(1f));
+                else
+                {
+                    StartCoroutine(DelayShowPopup(1f));
+                }
             }
         }
 
@@ -1676,9 +1680,18 @@ namespace MeltaNix
             StartCoroutine(DownloadText(serverLink));
         }
 
+        /// <summary>
+        /// Fetches the popup's picture into popupTex; once it is here the popup waits to be shown.
+        /// </summary>
         private IEnumerator DownloadPopup(string popupImageURL)
         {
-            yield return null;
+            WWW www = new WWW(popupImageURL);
+            yield return www;
+            if (www.error == null)
+            {
+                popupTex.mainTexture = www.texture;
+                StartCoroutine(DelayShowPopup(1f));
+            }
         }
 
         public void DownloadResourceForEvent(string mapIcon, string eventItemIcon)
@@ -4283,6 +4296,11 @@ namespace MeltaNix
                     isHasPopup = false;
                     imageURL = string.Empty;
                     destURL = string.Empty;
+                }
+
+                if (isHasPopup && imageURL != string.Empty)
+                {
+                    StartCoroutine(DownloadPopup(imageURL));
                 }
 
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Text;
 using System.Threading;
 using MeltaNix;
@@ -214,5 +215,26 @@ public class ServiceTests : GameTest
 		Assert.Equal("http://127.0.0.1:5191/popup.png", Game.imageURL);
 		Assert.Equal("http://127.0.0.1:5191/news", Game.destURL);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void RemoteConfigPopupIsShownClosedAndFollowed()
+	{
+		File.WriteAllText(Environment.GetEnvironmentVariable("GAME_PREFS_PATH"), "i\t_tutorialStep\t99\n"); // a save past the tutorial
+		WithServer(() =>
+		{
+			Boot();
+			Until(() => Game.goPopup.activeSelf, 2000, 10);
+			Assert.NotNull(Game.popupTex.mainTexture);
+			Run("send GameController ClosePopupClick", "frames 100");
+			Assert.False(Game.goPopup.activeSelf);
+
+			Engine.Reset();
+			Boot();
+			Until(() => Game.goPopup.activeSelf, 2000, 10);
+			Run("send GameController GoToPopup");
+			Assert.False(Game.goPopup.activeSelf);
+			Assert.Contains("OpenURL http://127.0.0.1:5191/news", Engine.Log);
+		});
 	}
 }
