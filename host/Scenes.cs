@@ -37,6 +37,7 @@ public static class Scenes
 		Engine.RegisterPrefab("Prefab/UI/Result/RewardItem", RewardItem);
 		Engine.RegisterPrefab("Prefab/Gift/Gift", Gift);
 		Engine.RegisterPrefab("Prefab/UI/Quest/QuestItem", QuestItem);
+		Engine.RegisterPrefab("Prefab/UI/Tutorial/NpcBubble", NpcBubble);
 		foreach (string name in new[] { "Homeless", "Worker", "Troll" })
 			Engine.RegisterPrefab("Prefab/Zombie/" + name, () => Zombie(name));
 		foreach (Type t in typeof(UiPanel).Assembly.GetTypes())
@@ -193,6 +194,7 @@ public static class Scenes
 		items.frames = Many(items.gameObject, "frame0", "frame1", "frame2", "frame3");
 
 		GameController gc = Child<GameController>(root);
+		gc.isShowFirstPlay = true;
 		Fill(gc);
 		Wire(gc, "trackingManager", "sceneManager", "client", "facebookEventManager", "sr_GuiFreeGoldFB", "inputManager", "questManager", "achievementManager");
 		Child<UILabel>(gc.goSuperMenu, "lbPlay").text = "Play";
@@ -294,6 +296,14 @@ public static class Scenes
 		Fill(item);
 		Child<TweenScale>(item.gameObject, "tween");
 		return item.gameObject;
+	}
+
+	/// <summary>Prefab/UI/Tutorial/NpcBubble: an NPC's speech bubble, its text and its tutorial button.</summary>
+	static GameObject NpcBubble()
+	{
+		TutorialNpcButton bubble = Child<TutorialNpcButton>(null, "NpcBubble");
+		Child<UILabel>(bubble.gameObject, "text");
+		return bubble.gameObject;
 	}
 
 	/// <summary>Prefab/Gift/Gift: a dropped gift that grows in, waits and goes.</summary>
