@@ -226,14 +226,10 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
-	public void TheBattleStaysOnARefusedOrDeclinedExitAndAnUnchangedQuality()
+	public void TheBattleStaysOnADeclinedExitAndAnUnchangedQuality()
 	{
 		Play();
 		Send("GameController", "OnApplicationPause", true);
-		TutorialManager.isTutorialPlay = true;
-		Send("PauseGameDialog(Clone)", "OnExitClick");
-		TutorialManager.isTutorialPlay = false;
-		Assert.Equal("Can't exit. You must complete the tutorial first.", MessageBox.instance.txtCaption.text);
 		Send("PauseGameDialog(Clone)", "OnExitClick");
 		Send("MessageBox", "OnBtnNo");
 		Assert.Equal(GameState.GAME_STATE_IGM, Game.gameCurState);

@@ -1,17 +1,21 @@
-using System;
 using System.IO;
 using MeltaNix;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J01-J07: boot, title, map, language, local save and reload, wipe, back key, app pause.</summary>
+/// <summary>J01-J07, J41: boot, title, map, language, local save and reload, wipe, back key, app pause, first-play tutorial.</summary>
 public class FlowTests : GameTest
 {
-	static string PrefsFile { get { return Environment.GetEnvironmentVariable("GAME_PREFS_PATH"); } }
-
 	static void Send(string name, string method, object arg = null)
 	{
 		GameObject.Find(name).SendMessage(method, arg);
+	}
+
+	/// <summary>The text of the NPC bubble on screen, or null.</summary>
+	static string Bubble()
+	{
+		GameObject bubble = GameObject.Find("NpcBubble(Clone)");
+		return bubble == null ? null : bubble.GetComponentInChildren<UILabel>().text;
 	}
 
 	static void Escape()
@@ -23,7 +27,7 @@ public class FlowTests : GameTest
 	[Fact]
 	public void BootShowsTheTitleWithDefaults()
 	{
-		Boot();
+		Boot(newPlayer: true);
 		Assert.Equal(GameState.GAME_STATE_CHECK_SAVEGAME, Game.gameCurState);
 		Assert.Equal(GameState.GAME_STATE_CHECK_REQUIREMENT, Game.gameOldState);
 		Assert.NotNull(ConfigManager.instance.configQuestMission);
@@ -98,7 +102,7 @@ public class FlowTests : GameTest
 		d.questReceivedStatus[1] = true;
 		Game.AddMissionToData(3, 2, 4);
 		Game.SaveGame();
-		string saved = d.ToJsonClass().ToString().Replace("\"sessionId\":0", "\"sessionId\":1");
+		string saved = d.ToJsonClass().ToString().Replace("\"sessionId\":1", "\"sessionId\":2");
 
 		Engine.Reset();
 		Boot();
@@ -138,13 +142,12 @@ public class FlowTests : GameTest
 	[Fact]
 	public void BackKeyToastsInTutorialAsksOnTitleAndQuitsOnMap()
 	{
-		Boot();
-		TutorialManager.isTutorialPlay = true;
+		Boot(newPlayer: true);
 		Escape();
-		TutorialManager.isTutorialPlay = false;
 		Assert.Equal("In tutorial mode, can't exit.", Game.lbNotify.text);
 		Assert.False(MessageBox.instance.mainUI.activeSelf);
 
+		ClickThroughTutorial();
 		Escape();
 		Assert.True(MessageBox.instance.GroupYesNo.activeSelf);
 		Assert.Equal(EffectPaths.GetString(3004), MessageBox.instance.txtCaption.text);
@@ -186,5 +189,34 @@ public class FlowTests : GameTest
 		Assert.True(MainUIManager.instance.pauseGameUIController.isShowing);
 		Send("GameController", "OnApplicationPause", false);
 		Assert.Equal(0, Time.timeScale);
+	}
+
+	[Fact]
+	public void ANewPlayerClicksThroughTheTutorialsBubblesUnderItsRulesAndItsEndSaves()
+	{
+		Boot(newPlayer: true);
+		Assert.Equal("Tap Play, then mission 1 on the map, then Start EndPhaseONE", Bubble());
+		Escape();
+		Assert.Equal("In tutorial mode, can't exit.", Game.lbNotify.text);
+
+		Run("send GameController SuperMenuPlay", "frames 300", "send MissionInfoPanel OnShopClick");
+		ShopController shop = MainUIManager.instance.bigMap.controlShop;
+		ShopItemView[] cells = shop.GetComponentsInChildren<ShopItemView>();
+		cells[0].SendMessage("OnClick");
+		cells[1].SendMessage("OnClick");
+		Assert.Equal("Pistol", shop.ctrInfoItemShop.infoPanel.namelb.text);
+		Run("send MissionInfoPanel ShowMissionInfo 1", "pause", "resume");
+		Assert.StartsWith("Mission 1 :", Engine.Find("MissionInfoPanel").GetComponent<MissionInfoPanel>().descript.text);
+		Assert.False(File.Exists(PrefsFile));
+
+		Run("send NpcBubble(Clone) OnClick", "mission 1", "frames 150", "send TouchPopup OnTouch", "pause");
+		Assert.Equal("Drag to aim and tap fire to shoot", Bubble());
+		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
+		Run("resume", "send NpcBubble(Clone) OnClick");
+		Assert.Null(Bubble());
+
+		Run("pause", "send PauseGameDialog(Clone) OnExitClick", "send MessageBox OnBtnYes", "frames 300", "pause");
+		Assert.Equal(GameState.GAME_STATE_MAP, Game.gameCurState);
+		Assert.Contains("i\t_tutorialStep\t3", File.ReadAllLines(PrefsFile));
 	}
 }

@@ -12,14 +12,32 @@ using Xunit;
 /// </summary>
 public abstract class GameTest
 {
+	/// <summary>The PlayerPrefs file of a new player who played the tutorial through; made once a run.</summary>
+	static string tutorialSave;
+
 	protected GameTest()
+	{
+		if (tutorialSave == null)
+		{
+			Reset();
+			Boot(newPlayer: true);
+			ClickThroughTutorial();
+			Run("send GameController SuperMenuPlay", "frames 300", "pause", "resume");
+			tutorialSave = PrefsFile;
+		}
+		Reset();
+	}
+
+	protected static GameController Game { get { return GameController.instance; } }
+
+	protected static string PrefsFile { get { return Environment.GetEnvironmentVariable("GAME_PREFS_PATH"); } }
+
+	static void Reset()
 	{
 		Environment.SetEnvironmentVariable("GAME_PREFS_PATH", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
 		Engine.Reset();
 		Scenes.RegisterAll();
 	}
-
-	protected static GameController Game { get { return GameController.instance; } }
 
 	/// <summary>Runs host commands (Program.Run), as a user types them.</summary>
 	protected static void Run(params string[] commands)
@@ -28,9 +46,14 @@ public abstract class GameTest
 			Program.Run(command);
 	}
 
-	/// <summary>Starts scene 0 and runs frames until the title menu is up.</summary>
-	protected static GameController Boot(int frames = 60)
+	/// <summary>
+	/// Starts scene 0 and runs frames until the title menu is up: a new player, or else a player
+	/// past the tutorial (the test's own save if it has one, else the tutorial's).
+	/// </summary>
+	protected static GameController Boot(int frames = 60, bool newPlayer = false)
 	{
+		if (!newPlayer && !File.Exists(PrefsFile))
+			File.Copy(tutorialSave, PrefsFile);
 		Scenes.Boot();
 		Engine.Frames(frames);
 		return GameController.instance;
@@ -43,5 +66,12 @@ public abstract class GameTest
 		GameObject.Find("GameController").SendMessage("SuperMenuPlay");
 		Engine.Frames(300);
 		return GameController.instance;
+	}
+
+	/// <summary>A new player's clicks on the tutorial's NPC bubbles, one a step, until it ends.</summary>
+	protected static void ClickThroughTutorial()
+	{
+		for (int i = 0; i < 10 && TutorialManager.isTutorialPlay; i++)
+			Run("send NpcBubble(Clone) OnClick");
 	}
 }

@@ -121,7 +121,6 @@ public class MapTests : GameTest
 	public void DailyGiftIsGivenOnAcceptOnceADaySavedAndRestartsAfterAGap()
 	{
 		BootToMap();
-		Game.userData.tutorialStep = 99;
 		Game.userData.playBatleTime = 3;
 		MainUIManager ui = MainUIManager.instance;
 		ui.Show(ui.dailyBonusGuiController);
