@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text;
 using System.Threading;
 using MeltaNix;
@@ -138,7 +137,7 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void NewPlayerIsAskedAboutCloudDataUntilTheySayNo()
 	{
-		Boot();
+		Boot(newPlayer: true);
 		Assert.Equal("Do you want to check and load saved data on cloud ?", MessageBox.instance.txtCaption.text);
 		Run("send MessageBox OnBtnNo");
 		Assert.False(MessageBox.instance.mainUI.activeSelf);
@@ -220,7 +219,6 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void RemoteConfigPopupIsShownClosedAndFollowed()
 	{
-		File.WriteAllText(Environment.GetEnvironmentVariable("GAME_PREFS_PATH"), "i\t_tutorialStep\t99\n"); // a save past the tutorial
 		WithServer(() =>
 		{
 			Boot();
