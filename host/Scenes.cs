@@ -230,6 +230,10 @@ public static class Scenes
 		gc.goLangChoose.SetActive(false);
 		gc.goPopup.SetActive(false);
 		gc.lbNotify.transform.parent = gc.tweenAlpha.transform;
+		gc.tweenAlpha.duration = 2f;
+		gc.tweenAlpha.to = 0f;
+		gc.tweenAlpha.eventReceiver = gc.gameObject;
+		gc.tweenAlpha.callWhenFinished = "NotifyEnd";
 		gc.tweenAlpha.gameObject.SetActive(false);
 		gc.sr_GuiFreeGoldFB.gameObject.SetActive(false);
 		gc.paymentObj.AddComponent<PaymentManager>();

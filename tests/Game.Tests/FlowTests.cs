@@ -157,6 +157,8 @@ public class FlowTests : GameTest
 		Escape();
 		Assert.Equal("In tutorial mode, can't exit.", Game.lbNotify.text);
 		Assert.False(MessageBox.instance.mainUI.activeSelf);
+		Run("frames 60");
+		Assert.False(Game.lbNotify.gameObject.activeInHierarchy);
 
 		ClickThroughTutorial();
 		Escape();
