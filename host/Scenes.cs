@@ -37,8 +37,15 @@ public static class Scenes
 		Engine.RegisterPrefab("Prefab/UI/Result/RewardItem", RewardItem);
 		Engine.RegisterPrefab("Prefab/Gift/Gift", Gift);
 		Engine.RegisterPrefab("Prefab/UI/Quest/QuestItem", QuestItem);
-		foreach (string name in new[] { "Homeless", "Worker", "Troll" })
+		foreach (string name in new[] { "Homeless", "Worker", "Troll", "Shielder", "Cop", "Toad", "Crawler" })
 			Engine.RegisterPrefab("Prefab/Zombie/" + name, () => Zombie(name));
+		Engine.RegisterPrefab("Effect/BarrelExplosion", () => Effect("BarrelExplosion", null));
+		Engine.RegisterPrefab("Effect/ShockWave", ShockWave);
+		foreach (string hit in new[] { "GunHitGround", "GunHitWall", "ShotGunHitWall" })
+			Engine.RegisterPrefab("Effect/" + hit, () => Effect(hit, typeof(ImpactEffects)));
+		foreach (ZombieType type in new[] { ZombieType.Machinist, ZombieType.Policeman, ZombieType.Homeless })
+			foreach (ZombiePartSlot slot in Enum.GetValues(typeof(ZombiePartSlot)))
+				Engine.RegisterPrefab("Prefab/Zombie/Parts/" + type + "_" + slot, () => new GameObject(type + "_" + slot));
 		foreach (Type t in typeof(UiPanel).Assembly.GetTypes())
 			if (t.IsSubclassOf(typeof(UiPanel)))
 				Engine.RegisterPrefab("Prefab/UI/" + t.Name, () => Panel(t));
@@ -207,7 +214,7 @@ public static class Scenes
 		root.SetActive(true);
 	}
 
-	/// <summary>A battle scene: the spawn point, the zombie pool, the scene systems and the battle.</summary>
+	/// <summary>A battle scene: the spawn point, the zombie pool, the scene systems, the battle and a barrel to break.</summary>
 	static void Battle()
 	{
 		Child<PlayerSpawnPoint>(null);
@@ -217,20 +224,26 @@ public static class Scenes
 		Route(Child<EPISSQK>(null));
 		Route(Child<RouteManager2>(null));
 		if (Application.loadedLevel == (int)SceneId.Prison)
-			Route(Child<RouteManager>(null));
+			Route(Child<RouteManager>(null), -3f);
 		Child<BattleManager>(null);
 		EnemySpawner spawner = Child<EnemySpawner>(null);
 		spawner.spawnPoints = Array.ConvertAll(Many(spawner.gameObject, "spawn0", "spawn1", "spawn2"), g => g.transform);
 		for (int i = 0; i < 3; i++)
 			spawner.spawnPoints[i].position = new Vector3(0, 0, 15 + i * 2);
-		Child<EnvironmentManager>(null);
+		DestructibleObject barrel = Child<DestructibleObject>(Child<EnvironmentManager>(null).gameObject, "Barrel");
+		barrel.transform.position = new Vector3(2, 0.5f, 6);
+		barrel.heath = 2;
+		barrel.strCreateEffect = "";
+		barrel.strDestroyEffect = "Effect/BarrelExplosion";
+		barrel.gameObject.AddComponent<FastCollider>().radius = 0.5f;
+		barrel.gameObject.AddComponent<BoxCollider>();
 	}
 
-	/// <summary>A route of two points, from far off to the player, under owner.</summary>
-	static void Route(Component owner)
+	/// <summary>A route of two points, from far off (x to the side) to the player, under owner.</summary>
+	static void Route(Component owner, float x = 0)
 	{
 		GameObject route = Child<MovementRoute>(owner.gameObject).gameObject;
-		Many(route, "from", "to")[0].transform.position = new Vector3(0, 0, 15);
+		Many(route, "from", "to")[0].transform.position = new Vector3(x, 0, 15);
 	}
 
 	/// <summary>Prefab/Player/Player: PlayerController, its health and its gun on the root, with its camera.</summary>
@@ -240,7 +253,7 @@ public static class Scenes
 		player.gameObject.AddComponent<PlayerHealth>();
 		player.gun = player.gameObject.AddComponent<GunController>();
 		Fill(player);
-		Fill(player.gun);
+		Fill(player.gun, null, true);
 		BulletTrail trail = player.gun.trailPrefab.AddComponent<BulletTrail>();
 		trail.speed = 50f;
 		Fill(trail);
@@ -249,13 +262,15 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// Prefab/Zombie/NAME: the zombie of that ConfigZombie record, with its collider, animation,
-	/// equipment, a HeadPart and FastCollider per body part, its shadow and its model per LOD.
+	/// Prefab/Zombie/NAME: the zombie of that ConfigZombie record (a crawler walks its route), with
+	/// its collider, animation, equipment (the record's shield and hat), a HeadPart and FastCollider
+	/// per body part, its shadow, its model per LOD, and a toad's thrown object.
 	/// </summary>
 	static GameObject Zombie(string name)
 	{
-		ZombieType type = (ZombieType)Singleton<ConfigManager>.instance.configZombie.records.Find(r => r.name == name).zombieType;
-		NormalZombieController zombie = Child<NormalZombieController>(null, name);
+		ZombieRecord record = Singleton<ConfigManager>.instance.configZombie.records.Find(r => r.name == name);
+		ZombieType type = (ZombieType)record.zombieType;
+		ZombieBase zombie = (ZombieBase)Child(null, name, type == ZombieType.CrawlCeiling ? typeof(RouteZombieController) : typeof(NormalZombieController));
 		GameObject go = zombie.gameObject;
 		go.AddComponent<Animation>();
 		go.AddComponent<BoxCollider>();
@@ -275,7 +290,78 @@ public static class Scenes
 		Child<Renderer>(go, "Shadow");
 		foreach (string lod in Enum.GetNames(typeof(LodLevel)))
 			((GameObject)Child(go, type + "_" + lod + "_" + MeshDetailLevel.Full, typeof(GameObject))).SetActive(false);
+		if (record.shieldId != 0)
+		{
+			ShieldRagdoll shield = Piece<ShieldRagdoll>(go, BodyPart.Shield, 30, new Vector3(0, 1.2f, -0.4f));
+			FastCollider body = shield.gameObject.AddComponent<FastCollider>();
+			body.radius = 0.5f;
+			body.height = 1.2f;
+			Animation anim = shield.gameObject.AddComponent<Animation>();
+			foreach (string clip in Enum.GetNames(typeof(ShieldAnimation)))
+				anim.AddClip(new AnimationClip(), clip);
+			zombie.zombieEquipment.ShieldObject = shield.gameObject;
+		}
+		if (record.hatId != 0)
+		{
+			EquipmentItem hat = Piece<EquipmentItem>(go, BodyPart.Hat, 20, new Vector3(0, 1.9f, 0));
+			hat.gameObject.AddComponent<HatCollider>().rigidCollider = hat.gameObject.AddComponent<BoxCollider>();
+			zombie.zombieEquipment.HatObject = hat.gameObject;
+		}
+		if (type == ZombieType.Toad)
+			((NormalZombieController)zombie).thrownObject = Thrown(go);
 		return go;
+	}
+
+	/// <summary>A hat or shield of a zombie, hidden until worn: its HP and the part a bullet hits there.</summary>
+	static T Piece<T>(GameObject zombie, BodyPart part, int hp, Vector3 at) where T : EquipmentItem
+	{
+		T piece = Child<T>(zombie, part.ToString());
+		piece.totalHp = hp;
+		piece.transform.localPosition = at;
+		piece.gameObject.layer = LayerMask.NameToLayer("Equipment");
+		HeadPart hit = piece.gameObject.AddComponent<HeadPart>();
+		hit.part = part;
+		hit.zombieRoot = zombie.transform;
+		piece.gameObject.SetActive(false);
+		return piece;
+	}
+
+	/// <summary>What a thrower throws, hidden in its hand until thrown: a rock that the gun and shock waves hit.</summary>
+	static Zombie Thrown(GameObject zombie)
+	{
+		Zombie thrown = Child<Zombie>(zombie, "Thrown");
+		thrown.obThrow = (GameObject)Child(thrown.gameObject, "Rock", typeof(GameObject));
+		thrown.obThrow.AddComponent<BoxCollider>();
+		FastCollider body = thrown.obThrow.AddComponent<FastCollider>();
+		body.radius = 0.5f;
+		body.height = 1f;
+		thrown.posEffect = thrown.obThrow.transform;
+		thrown.nameEffectDestroyed = "";
+		thrown.speed = 8f;
+		thrown.amountY = 0.5f;
+		thrown.health = 10;
+		thrown.damage = 10;
+		thrown.gameObject.SetActive(false);
+		return thrown;
+	}
+
+	/// <summary>A one-shot effect that goes after a second, with its script filled.</summary>
+	static GameObject Effect(string name, Type script)
+	{
+		GameObject go = new GameObject(name);
+		go.AddComponent<TimedDestroy>().time = 1f;
+		if (script != null)
+			Fill((Component)go.AddComponent(script));
+		return go;
+	}
+
+	/// <summary>Effect/ShockWave: a skill's wave, which goes after half a second.</summary>
+	static GameObject ShockWave()
+	{
+		ShockWave wave = Child<ShockWave>(null);
+		wave.lifeTime = 0.5f;
+		wave.speed = 1f;
+		return wave.gameObject;
 	}
 
 	/// <summary>Prefab/UI/Result/RewardItem: a reward line of the result screen.</summary>
@@ -296,7 +382,7 @@ public static class Scenes
 		return item.gameObject;
 	}
 
-	/// <summary>Prefab/Gift/Gift: a dropped gift that grows in, waits and goes.</summary>
+	/// <summary>Prefab/Gift/Gift: a dropped gift that grows in, waits and goes; shots and shock waves hit it.</summary>
 	static GameObject Gift()
 	{
 		DestructibleObject gift = Child<DestructibleObject>(null, "Gift");
@@ -306,6 +392,7 @@ public static class Scenes
 		gift.timeAutoDestroy = 5;
 		gift.heath = 1;
 		gift.gameObject.AddComponent<FastCollider>().radius = 0.5f;
+		gift.gameObject.AddComponent<BoxCollider>();
 		return gift.gameObject;
 	}
 

@@ -44,6 +44,7 @@ public class Zombie : MonoBehaviour
         {
             GameObject go = goEffectHit.transform.parent.gameObject;
             goEffectHit.transform.position = pointHitFast;
+            goEffectHit.GetComponent<EffectBase>().Emit();
         }
         currentHealth -= damage;
         if (currentHealth <= 0)

@@ -79,6 +79,7 @@ namespace MeltaNix
 
 			if (go != null)
 			{
+				go.GetComponent<EffectBase>().Emit();
 				string dirTarget = "z";
 				// The effect is parented to this object only to get a local position for
 				// DirectionEff, then handed back to its pool parent so it is not removed along

@@ -7,8 +7,8 @@ namespace MeltaNix
     /// <summary>
     /// Spawns the waves of the selected mission (its ConfigMission rows), each once the one before
     /// is cleared, and shows the result when the last one is. A row's Position picks the spawn
-    /// point (and a crawler's route), its Speed the SpeedKind, and maxZombies (0 for none) caps
-    /// the zombies alive at once.
+    /// point (and a crawler's route, or a troll's where the scene has troll routes), its Speed the
+    /// SpeedKind, and maxZombies (0 for none) caps the zombies alive at once.
     /// </summary>
     public class EnemySpawner : SingletonMono<EnemySpawner>
     {
@@ -40,6 +40,11 @@ namespace MeltaNix
             {
                 crawler.SetRoute(row.Position);
                 kind = AnimationKind.Crawl;
+            }
+            else if (zombie.zombieConfig.zombieType == (int) ZombieType.Troll && SingletonMono<RouteManager>.instance != null)
+            {
+                MovementRoute route = ((NormalZombieController) zombie).route = SingletonMono<RouteManager>.instance.GetRoute(row.Position);
+                zombie.transform.position = route.GetPositionOnRoute(0f);
             }
             zombie.SetOriginalSpeed(Singleton<ConfigManager>.instance.configStepDistance.GetSpeed(zombie.zombieConfig.zombieType, kind, (SpeedKind) (int) row.Speed));
             zombie.StartAction(AppearType.None, zombie.transform.position);

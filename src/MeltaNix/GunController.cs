@@ -4,8 +4,9 @@ namespace MeltaNix {
 
 	/// <summary>
 	/// The player's gun (on the player, the target of the fire button). While the button is held
-	/// it shoots every fireInterval seconds along the camera's view: a bullet from the clip, a hit
-	/// test against the zombies in action, damage to the nearest part hit, and a bullet trail.
+	/// it shoots every fireInterval seconds along the camera's view: a bullet from the clip, the
+	/// muzzle flash, a hit test against the zombies in action and thrown objects, damage to the
+	/// nearest part hit, and a bullet trail.
 	/// </summary>
 	public class GunController : MonoBehaviour {
 		private const float Range = 100f;
@@ -17,6 +18,10 @@ namespace MeltaNix {
 		/// The bullet trail prefab (with BulletTrail).
 		/// </summary>
 		public GameObject trailPrefab;
+		/// <summary>
+		/// The flash at the muzzle, emitted on each shot.
+		/// </summary>
+		public MuzzleEffects muzzleEffect;
 		[HideInInspector]
 		public int gunID;
 		[HideInInspector]
@@ -112,6 +117,7 @@ namespace MeltaNix {
 			BulletShotRegistry.dicBulShtCo[gunID] = shots + 1;
 			PlayerController player = GameController.instance.player;
 			player.lastAct = PlayerAction.FireGun;
+			muzzleEffect.Emit();
 			Transform cam = player.mainCamera.transform;
 			Vector3 from = cam.position;
 			Vector3 to = from + cam.forward * Range;
@@ -123,8 +129,21 @@ namespace MeltaNix {
 			foreach (ZombieBase zombie in zombies) {
 				zombie.IsBulletHit(from, to, 0f, ref hits, 1, false, ref penetrate);
 			}
+			// A thrown object in flight before the first part hit takes the shot.
+			Zombie thrown = null;
+			foreach (Zombie obj in FindObjectsOfType<Zombie>()) {
+				Vector3 at;
+				if (obj.obThrow.GetComponent<FastCollider>().IsLineSegmentIntersect(from, to, out at) && (hits.Count == 0 || Vector3.Distance(from, at) < hits[0].distance)) {
+					thrown = obj;
+					to = at;
+				}
+			}
 			HeadPart part = null;
-			if (hits.Count > 0) {
+			if (thrown != null) {
+				bool crit;
+				thrown.Behit(to, GetDamage(out crit), crit);
+			}
+			else if (hits.Count > 0) {
 				part = hits[0].hitObject.GetComponent<HeadPart>();
 				to = hits[0].hitPosition;
 				bool crit;
@@ -134,15 +153,28 @@ namespace MeltaNix {
 				battle.numberOfShootedAmmoOnZombie++;
 			}
 			else {
-				// No zombie in the way: the first gift or prop on the line takes the shot.
+				// No zombie in the way: the first gift or prop on the line takes the shot; else it lands
+				// on the ground (aimed below the horizon within range) or on a wall at the range's end.
+				DestructibleObject target = null;
 				foreach (DestructibleObject obj in FindObjectsOfType<DestructibleObject>()) {
 					FastCollider body = obj.GetComponent<FastCollider>();
 					Vector3 at;
 					if (body != null && !obj.Destroyed() && body.IsLineSegmentIntersect(from, to, out at)) {
 						obj.BeHit(at, gunConfig.gunType == 2 ? HitType.ShotGun : HitType.AutoAim);
 						to = at;
+						target = obj;
 						break;
 					}
+				}
+				if (target == null) {
+					EffectId impact = gunConfig.gunType == 2 ? EffectId.ShotGunHitWall : EffectId.GunHitWall;
+					if (to.y < 0f) {
+						to = from + (to - from) * (from.y / (from.y - to.y));
+						impact = EffectId.GunHitGround;
+					}
+					GameObject effect = EffectManager.instance.SpawnEff(EffectPaths.GetPathEffByID(impact));
+					effect.transform.position = to;
+					effect.GetComponent<EffectBase>().Emit();
 				}
 			}
 			GameObject trail = SpawnTrail();

@@ -2,11 +2,29 @@ namespace MeltaNix {
 	using UnityEngine;
 
 	/// <summary>
-	/// A zombie that walks straight at the player and attacks once within attackDistance. Its
-	/// state manager follows its record: the toad, a shield carrier, or a standing zombie.
+	/// A zombie that walks straight at the player (or along its route) and attacks once within
+	/// attackDistance; a thrower throws instead whenever it can. Its state manager follows its
+	/// record: the toad, a shield carrier, or a standing zombie.
 	/// </summary>
 	public class NormalZombieController : ZombieBase {
 		public float attackDistance = 2f;
+		/// <summary>
+		/// What a thrower throws (a child of its prefab), or null.
+		/// </summary>
+		public Zombie thrownObject;
+		/// <summary>
+		/// The route it walks to the player (a troll's), or null to walk straight.
+		/// </summary>
+		[HideInInspector]
+		public MovementRoute route;
+		private float routeFactor;
+
+		/// <summary>
+		/// Only with its thrown object at hand, not in flight.
+		/// </summary>
+		public override bool CanThrow() {
+			return thrownObject != null && !thrownObject.gameObject.activeSelf && base.CanThrow();
+		}
 
 		public override void CacheStateManager() {
 			if (ZOMBIE_TYPE == ZombieType.Toad) {
@@ -53,13 +71,23 @@ namespace MeltaNix {
 			case ZombieStateType.None:
 			case ZombieStateType.Idle:
 			case ZombieStateType.Move:
-				if (dir.magnitude <= attackDistance) {
+				if (dir.magnitude <= attackDistance || CanThrow()) {
 					if (!stateManager.IsLock() && IsSafeToChangeState()) {
-						Attack(player);
+						if (CanThrow()) {
+							Throw();
+						}
+						else {
+							Attack(player);
+						}
 					}
 				}
 				else if (stateManager.currentState != ZombieStateType.Move) {
 					Move();
+				}
+				else if (!isAnimPause && route != null) {
+					routeFactor = Mathf.Clamp01(routeFactor + Time.deltaTime * moveSpeed / route.GetLength());
+					transform.position = route.GetPositionOnRoute(routeFactor);
+					transform.rotation = route.GetOrientationOnRoute(routeFactor);
 				}
 				else if (!isAnimPause) {
 					transform.rotation = Quaternion.LookRotation(dir);
@@ -86,12 +114,23 @@ namespace MeltaNix {
 		}
 
 		/// <summary>
+		/// The throw's clip event: the thrown object leaves from the head for the player's eyes.
+		/// </summary>
+		public override void ThrowDone() {
+			if (CanThrow()) {
+				thrownObject.Create(this, thrownObject.health);
+				thrownObject.ZombieThrow(headPart.transform.position, GameController.instance.player.mainCamera.transform.position);
+			}
+		}
+
+		/// <summary>
 		/// Initialisation spreads over several frames, one step per call.
 		/// </summary>
 		public override void UpdateInit() {
 			switch (initZombieState) {
 			case InitState.INIT_STEP_SUB_1:
 				misspart = BodyPart.None;
+				routeFactor = 0f;
 				initZombieState = InitState.INIT_STEP_SUB_2;
 				break;
 			case InitState.INIT_STEP_SUB_2:

@@ -469,6 +469,19 @@ namespace MeltaNix
 		public virtual void BeHitDelay(Vector3 pointHit, ref Vector3 dir, HpShowType showHpType,
 			List<BodyPart> beHitPart)
 		{
+			// A part shot off drops once: misspart gets both bits of its limb (Head alone), e.g.
+			// LeftArmUpper (8) or LeftArmBelow (16) marks 24.
+			foreach (var part in beHitPart)
+			{
+				if (isExplore(part) && (misspart & part) == BodyPart.None)
+				{
+					var bits = (int) part;
+					misspart |= (BodyPart) (bits == 1 ? 1 : (bits & 0x2AA) != 0 ? bits * 3 : bits / 2 * 3);
+					DropBodyParts(part, dir);
+					CallOnMissPartChange();
+				}
+			}
+
 			if (isDead())
 			{
 				if (!isDeadByIceExplosion)

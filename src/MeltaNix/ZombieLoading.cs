@@ -2,7 +2,8 @@ namespace MeltaNix
 {
 	/// <summary>
 	/// The steps every battle load shares, run after the scene has loaded at step 50: the player and
-	/// HUD, then the battle and the spawner. The battle starts when the loading screen has closed.
+	/// HUD, then the battle, the spawner and the props. The battle starts when the loading screen
+	/// has closed.
 	/// </summary>
 	public class ZombieLoading : Loading
 	{
@@ -27,6 +28,10 @@ namespace MeltaNix
 				manager.lbcaption.text = "EnemySpawner Init";
 				SingletonMono<EnemySpawner>.instance.Init();
 				manager.OnLoadedBattle += StartBattle;
+				break;
+			case 90:
+				manager.lbcaption.text = "EnvironmentManager Init";
+				SingletonMono<EnvironmentManager>.instance.Init();
 				break;
 			}
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using MeltaNix;
 using UnityEngine;
 using Xunit;
@@ -21,12 +20,11 @@ public class BattleTests : GameTest
 		Assert.True(done());
 	}
 
-	/// <summary>From the map into battle 1, past its zombie preview; still stops the spawner.</summary>
-	static BattleManager Play(bool still = false)
+	/// <summary>From the map into a battle (1 by default), past its zombie preview; still stops the spawner.</summary>
+	static BattleManager Play(bool still = false, int mission = 1)
 	{
 		BootToMap();
-		Scenes.StartMission(1);
-		Engine.Frames(103);
+		Run("mission " + mission, "frames 103");
 		Send("TouchPopup", "OnTouch");
 		Engine.Frame();
 		if (still)
@@ -34,36 +32,9 @@ public class BattleTests : GameTest
 		return BattleManager.instance;
 	}
 
-	/// <summary>A zombie of record id (its kind as rec says) set up at z as EnemySpawner does.</summary>
-	static ZombieBase Spawn(int id, float z, ZombieRecord rec = null)
+	static T Make<T>(string name) where T : Component
 	{
-		ZombieBase zombie = Game.zombilePool.SpawnZombie(id, new Vector3(0, 0, z));
-		zombie.Init(id, 1f);
-		zombie.zombieConfig = rec ?? zombie.zombieConfig;
-		zombie.SetOriginalSpeed(1f);
-		zombie.StartAction(AppearType.None, zombie.transform.position);
-		return zombie;
-	}
-
-	static T Make<T>(string name, Component parent = null) where T : Component
-	{
-		T c = new GameObject(name).AddComponent<T>();
-		c.transform.parent = parent == null ? null : parent.transform;
-		return c;
-	}
-
-	/// <summary>An object the zombie throws from 8 m ahead at the player.</summary>
-	static Zombie Throw(ZombieBase by, bool go = true)
-	{
-		Zombie rock = Make<Zombie>("Thrown");
-		rock.obThrow = Make<BoxCollider>("Rock", rock).gameObject;
-		rock.nameEffectDestroyed = "";
-		rock.speed = 16f;
-		Engine.Frame();
-		rock.Create(by, 20);
-		if (go)
-			typeof(Zombie).GetMethod("ZombieThrow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rock, new object[] { new Vector3(0, 1, 8), Vector3.up });
-		return rock;
+		return new GameObject(name).AddComponent<T>();
 	}
 
 	static string State(ZombieBase z) { return z.animManager.stateData[z.animManager.curStateID].name; }
@@ -121,6 +92,7 @@ public class BattleTests : GameTest
 		Until(() => Game.isGameEnded, 600);
 		Assert.True(Game.IsWin && BulletShotRegistry.zombieKilled == 5 && BulletShotRegistry.headShots > 0);
 		Assert.True(battle.numberOfShootedAmmo > 12 && Game.zombilePool.zombiesSpawned.Count < 5);
+		Assert.Equal(5, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name.EndsWith("_Head(Clone)"))); // one shot off each
 		Until(() => GameObject.Find("ResultPanel(Clone)") != null, 70);
 		BulletShotRegistry result = GameObject.Find("ResultPanel(Clone)").GetComponent<BulletShotRegistry>();
 		Assert.True(result.goWin.activeSelf);
@@ -245,99 +217,76 @@ public class BattleTests : GameTest
 	[Fact]
 	public void SpecialZombiesWalkTheirWaysAndThrownObjectsHitThePlayer()
 	{
-		Play(true);
-		ZombieBase toad = Spawn(1, 2.5f, new ZombieRecord { zombieType = (ushort)ZombieType.Toad, localScale = Vector3.one });
-		ZombieBase shielded = Spawn(1, 6, new ZombieRecord { zombieType = 1, shieldId = 1, localScale = Vector3.one });
-		ShieldRagdoll shield = Make<ShieldRagdoll>("Shield", shielded);
-		shield.transform.localPosition = new Vector3(0, 1.6f, -0.3f);
-		shield.totalHp = 30;
-		shield.gameObject.AddComponent<FastCollider>().height = 1f;
-		HeadPart part = shield.gameObject.AddComponent<HeadPart>();
-		part.part = BodyPart.Shield;
-		part.zombieRoot = shielded.transform;
-		Animation anim = shield.gameObject.AddComponent<Animation>();
-		foreach (string clip in Enum.GetNames(typeof(ShieldAnimation)))
-			anim.AddClip(new AnimationClip(), clip);
-		shielded.zombieEquipment.ShieldObject = shield.gameObject;
+		BattleManager battle = Play(false, 3);
+		// The toad throws from 10 m: a shot brings its rock down on the way; the next one lands.
+		Zombie rock = null;
+		Until(() => (rock = UnityEngine.Object.FindObjectsOfType<Zombie>().FirstOrDefault()) != null, 300);
+		Engine.Frames(3);
+		Run("send FireButton OnPress true", "send FireButton OnPress false");
+		Assert.True(rock.Destroyed() && !rock.gameObject.activeSelf);
+		Until(() => rock.gameObject.activeSelf, 60);
+		Until(() => !rock.gameObject.activeSelf, 60);
+		Assert.Equal(1000 - rock.damage, Game.player.curHP);
 
-		// A crawler: a zombie body driven along its route.
-		GameObject body = UnityEngine.Object.Instantiate(Resources.Load("Prefab/Zombie/Homeless")) as GameObject;
-		NormalZombieController normal = body.GetComponent<NormalZombieController>();
-		RouteZombieController crawler = body.AddComponent<RouteZombieController>();
-		crawler.headPart = normal.headPart;
-		crawler.bodyPart = normal.bodyPart;
-		crawler.headCollider = normal.headCollider;
-		UnityEngine.Object.DestroyImmediate(normal);
-		Game.zombilePool.zombiesSpawned.Add(crawler);
-		crawler.Init(1, 1f);
-		crawler.SetRoute(0);
-		crawler.SetOriginalSpeed(5f);
-		crawler.StartAction(AppearType.None, Vector3.zero);
-		Engine.Frames(12);
-		Assert.Equal(new[] { "Toad.Move", "BringShield.Move", "Normal.Move" }, new[] { toad, shielded, crawler }.Select(State));
-		Assert.InRange(crawler.transform.position.z, 10f, 14.9f);
-		Until(() => Is(toad, ZombieStateType.Attack), 30);
-
-		Send("FireButton", "OnPress", true);
-		Until(() => State(toad) == "DeadToad.BodyUpper", 60);
-		Until(() => !shielded.zombieEquipment.hasShield, 60);
-		Assert.Equal(100, shielded.curTotalHP);
-		Send("FireButton", "OnPress", false);
-		Until(() => Is(crawler, ZombieStateType.Attack), 120);
+		// The shield and hat are worn; the troll comes along its route from the side, the crawler
+		// along its own to the player's feet.
+		Until(() => battle.aliveZombies.Count == 5, 100);
+		ZombieBase shielded = battle.aliveZombies[1], cop = battle.aliveZombies[2], crawler = battle.aliveZombies[3], troll = battle.aliveZombies[4];
+		Assert.Equal(new[] { "BringShield.Move", "Normal.Move" }, new[] { shielded, cop }.Select(State));
+		Assert.True(shielded.zombieEquipment.hasShield && cop.zombieEquipment.hasHat && troll.transform.position.x < 0);
+		Until(() => Is(crawler, ZombieStateType.Attack), 150);
 		Assert.Equal(Vector3.zero, crawler.transform.position);
 
-		// A thrown object cannot be shot down before its throw; flying, it reaches the player.
-		Zombie rock = Throw(toad, false);
-		rock.Behit(Vector3.zero, 30, false);
-		Assert.True(rock.Destroyed() && rock.gameObject.activeSelf);
-		int hp = Game.player.curHP;
-		rock = Throw(toad);
-		Engine.Frames(20);
-		Assert.True(!rock.gameObject.activeSelf && Game.player.curHP <= hp - rock.damage);
+		// Shots take the shield and the hat off before the bodies behind them.
+		Run("send FireButton OnPress true");
+		Until(() => !shielded.zombieEquipment.hasShield, 200);
+		Assert.Equal(100, shielded.curTotalHP);
+		Until(() => !cop.zombieEquipment.hasHat, 200);
+		Assert.Equal(150, cop.curTotalHP);
+
+		// A barrel to the side breaks under fire and goes back to the scene's props.
+		Run("send FireButton OnPress false", "drag 184 -99", "send FireButton OnPress true");
+		GameObject barrel = GameObject.Find("Barrel");
+		Until(() => !barrel.activeSelf, 60);
+		Assert.NotNull(GameObject.Find("BarrelExplosion(Clone)"));
 	}
 
 	[Fact]
 	public void SkillsAndShockWavesHurtWhatIsAroundThem()
 	{
-		BattleManager battle = Play(true);
-		ZombieBase near = Spawn(1, 4.5f), troll = Spawn(3, 6.5f), far = Spawn(1, 14);
+		BattleManager battle = Play(false, 3);
+		Until(() => battle.aliveZombies.Count == 5, 400);
+		ZombieBase toad = battle.aliveZombies[0], shielded = battle.aliveZombies[1], cop = battle.aliveZombies[2], troll = battle.aliveZombies[4];
 		Engine.Frames(10);
 		SpecialAbilitySkill fire = new SpecialAbilitySkill();
 		fire.Initialize(SkillWeaponType.Fire);
-		fire.OnFirstHit(null, new Vector3(0, 0, 5));
-		Assert.Equal(new[] { near, troll }, fire.zombiesAffected.Select(h => h.zombie));
-		Assert.True(near.isDead() && troll.curTotalHP == 1900 && far.curTotalHP == 100 && BulletShotRegistry.zombieKilled == 1);
+		fire.OnFirstHit(null, troll.transform.position);
+		Assert.Equal(new[] { troll, shielded, cop }, fire.zombiesAffected.Select(h => h.zombie));
+		Assert.True(shielded.isDead() && cop.isDead() && troll.curTotalHP == 1900 && toad.curTotalHP == 100 && BulletShotRegistry.zombieKilled == 2);
 		Engine.Frames(31);
 		Assert.Equal(1880, troll.curTotalHP);
 		SpecialAbilitySkill ice = new SpecialAbilitySkill();
 		ice.Initialize(SkillWeaponType.Ice);
 		ice.OnFirstHit(troll.gameObject, troll.transform.position);
-		float z = troll.transform.position.z;
+		Vector3 at = troll.transform.position;
 		Engine.Frames(10);
-		Assert.True(troll.beingFrozen && troll.transform.position.z == z);
+		Assert.True(troll.beingFrozen && troll.transform.position == at);
 
 		// A shock wave hits zombies, destructible objects, gifts and thrown objects on its way.
-		Engine.RegisterPrefab("Effect/Wave", () => new GameObject("Wave").AddComponent<ShockWave>().gameObject);
-		Engine.RegisterPrefab("Effect/Smoke", () => new GameObject("Smoke"));
-		GameObject wave = HpBarManager.instance.SpawnEff("Effect/Wave");
-		wave.GetComponent<ShockWave>().lifeTime = 0.5f;
-		wave.GetComponent<ShockWave>().Init(far.transform.position, 500, false);
-		Transform props = new GameObject("Props").transform;
-		DestructibleObject barrel = Make<DestructibleObject>("Barrel", props);
-		barrel.heath = 2;
-		barrel.strCreateEffect = "";
-		barrel.strDestroyEffect = "Effect/Smoke";
-		barrel.Init(SpawnKind.Environment);
+		Zombie rock = null;
+		Until(() => (rock = UnityEngine.Object.FindObjectsOfType<Zombie>().FirstOrDefault()) != null, 60);
+		GameObject wave = HpBarManager.instance.SpawnEff("Effect/ShockWave");
+		wave.GetComponent<ShockWave>().Init(toad.transform.position, 500, false);
+		DestructibleObject barrel = GameObject.Find("Barrel").GetComponent<DestructibleObject>();
 		MainUIManager.instance.giftController.gift.CreateGift(ConfigManager.instance.configGiftReward.GetRadomZombieGiftReward(100), Vector3.zero);
 		GameObject gift = GameObject.Find("Gift(Clone)");
-		gift.transform.parent = props;
-		Zombie rock = Throw(far);
+		gift.transform.parent = barrel.transform.parent;
 		int money = Game.gameMoney + Game.payMoney;
-		foreach (Collider hit in new[] { far.collider, barrel.gameObject.AddComponent<BoxCollider>(), barrel.collider, gift.AddComponent<BoxCollider>(), rock.obThrow.collider })
+		foreach (Collider hit in new[] { toad.collider, barrel.collider, barrel.collider, gift.collider, rock.obThrow.collider })
 			wave.SendMessage("OnTriggerEnter", hit);
 		Engine.Frames(5);
-		Assert.True(far.isDead() && wave.GetComponent<ShockWave>().kills == 1);
-		Assert.True(!barrel.gameObject.activeSelf && GameObject.Find("Smoke(Clone)") != null && !rock.gameObject.activeSelf);
+		Assert.True(toad.isDead() && wave.GetComponent<ShockWave>().kills == 1);
+		Assert.True(!barrel.gameObject.activeSelf && GameObject.Find("BarrelExplosion(Clone)") != null && !rock.gameObject.activeSelf);
 		Assert.True(battle.itemDrops.Count == 1 && Game.gameMoney + Game.payMoney > money);
 		Engine.Frames(15);
 		Assert.False(wave.activeSelf);
@@ -346,17 +295,21 @@ public class BattleTests : GameTest
 	[Fact]
 	public void EffectsEmitMoveAndGoAway()
 	{
-		Play(true);
-		Spawn(1, 5);
+		BattleManager battle = Play();
 		Engine.RegisterPrefab("Effect/Blood", () => { BloodEffect b = Make<BloodEffect>("Blood"); b.splash = b.gameObject.AddComponent<ParticleSystem>(); return b.gameObject; });
-		Engine.Frames(10);
+		// A shot down the empty street flashes at the muzzle and hits a wall at the end of its range.
+		Run("send FireButton OnPress true", "send FireButton OnPress false");
+		ImpactEffects impact = GameObject.Find("GunHitWall(Clone)").GetComponent<ImpactEffects>();
+		Assert.True(Game.player.gun.muzzleEffect.sflash.particleCount == 1 && impact.sflash.particleCount == 1);
+		Assert.Equal(100f, impact.transform.position.z, 2);
+		Until(() => battle.aliveZombies.Count > 0 && Is(battle.aliveZombies[0], ZombieStateType.Move) && GameObject.Find("trailPrefab(Clone)") == null, 100);
 		Send("FireButton", "OnPress", true);
 		Send("FireButton", "OnPress", false);
 		Transform trail = GameObject.Find("trailPrefab(Clone)").transform;
 		float z = trail.position.z;
 		Engine.Frame();
 		Assert.True(trail.position.z > z);
-		Engine.Frames(10);
+		Engine.Frames(12);
 		Assert.False(trail.gameObject.activeSelf);
 		Assert.Equal(1, UnityEngine.Object.FindObjectsOfType<BloodEffect>().Single().splash.particleCount);
 
