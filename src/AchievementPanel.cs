@@ -270,6 +270,8 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
                 Vector3 localScale = new Vector3(1f, 1f, 1f);
                 item.transform.localScale = localScale;
                 item.Show(currAchievement.achievementId, achievementData[achievementType]);
+                item.onRewardedAchievement -= OnAchievementRewarded;
+                item.onReceivedAchievement -= OnAchievementReceived;
                 item.onRewardedAchievement += OnAchievementRewarded;
                 item.onReceivedAchievement += OnAchievementReceived;
                 listAdded.Add(achievementType);
@@ -292,6 +294,8 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
                 Vector3 localScale2 = new Vector3(1f, 1f, 1f);
                 item2.transform.localScale = localScale2;
                 item2.Show(currAchievement2.achievementId, achievementData[achievementType2]);
+                item2.onRewardedAchievement -= OnAchievementRewarded;
+                item2.onReceivedAchievement -= OnAchievementReceived;
                 item2.onRewardedAchievement += OnAchievementRewarded;
                 item2.onReceivedAchievement += OnAchievementReceived;
                 // Only second-pass items are tracked here, so DestroyAllChild removes just those.

@@ -123,7 +123,8 @@ public class MissionInfoPanel : MonoBehaviour
     }
     /// <summary>
     /// Tries each case in order: buy if the gun is not owned, fill an empty slot 1, then an empty
-    /// slot 2, open the shop to swap if both slots are full without it, else offer an upgrade.
+    /// slot 2 with a gun not in slot 1, open the shop to swap if both slots are full without it,
+    /// else offer an upgrade.
     /// </summary>
     void OnBuyClick()
     {
@@ -135,7 +136,7 @@ public class MissionInfoPanel : MonoBehaviour
                 SingletonMono<GameController>.instance.EquipedItems(DefaultValues.Default_SlotEqui1, idGunRecommend);
                 
             }
-            else if (!equipedItems.ContainsKey(DefaultValues.Default_SlotEqui2))
+            else if (!equipedItems.ContainsKey(DefaultValues.Default_SlotEqui2) && !equipedItems.ContainsValue(idGunRecommend))
             {
                 SingletonMono<GameController>.instance.EquipedItems(DefaultValues.Default_SlotEqui2, idGunRecommend);               
             }

@@ -37,6 +37,8 @@ public class MapTests : GameTest
 		p.SendMessage("ShowMissionInfo", 1);
 		Assert.Equal(Vector3.zero, p.btnBuy.transform.localScale);
 		Assert.Equal("Equiped", p.goEquiped_lable.GetComponent<UILabel>().text);
+		p.SendMessage("OnBuyClick");
+		Assert.False(Game.userData.equipedItems.ContainsKey(2));
 		p.SendMessage("OnStartClick");
 		Assert.Equal(1, Game.curMissionSelect);
 		Engine.Frame();
@@ -108,8 +110,7 @@ public class MapTests : GameTest
 
 		a.OnBtnExitClick();
 		Game.userData.currAchievementData[(AchievementType)0] = 500;
-		a.Show();
-		Engine.Frames(5);
+		Run("send AchievementPanel Show", "send AchievementPanel Show", "frames 5");
 		Row(a, 2).SendMessage("OnClaimClick");
 		Engine.Frames(60);
 		Assert.Equal(pay + 600, Game.payMoney);
