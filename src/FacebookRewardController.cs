@@ -55,11 +55,30 @@ public class FacebookRewardController : MonoBehaviour
     }
 
     /// <summary>
+    /// Sends the invite; each friend it reaches is counted, up to numPeopleInvitedMax, and paid
+    /// by GetGoldInvitedFB.
+    /// </summary>
+    public void InviteFriendsExc()
+    {
+        facebookManager.AppRequest(EffectPaths.GetString(5078), (string[] invited) =>
+        {
+            foreach (string friend in invited)
+            {
+                if (SingletonMono<GameController>.instance.numPeopleInvited < SingletonMono<GameController>.instance.numPeopleInvitedMax)
+                {
+                    SingletonMono<GameController>.instance.numPeopleInvited++;
+                    GetGoldInvitedFB();
+                }
+            }
+        });
+    }
+
+    /// <summary>
     /// The first invite pays cash (receivCashInvited); every later invite pays gold
     /// (receiveGoldInvited). isFirstInvited is set after the payout, so the payout branch reads the
     /// flag's value from before this call.
     /// </summary>
-    public void GetGoldInvitedFB()
+    private void GetGoldInvitedFB()
     {
         SingletonMono<GameController>.instance.sr_GuiFreeGoldFB.ShowIconInviteFB(false);
         SingletonMono<GameController>.instance.isReceiveGoldInvited = true;

@@ -4,8 +4,8 @@ namespace MeltaNix
 
     /// <summary>
     /// Offers the Facebook rewards. For the page like, OK sets isChecking while the player goes to
-    /// the page, so the like is checked when the game resumes; for an invite, OK pays the invite
-    /// reward.
+    /// the page, so the like is checked when the game resumes; for an invite, OK sends it, and
+    /// each friend it reaches pays the invite reward.
     /// </summary>
     public class FreeGoldFacebookDialog : MonoBehaviour
     {
@@ -54,7 +54,7 @@ namespace MeltaNix
             }
             else
             {
-                GameController.instance.facebookEventManager.GetGoldInvitedFB();
+                GameController.instance.facebookEventManager.InviteFriendsExc();
             }
         }
 

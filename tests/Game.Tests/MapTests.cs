@@ -246,7 +246,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void FacebookLikeRewardIsPaidOnceOnResumeAndInvitesPayGoldThenCash()
+	public void FacebookLikeRewardIsPaidOnceOnResumeAndEachFriendInvitedPaysGoldThenCashUpToFive()
 	{
 		BootToMap();
 		GameObject gc = GameObject.Find("GameController");
@@ -266,12 +266,13 @@ public class MapTests : GameTest
 
 		gc.SendMessage("FBAddFriendClick");
 		Assert.Equal("Invited 0/5 friends 10 Icon_Gold0", dialog.lbText.text + " " + dialog.lbAmount.text + " " + dialog.iconMoney.spriteName);
+		// The invite reaches the local user's six friends; five count, the first paying gold and the others cash.
 		dialog.SendMessage("OnBtnOK");
-		Assert.Equal(pay + 20, Game.payMoney);
-		Assert.Equal("You received 10 gold", Box.txtCaption.text);
+		Assert.Equal((5, pay + 20, cash + 20000), (Game.numPeopleInvited, Game.payMoney, Game.gameMoney));
+		Assert.Equal("You received cash for inviting friends: 5000", Box.txtCaption.text);
 		gc.SendMessage("FBAddFriendClick");
-		Assert.Equal("5000 Icon_Money0", dialog.lbAmount.text + " " + dialog.iconMoney.spriteName);
+		Assert.Equal("Invited 5/5 friends 5000 Icon_Money0", dialog.lbText.text + " " + dialog.lbAmount.text + " " + dialog.iconMoney.spriteName);
 		dialog.SendMessage("OnBtnOK");
-		Assert.Equal(cash + 5000, Game.gameMoney);
+		Assert.Equal((pay + 20, cash + 20000), (Game.payMoney, Game.gameMoney));
 	}
 }
