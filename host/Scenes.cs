@@ -322,8 +322,11 @@ public static class Scenes
 		if (panel == typeof(MainUIController))
 			Child<FireButtonRelay>(go, "FireButton");
 		if (panel == typeof(OptionsPanel))
+		{
 			foreach (UIButton button in go.GetComponentsInChildren<UIButton>(true))
 				Child<UILabel>(button.gameObject, "label");
+			Child(go, "QualityOKBtn", typeof(GameObject));
+		}
 		if (panel == typeof(ShotPopupController))
 		{
 			GameObject[] popups = go.GetComponent<ShotPopupPool>().popups = Many(go, Enum.GetNames(typeof(ShotEffectType)));

@@ -102,6 +102,10 @@ public class SettingsPanel : MonoBehaviour {
 		case "SoundEffOKBtn":		
 			SetViewAndData(btnsoundeff);
 			break;
+		case "QualityOKBtn":
+			gameObject.SetActiveRecursively(false);
+			SingletonMono<MainUIManager>.instance.Show<GUISpawnZombieController>(SingletonMono<MainUIManager>.instance.guiSpawnZombieController);
+			break;
 		default:
 			break;
 		}

@@ -17,6 +17,12 @@ namespace MeltaNix
             return guiObject;
         }
 
+        public override void Show(params object[] params2)
+        {
+            base.Show(params2);
+            quality.Show();
+        }
+
         public override void Hide(params object[] params2)
         {
             quality.Hide();

@@ -78,10 +78,12 @@ public class BattleTests : GameTest
 		Engine.Frame();
 	}
 
+	/// <summary>The quality panel, opened from the pause menu by the settings panel's quality button.</summary>
 	static QualitySettingPanel Quality()
 	{
-		MainUIManager.instance.Show(MainUIManager.instance.guiSpawnZombieController);
-		Engine.Frame();
+		Send("PauseGameDialog(Clone)", "OnSettingCLick");
+		Click(GameObject.Find("OptionsPanel(Clone)").GetComponent<SettingsPanel>(), "QualityOKBtn", GameObject.Find("OptionsPanel(Clone)/QualityOKBtn"));
+		Assert.Null(GameObject.Find("OptionsPanel(Clone)"));
 		return MainUIManager.instance.guiSpawnZombieController.guiObject.GetComponent<QualitySettingPanel>();
 	}
 
@@ -207,6 +209,7 @@ public class BattleTests : GameTest
 		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
 
 		// A new zombie quality reloads the map.
+		Send("GameController", "OnApplicationPause", true);
 		QualitySettingPanel quality = Quality();
 		Click(quality, "LowPoly");
 		Assert.True(quality.cbLowPoly.isChecked && !quality.cbHighPoly.isChecked);
