@@ -161,6 +161,7 @@ public static class Scenes
 		Fill(box, box.mainUI);
 
 		MainUIManager ui = Child<MainUIManager>(root);
+		ui.saleGunPanel = Child<SaleGunPanel>(ui.gameObject);
 		Fill(ui, null, true);
 		ui.damageLabel.gameObject.SetActive(false);
 		ShopItemView cell = Child<ShopItemView>(ui.bigMap.controlShop.gameObject, "ShopItem");
@@ -179,12 +180,12 @@ public static class Scenes
 		foreach (Type t in new[] { typeof(SoundManager), typeof(TutorialManager), typeof(SpawnPoolManager), typeof(CountryCodeDetector),
 			typeof(ServerConfig), typeof(GlobalCoroutineHost), typeof(EffectManager), typeof(HpBarManager), typeof(MissionSelector), typeof(NpcDialogController), typeof(HttpManager) })
 			Fill((Component)Child(root, t.Name, t));
-		QuestPanel quests = Child<QuestPanel>(ui.gameObject);
+		QuestPanel quests = ui.questPanel = Child<QuestPanel>(ui.gameObject);
 		AchievementPanel achievements = Child<AchievementPanel>(ui.gameObject);
 		AchievementItem item = Child<AchievementItem>(achievements.gameObject);
 		achievements.itemTrans = item.transform;
 		Child<UIPageManager>(root).pages = new[] { quests.gameObject, achievements.gameObject };
-		foreach (Component panel in new Component[] { quests, achievements, item, Child<GiftCodePanel>(ui.gameObject), Child<SaleGunPanel>(ui.gameObject) })
+		foreach (Component panel in new Component[] { quests, achievements, item, Child<GiftCodePanel>(ui.gameObject), ui.saleGunPanel })
 		{
 			Fill(panel, null, true);
 			panel.gameObject.SetActive(false);

@@ -435,6 +435,7 @@ public class BulletShotRegistry : MonoBehaviour
 				if (SingletonMono<GameController>.instance.curMissionSelect == SingletonMono<GameController>.instance.CurMis)
 				{
 					SingletonMono<GameController>.instance.CurMis++;
+					SingletonMono<GameController>.instance.userData.curIndexMission++;
 				}
 				SingletonMono<GameController>.instance.RemoveMission(SingletonMono<GameController>.instance.curMissionSelect);
 				StartCoroutine(ShowBtnQuit(3.5f));

@@ -77,6 +77,10 @@ public class OverHeatView : MonoBehaviour
                 ForceRefreshView();
                 SingletonMono<MainUIManager>.instance.bigMap.controlShop.RefreshItemLastClick();
             }
+            else if (GameController.instance.gameMoney < coolDownPrice)
+            {
+                SingletonMono<MainUIManager>.instance.Show<NotEnoughMoneyDialog>(SingletonMono<MainUIManager>.instance.dialogNotEnoughController, MoneyTypes.eTypeMoney.GameMoney);
+            }
         },
             okAction,
             new ShopItemInfo(

@@ -36,6 +36,11 @@ namespace MeltaNix
         public const long Default_SaleInSeconds = 86400;
 
         /// <summary>
+        /// The lost battles after which the map offers a gun sale.
+        /// </summary>
+        public const int Default_CountLoseToSale = 3;
+
+        /// <summary>
         /// The percent of the rewards paid for a lost battle.
         /// </summary>
         public const int Default_PercentGetMoneyLose = 30;

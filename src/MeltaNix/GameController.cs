@@ -4587,9 +4587,10 @@ namespace MeltaNix
                         {
                             this.sceneManager.HideSplash();
                         }
-                        // Leaving for the map marks the battle as over, and entering the action
-                        // phase clears this flag again.
+                        // Leaving for the map marks the battle as over and takes its boosts off,
+                        // and entering the action phase clears this flag again.
                         this.endBattle = true;
+                        System.Array.Clear(this.curBoostItemUsed, 0, this.curBoostItemUsed.Length);
                         SingletonMono<LoadingManager>.instance.LoadToScene(SceneId.Map);
                         break;
 
@@ -4602,6 +4603,21 @@ namespace MeltaNix
                             paymentObj.SetActive(true);
                         }
 
+                        SingletonMono<MainUIManager>.instance.Show<RCYEE>(SingletonMono<MainUIManager>.instance.dailyBonusGuiController);
+                        // A closed result screen asks for the quests once.
+                        if (SingletonMono<MainUIManager>.instance.autoShowQ)
+                        {
+                            SingletonMono<MainUIManager>.instance.autoShowQ = false;
+                            SingletonMono<MainUIManager>.instance.questPanel.ShowQuest();
+                        }
+                        // Enough lost battles offer a sale on a gun unlocked in this session and
+                        // not owned, and the count starts again.
+                        List<int> gunsToSale = GunSaleManager.listIDGun.FindAll(id => !CheckHaveGun(id));
+                        if (countLoseToSale >= DefaultValues.Default_CountLoseToSale && gunsToSale.Count > 0)
+                        {
+                            countLoseToSale = 0;
+                            SingletonMono<MainUIManager>.instance.saleGunPanel.ShowSale(gunsToSale[UnityEngine.Random.Range(0, gunsToSale.Count)]);
+                        }
                         break;
 
                     case GameState.GAME_STATE_LOADING_SENCE:

@@ -91,10 +91,14 @@ namespace MeltaNix {
 		}
 
 		/// <summary>
-		/// Refills the clip from the reserve; the kills since the last reload count for the
-		/// no-reload series.
+		/// Refills the clip from the reserve, buying a clip first when the reserve is empty and
+		/// auto-buy is on; the kills since the last reload count for the no-reload series.
 		/// </summary>
 		private void Reload() {
+			GameController gc = GameController.instance;
+			if (gc.GetCurBulletGun(gunID) == 0 && gc.userData.isAutoBuyAmmo && gc.CheckCanBuySomeBullet(gunID)) {
+				gc.BuySomeBullet(gunID);
+			}
 			bulletInClip = GameController.instance.ReloadAmmo(bulletInClip, weapon.clipSize, gunID);
 			BattleManager battle = BattleManager.instance;
 			if (battle.CountZBDeadAtOneReload != 0) {

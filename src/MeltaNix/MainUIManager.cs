@@ -23,6 +23,8 @@ namespace MeltaNix
         public CompareDataGui compareDataGuiController;
         public GUISkipQuest guiSkipQuest;
         public RCYEE dailyBonusGuiController;
+        public QuestPanel questPanel;
+        public SaleGunPanel saleGunPanel;
         public ResultPanel uiResultControl;
         public ZombiePreviewPanel uiZombie3DController;
         public ControlMap2D bigMap;

@@ -68,14 +68,21 @@ namespace MeltaNix
 
         public void RefreshItemLastClick()
         {
-            lastClick.Refresh();
+            if (lastClick != null)
+            {
+                lastClick.Refresh();
+            }
         }
 
         /// <summary>
-        /// Puts the gun in the first slot (reached by SendMessage).
+        /// Puts the owned gun in the first slot (reached by SendMessage).
         /// </summary>
         private void EquipItem(int idItem)
         {
+            if (!GameController.instance.CheckHaveGun(idItem))
+            {
+                return;
+            }
             GameController.instance.EquipedItems(DefaultValues.Default_SlotEqui1, idItem);
             foreach (ShopItemView view in items)
             {

@@ -130,13 +130,17 @@ public class BattleTests : GameTest
 		Assert.Equal("Mission Completed", result.lbtitle.text);
 		Assert.Equal("5", result.lbZBKill.text);
 		Assert.Equal(BulletShotRegistry.headShots.ToString(), result.lbHS.text);
-		Assert.Equal(60 - battle.numberOfShootedAmmo, Game.GetCurBulletGun(1));
-		Assert.True(battle.gm > 100 && Game.gameMoney == gold + battle.gm);
+		// A reload that finds the reserve empty buys a clip for 10 cash.
+		int clips = (gold + battle.gm - Game.gameMoney) / 10;
+		Assert.Equal(60 + 12 * clips - battle.numberOfShootedAmmo, Game.GetCurBulletGun(1));
+		Assert.True(battle.gm > 100);
 		Assert.All(Game.zombilePool.zombiesSpawned, d => Assert.Equal(BattleManager.ZOMBIE_HIDDEN_PLACE, d.transform.position));
 		Send("ResultPanel(Clone)", "OnCloseClick");
 		Assert.Equal(1, PlayerPrefs.GetInt("playBatleTime"));
 		Until(() => Game.gameCurState == GameState.GAME_STATE_MAP);
 		Assert.Equal(2, Game.CurMis);
+		Assert.True(MainUIManager.instance.questPanel.gameObject.activeSelf);
+		Send("QuestPanel", "OnBtnExitClick");
 
 		// The zombies met are not previewed again: the touch prompt shows instead.
 		Scenes.StartMission(1);

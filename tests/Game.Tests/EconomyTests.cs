@@ -11,12 +11,19 @@ public class EconomyTests : GameTest
 
 	static string Caption() { return MessageBox.instance.txtCaption.text; }
 
-	/// <summary>The overheat view of the gun's cell in the shop, opened on that gun.</summary>
+	/// <summary>The overheat view of the gun's cell in the shop, opened from the briefing with no cell clicked.</summary>
 	static OverHeatView ShopHeat(int gun)
 	{
-		ShopController shop = MainUIManager.instance.bigMap.controlShop;
-		shop.ShowShop(gun);
-		return shop.GetComponentsInChildren<ShopItemView>().First(v => v.itemConfig.idItem == gun).overHeat;
+		Run("send MissionInfoPanel OnShopClick");
+		return MainUIManager.instance.bigMap.controlShop.GetComponentsInChildren<ShopItemView>().First(v => v.itemConfig.idItem == gun).overHeat;
+	}
+
+	/// <summary>Battle 1 from the map, lost: the player falls, lets the revive go and closes the result and the quests.</summary>
+	static void LoseABattle()
+	{
+		Run("mission 1", "frames 103", "send TouchPopup OnTouch", "send LoadingManager OnTouchToPlay", "frames 2");
+		GameController.instance.player.GetComponent<PlayerHealth>().BeHit(2000, ZombieType.None, null);
+		Run("frames 30", "send ReviveView(Clone) CancleClick", "frames 160", "send ResultPanel(Clone) OnCloseClick", "frames 300", "send QuestPanel OnBtnExitClick");
 	}
 
 	static void NoErrors() { Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error:")); }
@@ -40,19 +47,17 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void BoughtClipIsChargedInCashAndLoadedIntoTheGunInBattle()
+	public void TheCardBuysAClipAndAnEmptyReloadBuysOneWhileTheCashLasts()
 	{
 		GameController g = BootToMap();
-		Assert.True(g.CheckCanBuySomeBullet(1));
-		g.BuySomeBullet(1);
+		Run("send MissionInfoPanel OnShopClick", "send ShopItem(Clone) OnClick", "send ctrInfoItemShop BuySomeBullet");
 		Assert.Equal((4990, 72), (g.gameMoney, g.GetCurBulletGun(1)));
-		Scenes.StartMission(1);
-		Engine.Frames(150);
+		g.gameMoney = 10;
+		Run("mission 1", "frames 103", "send TouchPopup OnTouch", "frames 2");
 		Assert.Equal(60, g.GetCurBulletGun(1));
-		GameObject.Find("TouchPopup").SendMessage("OnTouch");
-		GameObject.Find("FireButton").SendMessage("OnPress", true);
-		Engine.Frames(100);
-		Assert.Equal(48, g.GetCurBulletGun(1));
+		// Aimed over the zombies, the gun fires its 72 bullets and one clip bought for the last 10 cash.
+		Run("drag 0 600", "send FireButton OnPress true", "frames 600");
+		Assert.Equal((0, 0, 84), (g.gameMoney, g.GetCurBulletGun(1), BattleManager.instance.numberOfShootedAmmo));
 		NoErrors();
 	}
 
@@ -68,25 +73,25 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void BoostItemsCountUpAndATakePastTheCountIsRefused()
+	public void ABoostHeldGoesIntoTheNextBattleAndDoubleGoldDoublesItsMoney()
 	{
 		GameController g = BootToMap();
 		g.AddBoostItems(14, 2);
-		Assert.True(g.CheckHaveBoostItems(BoostItemType.DoubleGold));
-		Assert.True(g.SubBoostItems(BoostItemType.DoubleGold, 1));
-		Assert.False(g.SubBoostItems(BoostItemType.DoubleGold, 2));
+		Run("mission 1", "frames 103", "send TouchPopup OnTouch", "send FireButton OnPress true");
 		Assert.Equal(1, g.userData.inventoryBoostItem[(int)BoostItemType.DoubleGold]);
 		Assert.False(g.CheckHaveBoostItems(BoostItemType.DoubleXP));
-		g.AddBoostItems(BoostItemType.NeverReload, 1);
-		g.AddBoostItems(11, 1);
-		Assert.True(g.SubBoostItems(BoostItemType.NeverReload, 1));
-		Assert.Equal(1, g.userData.inventoryBoostItem[(int)BoostItemType.NeverReload]);
+		Run("frames 900");
+		Assert.Equal("10", BattleManager.instance.totalReward.Find(r => r.typeGift == GiftType.PayMoney).goAct.GetComponentInChildren<UILabel>().text);
+		Run("send ResultPanel(Clone) OnCloseClick", "frames 300");
+		Assert.DoesNotContain(true, g.curBoostItemUsed);
 	}
 
 	[Fact]
-	public void RankRiseUnlocksItsGunAndGrantsArmorAndEquippedGunsSwap()
+	public void RankRiseUnlocksItsGunWhichTheCardBuysAndEquipsAndGrantsArmorAndEquippedGunsSwap()
 	{
 		GameController g = BootToMap();
+		Run("send ctrInfoItemShop UpgradeThisItem", "send controlShop EquipItem 3");
+		Assert.Equal(1, g.userData.equipedItems[1]);
 		Assert.False(g.userData.unlockinventory.ContainsKey(2));
 		Assert.Empty(g.userData.armor);
 		g.levelQuestMission++;
@@ -94,16 +99,16 @@ public class EconomyTests : GameTest
 		Assert.Contains(2, GunSaleManager.listIDGun);
 		Assert.False(g.userData.unlockinventory.ContainsKey(3));
 		Assert.Equal((1, 1, 100), (g.userData.curArmor, g.userData.armor[1].level, g.userData.armor[1].durability));
-		ShopController shop = MainUIManager.instance.bigMap.controlShop;
+		g.gameMoney = 19;
+		Run("send MissionInfoPanel ShowMissionInfo 3", "send MissionInfoPanel OnBuyClick", "send ctrInfoItemShop BuyThisItem");
+		Assert.Equal((false, "Not enough cash"), (g.userData.inventory.ContainsKey(2), MainUIManager.instance.dialogNotEnoughController.guiObject.GetComponentInChildren<UILabel>().text));
+		g.gameMoney = 20;
+		Run("send ctrInfoItemShop BuyThisItem", "send controlShop EquipItem 2");
+		Assert.Equal((1, 0, 2), (g.userData.inventory[2], g.gameMoney, g.userData.equipedItems[1]));
 		g.AddPayMoney(200);
-		shop.ShowShop(1);
-		shop.ctrInfoItemShop.UpgradeThisItem();
+		Run("send ShopItem(Clone) OnClick", "send ctrInfoItemShop UpgradeThisItem");
 		Assert.Equal((2, 10), (g.userData.inventory[1], g.payMoney));
-		shop.SendMessage("EquipItem", 2);
-		MissionInfoPanel mission = MainUIManager.instance.mapGO.GetComponentsInChildren<MissionInfoPanel>(true)[0];
-		mission.gameObject.SetActive(true);
-		mission.SendMessage("ShowMissionInfo", 1);
-		mission.SendMessage("OnBuyClick");
+		Run("send MissionInfoPanel ShowMissionInfo 1", "send MissionInfoPanel OnBuyClick");
 		Assert.Equal((2, 1), (g.userData.equipedItems[1], g.userData.equipedItems[2]));
 		GameObject.Find("GameController").SendMessage("SwitchItemsEquiped");
 		Assert.Equal((1, 2), (g.userData.equipedItems[1], g.userData.equipedItems[2]));
@@ -111,22 +116,28 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void TimedGunSaleShowsItsPricesAndEndsAtItsTime()
+	public void LostBattlesOfferATimedSaleOnAnUnlockedGunThatTheShopSellsAtTheSalePrice()
 	{
 		GameController g = BootToMap();
-		SaleGunPanel sale = MainUIManager.instance.GetComponentsInChildren<SaleGunPanel>(true)[0];
-		sale.ShowSale(3);
-		sale.ShowSale(4);
-		Engine.Frame();
+		g.levelQuestMission++;
+		SaleGunPanel sale = MainUIManager.instance.saleGunPanel;
+		for (int i = 0; i < DefaultValues.Default_CountLoseToSale; i++)
+		{
+			Assert.False(sale.gameObject.activeSelf);
+			LoseABattle();
+		}
 		Assert.True(sale.gameObject.activeSelf);
-		Assert.Equal((3, true, false), (g.idGunSale, g.IsGunSale(3), g.IsGunSale(4)));
-		Assert.Equal(("30", "40", "25%"), (sale.price.text, sale.priceOld.text, sale.percent.text));
+		Assert.Equal((2, true, 0), (g.idGunSale, g.IsGunSale(2), g.countLoseToSale));
+		Assert.Equal(("Shotgun", "15", "20", "25%"), (sale.namegun.text, sale.price.text, sale.priceOld.text, sale.percent.text));
 		Assert.Matches("^Remain Time : (24:00:00|23:59:59)$", sale.remainTime.text);
+		long end = g.userData.timeSaleEnd;
 		g.userData.timeSaleEnd -= DefaultValues.Default_SaleInSeconds + 1;
 		Engine.Frame();
 		Assert.Equal(("Time Out.", true), (sale.remainTime.text, sale.DisBuyGO.activeSelf));
-		Assert.False(g.IsGunSale(3));
-		Assert.Equal(0, g.idGunSale);
+		g.userData.timeSaleEnd = end;
+		int cash = g.gameMoney;
+		Run("send SaleGunPanel BtnShopClick", "send ctrInfoItemShop BuyThisItem");
+		Assert.Equal((1, cash - 15), (g.userData.inventory[2], g.gameMoney));
 	}
 
 	[Fact]
@@ -205,5 +216,6 @@ public class EconomyTests : GameTest
 		view.SendMessage("OnCoolDownGunClick");
 		Yes();
 		Assert.Equal((10, coolAt), (g.gameMoney, g.userData.inventoryOverHeat[1]));
+		Assert.True(MainUIManager.instance.dialogNotEnoughController.isShowing);
 	}
 }

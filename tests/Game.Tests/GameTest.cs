@@ -7,8 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of the tests: a fresh engine (no objects, empty PlayerPrefs in a file of its own) with
-/// the host's scenes and prefabs registered.
+/// Base of the tests: a fresh engine (no objects, empty PlayerPrefs in a file of its own, the
+/// game's static state cleared as on a new start) with the host's scenes and prefabs registered.
 /// </summary>
 public abstract class GameTest
 {
@@ -16,6 +16,7 @@ public abstract class GameTest
 	{
 		Environment.SetEnvironmentVariable("GAME_PREFS_PATH", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
 		Engine.Reset();
+		StaticCache.Clear();
 		Scenes.RegisterAll();
 	}
 

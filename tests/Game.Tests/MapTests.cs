@@ -118,29 +118,31 @@ public class MapTests : GameTest
 		Assert.Equal(new[] { "Zombie Killer 2", "0/500" }, new[] { Row(a, 2).lbName.text, Row(a, 2).lbProgress.text });
 	}
 
+	/// <summary>The app started again on the saved player and taken to the map.</summary>
+	static DailyGiftDialog RestartToMap()
+	{
+		Engine.Reset();
+		Boot();
+		Run("send GameController SuperMenuPlay", "frames 300");
+		return MainUIManager.instance.dailyBonusGuiController.guiObject.GetComponent<DailyGiftDialog>();
+	}
+
 	[Fact]
-	public void DailyGiftIsGivenOnAcceptOnceADaySavedAndRestartsAfterAGap()
+	public void DailyGiftIsShownOnArrivalGivenOnAcceptOnceADaySavedAndRestartsAfterAGap()
 	{
 		BootToMap();
 		Game.userData.tutorialStep = 99;
 		Game.userData.playBatleTime = 3;
-		MainUIManager ui = MainUIManager.instance;
-		ui.Show(ui.dailyBonusGuiController);
-		DailyGiftDialog d = ui.dailyBonusGuiController.guiObject.GetComponent<DailyGiftDialog>();
+		Run("pause");
+		DailyGiftDialog d = RestartToMap();
 		Assert.True(d.gameObject.activeSelf);
 		Assert.Equal("500", d.item1.lbNum.text);
 		int cash = Game.gameMoney;
-		d.SendMessage("BtnAcceptClick");
+		Run("send RCYEE(Clone) BtnAcceptClick", "send RCYEE(Clone) BtnBackClick");
 		Assert.Equal(cash + 500, Game.gameMoney);
-		d.SendMessage("BtnBackClick");
-		d.ShowMe(DateTime.Now);
 		Assert.False(d.gameObject.activeSelf);
 
-		Engine.Reset();
-		Boot();
-		ui = MainUIManager.instance;
-		ui.Show(ui.dailyBonusGuiController);
-		d = ui.dailyBonusGuiController.guiObject.GetComponent<DailyGiftDialog>();
+		d = RestartToMap();
 		Assert.False(d.gameObject.activeSelf);
 		d.ShowMe(DateTime.Now.AddDays(1));
 		Assert.Equal("NoLimitBullet", d.item1.icon.spriteName);

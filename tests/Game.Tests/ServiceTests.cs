@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using MeltaNix;
@@ -174,10 +175,11 @@ public class ServiceTests : GameTest
 		GameObject.Find("FireButton").SendMessage("OnPress", true);
 		Until(() => GameObject.Find("ResultPanel(Clone)") != null, 3000);
 		Assert.True(Game.IsWin);
+		Until(() => GameObject.Find("ResultPanel(Clone)").GetComponent<BulletShotRegistry>().lbtitle.text == "Mission Completed", 300);
 		GameObject.Find("ResultPanel(Clone)").SendMessage("OnCloseClick");
-		int scores = 0;
-		Game.gPGSManager.LoadMetaDataLeaderBoard("YOUR_LEADERBOARD_ID", s => scores = s.Length);
-		Assert.Equal(1, scores);
+		long score = 0;
+		Game.gPGSManager.LoadMetaDataLeaderBoard("YOUR_LEADERBOARD_ID", s => score = s.Single().value);
+		Assert.Equal(1, score);
 	}
 
 	[Fact]
