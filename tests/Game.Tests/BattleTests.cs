@@ -41,10 +41,12 @@ public class BattleTests : GameTest
 
 	static bool Is(ZombieBase z, ZombieStateType state) { return z.stateManager != null && z.stateManager.currentState == state; }
 
+	/// <summary>The quality panel, opened from the pause menu by the settings panel's quality button.</summary>
 	static QualitySettingPanel Quality()
 	{
-		MainUIManager.instance.Show(MainUIManager.instance.guiSpawnZombieController);
-		Engine.Frame();
+		Send("PauseGameDialog(Clone)", "OnSettingCLick");
+		Run("send QualityOKBtn OnClick");
+		Assert.Null(GameObject.Find("OptionsPanel(Clone)"));
 		return MainUIManager.instance.guiSpawnZombieController.guiObject.GetComponent<QualitySettingPanel>();
 	}
 
@@ -92,13 +94,17 @@ public class BattleTests : GameTest
 		Assert.Equal("Mission Completed", result.lbtitle.text);
 		Assert.Equal("5", result.lbZBKill.text);
 		Assert.Equal(BulletShotRegistry.headShots.ToString(), result.lbHS.text);
-		Assert.Equal(60 - battle.numberOfShootedAmmo, Game.GetCurBulletGun(1));
-		Assert.True(battle.gm > 100 && Game.gameMoney == gold + battle.gm);
+		// A reload that finds the reserve empty buys a clip for 10 cash.
+		int clips = (gold + battle.gm - Game.gameMoney) / 10;
+		Assert.Equal(60 + 12 * clips - battle.numberOfShootedAmmo, Game.GetCurBulletGun(1));
+		Assert.True(battle.gm > 100);
 		Assert.All(Game.zombilePool.zombiesSpawned, d => Assert.Equal(BattleManager.ZOMBIE_HIDDEN_PLACE, d.transform.position));
 		Send("ResultPanel(Clone)", "OnCloseClick");
 		Assert.Equal(1, PlayerPrefs.GetInt("playBatleTime"));
 		Until(() => Game.gameCurState == GameState.GAME_STATE_MAP);
 		Assert.Equal(2, Game.CurMis);
+		Assert.True(MainUIManager.instance.questPanel.gameObject.activeSelf);
+		Send("QuestPanel", "OnBtnExitClick");
 
 		// The zombies met are not previewed again: the touch prompt shows instead.
 		Scenes.StartMission(1);
@@ -172,6 +178,7 @@ public class BattleTests : GameTest
 		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
 
 		// A new zombie quality reloads the map.
+		Send("GameController", "OnApplicationPause", true);
 		QualitySettingPanel quality = Quality();
 		Run("send LowPoly OnClick");
 		Assert.True(quality.cbLowPoly.isChecked && !quality.cbHighPoly.isChecked);

@@ -37,6 +37,8 @@ public class MapTests : GameTest
 		p.SendMessage("ShowMissionInfo", 1);
 		Assert.Equal(Vector3.zero, p.btnBuy.transform.localScale);
 		Assert.Equal("Equiped", p.goEquiped_lable.GetComponent<UILabel>().text);
+		p.SendMessage("OnBuyClick");
+		Assert.False(Game.userData.equipedItems.ContainsKey(2));
 		p.SendMessage("OnStartClick");
 		Assert.Equal(1, Game.curMissionSelect);
 		Engine.Frame();
@@ -108,8 +110,7 @@ public class MapTests : GameTest
 
 		a.OnBtnExitClick();
 		Game.userData.currAchievementData[(AchievementType)0] = 500;
-		a.Show();
-		Engine.Frames(5);
+		Run("send AchievementPanel Show", "send AchievementPanel Show", "frames 5");
 		Row(a, 2).SendMessage("OnClaimClick");
 		Engine.Frames(60);
 		Assert.Equal(pay + 600, Game.payMoney);
@@ -117,28 +118,30 @@ public class MapTests : GameTest
 		Assert.Equal(new[] { "Zombie Killer 2", "0/500" }, new[] { Row(a, 2).lbName.text, Row(a, 2).lbProgress.text });
 	}
 
+	/// <summary>The app started again on the saved player and taken to the map.</summary>
+	static DailyGiftDialog RestartToMap()
+	{
+		Engine.Reset();
+		Boot();
+		Run("send GameController SuperMenuPlay", "frames 300");
+		return MainUIManager.instance.dailyBonusGuiController.guiObject.GetComponent<DailyGiftDialog>();
+	}
+
 	[Fact]
-	public void DailyGiftIsGivenOnAcceptOnceADaySavedAndRestartsAfterAGap()
+	public void DailyGiftIsShownOnArrivalGivenOnAcceptOnceADaySavedAndRestartsAfterAGap()
 	{
 		BootToMap();
 		Game.userData.playBatleTime = 3;
-		MainUIManager ui = MainUIManager.instance;
-		ui.Show(ui.dailyBonusGuiController);
-		DailyGiftDialog d = ui.dailyBonusGuiController.guiObject.GetComponent<DailyGiftDialog>();
+		Run("pause");
+		DailyGiftDialog d = RestartToMap();
 		Assert.True(d.gameObject.activeSelf);
 		Assert.Equal("500", d.item1.lbNum.text);
 		int cash = Game.gameMoney;
-		d.SendMessage("BtnAcceptClick");
+		Run("send RCYEE(Clone) BtnAcceptClick", "send RCYEE(Clone) BtnBackClick");
 		Assert.Equal(cash + 500, Game.gameMoney);
-		d.SendMessage("BtnBackClick");
-		d.ShowMe(DateTime.Now);
 		Assert.False(d.gameObject.activeSelf);
 
-		Engine.Reset();
-		Boot();
-		ui = MainUIManager.instance;
-		ui.Show(ui.dailyBonusGuiController);
-		d = ui.dailyBonusGuiController.guiObject.GetComponent<DailyGiftDialog>();
+		d = RestartToMap();
 		Assert.False(d.gameObject.activeSelf);
 		d.ShowMe(DateTime.Now.AddDays(1));
 		Assert.Equal("NoLimitBullet", d.item1.icon.spriteName);
@@ -244,7 +247,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void FacebookLikeRewardIsPaidOnceOnResumeAndInvitesPayGoldThenCash()
+	public void FacebookLikeRewardIsPaidOnceOnResumeAndEachFriendInvitedPaysGoldThenCashUpToFive()
 	{
 		BootToMap();
 		GameObject gc = GameObject.Find("GameController");
@@ -264,12 +267,13 @@ public class MapTests : GameTest
 
 		gc.SendMessage("FBAddFriendClick");
 		Assert.Equal("Invited 0/5 friends 10 Icon_Gold0", dialog.lbText.text + " " + dialog.lbAmount.text + " " + dialog.iconMoney.spriteName);
+		// The invite reaches the local user's six friends; five count, the first paying gold and the others cash.
 		dialog.SendMessage("OnBtnOK");
-		Assert.Equal(pay + 20, Game.payMoney);
-		Assert.Equal("You received 10 gold", Box.txtCaption.text);
+		Assert.Equal((5, pay + 20, cash + 20000), (Game.numPeopleInvited, Game.payMoney, Game.gameMoney));
+		Assert.Equal("You received cash for inviting friends: 5000", Box.txtCaption.text);
 		gc.SendMessage("FBAddFriendClick");
-		Assert.Equal("5000 Icon_Money0", dialog.lbAmount.text + " " + dialog.iconMoney.spriteName);
+		Assert.Equal("Invited 5/5 friends 5000 Icon_Money0", dialog.lbText.text + " " + dialog.lbAmount.text + " " + dialog.iconMoney.spriteName);
 		dialog.SendMessage("OnBtnOK");
-		Assert.Equal(cash + 5000, Game.gameMoney);
+		Assert.Equal((pay + 20, cash + 20000), (Game.payMoney, Game.gameMoney));
 	}
 }
