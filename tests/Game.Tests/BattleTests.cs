@@ -32,11 +32,6 @@ public class BattleTests : GameTest
 		return BattleManager.instance;
 	}
 
-	static T Make<T>(string name) where T : Component
-	{
-		return new GameObject(name).AddComponent<T>();
-	}
-
 	static string State(ZombieBase z) { return z.animManager.stateData[z.animManager.curStateID].name; }
 
 	static bool Is(ZombieBase z, ZombieStateType state) { return z.stateManager != null && z.stateManager.currentState == state; }
@@ -178,7 +173,7 @@ public class BattleTests : GameTest
 		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
 
 		// A new zombie quality reloads the map.
-		Send("GameController", "OnApplicationPause", true);
+		Run("pause");
 		QualitySettingPanel quality = Quality();
 		Run("send LowPoly OnClick");
 		Assert.True(quality.cbLowPoly.isChecked && !quality.cbHighPoly.isChecked);
