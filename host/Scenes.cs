@@ -448,6 +448,8 @@ public static class Scenes
 			Child(go, button, typeof(GameObject));
 		if (panel == typeof(MainUIController))
 			Child<FireButtonRelay>(go, "FireButton");
+		if (panel == typeof(ResultPanel))
+			go.GetComponent<BulletShotRegistry>().goBtnQuit.SetActive(false);
 		if (panel == typeof(OptionsPanel))
 			foreach (UIButton button in go.GetComponentsInChildren<UIButton>(true))
 				Child<UILabel>(button.gameObject, "label");
