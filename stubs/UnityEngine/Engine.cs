@@ -101,17 +101,7 @@ namespace UnityEngine
 		/// <summary>An object by name or path "a/b", an active one first, else an inactive one, as a scene's reference to it reaches it.</summary>
 		public static GameObject Find(string name)
 		{
-			GameObject active = GameObject.Find(name);
-			if (active != null) return active;
-			string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-			foreach (GameObject g in objects)
-			{
-				if (g.destroyed || g.name != parts[0]) continue;
-				if (parts.Length == 1) return g;
-				Transform t = g.transform.Find(parts[1]);
-				if (t != null) return t.gameObject;
-			}
-			return null;
+			return GameObject.Find(name) ?? GameObject.Find(name, true);
 		}
 
 		/// <summary>What a click does: with UICamera.hoveredObject on target, the message goes to target's scripts, active or not, as a scene button reaches its target.</summary>
@@ -119,11 +109,8 @@ namespace UnityEngine
 		{
 			GameObject was = UICamera.hoveredObject;
 			UICamera.hoveredObject = target;
-			bool any = false;
-			foreach (MonoBehaviour m in target.GetComponents<MonoBehaviour>())
-				if (!m.Dead && Call(m, method, arg, true)) any = true;
+			target.SendMessage(method, arg, SendMessageOptions.RequireReceiver, true);
 			UICamera.hoveredObject = was;
-			if (!any) Debug.LogError("SendMessage " + method + " has no receiver on " + target.name + "!");
 		}
 
 		internal static void Load(int index)

@@ -95,11 +95,16 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 
-		/// <summary>Calls the named method (any access level) on every MonoBehaviour of an active object.</summary>
+		/// <summary>Calls the named method (any access level) on every MonoBehaviour of an active object (or, for a click, of any object).</summary>
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
+			SendMessage(methodName, value, options, false);
+		}
+
+		internal void SendMessage(string methodName, object value, SendMessageOptions options, bool evenInactive)
+		{
 			bool any = false;
-			if (activeInHierarchy)
+			if (evenInactive || activeInHierarchy)
 				foreach (Component c in components.ToArray())
 					if (c is MonoBehaviour && Engine.Call((MonoBehaviour)c, methodName, value, true)) any = true;
 			if (!any && options == SendMessageOptions.RequireReceiver)
@@ -107,16 +112,19 @@ namespace UnityEngine
 		}
 
 		/// <summary>An active object by name, or by a path "a/b" from a root.</summary>
-		public static GameObject Find(string name)
+		public static GameObject Find(string name) { return Find(name, false); }
+
+		/// <summary>Find, also among inactive objects when evenInactive.</summary>
+		internal static GameObject Find(string name, bool evenInactive)
 		{
 			string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
 			foreach (GameObject g in Engine.objects)
 			{
-				if (g.destroyed || !g.activeInHierarchy || g.name != parts[0]) continue;
+				if (g.destroyed || !evenInactive && !g.activeInHierarchy || g.name != parts[0]) continue;
 				if (name.StartsWith("/") && g.transform.parent != null) continue;
 				if (parts.Length == 1) return g;
 				Transform t = g.transform.Find(parts[1]);
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+				if (t != null && (evenInactive || t.gameObject.activeInHierarchy)) return t.gameObject;
 			}
 			return null;
 		}
