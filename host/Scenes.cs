@@ -57,14 +57,16 @@ public static class Scenes
 			Engine.RegisterPrefab("Effect/" + name, () => Effect(name, typeof(ParticleSystem)));
 		foreach (EffectId id in new[] { EffectId.GunHitGround, EffectId.GunHitWall, EffectId.ShotGunHitWall })
 			Engine.RegisterPrefab(EffectPaths.GetPathEffByID(id), () => Effect(id.ToString(), typeof(ImpactEffects)));
-		foreach (string[] row in Resources.Load<TextAsset>("Config/ConfigSkillSpAbEff").text.Split('\n').Skip(1).Select(l => l.TrimEnd('\r').Split('\t')))
-			for (int step = 4; step <= 5 && step < row.Length; step++)
-				if (row[step] != "")
-				{
-					string name = row[step];
-					float life = step == 4 ? 1f : 0f;
-					Engine.RegisterPrefab(row[1] + name, () => Effect(name, typeof(ParticleSystem), life));
-				}
+		SkillSpAbEffTable skills = new SkillSpAbEffTable();
+		skills.LoadFromAssetPath("Config/ConfigSkillSpAbEff");
+		foreach (SkillWeaponType skill in Enum.GetValues(typeof(SkillWeaponType)))
+			foreach (SkillEffectStep step in new[] { SkillEffectStep.Step3, SkillEffectStep.Step4 })
+			{
+				string path = skills.GetSkillSpAbEff(skill, step);
+				float life = step == SkillEffectStep.Step3 ? 1f : 0f;
+				if (path != "")
+					Engine.RegisterPrefab(path, () => Effect(path.Substring(path.LastIndexOf('/') + 1), typeof(ParticleSystem), life));
+			}
 		foreach (ZombieType type in new[] { ZombieType.Machinist, ZombieType.Policeman, ZombieType.Homeless })
 			foreach (ZombiePartSlot slot in Enum.GetValues(typeof(ZombiePartSlot)))
 				Engine.RegisterPrefab("Prefab/Zombie/Parts/" + type + "_" + slot, () => Effect(type + "_" + slot, null, 0f));
