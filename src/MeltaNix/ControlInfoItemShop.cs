@@ -31,11 +31,8 @@ namespace MeltaNix
             GunConfig config = ConfigManager.instance.configItem.GetConfigByID(idItem);
             int price = gc.IsGunSale(idItem) ? config.priceSale : config.priceUnlock;
             bool cash = config.priceTypeUnlock == 2;
-            if ((cash ? gc.gameMoney : gc.payMoney) < price)
-            {
-                MainUIManager.instance.Show(MainUIManager.instance.dialogNotEnoughController, cash ? MoneyTypes.eTypeMoney.GameMoney : MoneyTypes.eTypeMoney.PayMoney);
-                return;
-            }
+            bool enough = (cash ? gc.gameMoney : gc.payMoney) >= price;
+            // A charge past the balance is refused there, with the not-enough dialog.
             if (cash)
             {
                 gc.AddGameMoney(-price);
@@ -43,6 +40,10 @@ namespace MeltaNix
             else
             {
                 gc.AddPayMoney(-price);
+            }
+            if (!enough)
+            {
+                return;
             }
             gc.InventoryUpdate(idItem, DefaultValues.Default_LevelGun);
             gc.SaveGame();
