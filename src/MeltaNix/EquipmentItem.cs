@@ -3,7 +3,7 @@ namespace MeltaNix {
 
 	/// <summary>
 	/// A hat or shield worn by a zombie. It takes hits until its HP runs out, then
-	/// ZombieEquipment removes it.
+	/// ZombieEquipment removes it; a zombie whose shield falls goes on as a normal one.
 	/// </summary>
 	public class EquipmentItem : MonoBehaviour {
 		public int totalHp;
@@ -19,6 +19,9 @@ namespace MeltaNix {
 			if (curHP <= 0) {
 				curHP = 0;
 				equipment.Remove(type);
+				if (type == EquipmentType.Shield) {
+					equipment.GetComponent<ZombieBase>().stateManager.BeHit(BodyPart.Shield, SkillType.None, true);
+				}
 			}
 		}
 	}

@@ -233,6 +233,10 @@ public class BattleTests : GameTest
 		Run("send FireButton OnPress true");
 		Until(() => !shielded.zombieEquipment.hasShield, 200);
 		Assert.Equal(100, shielded.curTotalHP);
+		Run("send FireButton OnPress false");
+		Until(() => State(shielded) == "Normal.Move", 60);
+		Assert.IsType<ZombieStandState>(shielded.stateManager);
+		Run("send FireButton OnPress true");
 		Until(() => !cop.zombieEquipment.hasHat, 200);
 		Assert.Equal(150, cop.curTotalHP);
 
