@@ -278,7 +278,7 @@ public static class Scenes
 		Many(route, "from", "to")[0].transform.position = new Vector3(x, 0, 15);
 	}
 
-	/// <summary>Prefab/Player/Player: PlayerController, its health and its gun on the root, with its camera.</summary>
+	/// <summary>Prefab/Player/Player: PlayerController, its health and its gun (a trail that arcs, a shotgun's throw) on the root, with its camera.</summary>
 	static GameObject Player()
 	{
 		PlayerController player = Child<PlayerController>(null, "Player");
@@ -288,7 +288,10 @@ public static class Scenes
 		Fill(player.gun, null, true);
 		BulletTrail trail = player.gun.trailPrefab.AddComponent<BulletTrail>();
 		trail.speed = 50f;
+		trail.curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
 		Fill(trail);
+		player.gun.gunConfig.ragdollDistance = 5f;
+		player.gun.gunConfig.ragdollForce = 5000f;
 		player.mainCamera.transform.localPosition = new Vector3(0, 1.6f, 0);
 		return player.gameObject;
 	}
@@ -305,7 +308,9 @@ public static class Scenes
 		ZombieBase zombie = (ZombieBase)Child(null, name, type == ZombieType.CrawlCeiling ? typeof(RouteZombieController) : typeof(NormalZombieController));
 		GameObject go = zombie.gameObject;
 		go.AddComponent<Animation>();
-		go.AddComponent<BoxCollider>();
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.center = new Vector3(0, 0.9f, 0);
+		box.size = new Vector3(1, 1.8f, 1);
 		zombie.zombieSbApEffControl = go.AddComponent<ZombieSbApEffControl>();
 		zombie.zombieEquipment = go.AddComponent<ZombieEquipment>();
 		for (int bit = 0; bit <= 10; bit++)
@@ -389,12 +394,15 @@ public static class Scenes
 		return go;
 	}
 
-	/// <summary>Effect/ShockWave: a skill's wave, which goes after half a second.</summary>
+	/// <summary>Effect/ShockWave: a skill's wave, 2 m across, that passes its target and goes after half a second.</summary>
 	static GameObject ShockWave()
 	{
 		ShockWave wave = Child<ShockWave>(null);
 		wave.lifeTime = 0.5f;
-		wave.speed = 1f;
+		wave.speed = 3f;
+		BoxCollider box = wave.gameObject.AddComponent<BoxCollider>();
+		box.size = new Vector3(2, 2, 2);
+		box.isTrigger = true;
 		return wave.gameObject;
 	}
 

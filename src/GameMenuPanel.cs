@@ -95,6 +95,7 @@ public class GameMenuPanel : MonoBehaviour
 
     private void OnSettingCLick()
     {
+        Hide();
         SingletonMono<MainUIManager>.instance.Show<OptionsPanel>(SingletonMono<MainUIManager>.instance.optionControllerController);
       
     }

@@ -246,6 +246,8 @@ public class GunConfig
 
 	public byte priceTypeUnlock;
 
+	public byte gunType;
+
 	public GunConfig()
 	{
 	}

@@ -3,7 +3,8 @@ namespace MeltaNix {
 
 	/// <summary>
 	/// A hit shape without physics: a capsule of radius around a vertical axis of height through
-	/// the object's position (a sphere when height is 0).
+	/// the object's position (a sphere when height is 0), scaled with the object as an engine
+	/// collider is: one scaled to nothing is not hit.
 	/// </summary>
 	public class FastCollider : MonoBehaviour {
 		public float radius = 0.2f;
@@ -23,7 +24,8 @@ namespace MeltaNix {
 		/// capsule's axis; hit is where the bullet enters the capsule.
 		/// </summary>
 		public bool IsCylindricalIntersect(Vector3 from, Vector3 to, float r, out Vector3 onAxis, out Vector3 hit) {
-			Vector3 half = Vector3.up * (height * 0.5f);
+			Vector3 scale = transform.lossyScale;
+			Vector3 half = Vector3.up * (height * scale.y * 0.5f);
 			Vector3 a = transform.position - half;
 			Vector3 d1 = to - from;
 			Vector3 d2 = half * 2f;
@@ -55,9 +57,9 @@ namespace MeltaNix {
 			Vector3 onPath = from + d1 * s;
 			onAxis = a + d2 * t;
 			float dist = Vector3.Distance(onPath, onAxis);
-			float reach = radius + r;
+			float reach = radius * Mathf.Max(scale.x, scale.z) + r;
 			hit = onPath;
-			if (dist > reach) {
+			if (dist >= reach) {
 				return false;
 			}
 			// Back along the path to where it enters the capsule.

@@ -4,7 +4,7 @@ namespace MeltaNix
     using UnityEngine;
 
     /// <summary>
-    /// Drops the gifts of killed zombies as "Prefab/Gift/Gift" pickups (a DestructibleObject). A
+    /// Drops the gifts of killed zombies as "Prefab/Gift/Gift" pickups (a DestructibleObject) under it. A
     /// gift shot before it vanishes is picked up: BattleManager pays it and lists it. Gifts left at
     /// the end of a battle go with its scene.
     /// </summary>
@@ -17,6 +17,7 @@ namespace MeltaNix
         public void CreateGift(SkillEffectRecord gift, Vector3 pos)
         {
             GameObject go = Instantiate(Resources.Load(GiftPath)) as GameObject;
+            go.transform.parent = transform;
             go.transform.position = pos;
             DestructibleObject pickup = go.GetComponent<DestructibleObject>();
             pickup.Init(SpawnKind.Gift);

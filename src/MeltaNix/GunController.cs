@@ -40,12 +40,13 @@ namespace MeltaNix {
 		private List<GameObject> freeTrails = new List<GameObject>();
 
 		/// <summary>
-		/// Takes the gun equipped in slot 1, its overheat damage and a first clip.
+		/// Takes the gun equipped in slot 1, its type, its overheat damage and a first clip.
 		/// </summary>
 		public void Init() {
 			GameController gc = GameController.instance;
 			weapon = gc.GetCurEquipedGun(DefaultValues.Default_SlotEqui1);
 			gunID = weapon.idItem;
+			gunConfig.gunType = Singleton<ConfigManager>.instance.configItem.GetConfigByID(gunID).gunType;
 			gc.GetOverHeatLevel(gunID, out damagePercent);
 			bulletInClip = gc.ReloadAmmo(0, weapon.clipSize, gunID);
 			isEndBattle = false;

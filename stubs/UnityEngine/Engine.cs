@@ -23,19 +23,21 @@ namespace UnityEngine
 		internal static bool templating;
 		static int building;
 		static double fixedTime;
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
 		public static void RegisterScene(int index, Action build) { scenes[index] = build; }
 		public static void RegisterPrefab(string path, Func<GameObject> build) { prefabs[path] = build; }
 
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 
-		/// <summary>Awake/OnEnable pending, Start, FixedUpdate, Update, coroutines, LateUpdate, animations, OnFrame, destroys; then time advances.</summary>
+		/// <summary>Awake/OnEnable pending, Start, FixedUpdate, triggers, Update, coroutines, LateUpdate, animations, OnFrame, destroys; then time advances.</summary>
 		public static void Frame()
 		{
 			Input.NextFrame();
 			Flush();
 			foreach (MonoBehaviour m in Live()) if (!m.started && m.live && !m.Dead) { m.started = true; Call(m, "Start"); }
 			for (fixedTime += Time.deltaTime; Time.fixedDeltaTime > 0 && fixedTime >= Time.fixedDeltaTime; fixedTime -= Time.fixedDeltaTime) Run("FixedUpdate");
+			Triggers();
 			Run("Update");
 			foreach (GameObject g in objects.ToArray())
 				foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToArray()) if (m.routines.Count > 0) m.StepCoroutines();
@@ -61,6 +63,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
 			objects.Clear();
 			toDestroy.Clear();
+			touching.Clear();
 			pending.Clear();
 			building = 0;
 			templating = false;
@@ -74,6 +77,32 @@ namespace UnityEngine
 			Input.Clear();
 			Social.Clear();
 			Log.Clear();
+		}
+
+		/// <summary>
+		/// The physics step's triggers: where a trigger collider starts to overlap another collider of
+		/// the active objects, both objects get OnTriggerEnter with the other; OnTriggerExit when they part.
+		/// </summary>
+		static void Triggers()
+		{
+			List<Collider> all = objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			Vector3 min1, max1, min2, max2;
+			for (int i = 0; i < all.Count; i++)
+				for (int j = i + 1; j < all.Count; j++)
+					if ((all[i].isTrigger || all[j].isTrigger) && all[i].gameObject != all[j].gameObject && all[i].WorldBox(out min1, out max1) && all[j].WorldBox(out min2, out max2)
+						&& min1.x <= max2.x && min2.x <= max1.x && min1.y <= max2.y && min2.y <= max1.y && min1.z <= max2.z && min2.z <= max1.z)
+						now.Add((all[i], all[j]));
+			var meets = now.Except(touching).Select(p => ("OnTriggerEnter", p)).Concat(touching.Except(now).Select(p => ("OnTriggerExit", p))).ToList();
+			touching = now;
+			foreach ((string message, (Collider a, Collider b) pair) in meets)
+			{
+				if (!pair.a.destroyed && !pair.b.destroyed)
+				{
+					pair.a.gameObject.SendMessage(message, pair.b, SendMessageOptions.DontRequireReceiver);
+					pair.b.gameObject.SendMessage(message, pair.a, SendMessageOptions.DontRequireReceiver);
+				}
+			}
 		}
 
 		internal static void Write(string line)

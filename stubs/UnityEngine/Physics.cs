@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: physics types. There is no physics simulation: nothing collides and rays hit nothing.
+// Stand-in for the Unity engine: physics types. There is no physics simulation: rays hit nothing and nothing collides; only triggers meet (Engine.Frame's trigger pass).
 namespace UnityEngine
 {
 	public static class Physics
@@ -19,9 +19,33 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
+		/// <summary>A trigger tells the objects that it starts or stops overlapping (OnTriggerEnter, OnTriggerExit).</summary>
+		public bool isTrigger;
+
+		/// <summary>Its box in the world, scaled with its object (no rotation); false for a collider without a shape.</summary>
+		internal virtual bool WorldBox(out Vector3 min, out Vector3 max)
+		{
+			min = max = Vector3.zero;
+			return false;
+		}
 	}
 
-	public class BoxCollider : Collider { }
+	/// <summary>A box of size around center, in its object's space.</summary>
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+
+		internal override bool WorldBox(out Vector3 min, out Vector3 max)
+		{
+			Vector3 s = transform.lossyScale;
+			Vector3 half = new Vector3(size.x * s.x, size.y * s.y, size.z * s.z) * 0.5f;
+			Vector3 at = transform.position + new Vector3(center.x * s.x, center.y * s.y, center.z * s.z);
+			min = at - half;
+			max = at + half;
+			return true;
+		}
+	}
 
 	public class Collision
 	{

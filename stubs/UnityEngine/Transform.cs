@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Transform (hierarchy; world position = sum of parent offsets)
+// Stand-in for the Unity engine: Transform (hierarchy; world position = sum of parent offsets, world scale = product of parent scales)
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,6 +50,16 @@ namespace UnityEngine
 		{
 			get { return parentT == null ? localPosition : parentT.position + localPosition; }
 			set { localPosition = parentT == null ? value : value - parentT.position; }
+		}
+
+		/// <summary>The scale in the world: the local scales of the object and its parents multiplied.</summary>
+		public Vector3 lossyScale
+		{
+			get
+			{
+				Vector3 s = parentT == null ? Vector3.one : parentT.lossyScale;
+				return new Vector3(s.x * localScale.x, s.y * localScale.y, s.z * localScale.z);
+			}
 		}
 
 		public Quaternion rotation
