@@ -394,13 +394,14 @@ public static class Scenes
 		return go;
 	}
 
-	/// <summary>Effect/ShockWave: a skill's wave, 2 m across, that passes its target and goes after half a second.</summary>
+	/// <summary>Effect/ShockWave: a skill's wave along the ground, 2 m across and high, that passes its target and goes after half a second.</summary>
 	static GameObject ShockWave()
 	{
 		ShockWave wave = Child<ShockWave>(null);
 		wave.lifeTime = 0.5f;
 		wave.speed = 3f;
 		BoxCollider box = wave.gameObject.AddComponent<BoxCollider>();
+		box.center = new Vector3(0, 1, 0);
 		box.size = new Vector3(2, 2, 2);
 		box.isTrigger = true;
 		return wave.gameObject;

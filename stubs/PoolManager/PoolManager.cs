@@ -37,7 +37,13 @@ public class SpawnPool : MonoBehaviour
 	{
 		despawned.RemoveAll(t => t == null);
 		Transform inst = despawned.Find(t => prefabOf[t] == prefab);
-		if (inst != null) despawned.Remove(inst);
+		if (inst != null)
+		{
+			// A reused instance starts where the prefab is, as a new one does.
+			despawned.Remove(inst);
+			inst.position = prefab.position;
+			inst.rotation = prefab.rotation;
+		}
 		else
 		{
 			inst = ((GameObject)Object.Instantiate(prefab.gameObject)).transform;

@@ -20,15 +20,13 @@ public class BattleTests : GameTest
 		Assert.True(done());
 	}
 
-	/// <summary>From the map into a battle (1 by default), past its zombie preview; still stops the spawner.</summary>
-	static BattleManager Play(bool still = false, int mission = 1)
+	/// <summary>From the map into a battle (1 by default), past its zombie preview.</summary>
+	static BattleManager Play(int mission = 1)
 	{
 		BootToMap();
 		Run("mission " + mission, "frames 103");
 		Send("TouchPopup", "OnTouch");
 		Engine.Frame();
-		if (still)
-			EnemySpawner.instance.StopAllCoroutines();
 		return BattleManager.instance;
 	}
 
@@ -108,41 +106,61 @@ public class BattleTests : GameTest
 		Assert.Null(GameObject.Find("TouchPopup"));
 	}
 
+	/// <summary>
+	/// Battle 3 with a shotgun (bought and upgraded in long play): the troll, shot first, drops its
+	/// gift (it always does), and the view is turned onto the gift.
+	/// </summary>
+	static GameObject ATrollsGiftInSight()
+	{
+		Save("s\tinventory\t1|1|2|3|", "s\tammoInventory\t1|48|2|60|", "s\tequipedItems\t1|2|2|1|");
+		BattleManager battle = Play(3);
+		Until(() => battle.aliveZombies.Count == 5, 400);
+		ZombieBase troll = battle.aliveZombies[4];
+		Run("drag -113 0", "send FireButton OnPress true");
+		Until(() => troll.isDead(), 300);
+		Run("send FireButton OnPress false");
+		GameObject gift = GameObject.Find("Gift(Clone)");
+		Vector3 to = gift.transform.position - Game.player.mainCamera.transform.position;
+		Run("drag 0 " + -Math.Round(Math.Atan2(-to.y, Math.Sqrt(to.x * to.x + to.z * to.z)) * 1800 / Math.PI)); // 0.1° a pixel
+		return gift;
+	}
+
 	[Fact]
 	public void AGiftInTheLineOfFireIsShotAndPaid()
 	{
-		BattleManager battle = Play(true);
-		Transform cam = Game.player.mainCamera.transform;
-		Run("drag 200 0");
-		Assert.InRange(cam.eulerAngles.y, 1f, 90f);
-		SkillEffectRecord gift = ConfigManager.instance.configGiftReward.records[0];
-		MainUIManager.instance.giftController.gift.CreateGift(gift, cam.position + cam.forward * 5);
-		int gold = Game.gameMoney;
-		Send("FireButton", "OnPress", true);
-		Until(() => battle.itemDrops.Count == 1, 60);
-		Assert.Equal(gold + gift.value, Game.gameMoney);
+		ATrollsGiftInSight();
+		Engine.Frames(30);
+		int money = Game.gameMoney + Game.payMoney;
+		Run("send FireButton OnPress true", "send FireButton OnPress false", "frames 2");
+		Assert.True(Game.gameMoney + Game.payMoney > money && BattleManager.instance.itemDrops.Count == 1);
+		Assert.NotNull(GameObject.Find("ShotGunHitWall(Clone)"));
+
+		// A gift left until it has shrunk to nothing is gone: a shot passes it.
+		ATrollsGiftInSight();
+		Engine.Frames(210);
+		money = Game.gameMoney + Game.payMoney;
+		Run("send FireButton OnPress true", "send FireButton OnPress false", "frames 2");
+		Assert.True(Game.gameMoney + Game.payMoney == money && BattleManager.instance.itemDrops.Count == 0);
 	}
 
 	[Fact]
 	public void AZombieAttackHurtsThePlayerWhoRevivesForGoldOrLoses()
 	{
 		BattleManager battle = Play();
-		Until(() => battle.aliveZombies.Count > 0 && Is(battle.aliveZombies[0], ZombieStateType.Move));
-		battle.aliveZombies[0].transform.position = new Vector3(0, 0, 2.05f);
-		Until(() => Game.player.curHP < 1000, 40);
+		// Left alone, the zombies walk up and attack: a homeless hits for 5.
+		Until(() => Game.player.curHP < 1000, 1000);
 		Assert.Equal(995, Game.player.curHP);
-		Assert.Equal("Normal.Attack", State(battle.aliveZombies[0]));
+		Assert.Contains(battle.aliveZombies, z => State(z) == "Normal.Attack");
 
-		PlayerHealth health = Game.player.GetComponent<PlayerHealth>();
-		health.BeHit(2000, ZombieType.None, null);
+		Until(() => Game.isGameAskRevive, 7000);
 		Engine.Frames(30);
 		ReviveController revive = GameObject.Find("ReviveView(Clone)").GetComponent<ReviveController>();
-		Assert.True(Game.isGameAskRevive && revive.priceSP.text == "10" && revive.timeBack.width < 642);
+		Assert.True(revive.priceSP.text == "10" && revive.timeBack.width < 642);
 		Send("ReviveView(Clone)", "OkClick");
 		Assert.True(Game.payMoney == 0 && Game.player.curHP == 1000 && !Game.isGameAskRevive);
 
 		// Without gold the offer stays until its time runs out: the battle is lost.
-		health.BeHit(2000, ZombieType.None, null);
+		Until(() => Game.isGameAskRevive, 7000);
 		Send("ReviveView(Clone)", "OkClick");
 		Assert.True(revive.gameObject.activeSelf && Game.lbNotify.text == "Not enough money");
 		Until(() => GameObject.Find("ResultPanel(Clone)") != null, 320);
@@ -163,6 +181,7 @@ public class BattleTests : GameTest
 
 		Run("pause");
 		Send("PauseGameDialog(Clone)", "OnSettingCLick");
+		Assert.Null(GameObject.Find("PauseGameDialog(Clone)"));
 		SettingsPanel settings = GameObject.Find("OptionsPanel(Clone)").GetComponent<SettingsPanel>();
 		Run("send ZombieOKBtn OnClick", "send FenceOKBtn OnClick", "send SoundBkgOKBtn OnClick");
 		Assert.Equal(Color.grey, settings.btnzombie.GetComponentInChildren<UILabel>().color);
@@ -170,7 +189,7 @@ public class BattleTests : GameTest
 		Run("send OptionOKBtn OnClick");
 		Engine.Frame();
 		Assert.True(GameObject.Find("GAARPSAI") == null && GameObject.Find("Fence") == null && GameObject.Find("Scene") != null && !Game.userData.isEnableSoundBG);
-		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
+		Assert.True(Game.gameCurState == GameState.GAME_STATE_ACTION_PHRASE && GameObject.Find("PauseGameDialog(Clone)") == null);
 
 		// A new zombie quality reloads the map.
 		Run("pause");
@@ -209,7 +228,7 @@ public class BattleTests : GameTest
 	[Fact]
 	public void SpecialZombiesWalkTheirWaysAndThrownObjectsHitThePlayer()
 	{
-		BattleManager battle = Play(false, 3);
+		BattleManager battle = Play(3);
 		// The toad throws from 10 m: a shot brings its rock down on the way; the next one lands.
 		Zombie rock = null;
 		Until(() => (rock = UnityEngine.Object.FindObjectsOfType<Zombie>().FirstOrDefault()) != null, 300);
@@ -250,9 +269,9 @@ public class BattleTests : GameTest
 	[Fact]
 	public void SkillsAndShockWavesHurtWhatIsAroundThem()
 	{
-		BattleManager battle = Play(false, 3);
+		BattleManager battle = Play(3);
 		Until(() => battle.aliveZombies.Count == 5, 400);
-		ZombieBase toad = battle.aliveZombies[0], shielded = battle.aliveZombies[1], cop = battle.aliveZombies[2], troll = battle.aliveZombies[4];
+		ZombieBase toad = battle.aliveZombies[0], shielded = battle.aliveZombies[1], cop = battle.aliveZombies[2], crawler = battle.aliveZombies[3], troll = battle.aliveZombies[4];
 		Engine.Frames(10);
 		SpecialAbilitySkill fire = new SpecialAbilitySkill();
 		fire.Initialize(SkillWeaponType.Fire);
@@ -268,24 +287,27 @@ public class BattleTests : GameTest
 		Engine.Frames(10);
 		Assert.True(troll.beingFrozen && troll.transform.position == at);
 
-		// A shock wave hits zombies, destructible objects, gifts and thrown objects on its way.
+		// A shock wave from the player hits what it meets on its way: a rock in flight, the crawler
+		// and the rock's thrower; the troll, whose gift it picks up; a barrel, which breaks at the second.
+		ShockWave Wave(Vector3 to)
+		{
+			ShockWave wave = HpBarManager.instance.SpawnEff("Effect/ShockWave").GetComponent<ShockWave>();
+			wave.Init(to, 5000, false);
+			Engine.Frames(20);
+			return wave;
+		}
 		Zombie rock = null;
 		Until(() => (rock = UnityEngine.Object.FindObjectsOfType<Zombie>().FirstOrDefault()) != null, 60);
-		GameObject wave = HpBarManager.instance.SpawnEff("Effect/ShockWave");
-		wave.GetComponent<ShockWave>().Init(toad.transform.position, 500, false);
-		DestructibleObject barrel = GameObject.Find("Barrel").GetComponent<DestructibleObject>();
-		MainUIManager.instance.giftController.gift.CreateGift(ConfigManager.instance.configGiftReward.GetRadomZombieGiftReward(100), Vector3.zero);
-		GameObject gift = GameObject.Find("Gift(Clone)");
-		gift.transform.parent = barrel.transform.parent;
+		ShockWave first = Wave(toad.transform.position);
+		Assert.True(toad.isDead() && crawler.isDead() && first.kills == 2 && !rock.gameObject.activeSelf && !first.gameObject.activeSelf);
 		int money = Game.gameMoney + Game.payMoney;
-		foreach (Collider hit in new[] { toad.collider, barrel.collider, barrel.collider, gift.collider, rock.obThrow.collider })
-			wave.SendMessage("OnTriggerEnter", hit);
-		Engine.Frames(5);
-		Assert.True(toad.isDead() && wave.GetComponent<ShockWave>().kills == 1);
-		Assert.True(!barrel.gameObject.activeSelf && GameObject.Find("BarrelExplosion(Clone)") != null && !rock.gameObject.activeSelf);
-		Assert.True(battle.itemDrops.Count == 1 && Game.gameMoney + Game.payMoney > money);
-		Engine.Frames(15);
-		Assert.False(wave.activeSelf);
+		Wave(troll.transform.position);
+		Assert.True(troll.isDead() && battle.itemDrops.Count > 0 && Game.gameMoney + Game.payMoney > money);
+		GameObject barrel = GameObject.Find("Barrel");
+		Wave(barrel.transform.position);
+		Assert.True(barrel.activeSelf);
+		Wave(barrel.transform.position);
+		Assert.True(!barrel.activeSelf && GameObject.Find("BarrelExplosion(Clone)") != null);
 	}
 
 	[Fact]
@@ -300,21 +322,21 @@ public class BattleTests : GameTest
 		Until(() => battle.aliveZombies.Count > 0 && Is(battle.aliveZombies[0], ZombieStateType.Move) && GameObject.Find("trailPrefab(Clone)") == null, 100);
 		Send("FireButton", "OnPress", true);
 		Send("FireButton", "OnPress", false);
+		// The bullet's trail arcs on its way; a headshot pops its gold up for a second.
 		Transform trail = GameObject.Find("trailPrefab(Clone)").transform;
-		float z = trail.position.z;
-		Engine.Frame();
-		Assert.True(trail.position.z > z);
-		Engine.Frames(12);
+		UILabel amount = GameObject.Find("ShotPopups").GetComponentsInChildren<UILabel>().Single(l => l.name == "amount" && l.gameObject.activeInHierarchy);
+		Assert.StartsWith("+", amount.text);
+		float z = trail.position.z, peak = 0;
+		for (int i = 0; i < 13; i++, Engine.Frame())
+			peak = Mathf.Max(peak, trail.GetComponent<BulletTrail>().child.localPosition.y);
+		Assert.True(trail.position.z > z && peak > 0.5f && trail.GetComponent<BulletTrail>().child.localPosition.y == 0);
 		Assert.False(trail.gameObject.activeSelf);
 		Assert.Equal(1, UnityEngine.Object.FindObjectsOfType<BloodEffect>().Single().splash.particleCount);
-
-		ShotPopupPool popups = MainUIManager.instance.shotPopupController.shotPopup;
-		popups.CreateShotEffect(0, Vector3.one, 20);
-		UILabel amount = GameObject.Find("ShotPopups").GetComponentsInChildren<UILabel>().Single(l => l.text == "+20");
-		Engine.Frames(29);
+		Engine.Frames(14);
 		Assert.True(amount.gameObject.activeInHierarchy);
 		Engine.Frames(3);
 		Assert.False(amount.gameObject.activeInHierarchy);
+		Engine.Frames(15);
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType<BloodEffect>());
 	}
 }

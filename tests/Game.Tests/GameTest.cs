@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using MeltaNix;
 using UnityEngine;
 using Xunit;
@@ -45,6 +46,15 @@ public abstract class GameTest
 	{
 		foreach (string command in commands)
 			Program.Run(command);
+	}
+
+	/// <summary>
+	/// Writes the tutorial's save with these lines ("type TAB key TAB value", the file's own format)
+	/// in place of its own: a state that only long play gives.
+	/// </summary>
+	protected static void Save(params string[] lines)
+	{
+		File.WriteAllLines(PrefsFile, File.ReadAllLines(tutorialSave).Where(l => !lines.Any(n => n.Split('\t')[1] == l.Split('\t')[1])).Concat(lines));
 	}
 
 	/// <summary>
