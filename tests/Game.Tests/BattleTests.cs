@@ -107,19 +107,22 @@ public class BattleTests : GameTest
 	}
 
 	/// <summary>
-	/// Battle 3 with a shotgun (bought and upgraded in long play): the troll, shot first, drops its
-	/// gift (it always does), and the view is turned onto the gift.
+	/// Battle 3 with a shotgun (bought and upgraded in long play): the toad is shot first, so that
+	/// no rock comes in the way; then the troll, which drops its gift (it always does), and the
+	/// view is turned onto the gift.
 	/// </summary>
 	static GameObject ATrollsGiftInSight()
 	{
 		Save("s\tinventory\t1|1|2|3|", "s\tammoInventory\t1|48|2|60|", "s\tequipedItems\t1|2|2|1|");
 		BattleManager battle = Play(3);
 		Until(() => battle.aliveZombies.Count == 5, 400);
-		ZombieBase troll = battle.aliveZombies[4];
-		Run("drag -113 0", "send FireButton OnPress true");
+		ZombieBase toad = battle.aliveZombies[0], troll = battle.aliveZombies[4];
+		Run("send FireButton OnPress true");
+		Until(() => toad.isDead(), 100);
+		Run("send FireButton OnPress false", "frames 30", "drag -113 0", "send FireButton OnPress true");
 		Until(() => troll.isDead(), 300);
 		Run("send FireButton OnPress false");
-		GameObject gift = GameObject.Find("Gift(Clone)");
+		GameObject gift = UnityEngine.Object.FindObjectsOfType<DestructibleObject>().First(d => d.name == "Gift(Clone)" && Vector3.Distance(d.transform.position, troll.transform.position) < 1).gameObject;
 		Vector3 to = gift.transform.position - Game.player.mainCamera.transform.position;
 		Run("drag 0 " + -Math.Round(Math.Atan2(-to.y, Math.Sqrt(to.x * to.x + to.z * to.z)) * 1800 / Math.PI)); // 0.1° a pixel
 		return gift;
