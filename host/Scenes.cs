@@ -205,6 +205,8 @@ public static class Scenes
 		ui.uiZombie3DController.guiObject = preview.gameObject;
 		MissionInfoPanel mission = Child<MissionInfoPanel>(ui.mapGO);
 		Fill(mission);
+		mission.lbBonus.transform.parent = mission.dailyBonusOB.transform;
+		mission.lbNameZB.transform.parent = mission.picZB.transform.parent = mission.picZB2.transform.parent = mission.goWarning.transform;
 		mission.bigmap = ui.bigMap;
 		mission.goEquiped_lable.AddComponent<UILabel>();
 
