@@ -4,7 +4,8 @@ namespace MeltaNix
 
     /// <summary>
     /// Counts progress on the quests of the current rank. A finished quest pays its gold and a
-    /// skull; enough skulls raise the rank, which brings the quests of the new rank.
+    /// skull; enough skulls raise the rank, which brings the quests of the new rank and pays its
+    /// rewards (ConfigLevelUp).
     /// </summary>
     public class QuestManager : MonoBehaviour
     {
@@ -108,6 +109,10 @@ namespace MeltaNix
                 gc.currSkull -= rank.numberOfSkull;
                 gc.levelQuestMission++;
                 ReceiveQuests();
+                LevelUpgradeData reward = ConfigManager.instance.configLevelUp.GetConfigByLevel((byte)gc.levelQuestMission);
+                gc.AddBoostItems(reward.boostID, reward.boostNum);
+                gc.AddPayMoney(reward.payMoney);
+                gc.AddGameMoney(reward.gameMoney);
             }
         }
 
