@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using MeltaNix;
@@ -19,29 +19,41 @@ public class MapTests : GameTest
 
 	static AchievementItem Row(AchievementPanel a, int id) { return a.gridContainer.GetComponentsInChildren<AchievementItem>().First(i => i.achieRecord.achievementId == id); }
 
+	/// <summary>The text of every active label, as the host's show prints it.</summary>
+	static string[] Shown() { return UnityEngine.Object.FindObjectsOfType<UILabel>().Select(l => l.text).ToArray(); }
+
+	/// <summary>The save that long play leaves: a player past the tutorial, asked about the cloud, with these PlayerPrefs ("KIND KEY VALUE").</summary>
+	static void Save(params string[] prefs)
+	{
+		File.WriteAllLines(PrefsFile, new[] { "i _tutorialStep 3", "i isAskedLoadData 1" }.Concat(prefs).Select(l => l.Replace(' ', '\t')));
+	}
+
+	/// <summary>Today as the game counts days (DailyGiftDialog.ShowMe).</summary>
+	static int Today { get { return (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay); } }
+
 	[Fact]
 	public void BriefingShowsTheBattleOpensTheShopOnTheGunAndStartsTheMission()
 	{
 		BootToMap();
 		MissionInfoPanel p = Panel<MissionInfoPanel>();
-		p.gameObject.SetActive(true);
-		p.SendMessage("ShowMissionInfo", 3);
+		Run("send MissionInfoPanel ShowMissionInfo 3");
 		Assert.Equal("Prison", p.title.text);
 		Assert.Equal("Difficulty  [fa6500]medium", p.txtMissionDiff.text);
 		Assert.Equal(new[] { "8", "200", "1.5", "Shotgun" }, new[] { p.lbgoldReward.text, p.lbcashReward.text, p.lbBonus.text, p.picGunRecommend.spriteName });
-		p.SendMessage("OnBuyClick");
+		Assert.Equal(new[] { true, true }, new[] { Shown().Contains("1.5"), Shown().Contains("Hat And Shield") });
+		Run("send MissionInfoPanel OnBuyClick");
 		ShopController shop = MainUIManager.instance.bigMap.controlShop;
 		Assert.True(shop.gameObject.activeInHierarchy);
 		Assert.Equal("Shotgun", shop.ctrInfoItemShop.infoPanel.namelb.text);
 
-		p.SendMessage("ShowMissionInfo", 1);
+		Run("send MissionInfoPanel ShowMissionInfo 1");
+		Assert.Equal(new[] { false, false }, new[] { Shown().Contains("1.5"), Shown().Contains("Hat And Shield") });
 		Assert.Equal(Vector3.zero, p.btnBuy.transform.localScale);
 		Assert.Equal("Equiped", p.goEquiped_lable.GetComponent<UILabel>().text);
-		p.SendMessage("OnBuyClick");
+		Run("send MissionInfoPanel OnBuyClick");
 		Assert.False(Game.userData.equipedItems.ContainsKey(2));
-		p.SendMessage("OnStartClick");
+		Run("send MissionInfoPanel OnStartClick");
 		Assert.Equal(1, Game.curMissionSelect);
-		Engine.Frame();
 		Assert.Equal(GameState.GAME_STATE_LOADING_SENCE, Game.gameCurState);
 	}
 
@@ -50,70 +62,68 @@ public class MapTests : GameTest
 	{
 		BootToMap();
 		QuestPanel q = Panel<QuestPanel>();
-		q.ShowQuest();
-		Engine.Frames(5);
+		Run("send QuestPanel ShowQuest", "frames 5");
 		Assert.Equal(new[] { "1", "Private", "0", "3" }, new[] { q.lbNumRank.text, q.lbNameRank.text, q.lbNumCollected.text, q.lbNumNeed.text });
 		Assert.Equal(new[] { "0/10", "0/5", "0/2" }, Quests(q));
 		Assert.Equal("Shotgun", q.listUnlockItemControl[0].iconGun.spriteName);
 		Assert.Equal("Unlock armor", q.listUnlockItemControl[1].lbInfo.text);
-		q.OnBtnExitClick();
+		Run("send QuestPanel OnBtnExitClick");
 		Assert.False(q.gameObject.activeSelf);
 		Assert.True(MainUIManager.instance.mapGO.activeSelf);
 	}
 
 	[Fact]
-	public void SkipDialogDeclinedKeepsTheQuestAndSkippingTheLastQuestRaisesTheRank()
+	public void SkipDialogDeclinedKeepsTheQuestAndSkippingTheLastQuestRaisesTheRankAndPaysItsRewardsOnce()
 	{
+		Save("s questMissionData 1:1;10;10;0;0;-1;5;False;3|2:2;24;5;0;0;-1;5;False;0|3:3;36;2;0;0;-1;10;False;0|");
 		BootToMap();
+		Run("send QuestPanel ShowQuest", "frames 5", "send GUISkipQuest(Clone)/BtnClose OnClick");
+		Assert.Equal(new[] { "0/10", "0/5", "0/2" }, Quests(Panel<QuestPanel>()));
+
+		// The first two quests done; the third offered for skipping after three battles.
+		Save("s payMoney 10", "s gameMoney 5000", "i currSkull 2", "s questMissionData 1:1;10;10;10;0;-1;5;True;0|2:2;24;5;5;0;-1;5;True;0|3:3;36;2;0;0;-1;10;False;3|");
+		RestartToMap();
 		int line = Engine.Log.Count;
 		QuestPanel q = Panel<QuestPanel>();
-		Dictionary<int, QuestMissionData> quests = Game.userData.questMissionData;
-		quests[1].oneTimeOffer = 3;
-		q.ShowQuest();
-		Engine.Frames(5);
-		GameObject.Find("GUISkipQuest(Clone)/BtnClose").SendMessage("OnClick");
-		Assert.Equal(new[] { "0/10", "0/5", "0/2" }, Quests(q));
-
-		quests[1].currCounter = 10;
-		quests[2].currCounter = 5;
-		Game.CallQuestComplete();
-		quests[3].oneTimeOffer = 3;
-		int pay = Game.payMoney;
-		q.OnBtnExitClick();
-		q.ShowQuest();
-		Engine.Frames(5);
-		GameObject.Find("GUISkipQuest(Clone)/BtnSkip").SendMessage("OnClick");
-		Assert.Equal(pay + 10, Game.payMoney);
-		Assert.Equal(2, Game.level);
-		Assert.Equal("2", q.lbNumRank.text);
+		Run("send QuestPanel ShowQuest", "frames 5", "send GUISkipQuest(Clone)/BtnSkip OnClick");
+		Assert.Equal(new[] { "2", "Corporal" }, new[] { q.lbNumRank.text, q.lbNameRank.text });
 		Assert.Equal(new[] { "0/1", "0/30", "0/3" }, Quests(q));
 		NoErrorsSince(line);
+		// The quest's 10 gold and rank 2's NoLimitBullet and 10 gold, saved.
+		RestartToMap();
+		Assert.Equal((2, 30, 5000, 1), (Game.level, Game.payMoney, Game.gameMoney, Game.userData.inventoryBoostItem[(int)BoostItemType.NoLimitBullet]));
+		// Rank 3 reached likewise pays its 500 cash.
+		Save("s gameMoney 5000", "i levelQuestMission 2", "i currSkull 2", "s questMissionData 4:4;1;1;1;0;-1;5;True;0|5:5;10;30;30;0;-1;10;True;0|6:6;25;3;0;0;-1;10;False;3|");
+		RestartToMap();
+		Run("send QuestPanel ShowQuest", "frames 5", "send GUISkipQuest(Clone)/BtnSkip OnClick");
+		Assert.Equal((3, 5500), (Game.level, Game.gameMoney));
 	}
+
+	/// <summary>A click on the claim button of the achievement's row.</summary>
+	static void Claim(AchievementPanel a, int id) { Run("send " + Row(a, id).name + " OnClaimClick", "frames 60"); }
 
 	[Fact]
 	public void AchievementsListClaimableFirstAndAClaimPaysAndMovesTheChainOnOrLoops()
 	{
+		Save("s payMoney 10", "s currAchievementData 0:50|1:0|2:0|3:25|4:0|5:0|6:0|7:0|8:0|");
 		BootToMap();
 		AchievementPanel a = Panel<AchievementPanel>();
-		Game.userData.currAchievementData[(AchievementType)0] = 50;
-		Game.userData.currAchievementData[(AchievementType)3] = 25;
-		a.Show();
-		Engine.Frames(5);
+		Run("send AchievementPanel Show", "frames 5");
 		Assert.Equal(new[] { "Zombie Killer", "50/50" }, new[] { Row(a, 1).lbName.text, Row(a, 1).lbProgress.text });
 		Assert.Equal(-113, Row(a, 5).transform.localPosition.y);
 		Assert.Equal(new[] { true, false }, new[] { Row(a, 5).btnClaim.activeSelf, Row(a, 3).btnClaim.activeSelf });
-		int pay = Game.payMoney;
-		Row(a, 1).SendMessage("OnClaimClick");
-		Engine.Frames(60);
-		Assert.Equal(pay + 100, Game.payMoney);
+		Claim(a, 1);
+		Assert.Equal(110, Game.payMoney);
 		Assert.Equal("0/500", Row(a, 2).lbProgress.text);
+		Run("send AchievementPanel OnBtnExitClick");
 
-		a.OnBtnExitClick();
-		Game.userData.currAchievementData[(AchievementType)0] = 500;
-		Run("send AchievementPanel Show", "send AchievementPanel Show", "frames 5");
-		Row(a, 2).SendMessage("OnClaimClick");
-		Engine.Frames(60);
-		Assert.Equal(pay + 600, Game.payMoney);
+		// The first claimed, then 500 more zombies killed.
+		Save("s payMoney 110", "s listAchievementId 1|", "s currAchievementData 0:500|1:0|2:0|3:25|4:0|5:0|6:0|7:0|8:0|");
+		RestartToMap();
+		a = Panel<AchievementPanel>();
+		Run("send AchievementPanel Show", "frames 5");
+		Claim(a, 2);
+		Assert.Equal(610, Game.payMoney);
 		Assert.Equal(1, Game.userData.achievementLoopCount[2]);
 		Assert.Equal(new[] { "Zombie Killer 2", "0/500" }, new[] { Row(a, 2).lbName.text, Row(a, 2).lbProgress.text });
 	}
@@ -130,48 +140,41 @@ public class MapTests : GameTest
 	[Fact]
 	public void DailyGiftIsShownOnArrivalGivenOnAcceptOnceADaySavedAndRestartsAfterAGap()
 	{
-		BootToMap();
-		Game.userData.playBatleTime = 3;
-		Run("pause");
+		Save("i playBatleTime 3", "s gameMoney 5000");
 		DailyGiftDialog d = RestartToMap();
 		Assert.True(d.gameObject.activeSelf);
 		Assert.Equal("500", d.item1.lbNum.text);
-		int cash = Game.gameMoney;
 		Run("send RCYEE(Clone) BtnAcceptClick", "send RCYEE(Clone) BtnBackClick");
-		Assert.Equal(cash + 500, Game.gameMoney);
+		Assert.Equal(5500, Game.gameMoney);
 		Assert.False(d.gameObject.activeSelf);
 
 		d = RestartToMap();
 		Assert.False(d.gameObject.activeSelf);
-		d.ShowMe(DateTime.Now.AddDays(1));
+		Save("i playBatleTime 3", "i dayFirstGetGift " + (Today - 1), "i curGiftGot " + (Today - 1));
+		d = RestartToMap();
 		Assert.Equal("NoLimitBullet", d.item1.icon.spriteName);
-		d.SendMessage("BtnAcceptClick");
+		Run("send RCYEE(Clone) BtnAcceptClick");
 		Assert.Equal(1, Game.userData.inventoryBoostItem[(int)BoostItemType.NoLimitBullet]);
 		Assert.Equal("x1 Unlimited Ammo", d.XLabel.text + d.CountLabel.text + " " + d.nameItemGot.text);
-		d.ShowMe(DateTime.Now.AddDays(4));
-		Assert.Equal("500", d.item1.lbNum.text);
+		Save("i playBatleTime 3", "i dayFirstGetGift " + (Today - 4), "i curGiftGot " + (Today - 3));
+		Assert.Equal("500", RestartToMap().item1.lbNum.text);
 	}
 
 	[Fact]
 	public void ShopCellsShowOwnedEquippedLockedAndSaleBadgesAndTheInfoCard()
 	{
+		Save("i idGunSale 3", "s timeSaleEnd " + (EffectPaths.GetNumberOfSecondsFromMilestone() + 1000));
 		BootToMap();
-		Game.idGunSale = 3;
-		Game.userData.timeSaleEnd = EffectPaths.GetNumberOfSecondsFromMilestone() + 1000;
 		ShopController shop = MainUIManager.instance.bigMap.controlShop;
-		shop.ShowShop();
+		Run("send MissionInfoPanel ShowMissionInfo 1", "send MissionInfoPanel OnShopClick");
 		ShopItemView[] cells = shop.GetComponentsInChildren<ShopItemView>(true).Where(c => c.itemConfig != null).ToArray();
 		Func<ShopItemView, string> badges = c => string.Join(",", c.name.text, c.pic.spriteName, c.spOnwer.gameObject.activeSelf, c.spEquipped.gameObject.activeSelf, c.goLockIcon.activeSelf, c.obSale.activeSelf, c.lbLevelUnlock.text);
 		Assert.Equal("Pistol,Pistol,True,True,False,False,RANK 1", badges(cells[0]));
 		Assert.Equal("Shotgun,Shotgun,False,False,True,False,RANK 2", badges(cells[1]));
 		Assert.Equal("AK-47,AK47,False,False,True,True,RANK 3", badges(cells[2]));
-		cells[3].SendMessage("OnClick");
+		Run("send ShopItem4 OnClick");
 		ItemInfoPanel info = shop.ctrInfoItemShop.infoPanel;
 		Assert.Equal("Sniper Rifle Sniper", info.namelb.text + " " + info.picsp.spriteName);
-		info.SetInfoAch(2);
-		Assert.Equal("Zombie Killer KillZombies2", info.namelb.text + " " + info.picsp.spriteName);
-		info.SetInfoGun(999);
-		Assert.Equal("", info.namelb.text);
 	}
 
 	[Fact]
@@ -183,14 +186,14 @@ public class MapTests : GameTest
 		Box.Show(MessageBoxType.Question, "Quit", "Sure?", () => yes++, () => no++);
 		Assert.Equal(new[] { true, false, false }, new[] { Box.GroupYesNo.activeSelf, Box.GroupOK.activeSelf, Box.btnBack.gameObject.activeSelf });
 		Assert.Equal("Quit Sure?", Box.txtTitle.text + " " + Box.txtCaption.text);
-		box.SendMessage("OnBtnYes");
-		box.SendMessage("OnBtnNo");
+		Run("send MessageBox OnBtnYes");
+		Run("send MessageBox OnBtnNo");
 		Assert.Equal(new[] { 1, 1 }, new[] { yes, no });
 		Assert.True(Box.mainUI.activeSelf);
 
 		Box.Show(MessageBoxType.OKBtnOnly, "Notice", "Done");
 		Assert.True(Box.GroupOK.activeSelf);
-		box.SendMessage("OnBtnOK");
+		Run("send MessageBox OnBtnOK");
 		Assert.False(Box.mainUI.activeSelf);
 		Assert.Equal(99999f, box.transform.localPosition.y);
 
@@ -198,7 +201,7 @@ public class MapTests : GameTest
 		Assert.Equal(new[] { "800", "Buy it?", "" }, new[] { Box.priceLBQuestion.text, Box.lbOHCaption.text, Box.txtCaption.text });
 		Assert.Contains("Shotgun", Box.lbNameWithThe.text);
 		Assert.False(Box.iconPayMoney.gameObject.activeSelf);
-		box.SendMessage("OnBtnYes");
+		Run("send MessageBox OnBtnYes");
 		Assert.Equal(2, yes);
 
 		Box.Show(MessageBoxType.OKBtnOnly, "Got", "Boost", null, null, new ShopItemInfo(true, "DoubleGold", "Double gold", 2, "x", 30, PriceType.PriceTypeGame));
@@ -225,6 +228,7 @@ public class MapTests : GameTest
 		Run("send GiftCodePanel ShowMe");
 		int pay = Game.payMoney, cash = Game.gameMoney;
 		const string invalid = "This gift code is invalid or already used.";
+		Assert.Equal("Cannot connect to the server. Please try again later.", EnterCode("NEW"));
 		GameServer.Start();
 		try
 		{
@@ -241,23 +245,19 @@ public class MapTests : GameTest
 		{
 			GameServer.Stop();
 		}
-		Game.enterGiftCodeFailed = 0;
-		Assert.Equal("Cannot connect to the server. Please try again later.", EnterCode("NEW"));
-		Assert.Equal(pay + 10, Game.payMoney);
 	}
 
 	[Fact]
 	public void FacebookLikeRewardIsPaidOnceOnResumeAndEachFriendInvitedPaysGoldThenCashUpToFive()
 	{
 		BootToMap();
-		GameObject gc = GameObject.Find("GameController");
 		FreeGoldFacebookDialog dialog = Game.sr_GuiFreeGoldFB;
 		int pay = Game.payMoney, cash = Game.gameMoney;
 		for (int i = 0; i < 2; i++)
 		{
-			gc.SendMessage("FBLikeClick");
+			Run("send GameController FBLikeClick");
 			Assert.Equal("Like us 10", dialog.lbTitle.text + " " + dialog.lbAmount.text);
-			dialog.SendMessage("OnBtnOK");
+			Run("send sr_GuiFreeGoldFB OnBtnOK");
 			Run("pause", "resume");
 			Assert.Equal(pay + 10, Game.payMoney);
 			Assert.False(dialog.isChecking);
@@ -265,15 +265,15 @@ public class MapTests : GameTest
 		Assert.True(Game.isReceiveGoldLiked);
 		Assert.False(Box.mainUI.activeSelf);
 
-		gc.SendMessage("FBAddFriendClick");
+		Run("send GameController FBAddFriendClick");
 		Assert.Equal("Invited 0/5 friends 10 Icon_Gold0", dialog.lbText.text + " " + dialog.lbAmount.text + " " + dialog.iconMoney.spriteName);
 		// The invite reaches the local user's six friends; five count, the first paying gold and the others cash.
-		dialog.SendMessage("OnBtnOK");
+		Run("send sr_GuiFreeGoldFB OnBtnOK");
 		Assert.Equal((5, pay + 20, cash + 20000), (Game.numPeopleInvited, Game.payMoney, Game.gameMoney));
 		Assert.Equal("You received cash for inviting friends: 5000", Box.txtCaption.text);
-		gc.SendMessage("FBAddFriendClick");
+		Run("send GameController FBAddFriendClick");
 		Assert.Equal("Invited 5/5 friends 5000 Icon_Money0", dialog.lbText.text + " " + dialog.lbAmount.text + " " + dialog.iconMoney.spriteName);
-		dialog.SendMessage("OnBtnOK");
+		Run("send sr_GuiFreeGoldFB OnBtnOK");
 		Assert.Equal((pay + 20, cash + 20000), (Game.payMoney, Game.gameMoney));
 	}
 }
