@@ -225,7 +225,7 @@ public static class Scenes
 		items.frames = Many(items.gameObject, "frame0", "frame1", "frame2", "frame3");
 
 		GameController gc = Child<GameController>(root);
-		gc.isShowFirstPlay = true;
+		gc.isShowFirstPlay = gc.isLoadData = true;
 		Fill(gc);
 		Wire(gc, "trackingManager", "sceneManager", "client", "facebookEventManager", "sr_GuiFreeGoldFB", "inputManager", "questManager", "achievementManager");
 		UILabel play = Child<UILabel>(gc.goSuperMenu, "lbPlay");

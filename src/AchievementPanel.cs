@@ -138,9 +138,9 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
 
     private void RefreshMedal(int sumSkull)
     {
-        // Example: 100 total skulls and 6 medals give a step of 20, and 45 skulls give 45 / 20 +
-        // 1 = 3. A step of 0 (too few skulls in the table) gives the first medal.
-        int medalLevel = numMedalChange > 0 ? sumSkull / numMedalChange : 0;
+        // Needs numMedalChange > 0. Example: 100 total skulls and 6 medals give a step of 20, and
+        // 45 skulls give 45 / 20 + 1 = 3.
+        int medalLevel = sumSkull / numMedalChange;
         medalLevel++;
         // Clamped to 1..6 regardless of numMedal, matching sprites KillZombies1 to KillZombies6.
         if (medalLevel > 6)
@@ -172,7 +172,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
             totalSkull += record.skull;
         }
         completedCounter.text = achievedSkull.ToString();
-        // Skulls per medal step; total skulls below numMedal - 1 make this 0.
+        // Skulls per medal step. Total skulls below numMedal - 1 make this 0.
         numMedalChange = totalSkull / (numMedal - 1);
         RefreshMedal(achievedSkull);
     }

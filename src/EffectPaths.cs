@@ -37,8 +37,7 @@ public static class EffectPaths
 		{
 			return GetString(id);
 		}
-		ResourceStringRecord record = Strings().GetConfigByTextE(key);
-		return record != null ? record.GetCurText() : key;
+		return Strings().GetCurLocalizeText(key);
 	}
 
 	private static ResourceStringTable Strings()

@@ -42,7 +42,7 @@ public class TutorialManager : SingletonMono<TutorialManager>
 	}
 
 	/// <summary>
-	/// Shows the current step's text as an NPC bubble whose button names the next step's NPC; past
+	/// Shows the current step's text (in the chosen language) as an NPC bubble whose button names the next step's NPC; past
 	/// the last step no bubble is left.
 	/// </summary>
 	private void ShowNpc()
@@ -53,7 +53,7 @@ public class TutorialManager : SingletonMono<TutorialManager>
 		SingletonMono<NpcDialogController>.instance.OnBtnQuit();
 		if (config != null)
 		{
-			SingletonMono<NpcDialogController>.instance.ShowNpc(config.des, next != null ? next.idControl : 0);
+			SingletonMono<NpcDialogController>.instance.ShowNpc(EffectPaths.GetString(config.idText), next != null ? next.idControl : 0);
 		}
 	}
 }

@@ -82,7 +82,7 @@ namespace MeltaNix
         public int countLoseToAd;
         public int idGunRecommand;
         public AnimationLoader animLoader;
-        public bool isLoadData = true;
+        public bool isLoadData;
         public bool isShowFirstPlay;
         public bool isUseCheat;
         public GameObject paymentObj;

@@ -57,7 +57,7 @@ namespace MeltaNix
 
         public void ShowNotice(params object[] args)
         {
-            GameController.instance.ShowNotify("Not enough money");
+            GameController.instance.ShowNotify(EffectPaths.GetString(3012));
         }
 
         public void ShowShow(GameObject panel)

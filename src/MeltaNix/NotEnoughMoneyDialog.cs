@@ -19,7 +19,7 @@ namespace MeltaNix
         {
             base.Show(params2);
             bool gold = (MoneyTypes.eTypeMoney)params2[0] == MoneyTypes.eTypeMoney.PayMoney;
-            guiObject.GetComponentInChildren<UILabel>().text = gold ? "Not enough gold" : "Not enough cash";
+            guiObject.GetComponentInChildren<UILabel>().text = EffectPaths.GetString(gold ? 3014 : 3015);
         }
     }
 }

@@ -144,7 +144,7 @@ public class BattleTests : GameTest
 		// Without gold the offer stays until its time runs out: the battle is lost.
 		health.BeHit(2000, ZombieType.None, null);
 		Send("ReviveView(Clone)", "OkClick");
-		Assert.True(revive.gameObject.activeSelf && Game.lbNotify.text == "Not enough money");
+		Assert.True(revive.gameObject.activeSelf && Game.lbNotify.text == "Not enough money.");
 		Until(() => GameObject.Find("ResultPanel(Clone)") != null, 320);
 		Engine.Frames(160);
 		Assert.Equal("Mission Failed", GameObject.Find("ResultPanel(Clone)").GetComponent<BulletShotRegistry>().lbtitle.text);

@@ -39,11 +39,11 @@ public class EconomyTests : GameTest
 		g.AddPayMoney(5);
 		Assert.Equal((5250, 15, 1), (g.gameMoney, g.payMoney, changes));
 		g.AddGameMoney(-6000);
-		Assert.Equal((5250, true, "Not enough cash"), (g.gameMoney, dialog.isShowing, dialog.guiObject.GetComponentInChildren<UILabel>().text));
+		Assert.Equal((5250, true, "Not enough cash."), (g.gameMoney, dialog.isShowing, dialog.guiObject.GetComponentInChildren<UILabel>().text));
 		dialog.guiObject.transform.Find("BtnClose").SendMessage("OnClick");
 		Assert.False(dialog.isShowing);
 		g.AddPayMoney(-16);
-		Assert.Equal((15, "Not enough gold"), (g.payMoney, dialog.guiObject.GetComponentInChildren<UILabel>().text));
+		Assert.Equal((15, "Not enough gold."), (g.payMoney, dialog.guiObject.GetComponentInChildren<UILabel>().text));
 	}
 
 	[Fact]
@@ -68,7 +68,7 @@ public class EconomyTests : GameTest
 		g.gameMoney = 9;
 		Assert.False(g.CheckCanBuySomeBullet(1));
 		g.BuySomeBullet(1);
-		Assert.Equal((9, 60, "Not enough money"), (g.gameMoney, g.GetCurBulletGun(1), g.lbNotify.text));
+		Assert.Equal((9, 60, "Not enough money."), (g.gameMoney, g.GetCurBulletGun(1), g.lbNotify.text));
 		Assert.False(g.CheckCanBuySomeBullet(99));
 	}
 
@@ -101,7 +101,7 @@ public class EconomyTests : GameTest
 		Assert.Equal((1, 1, 100), (g.userData.curArmor, g.userData.armor[1].level, g.userData.armor[1].durability));
 		g.gameMoney = 19;
 		Run("send MissionInfoPanel ShowMissionInfo 3", "send MissionInfoPanel OnBuyClick", "send ctrInfoItemShop BuyThisItem");
-		Assert.Equal((false, "Not enough cash"), (g.userData.inventory.ContainsKey(2), MainUIManager.instance.dialogNotEnoughController.guiObject.GetComponentInChildren<UILabel>().text));
+		Assert.Equal((false, "Not enough cash."), (g.userData.inventory.ContainsKey(2), MainUIManager.instance.dialogNotEnoughController.guiObject.GetComponentInChildren<UILabel>().text));
 		g.gameMoney = 20;
 		Run("send ctrInfoItemShop BuyThisItem", "send controlShop EquipItem 2");
 		Assert.Equal((1, 0, 2), (g.userData.inventory[2], g.gameMoney, g.userData.equipedItems[1]));

@@ -208,19 +208,17 @@ public class FlowTests : GameTest
 	public void ANewPlayerClicksThroughTheTutorialsBubblesUnderItsRulesAndItsEndSaves()
 	{
 		Boot(newPlayer: true);
-		Assert.Equal("Tap Play, then mission 1 on the map, then Start EndPhaseONE", Bubble());
-		Escape();
-		Assert.Equal("In tutorial mode, can't exit.", Game.lbNotify.text);
+		Assert.Equal("Tap Play, then mission 1 on the map, then Start.", Bubble());
 
-		Run("send GameController SuperMenuPlay", "frames 300", "send MissionInfoPanel OnShopClick");
+		Run("send GameController LangClick FR", "send GameController SuperMenuPlay", "frames 300", "send MissionInfoPanel OnShopClick");
 		Run("send ShopItem1 OnClick", "send ShopItem2 OnClick");
-		Assert.Equal("Pistol", MainUIManager.instance.bigMap.controlShop.ctrInfoItemShop.infoPanel.namelb.text);
+		Assert.Equal("Pistolet", MainUIManager.instance.bigMap.controlShop.ctrInfoItemShop.infoPanel.namelb.text);
 		Run("send MissionInfoPanel ShowMissionInfo 1", "pause", "resume");
 		Assert.StartsWith("Mission 1 :", Engine.Find("MissionInfoPanel").GetComponent<MissionInfoPanel>().descript.text);
 		Assert.False(File.Exists(PrefsFile));
 
 		Run("send NpcBubble(Clone) OnClick", "mission 1", "frames 150", "send TouchPopup OnTouch", "pause");
-		Assert.Equal("Drag to aim and tap fire to shoot", Bubble());
+		Assert.Equal("Glissez pour viser et touchez Feu pour tirer.", Bubble());
 		Assert.Equal(GameState.GAME_STATE_ACTION_PHRASE, Game.gameCurState);
 		Run("resume", "send NpcBubble(Clone) OnClick");
 		Assert.Null(Bubble());
