@@ -33,7 +33,16 @@ public static class Scenes
 	static readonly Dictionary<Type, string[]> panelButtons = new Dictionary<Type, string[]>
 	{
 		{ typeof(OptionsPanel), new[] { "btnzombie:ZombieOKBtn", "btnfence:FenceOKBtn", "btnwall:WallOKBtn", "btngun:GunOKBtn", "btnsoundbkg:SoundBkgOKBtn", "btnsoundeff:SoundEffOKBtn", ":OptionOKBtn", ":QualityOKBtn" } },
-		{ typeof(GUISpawnZombieController), new[] { "cbHighPoly:HighPoly", "cbMidPoly:MidPoly", "cbLowPoly:LowPoly", "BtnOK:BtnOK" } },
+		{ typeof(GUISpawnZombieController), new[] { "cbHighPoly:HighPoly", "cbMidPoly:MidPoly", "cbLowPoly:LowPoly", ":BtnOK" } },
+	};
+
+	/// <summary>The buttons of a panel prefab that its own code binds by name (PanelButton.Bind).</summary>
+	static readonly Dictionary<Type, string[]> panelBoundButtons = new Dictionary<Type, string[]>
+	{
+		{ typeof(CompareDataGui), new[] { "BtnOK", "BtnClose" } },
+		{ typeof(SyncDataDialog), new[] { "BtnLoadData", "BtnSaveData", "BtnClose" } },
+		{ typeof(NotEnoughMoneyDialog), new[] { "BtnClose" } },
+		{ typeof(GUISkipQuest), new[] { "BtnSkip", "BtnClose" } },
 	};
 
 	public static void RegisterAll()
@@ -446,8 +455,9 @@ public static class Scenes
 		if (panelScripts.TryGetValue(panel, out script))
 			Fill((Component)go.AddComponent(script), null, true);
 		Child<UILabel>(go, "label");
-		foreach (string button in new[] { "BtnOK", "BtnClose", "BtnLoadData", "BtnSaveData", "BtnSkip" })
-			Child(go, button, typeof(GameObject));
+		string[] buttons;
+		if (panelBoundButtons.TryGetValue(panel, out buttons))
+			Many(go, buttons);
 		if (panel == typeof(MainUIController))
 			Child<FireButtonRelay>(go, "FireButton");
 		if (panel == typeof(ResultPanel))
@@ -455,7 +465,6 @@ public static class Scenes
 		if (panel == typeof(OptionsPanel))
 			foreach (UIButton button in go.GetComponentsInChildren<UIButton>(true))
 				Child<UILabel>(button.gameObject, "label");
-		string[] buttons;
 		if (panelButtons.TryGetValue(panel, out buttons))
 			foreach (string[] b in buttons.Select(b => b.Split(':')))
 			{
