@@ -4,9 +4,8 @@ using UnityEngine;
 public class CytarenSdk
 {
 	public static readonly CytarenSdk Instance = new CytarenSdk();
-	public int interstitialsShown;
 
-	public void ShowInterstitial() { interstitialsShown++; }
+	public void ShowInterstitial() { }
 }
 
 public class SochoSdk

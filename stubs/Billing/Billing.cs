@@ -14,7 +14,7 @@ public class PurchasableItem
 	public string receipt;
 }
 
-public enum BillerState { INITIALISED, INITIALISED_WITH_ERROR, INITIALISED_WITH_CRITICAL_ERROR }
+public enum BillerState { INITIALISED, INITIALISED_WITH_CRITICAL_ERROR }
 
 public static class PurchaseCounter
 {

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK wrapper: one local user, logged in, who likes the page and has six friends, each of whom an app request reaches once; events are recorded.
+// Stand-in for the Facebook SDK wrapper: one local user, logged in, who likes the page and has six friends, each of whom an app request reaches once.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,8 +8,6 @@ public enum LikeCheckResult { SUCCESS, NOT_LOGGED_IN }
 
 public class FacebookManager : MonoBehaviour
 {
-	public readonly List<string> loggedEvents = new List<string>();
-
 	public bool loggedIn = true;
 
 	readonly string[] friends = { "friend1", "friend2", "friend3", "friend4", "friend5", "friend6" };
@@ -28,5 +26,5 @@ public class FacebookManager : MonoBehaviour
 		callback(to);
 	}
 
-	public void LogEvent(string logEvent, float? valueToSum, Dictionary<string, object> parameters) { loggedEvents.Add(logEvent); }
+	public void LogEvent(string logEvent, float? valueToSum, Dictionary<string, object> parameters) { }
 }

@@ -51,13 +51,6 @@ namespace SimpleJSON
 
 		public IEnumerable<JsonNode> Children { get { return arr ?? (obj != null ? (IEnumerable<JsonNode>)obj.Values : new JsonNode[0]); } }
 
-		public void Add(string key, JsonNode node) { this[key] = node; }
-
-		public void Add(JsonNode node)
-		{
-			if (arr == null) { arr = new List<JsonNode>(); Attach(); }
-			arr.Add(node ?? Null());
-		}
 
 		public int AsInt { get { int v; int.TryParse(val, NumberStyles.Integer, CultureInfo.InvariantCulture, out v); return v; } set { SetValue(value.ToString(CultureInfo.InvariantCulture)); } }
 		public long AsLong { get { long v; long.TryParse(val, NumberStyles.Integer, CultureInfo.InvariantCulture, out v); return v; } set { SetValue(value.ToString(CultureInfo.InvariantCulture)); } }

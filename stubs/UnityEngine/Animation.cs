@@ -29,7 +29,6 @@ namespace UnityEngine
 			if (s == null) return false;
 			foreach (AnimationState o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0; }
 			s.enabled = true;
-			s.weight = 1;
 			return true;
 		}
 
@@ -41,7 +40,6 @@ namespace UnityEngine
 			AnimationState s = this[animation];
 			if (s == null) return;
 			s.enabled = true;
-			s.weight = targetWeight;
 		}
 
 		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation, queue); }
@@ -111,7 +109,7 @@ namespace UnityEngine
 	{
 		public AnimationClip clip;
 		public string name;
-		public float speed = 1f, time, weight;
+		public float speed = 1f, time;
 		public int layer;
 		public WrapMode wrapMode;
 		public bool enabled;
@@ -123,7 +121,6 @@ namespace UnityEngine
 	{
 		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
 		public float length { get; set; } = 1f;
-		public WrapMode wrapMode;
 
 		/// <summary>Stores a copy, as the engine does.</summary>
 		public void AddEvent(AnimationEvent evt)

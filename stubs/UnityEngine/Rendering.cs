@@ -18,10 +18,7 @@ namespace UnityEngine
 		public bool receiveShadows, castShadows, useLightProbes, updateWhenOffscreen;
 	}
 
-	public class SpriteRenderer : Renderer
-	{
-		public Sprite sprite;
-	}
+	public class SpriteRenderer : Renderer { }
 
 	public class Sprite : Object { }
 
@@ -35,7 +32,6 @@ namespace UnityEngine
 		public Shader shader;
 		public Texture mainTexture;
 		internal Material() { }
-		public Material(Shader shader) { this.shader = shader; }
 	}
 
 	public class Texture : Object { }
@@ -97,9 +93,8 @@ namespace UnityEngine
 	{
 		public Color startColor = Color.white;
 		public int particleCount { get; private set; }
-		public bool isPlaying { get; private set; }
 		public void Emit(int count) { particleCount += count; }
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 	}
 
 	public class LODGroup : Component { }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Social (one local user that signs in; scores and achievement progress kept in memory)
+// Stand-in for the Unity engine: Social (one local user that signs in; scores kept in memory; achievement progress reported)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,9 +8,7 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface IScore
 	{
-		string leaderboardID { get; }
 		long value { get; }
-		string userID { get; }
 	}
 
 	public interface ILocalUser
@@ -34,12 +32,10 @@ namespace UnityEngine
 		{
 			public string leaderboardID { get; set; }
 			public long value { get; set; }
-			public string userID { get { return "local"; } }
 		}
 
 		static User user = new User();
 		static readonly List<Score> scores = new List<Score>();
-		static readonly Dictionary<string, double> progress = new Dictionary<string, double>();
 
 		public static ILocalUser localUser { get { return user; } }
 
@@ -56,7 +52,6 @@ namespace UnityEngine
 
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			Social.progress[achievementID] = progress;
 			callback(true);
 		}
 
@@ -67,7 +62,6 @@ namespace UnityEngine
 		{
 			user = new User();
 			scores.Clear();
-			progress.Clear();
 		}
 	}
 }

@@ -36,7 +36,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public struct Touch
@@ -45,28 +44,25 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 	}
 
-	/// <summary>No device input: touches, axes and key presses are set through the stand-in setters.</summary>
+	/// <summary>No device input: touches and key presses are set through the stand-in setters; axes read 0.</summary>
 	public static class Input
 	{
 		static readonly List<Touch> touches = new List<Touch>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
-		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
+		public static float GetAxis(string axisName) { return 0f; }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static void ResetInputAxes() { axes.Clear(); down.Clear(); }
+		public static void ResetInputAxes() { down.Clear(); }
 
 		/// <summary>Stand-in only: the touches reported until set again.</summary>
 		public static void SetTouches(params Touch[] t) { touches.Clear(); touches.AddRange(t); }
-		/// <summary>Stand-in only: an axis value reported until set again.</summary>
-		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 		/// <summary>Stand-in only: the key is down during the next frame.</summary>
 		public static void PressKey(KeyCode key) { pressed.Add(key); }
 
 		internal static void NextFrame() { down = pressed; pressed = new HashSet<KeyCode>(); }
-		internal static void Clear() { touches.Clear(); axes.Clear(); pressed.Clear(); down.Clear(); }
+		internal static void Clear() { touches.Clear(); pressed.Clear(); down.Clear(); }
 	}
 
 	public static class Application
