@@ -20,18 +20,6 @@ public class BattleTests : GameTest
 		Assert.True(done());
 	}
 
-	/// <summary>From the map into a battle (1 by default), past its zombie preview; still stops the spawner.</summary>
-	static BattleManager Play(bool still = false, int mission = 1)
-	{
-		BootToMap();
-		Run("mission " + mission, "frames 103");
-		Send("TouchPopup", "OnTouch");
-		Engine.Frame();
-		if (still)
-			EnemySpawner.instance.StopAllCoroutines();
-		return BattleManager.instance;
-	}
-
 	static string State(ZombieBase z) { return z.animManager.stateData[z.animManager.curStateID].name; }
 
 	static bool Is(ZombieBase z, ZombieStateType state) { return z.stateManager != null && z.stateManager.currentState == state; }

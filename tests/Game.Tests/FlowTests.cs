@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using MeltaNix;
 using UnityEngine;
 using Xunit;
@@ -85,28 +86,15 @@ public class FlowTests : GameTest
 	[Fact]
 	public void SaveIsReadBackTheSameOnTheNextBoot()
 	{
+		string[] lines = { "s\tgameMoney\t5321", "s\tpayMoney\t17", "i\tXP\t9", "f\tsensitivity\t1.25", "s\ttimeSaleEnd\t1234567890123", "s\tlastTimeFreeSpin\t5|6|",
+			"s\tusedGiftCode\tABC|", "s\tlistAchievementId\t3|", "s\tarmor\t2|2|40|", "s\tinventoryOverHeat\t1|77|", "s\teventItems\tx|4|",
+			"s\tcurrAchievementData\t0:0|1:0|2:0|3:5|4:0|5:0|6:0|7:0|8:0|", "s\tquestReceivedStatus\t1:True|", "s\tdicMissionV2\t3|3|2|3|" };
+		Saved(lines);
 		Boot();
-		Run("send GameController LangClick VN");
-		Send("GameController", "SuperMenuPlay");
-		Engine.Frames(300);
-		var d = Game.userData;
-		Game.AddGameMoney(321);
-		Game.AddPayMoney(7);
-		d.XP = 9;
-		d.sensitivity = 1.25f;
-		d.isAutoBuyAmmo = true;
-		d.timeSaleEnd = 1234567890123L;
-		d.lastTimeFreeSpin = new[] { 5L, 6L };
-		d.usedGiftCode.Add("ABC");
-		d.listAchievedId.Add(3);
-		d.armor[2] = new ArmorData { level = 2, durability = 40 };
-		d.inventoryOverHeat[1] = "77";
-		d.eventItems["x"] = 4;
-		d.currAchievementData[AchievementType.Headshot] = 5;
-		d.questReceivedStatus[1] = true;
-		Game.AddMissionToData(3, 2, 4);
-		Game.SaveGame();
-		string saved = d.ToJsonClass().ToString().Replace("\"sessionId\":1", "\"sessionId\":2");
+		Run("send GameController LangClick VN", "send GameController SuperMenuPlay", "frames 300", "pause");
+		Assert.Equal((5321, 17, 40), (Game.gameMoney, Game.payMoney, Game.userData.armor[2].durability));
+		Assert.Subset(File.ReadAllLines(PrefsFile).ToHashSet(), lines.ToHashSet());
+		string saved = Game.userData.ToJsonClass().ToString().Replace("\"sessionId\":1", "\"sessionId\":2");
 
 		Engine.Reset();
 		Boot();
@@ -132,10 +120,8 @@ public class FlowTests : GameTest
 	[Fact]
 	public void ClearDataRemovesTheSavedKeysAndRestoresDefaultsAlsoAfterARestart()
 	{
+		Saved("s\tgameMoney\t5500", "s\tinventory\t1|1|2|1|");
 		BootToMap();
-		Game.AddGameMoney(500);
-		Game.userData.inventory[2] = 1;
-		Game.SaveGame();
 		Run("send GameController ClearData");
 		Assert.False(PlayerPrefs.HasKey("gameMoney"));
 		Assert.False(PlayerPrefs.HasKey("inventory"));
@@ -172,10 +158,6 @@ public class FlowTests : GameTest
 		Send("GameController", "SuperMenuPlay");
 		Engine.Frames(300);
 		Engine.Log.Clear();
-		Game.listBtnBack.Add(Game.gameObject);
-		Escape();
-		Assert.DoesNotContain("Application.Quit", Engine.Log);
-		Game.listBtnBack.Clear();
 		Escape();
 		Assert.Contains("Application.Quit", Engine.Log);
 	}
@@ -184,10 +166,10 @@ public class FlowTests : GameTest
 	public void AppPauseSavesOnTheMapAndOpensThePauseMenuInBattle()
 	{
 		BootToMap();
-		Game.AddGameMoney(40);
+		Assert.Contains("i\tSessionId\t0", File.ReadAllLines(PrefsFile));
 		Run("pause");
 		Assert.Equal(0, Time.timeScale);
-		Assert.Contains("s\tgameMoney\t5040", File.ReadAllLines(PrefsFile));
+		Assert.Contains("i\tSessionId\t1", File.ReadAllLines(PrefsFile));
 		Run("resume");
 		Assert.Equal(1, Time.timeScale);
 

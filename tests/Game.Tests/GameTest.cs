@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using MeltaNix;
 using UnityEngine;
 using Xunit;
@@ -60,6 +61,16 @@ public abstract class GameTest
 		return GameController.instance;
 	}
 
+	/// <summary>
+	/// Writes the test's PlayerPrefs file as long play leaves it: the tutorial's save, with these
+	/// lines in its format ("s\tgameMoney\t19") in place of its own for the same keys.
+	/// </summary>
+	protected static void Saved(params string[] lines)
+	{
+		Func<string, string> key = l => l.Substring(0, l.LastIndexOf('\t'));
+		File.WriteAllLines(PrefsFile, File.ReadAllLines(tutorialSave).Where(l => !lines.Any(s => key(s) == key(l))).Concat(lines));
+	}
+
 	/// <summary>From the title menu to the map: No to the cloud data question, then the Play button.</summary>
 	protected static GameController BootToMap()
 	{
@@ -68,6 +79,20 @@ public abstract class GameTest
 		GameObject.Find("GameController").SendMessage("SuperMenuPlay");
 		Engine.Frames(300);
 		return GameController.instance;
+	}
+
+	/// <summary>
+	/// From the map into a battle (1 by default), past its zombie preview or touch prompt; a game
+	/// not started yet boots to the map first; still stops the spawner.
+	/// </summary>
+	protected static BattleManager Play(bool still = false, int mission = 1)
+	{
+		if (GameController.instance == null)
+			BootToMap();
+		Run("mission " + mission, "frames 103", "send TouchPopup OnTouch", "send LoadingManager OnTouchToPlay", "frames 2");
+		if (still)
+			EnemySpawner.instance.StopAllCoroutines();
+		return BattleManager.instance;
 	}
 
 	/// <summary>A new player's clicks on the tutorial's NPC bubbles, one a step, until it ends.</summary>

@@ -89,6 +89,7 @@ public class ServiceTests : GameTest
 	{
 		WithServer(() =>
 		{
+			Saved("s\tgameMoney\t25000050");
 			BootToMap();
 			Biller.SetPaidForTests(true);
 			int gold = Game.payMoney;
@@ -96,8 +97,7 @@ public class ServiceTests : GameTest
 			Assert.Equal(gold, Game.payMoney);
 			Assert.Empty(GameServer.PaymentLog);
 
-			Game.AddGameMoney(25000000);
-			Assert.True(Game.gameMoney > 25000000 && Game.userData.skipTracking);
+			Assert.True(Game.userData.skipTracking); // a balance over 25,000,000
 			GameServer.PaymentPaid = true;
 			Buy(ShopItemIndex.PayMoney005);
 			Assert.Equal(gold + 50, Game.payMoney);
@@ -151,13 +151,13 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void CloudLoadRefusesNoSignInMalformedAndEmptySaves()
 	{
+		Saved("i\tisSynchonized\t1");
 		Boot();
 		int result = 0;
 		Game.client.LoadUserData(r => result = r);
 		Assert.Equal(-3, result);
 
 		Game.gPGSManager.SignIn(r => { });
-		Game.userData.isSynchonized = true;
 		int money = Game.gameMoney;
 		foreach (string save in new[] { "{\"gameMoney\": 7", "" })
 		{
@@ -182,9 +182,7 @@ public class ServiceTests : GameTest
 
 		Game.SendMessage("SuperMenuPlay");
 		Engine.Frames(300);
-		Scenes.StartMission(1);
-		Engine.Frames(150);
-		GameObject.Find("TouchPopup").SendMessage("OnTouch");
+		Play();
 		GameObject.Find("FireButton").SendMessage("OnPress", true);
 		Until(() => GameObject.Find("ResultPanel(Clone)") != null, 3000);
 		Assert.True(Game.IsWin);
@@ -206,8 +204,11 @@ public class ServiceTests : GameTest
 			Until(() => Game.isDownloadConfig, 2000, 10);
 		}
 		finally { GameServer.Stop(); }
+		long tick = ServerConfig.instance.lServerTime;
+		Assert.InRange(DateTime.FromFileTime(tick), DateTime.Now.AddMinutes(-1), DateTime.Now);
+		// Counted from a tick of the one-second clock, 75 frames (2.5 s) give two ticks.
+		Until(() => ServerConfig.instance.lServerTime != tick, 31);
 		long start = ServerConfig.instance.lServerTime;
-		Assert.InRange(DateTime.FromFileTime(start), DateTime.Now.AddMinutes(-1), DateTime.Now);
 		Engine.Frames(75);
 		Assert.Equal(start + 2 * 10000000L, ServerConfig.instance.lServerTime);
 		Assert.Equal(1, Game.serverVersion);
