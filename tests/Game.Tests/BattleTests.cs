@@ -20,16 +20,6 @@ public class BattleTests : GameTest
 		Assert.True(done());
 	}
 
-	/// <summary>From the map into a battle (1 by default), past its zombie preview.</summary>
-	static BattleManager Play(int mission = 1)
-	{
-		BootToMap();
-		Run("mission " + mission, "frames 103");
-		Send("TouchPopup", "OnTouch");
-		Engine.Frame();
-		return BattleManager.instance;
-	}
-
 	static string State(ZombieBase z) { return z.animManager.stateData[z.animManager.curStateID].name; }
 
 	static bool Is(ZombieBase z, ZombieStateType state) { return z.stateManager != null && z.stateManager.currentState == state; }
@@ -113,7 +103,7 @@ public class BattleTests : GameTest
 	/// </summary>
 	static GameObject ATrollsGiftInSight()
 	{
-		Save("s\tinventory\t1|1|2|3|", "s\tammoInventory\t1|48|2|60|", "s\tequipedItems\t1|2|2|1|");
+		Saved("s\tinventory\t1|1|2|3|", "s\tammoInventory\t1|48|2|60|", "s\tequipedItems\t1|2|2|1|");
 		BattleManager battle = Play(3);
 		Until(() => battle.aliveZombies.Count == 5, 400);
 		ZombieBase toad = battle.aliveZombies[0], troll = battle.aliveZombies[4];
@@ -139,6 +129,7 @@ public class BattleTests : GameTest
 		Assert.NotNull(GameObject.Find("ShotGunHitWall(Clone)"));
 
 		// A gift left until it has shrunk to nothing is gone: a shot passes it.
+		Engine.Reset();
 		ATrollsGiftInSight();
 		Engine.Frames(210);
 		money = Game.gameMoney + Game.payMoney;
@@ -165,7 +156,7 @@ public class BattleTests : GameTest
 		// Without gold the offer stays until its time runs out: the battle is lost.
 		Until(() => Game.isGameAskRevive, 7000);
 		Send("ReviveView(Clone)", "OkClick");
-		Assert.True(revive.gameObject.activeSelf && Game.lbNotify.text == "Not enough money");
+		Assert.True(revive.gameObject.activeSelf && Game.lbNotify.text == "Not enough money.");
 		Until(() => GameObject.Find("ResultPanel(Clone)") != null, 320);
 		Engine.Frames(160);
 		Assert.Equal("Mission Failed", GameObject.Find("ResultPanel(Clone)").GetComponent<BulletShotRegistry>().lbtitle.text);

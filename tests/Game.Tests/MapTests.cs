@@ -22,12 +22,6 @@ public class MapTests : GameTest
 	/// <summary>The text of every active label, as the host's show prints it.</summary>
 	static string[] Shown() { return UnityEngine.Object.FindObjectsOfType<UILabel>().Select(l => l.text).ToArray(); }
 
-	/// <summary>The save that long play leaves: a player past the tutorial, asked about the cloud, with these PlayerPrefs ("KIND KEY VALUE").</summary>
-	static void Save(params string[] prefs)
-	{
-		File.WriteAllLines(PrefsFile, new[] { "i _tutorialStep 3", "i isAskedLoadData 1" }.Concat(prefs).Select(l => l.Replace(' ', '\t')));
-	}
-
 	/// <summary>Today as the game counts days (DailyGiftDialog.ShowMe).</summary>
 	static int Today { get { return (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay); } }
 
@@ -75,13 +69,13 @@ public class MapTests : GameTest
 	[Fact]
 	public void SkipDialogDeclinedKeepsTheQuestAndSkippingTheLastQuestRaisesTheRankAndPaysItsRewardsOnce()
 	{
-		Save("s questMissionData 1:1;10;10;0;0;-1;5;False;3|2:2;24;5;0;0;-1;5;False;0|3:3;36;2;0;0;-1;10;False;0|");
+		Saved("s\tquestMissionData\t1:1;10;10;0;0;-1;5;False;3|2:2;24;5;0;0;-1;5;False;0|3:3;36;2;0;0;-1;10;False;0|");
 		BootToMap();
 		Run("send QuestPanel ShowQuest", "frames 5", "send GUISkipQuest(Clone)/BtnClose OnClick");
 		Assert.Equal(new[] { "0/10", "0/5", "0/2" }, Quests(Panel<QuestPanel>()));
 
 		// The first two quests done; the third offered for skipping after three battles.
-		Save("s payMoney 10", "s gameMoney 5000", "i currSkull 2", "s questMissionData 1:1;10;10;10;0;-1;5;True;0|2:2;24;5;5;0;-1;5;True;0|3:3;36;2;0;0;-1;10;False;3|");
+		Saved("s\tpayMoney\t10", "s\tgameMoney\t5000", "i\tcurrSkull\t2", "s\tquestMissionData\t1:1;10;10;10;0;-1;5;True;0|2:2;24;5;5;0;-1;5;True;0|3:3;36;2;0;0;-1;10;False;3|");
 		RestartToMap();
 		int line = Engine.Log.Count;
 		QuestPanel q = Panel<QuestPanel>();
@@ -93,7 +87,7 @@ public class MapTests : GameTest
 		RestartToMap();
 		Assert.Equal((2, 30, 5000, 1), (Game.level, Game.payMoney, Game.gameMoney, Game.userData.inventoryBoostItem[(int)BoostItemType.NoLimitBullet]));
 		// Rank 3 reached likewise pays its 500 cash.
-		Save("s gameMoney 5000", "i levelQuestMission 2", "i currSkull 2", "s questMissionData 4:4;1;1;1;0;-1;5;True;0|5:5;10;30;30;0;-1;10;True;0|6:6;25;3;0;0;-1;10;False;3|");
+		Saved("s\tgameMoney\t5000", "i\tlevelQuestMission\t2", "i\tcurrSkull\t2", "s\tquestMissionData\t4:4;1;1;1;0;-1;5;True;0|5:5;10;30;30;0;-1;10;True;0|6:6;25;3;0;0;-1;10;False;3|");
 		RestartToMap();
 		Run("send QuestPanel ShowQuest", "frames 5", "send GUISkipQuest(Clone)/BtnSkip OnClick");
 		Assert.Equal((3, 5500), (Game.level, Game.gameMoney));
@@ -105,7 +99,7 @@ public class MapTests : GameTest
 	[Fact]
 	public void AchievementsListClaimableFirstAndAClaimPaysAndMovesTheChainOnOrLoops()
 	{
-		Save("s payMoney 10", "s currAchievementData 0:50|1:0|2:0|3:25|4:0|5:0|6:0|7:0|8:0|");
+		Saved("s\tpayMoney\t10", "s\tcurrAchievementData\t0:50|1:0|2:0|3:25|4:0|5:0|6:0|7:0|8:0|");
 		BootToMap();
 		AchievementPanel a = Panel<AchievementPanel>();
 		Run("send AchievementPanel Show", "frames 5");
@@ -118,7 +112,7 @@ public class MapTests : GameTest
 		Run("send AchievementPanel OnBtnExitClick");
 
 		// The first claimed, then 500 more zombies killed.
-		Save("s payMoney 110", "s listAchievementId 1|", "s currAchievementData 0:500|1:0|2:0|3:25|4:0|5:0|6:0|7:0|8:0|");
+		Saved("s\tpayMoney\t110", "s\tlistAchievementId\t1|", "s\tcurrAchievementData\t0:500|1:0|2:0|3:25|4:0|5:0|6:0|7:0|8:0|");
 		RestartToMap();
 		a = Panel<AchievementPanel>();
 		Run("send AchievementPanel Show", "frames 5");
@@ -140,7 +134,7 @@ public class MapTests : GameTest
 	[Fact]
 	public void DailyGiftIsShownOnArrivalGivenOnAcceptOnceADaySavedAndRestartsAfterAGap()
 	{
-		Save("i playBatleTime 3", "s gameMoney 5000");
+		Saved("i\tplayBatleTime\t3", "s\tgameMoney\t5000");
 		DailyGiftDialog d = RestartToMap();
 		Assert.True(d.gameObject.activeSelf);
 		Assert.Equal("500", d.item1.lbNum.text);
@@ -150,20 +144,20 @@ public class MapTests : GameTest
 
 		d = RestartToMap();
 		Assert.False(d.gameObject.activeSelf);
-		Save("i playBatleTime 3", "i dayFirstGetGift " + (Today - 1), "i curGiftGot " + (Today - 1));
+		Saved("i\tplayBatleTime\t3", "i\tdayFirstGetGift\t" + (Today - 1), "i\tcurGiftGot\t" + (Today - 1));
 		d = RestartToMap();
 		Assert.Equal("NoLimitBullet", d.item1.icon.spriteName);
 		Run("send RCYEE(Clone) BtnAcceptClick");
 		Assert.Equal(1, Game.userData.inventoryBoostItem[(int)BoostItemType.NoLimitBullet]);
 		Assert.Equal("x1 Unlimited Ammo", d.XLabel.text + d.CountLabel.text + " " + d.nameItemGot.text);
-		Save("i playBatleTime 3", "i dayFirstGetGift " + (Today - 4), "i curGiftGot " + (Today - 3));
+		Saved("i\tplayBatleTime\t3", "i\tdayFirstGetGift\t" + (Today - 4), "i\tcurGiftGot\t" + (Today - 3));
 		Assert.Equal("500", RestartToMap().item1.lbNum.text);
 	}
 
 	[Fact]
 	public void ShopCellsShowOwnedEquippedLockedAndSaleBadgesAndTheInfoCard()
 	{
-		Save("i idGunSale 3", "s timeSaleEnd " + (EffectPaths.GetNumberOfSecondsFromMilestone() + 1000));
+		Saved("i\tidGunSale\t3", "s\ttimeSaleEnd\t" + (EffectPaths.GetNumberOfSecondsFromMilestone() + 1000));
 		BootToMap();
 		ShopController shop = MainUIManager.instance.bigMap.controlShop;
 		Run("send MissionInfoPanel ShowMissionInfo 1", "send MissionInfoPanel OnShopClick");
