@@ -51,7 +51,6 @@ namespace SimpleJSON
 
 		public IEnumerable<JsonNode> Children { get { return arr ?? (obj != null ? (IEnumerable<JsonNode>)obj.Values : new JsonNode[0]); } }
 
-
 		public int AsInt { get { int v; int.TryParse(val, NumberStyles.Integer, CultureInfo.InvariantCulture, out v); return v; } set { SetValue(value.ToString(CultureInfo.InvariantCulture)); } }
 		public long AsLong { get { long v; long.TryParse(val, NumberStyles.Integer, CultureInfo.InvariantCulture, out v); return v; } set { SetValue(value.ToString(CultureInfo.InvariantCulture)); } }
 		public float AsFloat { get { float v; float.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out v); return v; } set { SetValue(value.ToString("R", CultureInfo.InvariantCulture)); } }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Social (one local user that signs in; scores kept in memory; achievement progress reported)
+// Stand-in for the Unity engine: Social (one local user that signs in; scores and achievement progress kept in memory)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,6 +36,7 @@ namespace UnityEngine
 
 		static User user = new User();
 		static readonly List<Score> scores = new List<Score>();
+		static readonly Dictionary<string, double> progress = new Dictionary<string, double>();
 
 		public static ILocalUser localUser { get { return user; } }
 
@@ -52,6 +53,7 @@ namespace UnityEngine
 
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
+			Social.progress[achievementID] = progress;
 			callback(true);
 		}
 
@@ -62,6 +64,7 @@ namespace UnityEngine
 		{
 			user = new User();
 			scores.Clear();
+			progress.Clear();
 		}
 	}
 }
