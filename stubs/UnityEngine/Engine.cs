@@ -85,24 +85,33 @@ namespace UnityEngine
 		/// </summary>
 		static void Triggers()
 		{
-			List<Collider> all = objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
-			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-			Vector3 min1, max1, min2, max2;
-			for (int i = 0; i < all.Count; i++)
-				for (int j = i + 1; j < all.Count; j++)
-					if ((all[i].isTrigger || all[j].isTrigger) && all[i].gameObject != all[j].gameObject && all[i].WorldBox(out min1, out max1) && all[j].WorldBox(out min2, out max2)
-						&& min1.x <= max2.x && min2.x <= max1.x && min1.y <= max2.y && min2.y <= max1.y && min1.z <= max2.z && min2.z <= max1.z)
-						now.Add((all[i], all[j]));
-			var meets = now.Except(touching).Select(p => ("OnTriggerEnter", p)).Concat(touching.Except(now).Select(p => ("OnTriggerExit", p))).ToList();
-			touching = now;
-			foreach ((string message, (Collider a, Collider b) pair) in meets)
+			var boxes = new List<(Collider c, Vector3 min, Vector3 max)>();
+			foreach (Collider c in objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled))
 			{
-				if (!pair.a.destroyed && !pair.b.destroyed)
-				{
-					pair.a.gameObject.SendMessage(message, pair.b, SendMessageOptions.DontRequireReceiver);
-					pair.b.gameObject.SendMessage(message, pair.a, SendMessageOptions.DontRequireReceiver);
-				}
+				Vector3 min, max;
+				if (c.WorldBox(out min, out max)) boxes.Add((c, min, max));
 			}
+			HashSet<(Collider, Collider)> was = touching;
+			touching = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < boxes.Count; i++)
+				for (int j = i + 1; j < boxes.Count; j++)
+				{
+					var a = boxes[i];
+					var b = boxes[j];
+					if ((a.c.isTrigger || b.c.isTrigger) && a.c.gameObject != b.c.gameObject
+						&& a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z)
+						touching.Add((a.c, b.c));
+				}
+			foreach ((Collider, Collider) pair in touching.Except(was).ToList()) Meet("OnTriggerEnter", pair);
+			foreach ((Collider, Collider) pair in was.Except(touching).ToList()) Meet("OnTriggerExit", pair);
+		}
+
+		/// <summary>A trigger message to both objects of a pair, unless either collider has gone.</summary>
+		static void Meet(string message, (Collider a, Collider b) pair)
+		{
+			if (pair.a.destroyed || pair.b.destroyed) return;
+			pair.a.gameObject.SendMessage(message, pair.b, SendMessageOptions.DontRequireReceiver);
+			pair.b.gameObject.SendMessage(message, pair.a, SendMessageOptions.DontRequireReceiver);
 		}
 
 		internal static void Write(string line)

@@ -39,8 +39,8 @@ namespace UnityEngine
 		internal override bool WorldBox(out Vector3 min, out Vector3 max)
 		{
 			Vector3 s = transform.lossyScale;
-			Vector3 half = new Vector3(size.x * s.x, size.y * s.y, size.z * s.z) * 0.5f;
-			Vector3 at = transform.position + new Vector3(center.x * s.x, center.y * s.y, center.z * s.z);
+			Vector3 half = Vector3.Scale(size, s) * 0.5f;
+			Vector3 at = transform.position + Vector3.Scale(center, s);
 			min = at - half;
 			max = at + half;
 			return true;

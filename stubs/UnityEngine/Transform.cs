@@ -53,14 +53,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>The scale in the world: the local scales of the object and its parents multiplied.</summary>
-		public Vector3 lossyScale
-		{
-			get
-			{
-				Vector3 s = parentT == null ? Vector3.one : parentT.lossyScale;
-				return new Vector3(s.x * localScale.x, s.y * localScale.y, s.z * localScale.z);
-			}
-		}
+		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 
 		public Quaternion rotation
 		{
