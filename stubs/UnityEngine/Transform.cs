@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Transform (hierarchy; world position = sum of parent offsets, world scale = product of parent scales)
+// Stand-in for the Unity engine: Transform (hierarchy; world position = parent's position + parents' scale times the offset, world scale = product of parent scales; rotation does not turn offsets)
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,8 +48,19 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parentT == null ? localPosition : parentT.position + localPosition; }
-			set { localPosition = parentT == null ? value : value - parentT.position; }
+			get { return parentT == null ? localPosition : parentT.position + Vector3.Scale(parentT.lossyScale, localPosition); }
+			set
+			{
+				if (parentT == null)
+				{
+					localPosition = value;
+					return;
+				}
+				// Under a parent scaled to nothing along an axis, every offset on it is the same place: keep it.
+				Vector3 s = parentT.lossyScale;
+				Vector3 d = value - parentT.position;
+				localPosition = new Vector3(s.x == 0 ? localPosition.x : d.x / s.x, s.y == 0 ? localPosition.y : d.y / s.y, s.z == 0 ? localPosition.z : d.z / s.z);
+			}
 		}
 
 		/// <summary>The scale in the world: the local scales of the object and its parents multiplied.</summary>

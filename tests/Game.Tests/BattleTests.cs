@@ -24,6 +24,16 @@ public class BattleTests : GameTest
 
 	static bool Is(ZombieBase z, ZombieStateType state) { return z.stateManager != null && z.stateManager.currentState == state; }
 
+	/// <summary>Drags the view onto a point, 0.1° a pixel, as the player's finger does.</summary>
+	static void Aim(Vector3 at)
+	{
+		Transform cam = Game.player.mainCamera.transform;
+		Vector3 to = at - cam.position;
+		double yaw = Math.Atan2(to.x, to.z) * 180 / Math.PI - cam.eulerAngles.y, pitch = cam.eulerAngles.x > 180f ? cam.eulerAngles.x - 360f : cam.eulerAngles.x;
+		double up = Math.Atan2(to.y, Math.Sqrt(to.x * to.x + to.z * to.z)) * 180 / Math.PI + pitch;
+		Run("drag " + Math.Round(((yaw + 540) % 360 - 180) * 10) + " " + Math.Round(up * 10));
+	}
+
 	/// <summary>The quality panel, opened from the pause menu by the settings panel's quality button.</summary>
 	static QualitySettingPanel Quality()
 	{
@@ -113,8 +123,7 @@ public class BattleTests : GameTest
 		Until(() => troll.isDead(), 300);
 		Run("send FireButton OnPress false");
 		GameObject gift = UnityEngine.Object.FindObjectsOfType<DestructibleObject>().First(d => d.name == "Gift(Clone)" && Vector3.Distance(d.transform.position, troll.transform.position) < 1).gameObject;
-		Vector3 to = gift.transform.position - Game.player.mainCamera.transform.position;
-		Run("drag 0 " + -Math.Round(Math.Atan2(-to.y, Math.Sqrt(to.x * to.x + to.z * to.z)) * 1800 / Math.PI)); // 0.1° a pixel
+		Aim(gift.transform.position);
 		return gift;
 	}
 
@@ -258,6 +267,18 @@ public class BattleTests : GameTest
 		GameObject barrel = GameObject.Find("Barrel");
 		Until(() => !barrel.activeSelf, 60);
 		Assert.NotNull(GameObject.Find("BarrelExplosion(Clone)"));
+
+		// The troll, grown to 1.5, takes a shot where it is aimed: at its upper body on the body's
+		// HP, not the head's; at a lower leg on that leg's.
+		Run("send FireButton OnPress false");
+		int head = troll.curHeadHP, body = troll.curBodyHP, leg = troll.curRLegHP;
+		Aim(troll.transform.Find("BodyUpper").position);
+		Run("send FireButton OnPress true", "send FireButton OnPress false");
+		Assert.True(troll.curHeadHP == head && troll.curBodyHP < body);
+		Run("frames 30");
+		Aim(troll.transform.Find("RightLegBelow").position);
+		Run("send FireButton OnPress true", "send FireButton OnPress false");
+		Assert.True(troll.curRLegHP < leg);
 	}
 
 	[Fact]
