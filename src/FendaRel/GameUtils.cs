@@ -207,6 +207,10 @@ namespace FendaRel
             newMesh.boneWeights = mesh.boneWeights;
             newMesh.name = mesh.name;
             newMesh.subMeshCount = mesh.subMeshCount;
+            for (int i = 0; i < mesh.subMeshCount; i++)
+            {
+                newMesh.SetTriangles(mesh.GetTriangles(i), i);
+            }
             // Bounds are not copied from the source, so they are rebuilt from the copied vertices.
             newMesh.RecalculateBounds();
             return newMesh;
@@ -746,16 +750,17 @@ namespace FendaRel
             {
                 return false;
             }
+            bool[] matched = new bool[right.Length];
             for (int j = 0; j < left.Length; j++)
             {
                 bool foundSame = false;
                 for (int k = 0; k < right.Length; k++)
                 {
-                    // Each left element only needs some match in right, checked with the caller's
-                    // compare function.
-                    if (compare(left[j], right[k]))
+                    // Each left element takes a right element not matched yet, checked with the
+                    // caller's compare function, so repeated values must repeat as often.
+                    if (!foundSame && !matched[k] && compare(left[j], right[k]))
                     {
-                        foundSame = true;
+                        foundSame = matched[k] = true;
                     }
                 }
                 if (foundSame == false)

@@ -369,7 +369,7 @@ namespace MeltaNix
 			curStateID = nextStateID;
 
 			// The event fires only when both the previous and current clip exist.
-			if (OnStateChanged != null && animData[prevAnimID].clip != null && animData[curAnimID].clip != null)
+			if (OnStateChanged != null && prevAnimID != -1 && curAnimID != -1 && animData[prevAnimID].clip != null && animData[curAnimID].clip != null)
 			{
 				AnimatorState previousState = new AnimatorState(
 					stateData[prevStateID].name,

@@ -612,7 +612,7 @@ namespace MeltaNix
                 catch (sexy_falcon_failtodecrypt)
                 {
                     SingletonMono<GameController>.instance.trackingManager.StopTracking(AnalyticsTracker.StopTrackingReason.FAIL_TO_DECRYPT_PAYMONEY);
-                    userData.gameMoney = real = 0;
+                    userData.payMoney = real = 0;
                     SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly,
                             "Error", EffectPaths.GetString("Fail to retrieve data from your device.\nYour gold has been reset to 0."));
                 }
@@ -872,20 +872,18 @@ namespace MeltaNix
 
         /// <summary>
         /// Changes cash through the stored data directly, bypassing the property. That means
-        /// GamemoneyChange does not fire, and only the separate "Invi" event tells listeners. The
-        /// non-negative clamp in the setter is also skipped.
+        /// GamemoneyChange does not fire, and only the separate "Invi" event tells listeners.
         /// </summary>
         public void AddGameMoneyInvi(int value)
         {
             try
             {
                 userData.gameMoney += value;
-                // Any negative result after adding is treated as overflow and pinned to
-                // int.MaxValue. This includes a negative value that would take a small balance
-                // below zero.
+                // A negative result after adding a gain is overflow and is pinned to int.MaxValue;
+                // after a spend past the balance it is clamped to 0.
                 if (userData.gameMoney < 0)
                 {
-                    userData.gameMoney = int.MaxValue;
+                    userData.gameMoney = value > 0 ? int.MaxValue : 0;
                 }
                 // Status change
                 if (GamemoneyChangeInvi != null)
@@ -1994,7 +1992,7 @@ namespace MeltaNix
                     BattleConfig record = SingletonMono<GameController>.instance.GetConfigByID(missD.Value.battleInfoID);
                     if (record != null && iconRecord.type == "E" && record.bossID == 0)
                     {
-                        return SingletonMono<GameController>.instance.CurMis;
+                        return missD.Key;
                     }
                 }
             }
@@ -2007,7 +2005,7 @@ namespace MeltaNix
                     BattleConfig record = SingletonMono<GameController>.instance.GetConfigByID(missD.Value.battleInfoID);
                     if (record != null && iconRecord.type == "M" && record.bossID == 0)
                     {
-                        return SingletonMono<GameController>.instance.CurMis;
+                        return missD.Key;
                     }
                 }
             }
@@ -2020,7 +2018,7 @@ namespace MeltaNix
                     BattleConfig record = SingletonMono<GameController>.instance.GetConfigByID(missD.Value.battleInfoID);
                     if (record != null && iconRecord.type == "H" && record.bossID == 0)
                     {
-                        return SingletonMono<GameController>.instance.CurMis;
+                        return missD.Key;
                     }
                 }
             }
@@ -2182,9 +2180,9 @@ namespace MeltaNix
 
             foreach (SkillStats skill in Singleton<ConfigManager>.instance.configSkillSpAb.records)
             {
-                // Branch 0 sums every record, including null ones, across all trees. Any other
+                // Branch 0 sums every record across all trees, skipping null ones. Any other
                 // branch sums only tree-1 records of that branch.
-                if ((branch != 0) && ((skill == null) || (skill.tree != 1) || (skill.branch != branch)))
+                if ((skill == null) || ((branch != 0) && ((skill.tree != 1) || (skill.branch != branch))))
                 {
                     continue;
                 }

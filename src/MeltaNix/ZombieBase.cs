@@ -549,9 +549,9 @@ namespace MeltaNix
 						listHpShow.Add(new HpShowInfo(0, HpShowType.Total));
 					}
 
-					// This uses the most recent body part hit as the cause of death. An empty
-					// list, for example when only shields or hats were hit, would throw here.
-					Dead(beHitPart[beHitPart.Count - 1], SkillType.None, HitStrength.Normal);
+					// This uses the most recent body part hit as the cause of death; with only
+					// shields or hats hit (a skill killed the zombie) the list is empty.
+					Dead(beHitPart.Count > 0 ? beHitPart[beHitPart.Count - 1] : BodyPart.None, SkillType.None, HitStrength.Normal);
 					beHitPart.Clear();
 				}
 			}
@@ -726,7 +726,9 @@ namespace MeltaNix
 					}
 				}
 
-				if (!isDeadAlready)
+				// A second hit on a zombie that is already dying grants nothing again.
+				var firstDeath = !isDeadAlready;
+				if (firstDeath)
 				{
 					listHpShow.Add(new HpShowInfo(0, HpShowType.Total));
 				}
@@ -743,15 +745,18 @@ namespace MeltaNix
 					Dead(BodyPart.None, skill, HitStrength.Normal, _Skill_Type);
 				}
 
-				var gift = Singleton<ConfigManager>.instance.configGiftReward.GetRadomZombieGiftReward(zombieConfig.giftPercent);
-				if (gift != null)
+				if (firstDeath && giftDropEnabled)
 				{
-					SingletonMono<MainUIManager>.instance.giftController.gift.CreateGift(gift, transform.position);
+					var gift = Singleton<ConfigManager>.instance.configGiftReward.GetRadomZombieGiftReward(zombieConfig.giftPercent);
+					if (gift != null)
+					{
+						SingletonMono<MainUIManager>.instance.giftController.gift.CreateGift(gift, transform.position);
+					}
+
+					SingletonMono<MainUIManager>.instance.comboController.combo.PlusCombo();
 				}
 
-				SingletonMono<MainUIManager>.instance.comboController.combo.PlusCombo();
-
-				if (shockWave != null)
+				if (firstDeath && shockWave != null)
 				{
 					shockWave.AddKill();
 				}

@@ -56,6 +56,7 @@ namespace UnityEngine
 		}
 		public int[] triangles { get { return GetTriangles(0); } set { subMeshes.Clear(); subMeshes.Add(value); } }
 		public int[] GetTriangles(int submesh) { return subMeshes[submesh]; }
+		public void SetTriangles(int[] triangles, int submesh) { subMeshes[submesh] = triangles; }
 		public void RecalculateBounds() { }
 	}
 

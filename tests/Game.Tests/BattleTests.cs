@@ -316,13 +316,34 @@ public class BattleTests : GameTest
 		ShockWave first = Wave(toad.transform.position);
 		Assert.True(toad.isDead() && crawler.isDead() && first.kills == 2 && !rock.gameObject.activeSelf && !first.gameObject.activeSelf);
 		int money = Game.gameMoney + Game.payMoney;
-		Wave(troll.transform.position);
-		Assert.True(troll.isDead() && battle.itemDrops.Count > 0 && Game.gameMoney + Game.payMoney > money);
+		// Two waves at once kill the troll once.
+		ShockWave twin = HpBarManager.instance.SpawnEff("Effect/ShockWave").GetComponent<ShockWave>();
+		twin.Init(troll.transform.position, 5000, false);
+		ShockWave second = Wave(troll.transform.position);
+		Assert.True(troll.isDead() && twin.kills + second.kills == 1 && battle.itemDrops.Count > 0 && Game.gameMoney + Game.payMoney > money);
 		GameObject barrel = GameObject.Find("Barrel");
 		Wave(barrel.transform.position);
 		Assert.True(barrel.activeSelf);
 		Wave(barrel.transform.position);
 		Assert.True(!barrel.activeSelf && GameObject.Find("BarrelExplosion(Clone)") != null);
+	}
+
+	[Fact]
+	public void ASkillKillingAZombieWhoseShieldWasJustShotEndsItWithoutAnError()
+	{
+		BattleManager battle = Play(3);
+		Until(() => battle.aliveZombies.Count == 5, 400);
+		ZombieBase shielded = battle.aliveZombies[1];
+		// Fire held brings the toad and the crawler down, then hits the shield; the fire skill kills
+		// its bearer before that hit is checked a frame on.
+		Send("FireButton", "OnPress", true);
+		Until(() => shielded.zombieEquipment.ShieldEquip.curHP < shielded.zombieEquipment.ShieldEquip.totalHp, 100);
+		SpecialAbilitySkill fire = new SpecialAbilitySkill();
+		fire.Initialize(SkillWeaponType.Fire);
+		fire.OnFirstHit(null, shielded.transform.position);
+		Send("FireButton", "OnPress", false);
+		Assert.True(shielded.isDead());
+		Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception"));
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System;
 using FendaRel;
 using UnityEngine;
 using Xunit;
@@ -33,5 +34,21 @@ public class GameUtilsTests : GameTest
 		Color c = GameUtils.ColorFromInt(0x7F336699);
 		Assert.Equal(51 / 255f, c.r, 4);
 		Assert.Equal(127 / 255f, c.a, 4);
+	}
+
+	[Fact]
+	public void ArraysAndMeshesCompareAndCloneWhole()
+	{
+		Func<int, int, bool> same = (a, b) => a == b;
+		Assert.True(GameUtils.IsArrayTheSameIgnoreOrder(new[] { 2, 1, 1 }, new[] { 1, 2, 1 }, same));
+		Assert.False(GameUtils.IsArrayTheSameIgnoreOrder(new[] { 1, 1, 2 }, new[] { 1, 2, 2 }, same));
+		Mesh mesh = new Mesh();
+		mesh.vertices = new Vector3[4];
+		mesh.subMeshCount = 2;
+		mesh.SetTriangles(new[] { 0, 1, 2 }, 0);
+		mesh.SetTriangles(new[] { 1, 2, 3 }, 1);
+		Mesh clone = GameUtils.CloneMesh(mesh);
+		Assert.Equal(new[] { 0, 1, 2 }, clone.GetTriangles(0));
+		Assert.Equal(new[] { 1, 2, 3 }, clone.GetTriangles(1));
 	}
 }
