@@ -46,9 +46,8 @@ public class ShockWave : MonoBehaviour {
     {
         ZombieBase zombie = collider.GetComponent<ZombieBase>();
         DestructibleObject carFireExplosion = collider.GetComponent<DestructibleObject>();
-        // Reads the parent of the collider, so a collider with no parent transform would throw
-        // here.
-        Zombie zbVirusShock = collider.transform.parent.GetComponent<Zombie>();
+        // A thrown object's collider sits under its Zombie; a collider at the scene's root has none.
+        Zombie zbVirusShock = collider.transform.parent != null ? collider.transform.parent.GetComponent<Zombie>() : null;
         if (zombie != null)
         {
             zombie.BeHitSkill(BodyPart.None,SkillType.Fire, damage, transform.position, (zombie.transform.position + Vector3.up - transform.position) * 2f,SkillWeaponType.None, true, this);
