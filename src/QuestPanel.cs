@@ -218,9 +218,11 @@ public class QuestPanel : SingletonMono<QuestPanel>
 			}
 			return true;
 		}
-		// Cleared first so that a quest type with no case below yields false.
+		// Cleared first so that a quest type with no case below yields false, and the picture
+		// scaled back up after a text-only hint scaled it to zero.
 		spPic.spriteName = string.Empty;
 		lbTip.text = string.Empty;
+		spPic.gameObject.transform.localScale = Vector3.one;
 		int num = 0;
 		bool flag = false;
 		QuestRecord2 quest = Singleton<ConfigManager>.instance.configQuestType.GetQuest(questRecord.questType);
@@ -502,7 +504,8 @@ public class QuestPanel : SingletonMono<QuestPanel>
 		{
 			overReward.SetActiveRecursively(false);
 		}
-		// Snaps the reward strip to its first slot before any scrolling.
+		// Snaps the reward strip to its first slot before any scrolling, and counts slots from it.
+		tempPosShowIndex = 0;
 		TweenPosition[] componentsInChildren = gameObject.transform.GetComponentsInChildren<TweenPosition>();
 		foreach (TweenPosition tweenPosition in componentsInChildren)
 		{
