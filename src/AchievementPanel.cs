@@ -122,10 +122,11 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
         AchievementItem[] items = draggablePanel.GetComponentsInChildren<AchievementItem>();
         for (int i = 0; i < items.Length; i++)
         {
-            Vector3 itemPosition = items[i].gameObject.transform.localPosition;
+            Vector3 itemPosition = items[i].gameObject.transform.position;
             itemY = itemPosition.y;
-            // Compares local y values directly. An item exactly on a boundary stays shown.
-            if (itemY < BottomBoundaryObject.transform.localPosition.y || itemY > TopBoundaryObject.transform.localPosition.y)
+            // Compares world y values, so the list's scroll counts. An item exactly on a boundary
+            // stays shown.
+            if (itemY < BottomBoundaryObject.transform.position.y || itemY > TopBoundaryObject.transform.position.y)
             {
                 items[i].HideForPerfomance();
             }
@@ -227,6 +228,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
             poolAchi = PoolManager.Pools["PoolAchievementItem"];
         }
         poolAchi.ClearAll();
+        list_achiObj.Clear();
         // Claims the achievement sub-map state only from NONE. Hide releases it only from
         // ACHIEVEMENT.
         if (GameController.instance.subMapState == SubMapState.MAP_STATE_NONE)
