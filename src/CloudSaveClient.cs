@@ -66,9 +66,8 @@ public class CloudSaveClient : MonoBehaviour {
 		{
 			SingletonMono<GameController>.instance.gPGSManager.LoadFromCloud(
 				(ret, strData) => {
-					// ret is not checked here. Any non-empty string is parsed, and null or empty
-					// data invokes no callback.
-					if (strData != null && strData != string.Empty) {
+					// A failed load, or null or empty data, answers -3 as when not signed in.
+					if (ret == GpgsRetCode.SUCCESS && strData != null && strData != string.Empty) {
 					try {
 							JsonNode nodeRead = JsonParser.Parse(strData);
 							callback(1, nodeRead);
@@ -76,6 +75,9 @@ public class CloudSaveClient : MonoBehaviour {
 						catch (Exception) {
 							callback(-2, strData);
 						}
+					}
+					else {
+						callback(-3, null);
 					}
 				});
 		}
