@@ -198,7 +198,7 @@ public class MissionInfoPanel : MonoBehaviour
 
         ShowMe();
 
-        Dictionary<int, BattleIconSlot> dicMission = SingletonMono<GameController>.instance.userData.dicMission;        
+        Dictionary<int, BattleIconSlot> dicMission = SingletonMono<GameController>.instance.userData.dicMission ?? (SingletonMono<GameController>.instance.userData.dicMission = new Dictionary<int, BattleIconSlot>());
         // Mission ids never seen before get a fresh slot, so the lookup on the next line cannot
         // miss.
         if (dicMission == null || dicMission.Count == 0 || !dicMission.ContainsKey(idMark))
