@@ -74,9 +74,9 @@ public class FacebookRewardController : MonoBehaviour
     }
 
     /// <summary>
-    /// The first invite pays cash (receivCashInvited); every later invite pays gold
-    /// (receiveGoldInvited). isFirstInvited is set after the payout, so the payout branch reads the
-    /// flag's value from before this call.
+    /// The first invite pays gold (receiveGoldInvited); every later invite pays cash
+    /// (receivCashInvited), as FBAddFriendClick offers. isFirstInvited is set after the payout, so
+    /// the payout branch reads the flag's value from before this call.
     /// </summary>
     private void GetGoldInvitedFB()
     {

@@ -22,7 +22,7 @@ public class LoadingTipConfig: GConfigDataTable<LoadingTipRecord>
 	/// </summary>
 	public LoadingTipRecord GetRecord()
 	{
-		// Range(0,100) gives 0..99; with Percent 30 and 70 a roll of 0..30 picks the first tip,
+		// Range(0,100) gives 0..99; with Percent 30 and 70 a roll of 0..29 picks the first tip,
 		// and a tip is found only while Percent totals are large enough.
 		int numberRandom= UnityEngine.Random.Range(0,100);
 		int sum = 0;
@@ -35,7 +35,7 @@ public class LoadingTipConfig: GConfigDataTable<LoadingTipRecord>
 		}
 		
 		foreach (var item in records) {
-			if( numberRandom <= sum + item.Percent){
+			if( numberRandom < sum + item.Percent){
 				return item;
 			}
 			else sum+=item.Percent;
@@ -46,8 +46,8 @@ public class LoadingTipConfig: GConfigDataTable<LoadingTipRecord>
 	protected override void OnDataLoaded ()
 	{
 		this.RebuildIndexField<byte>("ID");
+		sumPercent = 0;
 		foreach (var item in records) {
-			// sumPercent keeps adding on every reload, since it is never reset here.
 			sumPercent += item.Percent;
 		}
         if (view == null)
