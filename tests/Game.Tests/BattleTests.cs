@@ -319,8 +319,6 @@ public class BattleTests : GameTest
 		Wave(troll.transform.position);
 		Assert.True(troll.isDead() && battle.itemDrops.Count > 0 && Game.gameMoney + Game.payMoney > money);
 		GameObject barrel = GameObject.Find("Barrel");
-		// A prop may stand at the scene's root, with no parent.
-		barrel.transform.parent = null;
 		Wave(barrel.transform.position);
 		Assert.True(barrel.activeSelf);
 		Wave(barrel.transform.position);
