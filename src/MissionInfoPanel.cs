@@ -201,7 +201,7 @@ public class MissionInfoPanel : MonoBehaviour
         Dictionary<int, BattleIconSlot> dicMission = SingletonMono<GameController>.instance.userData.dicMission ?? (SingletonMono<GameController>.instance.userData.dicMission = new Dictionary<int, BattleIconSlot>());
         // Mission ids never seen before get a fresh slot, so the lookup on the next line cannot
         // miss.
-        if (dicMission == null || dicMission.Count == 0 || !dicMission.ContainsKey(idMark))
+        if (dicMission.Count == 0 || !dicMission.ContainsKey(idMark))
             dicMission.Add(idMark, new BattleIconSlot(idMark));
         BattleIconSlot curMissionData = dicMission[idMark];
         curMissionSelect = idMark;
