@@ -21,7 +21,7 @@ public static class Scenes
 		{ typeof(PauseGameDialog), typeof(GameMenuPanel) },
 		{ typeof(OptionsPanel), typeof(SettingsPanel) },
 		{ typeof(GUISpawnZombieController), typeof(QualitySettingPanel) },
-		{ typeof(RCYEE), typeof(DailyGiftDialog) },
+		{ typeof(DailyBonusController), typeof(DailyGiftDialog) },
 		{ typeof(ResultPanel), typeof(BulletShotRegistry) },
 		{ typeof(ReviveView), typeof(ReviveController) },
 	};
@@ -261,9 +261,9 @@ public static class Scenes
 	{
 		Child<PlayerSpawnPoint>(null);
 		Child<ZombiePool>((GameObject)Child(null, "GAARPSAI", typeof(GameObject)), "ZombiePoolManager");
-		Child<BoxCollider>(Child<JHHQAIMTZ_d6>(null).gameObject, "Wall");
-		Child(Child<PUCYDRGAD_d13>(null).gameObject, "Hole", typeof(GameObject));
-		Route(Child<EPISSQK>(null));
+		Child<BoxCollider>(Child<ColliderWallGroup>(null).gameObject, "Wall");
+		Child(Child<HoleGroup>(null).gameObject, "Hole", typeof(GameObject));
+		Route(Child<FlyRouteManager>(null));
 		Route(Child<RouteManager2>(null));
 		if (Application.loadedLevel == (int)SceneId.Prison)
 			Route(Child<RouteManager>(null), -3f);

@@ -190,7 +190,7 @@ public class BulletShotRegistry : MonoBehaviour
 					break;
 				case GiftType.ExpUsed:
 					// The shown amounts are also stored on BattleManager; game money is paid through
-					// gamepay and pay money straight away.
+					// GamePay and pay money straight away.
 					SingletonMono<BattleManager>.instance.xpUsed = reward.number;
 					UILabel lbTmpXP = reward.goAct.GetComponentInChildren<UILabel>();
 					lbTmpXP.color = Color.red;
@@ -198,8 +198,8 @@ public class BulletShotRegistry : MonoBehaviour
 					break;
 				case GiftType.GameMoney:
 					SingletonMono<BattleManager>.instance.gm = reward.number;
-					if (gamepay._gamepay != null) {
-						gamepay._gamepay.Add(reward.number);
+					if (GamePay.instance != null) {
+						GamePay.instance.Add(reward.number);
 					}
 					UILabel lbTmpGM = reward.goAct.GetComponentInChildren<UILabel>();
 					lbTmpGM.color = Color.yellow;

@@ -80,7 +80,7 @@ public class DailyGiftDialog : MonoBehaviour
 
     private void BtnBackClick()
     {
-        MainUIManager.instance.Hide<RCYEE>(MainUIManager.instance.dailyBonusGuiController);
+        MainUIManager.instance.Hide<DailyBonusController>(MainUIManager.instance.dailyBonusGuiController);
     }
 
     public void HideMe()

@@ -20,11 +20,11 @@ public class HospitalLoading : ZombieLoading
 		// starts the action phase.
 		case 95:
 			this.manager.lbcaption.text = "ColliderWallGroup Init";
-			SingletonMono<JHHQAIMTZ_d6>.instance.InitMe();
+			SingletonMono<ColliderWallGroup>.instance.InitMe();
 			break;
 		case 96:
 			this.manager.lbcaption.text = "Hole Init";
-			SingletonMono<PUCYDRGAD_d13>.instance.Init();
+			SingletonMono<HoleGroup>.instance.Init();
 			break;
 		case 97:
 			this.manager.lbcaption.text = "CrawlRoute Init";
@@ -32,7 +32,7 @@ public class HospitalLoading : ZombieLoading
 			break;
 		case 98:
 			this.manager.lbcaption.text = "FlyRoute Init";
-			SingletonMono<EPISSQK>.instance.Init();
+			SingletonMono<FlyRouteManager>.instance.Init();
 			break;
 		case 99:
 			this.manager.lbcaption.text = "SwitchState ACTION PHRASE";

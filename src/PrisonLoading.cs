@@ -23,11 +23,11 @@ public class PrisonLoading : ZombieLoading
                 break;
             case 95:
                 manager.lbcaption.text = "ColliderWallGroup Init";
-                SingletonMono<JHHQAIMTZ_d6>.instance.InitMe();
+                SingletonMono<ColliderWallGroup>.instance.InitMe();
                 break;
             case 96:
                 manager.lbcaption.text = "Hole Init";
-                SingletonMono<PUCYDRGAD_d13>.instance.Init();
+                SingletonMono<HoleGroup>.instance.Init();
                 break;
             case 97:
                 manager.lbcaption.text = "CrawlRoute Init";
@@ -35,7 +35,7 @@ public class PrisonLoading : ZombieLoading
                 break;
             case 98:
                 manager.lbcaption.text = "FlyRoute Init";
-                SingletonMono<EPISSQK>.instance.Init();
+                SingletonMono<FlyRouteManager>.instance.Init();
                 break;
             case 99:
                 manager.lbcaption.text = "SwitchState ACTION PHRASE";

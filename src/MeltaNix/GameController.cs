@@ -4628,7 +4628,7 @@ namespace MeltaNix
                             paymentObj.SetActive(true);
                         }
 
-                        SingletonMono<MainUIManager>.instance.Show<RCYEE>(SingletonMono<MainUIManager>.instance.dailyBonusGuiController);
+                        SingletonMono<MainUIManager>.instance.Show<DailyBonusController>(SingletonMono<MainUIManager>.instance.dailyBonusGuiController);
                         // A closed result screen asks for the quests once.
                         if (SingletonMono<MainUIManager>.instance.autoShowQ)
                         {

@@ -22,7 +22,7 @@ namespace MeltaNix
         public SyncDataDialog guiSyncDataController;
         public CompareDataGui compareDataGuiController;
         public GUISkipQuest guiSkipQuest;
-        public RCYEE dailyBonusGuiController;
+        public DailyBonusController dailyBonusGuiController;
         public QuestPanel questPanel;
         public SaleGunPanel saleGunPanel;
         public ResultPanel uiResultControl;

@@ -138,7 +138,7 @@ public class MapTests : GameTest
 		DailyGiftDialog d = RestartToMap();
 		Assert.True(d.gameObject.activeSelf);
 		Assert.Equal("500", d.item1.lbNum.text);
-		Run("send RCYEE(Clone) BtnAcceptClick", "send RCYEE(Clone) BtnBackClick");
+		Run("send DailyBonusController(Clone) BtnAcceptClick", "send DailyBonusController(Clone) BtnBackClick");
 		Assert.Equal(5500, Game.gameMoney);
 		Assert.False(d.gameObject.activeSelf);
 
@@ -147,7 +147,7 @@ public class MapTests : GameTest
 		Saved("i\tplayBatleTime\t3", "i\tdayFirstGetGift\t" + (Today - 1), "i\tcurGiftGot\t" + (Today - 1));
 		d = RestartToMap();
 		Assert.Equal("NoLimitBullet", d.item1.icon.spriteName);
-		Run("send RCYEE(Clone) BtnAcceptClick");
+		Run("send DailyBonusController(Clone) BtnAcceptClick");
 		Assert.Equal(1, Game.userData.inventoryBoostItem[(int)BoostItemType.NoLimitBullet]);
 		Assert.Equal("x1 Unlimited Ammo", d.XLabel.text + d.CountLabel.text + " " + d.nameItemGot.text);
 		Saved("i\tplayBatleTime\t3", "i\tdayFirstGetGift\t" + (Today - 4), "i\tcurGiftGot\t" + (Today - 3));

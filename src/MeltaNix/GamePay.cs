@@ -3,9 +3,9 @@ namespace MeltaNix
     /// <summary>
     /// Pays the battle's game money to the player.
     /// </summary>
-    public class gamepay
+    public class GamePay
     {
-        public static gamepay _gamepay = new gamepay();
+        public static GamePay instance = new GamePay();
 
         public void Add(int amount)
         {

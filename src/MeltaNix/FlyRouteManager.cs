@@ -5,7 +5,7 @@ namespace MeltaNix
 	/// <summary>
 	/// The battle scene's fly routes, its child MovementRoutes.
 	/// </summary>
-	public class EPISSQK : SingletonMono<EPISSQK>
+	public class FlyRouteManager : SingletonMono<FlyRouteManager>
 	{
 		public void Init()
 		{

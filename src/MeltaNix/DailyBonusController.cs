@@ -7,7 +7,7 @@ namespace MeltaNix
     /// The daily bonus; its prefab root carries the DailyGiftDialog, which shows itself only on a
     /// day that has a gift.
     /// </summary>
-    public class RCYEE : UiPanel
+    public class DailyBonusController : UiPanel
     {
         private DailyGiftDialog dialog;
 

@@ -6,7 +6,7 @@ namespace MeltaNix
 	/// The battle scene's wall colliders: InitMe puts them on layer 14, which zombies test to know
 	/// whether they stand behind a wall.
 	/// </summary>
-	public class JHHQAIMTZ_d6 : SingletonMono<JHHQAIMTZ_d6>
+	public class ColliderWallGroup : SingletonMono<ColliderWallGroup>
 	{
 		public void InitMe()
 		{

@@ -5,7 +5,7 @@ namespace MeltaNix
 	/// <summary>
 	/// The battle scene's holes: Init closes (hides) every hole, its children, for a new battle.
 	/// </summary>
-	public class PUCYDRGAD_d13 : SingletonMono<PUCYDRGAD_d13>
+	public class HoleGroup : SingletonMono<HoleGroup>
 	{
 		public void Init()
 		{
