@@ -9,7 +9,7 @@ namespace MeltaNix
     /// </summary>
     public class AnimStateCollection
     {
-        private int globalSateIdx;
+        private int globalStateIdx;
         public AnimationController owner;
 
         /// <summary>
@@ -19,7 +19,7 @@ namespace MeltaNix
         /// </summary>
         public AnimStateCollection(GlobalState gState, AnimationController _owner)
         {
-            this.globalSateIdx = (int) gState;
+            this.globalStateIdx = (int) gState;
             this.owner = _owner;
             if (SingletonMono<GameController>.instance.animLoader == null)
             {
@@ -29,11 +29,11 @@ namespace MeltaNix
             {
                 SingletonMono<GameController>.instance.animLoader.LoadAllStates();
             }
-            if (SingletonMono<GameController>.instance.animLoader.animStates[this.globalSateIdx] == null)
+            if (SingletonMono<GameController>.instance.animLoader.animStates[this.globalStateIdx] == null)
             {
-                SingletonMono<GameController>.instance.animLoader.LoadStates(this.globalSateIdx);
+                SingletonMono<GameController>.instance.animLoader.LoadStates(this.globalStateIdx);
             }
-            this.owner.curStateID = SingletonMono<GameController>.instance.animLoader.animStates[this.globalSateIdx].defaultState;
+            this.owner.curStateID = SingletonMono<GameController>.instance.animLoader.animStates[this.globalStateIdx].defaultState;
             this.owner.curDeltaTime = 0f;
         }
 
@@ -47,7 +47,7 @@ namespace MeltaNix
             {
                 SingletonMono<GameController>.instance.animLoader.LoadAllStates();
             }
-            return SingletonMono<GameController>.instance.animLoader.animStates[this.globalSateIdx].GetListStateType(stype);
+            return SingletonMono<GameController>.instance.animLoader.animStates[this.globalStateIdx].GetListStateType(stype);
         }
 
         public float GetStateTime(int stateID)
@@ -100,9 +100,9 @@ namespace MeltaNix
         /// </summary>
         public void Reset(GlobalState gState, AnimationController _owner)
         {
-            this.globalSateIdx = (int) gState;
+            this.globalStateIdx = (int) gState;
             this.owner = _owner;
-            this.owner.curStateID = SingletonMono<GameController>.instance.animLoader.animStates[this.globalSateIdx].defaultState;
+            this.owner.curStateID = SingletonMono<GameController>.instance.animLoader.animStates[this.globalStateIdx].defaultState;
             this.owner.curDeltaTime = 0f;
         }
 
@@ -129,7 +129,7 @@ namespace MeltaNix
                 {
                     SingletonMono<GameController>.instance.animLoader.LoadAllStates();
                 }
-                return SingletonMono<GameController>.instance.animLoader.animStates[this.globalSateIdx].stateData;
+                return SingletonMono<GameController>.instance.animLoader.animStates[this.globalStateIdx].stateData;
             }
         }
     }

@@ -24,7 +24,7 @@ namespace MeltaNix
 
 		public AnimationTransitions				animTrans;
 
-		public GlobalState				globalSate = GlobalState.Alive;
+		public GlobalState				globalState = GlobalState.Alive;
 
 
 		private GameObject			     owner = null;
@@ -39,7 +39,7 @@ namespace MeltaNix
 
 		public AnimationController (GlobalState gState, GameObject _owner)
 		{
-			globalSate = gState;
+			globalState = gState;
 
 			owner = _owner;
 			
@@ -250,7 +250,7 @@ namespace MeltaNix
 		/// </summary>
 		public void InitAppearState (AppearType apType)
 		{
-			if (globalSate != GlobalState.Alive)
+			if (globalState != GlobalState.Alive)
 			{
 				owner.animation[animData[curAnimID].name].time = UnityEngine.Random.Range(0.0f, owner.animation[animData[curAnimID].name].length);
 				owner.animation.CrossFade(animData[curAnimID].name, 0.1f);
@@ -298,7 +298,7 @@ namespace MeltaNix
 
 		public void Reset (GlobalState gState, GameObject _owner)
 		{
-			globalSate = gState;
+			globalState = gState;
 			
 			owner = _owner;
 			
@@ -338,10 +338,10 @@ namespace MeltaNix
 				// for. Example: move speed 2, authored 1, anim speed 1 gives playback 2.
 				owner.animation[animData[animID].name].speed = curAnimSpeed * curMoveSpeed / stateData[stateID].speed;
 			}
-			ZombieBase _GameObject = owner.GetComponent<ZombieBase>();
-			if (_GameObject.zombieEquipment != null && _GameObject.zombieEquipment.hasShield)
+			ZombieBase zombie = owner.GetComponent<ZombieBase>();
+			if (zombie.zombieEquipment != null && zombie.zombieEquipment.hasShield)
 			{
-				foreach (AnimationState state in _GameObject.zombieEquipment.ShieldObject.animation)
+				foreach (AnimationState state in zombie.zombieEquipment.ShieldObject.animation)
 				{
 					state.speed = curAnimSpeed;
 				}
@@ -420,8 +420,7 @@ namespace MeltaNix
 			}
 
 			// check to see whether there is any changing in SPEED
-			float tempSpeed = 0.0f;
-			tempSpeed = GetFloat("Speed");
+			float tempSpeed = GetFloat("Speed");
 			if (tempSpeed != curMoveSpeed)
 			{
 				curMoveSpeed = tempSpeed;
