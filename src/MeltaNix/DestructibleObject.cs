@@ -36,7 +36,7 @@ namespace MeltaNix
 
 		// so lan bi dong vao
 		public int heath;
-		private int currentHeath;
+		private int currentHealth;
 		private bool autoDes;
 		/// <summary>
 		/// Scale factor for CompareFloat: values are multiplied by k*k and divided by k, so they
@@ -93,11 +93,11 @@ namespace MeltaNix
 				go.transform.parent = parent.transform;
 			}
 
-			currentHeath--;
+			currentHealth--;
 
 			// The state check keeps extra hits after zero health from restarting the destroy
 			// sequence or resetting t.
-			if (currentHeath <= 0 && currentState != eState.Destroying &&
+			if (currentHealth <= 0 && currentState != eState.Destroying &&
 				currentState != eState.BeDestroy)
 			{
 				currentState = eState.BeDestroy;
@@ -114,7 +114,7 @@ namespace MeltaNix
 
 		public bool Destroyed()
 		{
-			return currentHeath <= 0;
+			return currentHealth <= 0;
 		}
 
 		/// <summary>
@@ -207,14 +207,13 @@ namespace MeltaNix
 		{
 			// The target scale is set to one here, replacing the prefab scale captured in Awake.
 			lastLocalScale = Vector3.one;
-			currentHeath = heath;
+			currentHealth = heath;
 			currentState = eState.New;
 
 			// A non-zero start keeps the first DienAnim evaluation and division from starting at
 			// exactly zero.
 			t = 0.001f;
-			Vector3 originScale = new Vector3(0.01f, 0.01f, 0.01f);
-			transform.localScale = originScale;
+			transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
 
 			autoDes = false;
 			type = typeObject;
@@ -278,8 +277,7 @@ namespace MeltaNix
 					break;
 
 				case eState.BeDestroy:
-					Vector3 scalA = new Vector3(0.0001f, 0.0001f, 0.0001f);
-					transform.localScale = scalA;
+					transform.localScale = new Vector3(0.0001f, 0.0001f, 0.0001f);
 					currentState = eState.Destroy;
 					// Shooting plays the explosion sound; an auto destroy via Destroying skips it,
 					// though both paths spawn the destroy effect.
@@ -334,8 +332,7 @@ namespace MeltaNix
 					break;
 
 				case eState.BeDestroy:
-					Vector3 scalA = new Vector3(0.0001f, 0.0001f, 0.0001f);
-					transform.localScale = scalA;
+					transform.localScale = new Vector3(0.0001f, 0.0001f, 0.0001f);
 					currentState = eState.Destroy;
 					SingletonMono<SoundManager>.instance.PlayAudio2D(EffectPaths.GetPathEffByID(EffectId.GetGift));
 					break;
