@@ -10,19 +10,19 @@ namespace MeltaNix
         /// <summary>
         /// Every collider entering the zone must carry an ObjectHeightHandler.
         /// </summary>
-        public void OnTriggerEnter(Collider order)
+        public void OnTriggerEnter(Collider other)
         {
-            order.gameObject.GetComponent<ObjectHeightHandler>().ObjEnter(heightPlus);
+            other.gameObject.GetComponent<ObjectHeightHandler>().ObjEnter(heightPlus);
         }
 
-        public void OnTriggerExit(Collider order)
+        public void OnTriggerExit(Collider other)
         {
-            order.gameObject.GetComponent<ObjectHeightHandler>().ObjExit();
+            other.gameObject.GetComponent<ObjectHeightHandler>().ObjExit();
         }
 
-        public void OnTriggerStay(Collider order)
+        public void OnTriggerStay(Collider other)
         {
-            order.gameObject.GetComponent<ObjectHeightHandler>().ObjStay(heightPlus);
+            other.gameObject.GetComponent<ObjectHeightHandler>().ObjStay(heightPlus);
         }
     }
 }
