@@ -42,7 +42,7 @@ namespace MeltaNix
             this.loadCloudCallback = null;
             if (callback != null)
             {
-                this.loadCloudCallback += new GPGSLoadCloudCallback(callback);
+                this.loadCloudCallback += callback;
             }
             CloudSave.Load(0, this.OnStateLoaded);
         }
@@ -86,8 +86,7 @@ namespace MeltaNix
                     // bytes are decoded with Encoding.Default, the same encoding SaveToCloud uses.
                     if ((data != null) && (data.Length > 0))
                     {
-                        string str = Encoding.Default.GetString(data);
-                        this.loadCloudCallback(GpgsRetCode.SUCCESS, str);
+                        this.loadCloudCallback(GpgsRetCode.SUCCESS, Encoding.Default.GetString(data));
                     }
                     else
                     {
@@ -147,10 +146,9 @@ namespace MeltaNix
                 this.saveCloudCallback = null;
                 if (callback != null)
                 {
-                    this.saveCloudCallback += new GPGSSaveCloudCallback(callback);
+                    this.saveCloudCallback += callback;
                 }
-                byte[] bytes = Encoding.Default.GetBytes(data);
-                CloudSave.Save(0, bytes, this.OnStateSaved);
+                CloudSave.Save(0, Encoding.Default.GetBytes(data), this.OnStateSaved);
             }
         }
 
