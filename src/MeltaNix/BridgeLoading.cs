@@ -18,7 +18,7 @@ namespace MeltaNix
 			}
 			currentStep = step;
 			manager.lbcaption.text = "Load Bridge";
-			UnityEngine.Application.LoadLevel(3);
+			UnityEngine.Application.LoadLevel((int)SceneId.Bridge);
 		}
 	}
 }

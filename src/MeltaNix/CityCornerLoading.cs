@@ -18,7 +18,7 @@ namespace MeltaNix
 			}
 			currentStep = step;
 			manager.lbcaption.text = "Load City Corner";
-			UnityEngine.Application.LoadLevel(6);
+			UnityEngine.Application.LoadLevel((int)SceneId.City_Corner);
 		}
 	}
 }
