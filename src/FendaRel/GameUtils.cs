@@ -888,15 +888,15 @@ namespace FendaRel
         {
             if ((options & ParentOptions.PreserveLocalTransform) == ParentOptions.PreserveLocalTransform)
             {
-                var listPos = child.localPosition;
-                var listScale = child.localScale;
-                var listRot = child.localRotation;
+                var localPos = child.localPosition;
+                var localScale = child.localScale;
+                var localRot = child.localRotation;
                 // Assigning Transform.parent keeps the world position, rotation and scale, so the
                 // local values are saved first and written back afterwards.
                 child.parent = parent;
-                child.localPosition = listPos;
-                child.localScale = listScale;
-                child.localRotation = listRot;
+                child.localPosition = localPos;
+                child.localScale = localScale;
+                child.localRotation = localRot;
             }
             else
             {
@@ -932,13 +932,13 @@ namespace FendaRel
         {
             // Uses the same save-and-restore steps as SetParent with PreserveLocalTransform,
             // without the layer change.
-            var listPos = child.localPosition;
-            var listScale = child.localScale;
-            var listRot = child.localRotation;
+            var localPos = child.localPosition;
+            var localScale = child.localScale;
+            var localRot = child.localRotation;
             child.parent = parent;
-            child.localPosition = listPos;
-            child.localScale = listScale;
-            child.localRotation = listRot;
+            child.localPosition = localPos;
+            child.localScale = localScale;
+            child.localRotation = localRot;
         }
         #endregion <<< From ZLibUtils >>>
 
