@@ -136,10 +136,10 @@ namespace MeltaNix {
 			}
 			// A thrown object in flight before the first part hit takes the shot.
 			Zombie thrown = null;
-			foreach (Zombie obj in FindObjectsOfType<Zombie>()) {
+			foreach (Zombie thrownObject in FindObjectsOfType<Zombie>()) {
 				Vector3 at;
-				if (obj.obThrow.GetComponent<FastCollider>().IsLineSegmentIntersect(from, to, out at) && (hits.Count == 0 || Vector3.Distance(from, at) < hits[0].distance)) {
-					thrown = obj;
+				if (thrownObject.obThrow.GetComponent<FastCollider>().IsLineSegmentIntersect(from, to, out at) && (hits.Count == 0 || Vector3.Distance(from, at) < hits[0].distance)) {
+					thrown = thrownObject;
 					to = at;
 				}
 			}
@@ -161,13 +161,13 @@ namespace MeltaNix {
 				// No zombie in the way: the first gift or prop on the line takes the shot; else it lands
 				// on the ground (aimed below the horizon within range) or on a wall at the range's end.
 				DestructibleObject target = null;
-				foreach (DestructibleObject obj in FindObjectsOfType<DestructibleObject>()) {
-					FastCollider body = obj.GetComponent<FastCollider>();
+				foreach (DestructibleObject destructible in FindObjectsOfType<DestructibleObject>()) {
+					FastCollider body = destructible.GetComponent<FastCollider>();
 					Vector3 at;
-					if (body != null && !obj.Destroyed() && body.IsLineSegmentIntersect(from, to, out at)) {
-						obj.BeHit(at, gunConfig.gunType == 2 ? HitType.ShotGun : HitType.AutoAim);
+					if (body != null && !destructible.Destroyed() && body.IsLineSegmentIntersect(from, to, out at)) {
+						destructible.BeHit(at, gunConfig.gunType == 2 ? HitType.ShotGun : HitType.AutoAim);
 						to = at;
-						target = obj;
+						target = destructible;
 						break;
 					}
 				}
