@@ -41,8 +41,7 @@ namespace MeltaNix
         /// </summary>
         public void Hide()
         {
-            Vector3 v = new Vector3(0f, 99999f, base.gameObject.transform.localPosition.z);
-            base.gameObject.transform.localPosition = v;
+            base.gameObject.transform.localPosition = new Vector3(0f, 99999f, base.gameObject.transform.localPosition.z);
             this.mainUI.SetActiveRecursively(false);
         }
 
@@ -109,8 +108,7 @@ namespace MeltaNix
             GameController.instance.isClickPlay = true;
             base.GetComponent<UIPanel>().enabled = true;
             this.mainUI.SetActiveRecursively(true);
-            Vector3 vector = new Vector3(0f, 0f, base.gameObject.transform.localPosition.z);
-            base.gameObject.transform.localPosition = vector;
+            base.gameObject.transform.localPosition = new Vector3(0f, 0f, base.gameObject.transform.localPosition.z);
             // The price group stays off unless the type is QuestionBuyWithPrice.
             this.GroupPrice.SetActiveRecursively(false);
             // Unknown types leave the button groups as the previous Show left them.
@@ -146,15 +144,14 @@ namespace MeltaNix
                 this.GroupPrice.SetActiveRecursively(true);
                 this.priceLBQuestion.text = priceQuestion.ToString();
                 EffectPaths.GetString("The");
-                GunConfig configByID = ConfigManager.instance.configItem.GetConfigByID(idGun);
+                GunConfig gunConfig = ConfigManager.instance.configItem.GetConfigByID(idGun);
                 string nameGun = string.Empty;
                 // An unknown idGun leaves the name empty, so only "The" shows.
-                if (configByID != null)
+                if (gunConfig != null)
                 {
-                    nameGun = EffectPaths.GetString((int)configByID.idName);
+                    nameGun = EffectPaths.GetString((int)gunConfig.idName);
                 }
-                string[] textArray2 = new string[] { "[ffffff]", EffectPaths.GetString("The"), "  [ffbf3a]", nameGun, "[ffffff]" };
-                this.lbNameWithThe.text = string.Concat(textArray2);
+                this.lbNameWithThe.text = string.Concat(new string[] { "[ffffff]", EffectPaths.GetString("The"), "  [ffbf3a]", nameGun, "[ffffff]" });
                 // Turns off the currency icon that does not match the price type.
                 if (priceTypeQuestion == PriceType.PriceTypeGame)
                 {
