@@ -21,7 +21,7 @@ namespace MeltaNix
 				break;
 			case 1:
 				manager.lbcaption.text = "Load Map";
-				UnityEngine.Application.LoadLevel(1);
+				UnityEngine.Application.LoadLevel((int)SceneId.Map);
 				break;
 			case 2:
 				SingletonMono<GameController>.instance.SwitchState(GameState.GAME_STATE_MAP);

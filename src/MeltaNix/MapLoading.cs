@@ -16,7 +16,7 @@ namespace MeltaNix
 			if (step == 0)
 			{
 				manager.lbcaption.text = "Load Map";
-				UnityEngine.Application.LoadLevel(1);
+				UnityEngine.Application.LoadLevel((int)SceneId.Map);
 			}
 			else
 			{
