@@ -63,15 +63,15 @@ namespace MeltaNix{
 
 				Hashtable header = new Hashtable();
 				header.Add ("ContentType", "application/json");
-				HttpManager.instance.RequestDataPOSTResponseJson ("checkUseGiftCode", "8000", header, _dataJson, (code, jreponse) => {
-					if(code==1){
+				HttpManager.instance.RequestDataPOSTResponseJson ("checkUseGiftCode", "8000", header, _dataJson, (code, jresponse) => {
+					if(code==ResultCode.SUCCESS){
 						int amount=0;
 						int type=0;
-						if(jreponse["amount"]!=null){
-							amount = jreponse["amount"].AsInt;
+						if(jresponse["amount"]!=null){
+							amount = jresponse["amount"].AsInt;
 						}
-						if(jreponse["type"]!=null){
-							type = jreponse["type"].AsInt;
+						if(jresponse["type"]!=null){
+							type = jresponse["type"].AsInt;
 						}
 						if(amount>0 && (type == (int)GiftCodeType.PAYMONEY || type == (int)GiftCodeType.GAMEMONEY)){
 							switch(type){
@@ -121,7 +121,7 @@ namespace MeltaNix{
 			
 			Hashtable header = new Hashtable();
 			header.Add ("ContentType", "application/json");
-			HttpManager.instance.RequestDataPOSTResponseJson ("useGiftCodeSuccess", "8000", header, _dataJson, (code, jreponse) => {
+			HttpManager.instance.RequestDataPOSTResponseJson ("useGiftCodeSuccess", "8000", header, _dataJson, (code, jresponse) => {
 			return;		
 			});
 		}
