@@ -12,10 +12,10 @@ namespace MeltaNix {
 		public int missionID {
 			get {
 				if (lbInput != null && lbInput.text != "0") {
-					int temp = 0;
-					int.TryParse(lbInput.text, out temp);
-					if (temp != 0) {
-						return temp;
+					int inputID = 0;
+					int.TryParse(lbInput.text, out inputID);
+					if (inputID != 0) {
+						return inputID;
 					}
 				}
 				return this.ManualMissionID;
