@@ -26,7 +26,7 @@ public class AchievementConfig : GConfigDataTable<AchievementRecord>
 		}
 		return count;
 	}
-	public AchievementRecord GetFirsttAchievementByType(int type){
+	public AchievementRecord GetFirstAchievementByType(int type){
 		foreach (var item in records) {
 			if( item.objectiveType == type)
 				return item;	
@@ -71,8 +71,8 @@ public class AchievementConfig : GConfigDataTable<AchievementRecord>
 	public List<int> ListOfAchievementType(){
 		List<int> typeList = new List<int>();
 		foreach (var item in records) {
-			if( !typeList.Contains((int)item.objectiveType)){
-				typeList.Add((int)item.objectiveType);
+			if( !typeList.Contains(item.objectiveType)){
+				typeList.Add(item.objectiveType);
 			}
 		}
 		return typeList;

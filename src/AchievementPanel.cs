@@ -47,10 +47,9 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
             GameController.instance.subMapState = SubMapState.MAP_STATE_NONE;
             GameController.instance.CheckForShowingAd();
         }
-        AchievementItem[] items = gridContainer.GetComponentsInChildren<AchievementItem>();
         // Handlers are removed before despawning because Show subscribes again when a pooled item
         // is reused. Otherwise each callback would run once per earlier Show.
-        foreach (AchievementItem item in items)
+        foreach (AchievementItem item in gridContainer.GetComponentsInChildren<AchievementItem>())
         {
             item.onRewardedAchievement -= OnAchievementRewarded;
             item.onReceivedAchievement -= OnAchievementReceived;
@@ -122,8 +121,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
         AchievementItem[] items = draggablePanel.GetComponentsInChildren<AchievementItem>();
         for (int i = 0; i < items.Length; i++)
         {
-            Vector3 itemPosition = items[i].gameObject.transform.position;
-            itemY = itemPosition.y;
+            itemY = items[i].gameObject.transform.position.y;
             // Compares world y values, so the list's scroll counts. An item exactly on a boundary
             // stays shown.
             if (itemY < BottomBoundaryObject.transform.position.y || itemY > TopBoundaryObject.transform.position.y)
@@ -195,9 +193,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
                 progress = currAchievementData[(AchievementType)achieRecord.objectiveType];
                 if (progress >= achieRecord.counter && !GameController.instance.userData.listAchievedId.Contains(achieRecord.achievementId))
                 {
-                    UnityEngine.GameObject itemObject = items[i].gameObject;
-                    Vector3 localPosition = new Vector3(0f, row * -113, -50f);
-                    itemObject.transform.localPosition = localPosition;
+                    items[i].gameObject.transform.localPosition = new Vector3(0f, row * -113, -50f);
                     row++;
                 }
             }
@@ -205,15 +201,13 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
         for (int j = 0; j < items.Length; j++)
         {
             progress = 0;
-            AchievementRecord achieRecord2 = items[j].achieRecord;
-            if (currAchievementData.ContainsKey((AchievementType)achieRecord2.objectiveType))
+            AchievementRecord achieRecord = items[j].achieRecord;
+            if (currAchievementData.ContainsKey((AchievementType)achieRecord.objectiveType))
             {
-                progress = currAchievementData[(AchievementType)achieRecord2.objectiveType];
-                if (progress < achieRecord2.counter && !GameController.instance.userData.listAchievedId.Contains(achieRecord2.achievementId))
+                progress = currAchievementData[(AchievementType)achieRecord.objectiveType];
+                if (progress < achieRecord.counter && !GameController.instance.userData.listAchievedId.Contains(achieRecord.achievementId))
                 {
-                    UnityEngine.GameObject itemObject2 = items[j].gameObject;
-                    Vector3 localPosition2 = new Vector3(0f, row * -113, -50f);
-                    itemObject2.transform.localPosition = localPosition2;
+                    items[j].gameObject.transform.localPosition = new Vector3(0f, row * -113, -50f);
                     row++;
                 }
             }
@@ -267,10 +261,8 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
                 itemObject.name = listAdded.Count + "AchievementItem" + currAchievement.achievementId;
                 AchievementItem item = itemObject.GetComponent<AchievementItem>();
                 item.transform.parent = gridContainer.transform;
-                Vector3 localPosition = new Vector3(0f, row * -113, -50f);
-                item.transform.localPosition = localPosition;
-                Vector3 localScale = new Vector3(1f, 1f, 1f);
-                item.transform.localScale = localScale;
+                item.transform.localPosition = new Vector3(0f, row * -113, -50f);
+                item.transform.localScale = new Vector3(1f, 1f, 1f);
                 item.Show(currAchievement.achievementId, achievementData[achievementType]);
                 item.onRewardedAchievement -= OnAchievementRewarded;
                 item.onReceivedAchievement -= OnAchievementReceived;
@@ -280,34 +272,31 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
                 row++;
             }
         }
-        foreach (AchievementType achievementType2 in achievementData.Keys)
+        foreach (AchievementType achievementType in achievementData.Keys)
         {
-            AchievementRecord currAchievement2 = AchievementManager.GetCurrAchievementByType(achievementType2);
+            AchievementRecord currAchievement = AchievementManager.GetCurrAchievementByType(achievementType);
             // Second pass: every remaining type with a current achievement, placed below the
             // first-pass rows.
-            if (currAchievement2 != null && !listAdded.Contains(achievementType2))
+            if (currAchievement != null && !listAdded.Contains(achievementType))
             {
-                UnityEngine.GameObject itemObject2 = poolAchi.Spawn(itemTrans).gameObject;
-                itemObject2.name = "AchievementItem" + currAchievement2.achievementId;
-                AchievementItem item2 = itemObject2.GetComponent<AchievementItem>();
-                item2.transform.parent = gridContainer.transform;
-                Vector3 localPosition2 = new Vector3(0f, row * -113, -50f);
-                item2.transform.localPosition = localPosition2;
-                Vector3 localScale2 = new Vector3(1f, 1f, 1f);
-                item2.transform.localScale = localScale2;
-                item2.Show(currAchievement2.achievementId, achievementData[achievementType2]);
-                item2.onRewardedAchievement -= OnAchievementRewarded;
-                item2.onReceivedAchievement -= OnAchievementReceived;
-                item2.onRewardedAchievement += OnAchievementRewarded;
-                item2.onReceivedAchievement += OnAchievementReceived;
+                UnityEngine.GameObject itemObject = poolAchi.Spawn(itemTrans).gameObject;
+                itemObject.name = "AchievementItem" + currAchievement.achievementId;
+                AchievementItem item = itemObject.GetComponent<AchievementItem>();
+                item.transform.parent = gridContainer.transform;
+                item.transform.localPosition = new Vector3(0f, row * -113, -50f);
+                item.transform.localScale = new Vector3(1f, 1f, 1f);
+                item.Show(currAchievement.achievementId, achievementData[achievementType]);
+                item.onRewardedAchievement -= OnAchievementRewarded;
+                item.onReceivedAchievement -= OnAchievementReceived;
+                item.onRewardedAchievement += OnAchievementRewarded;
+                item.onReceivedAchievement += OnAchievementReceived;
                 // Only second-pass items are tracked here, so DestroyAllChild removes just those.
-                list_achiObj.Add(itemObject2);
+                list_achiObj.Add(itemObject);
                 row++;
             }
         }
         base.gameObject.SetActive(value: true);
-        UITweener[] tweeners = base.gameObject.transform.GetComponentsInChildren<UITweener>();
-        foreach (UITweener tweener in tweeners)
+        foreach (UITweener tweener in base.gameObject.transform.GetComponentsInChildren<UITweener>())
         {
             tweener.ResetToBeginning();
             tweener.Play(forward: true);
