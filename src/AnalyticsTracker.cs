@@ -77,14 +77,14 @@ public class AnalyticsTracker : MonoBehaviour {
 	string sessionId;
 
 	/// <summary>
-	/// Total rounds bought per weapon id during the current mission. It is keyed by idItem cast to
-	/// int and is cleared by StartMission.
+	/// Total rounds bought per weapon id during the current mission. It is keyed by idItem and is
+	/// cleared by StartMission.
 	/// </summary>
-	Dictionary<int, int> ammountsOfPurchasedAmmo = new Dictionary<int, int>();
+	Dictionary<int, int> amountsOfPurchasedAmmo = new Dictionary<int, int>();
 
 	/// <summary>
 	/// Number of ammo purchases per weapon id. It is always updated together with
-	/// ammountsOfPurchasedAmmo, so both maps hold the same keys.
+	/// amountsOfPurchasedAmmo, so both maps hold the same keys.
 	/// </summary>
 	Dictionary<int, int> timesOfPurchasingAmmo = new Dictionary<int, int>();
 
@@ -171,8 +171,7 @@ public class AnalyticsTracker : MonoBehaviour {
 	
 	/// <summary>
 	/// Adds one clip of the weapon's clipSize to the running total and counts one purchase. For
-	/// example, two buys with clipSize 30 give amount 60 and times 2. The (int) cast drops any
-	/// fractional part of clipSize.
+	/// example, two buys with clipSize 30 give amount 60 and times 2.
 	/// </summary>
 	public void AmmoPurchased(UpgradeItemConfigRecord curWeaponConfig)
 	{
@@ -180,24 +179,24 @@ public class AnalyticsTracker : MonoBehaviour {
 		{
 			// The first purchase for an id creates the entry. Later purchases add to it, so the
 			// indexer never reads a missing key.
-			if (ammountsOfPurchasedAmmo.ContainsKey((int)curWeaponConfig.idItem))
+			if (amountsOfPurchasedAmmo.ContainsKey(curWeaponConfig.idItem))
 			{
-				ammountsOfPurchasedAmmo[(int)curWeaponConfig.idItem] = ammountsOfPurchasedAmmo[(int)curWeaponConfig.idItem] + (int)(curWeaponConfig.clipSize);
+				amountsOfPurchasedAmmo[curWeaponConfig.idItem] = amountsOfPurchasedAmmo[curWeaponConfig.idItem] + curWeaponConfig.clipSize;
 			}
 			else
 			{
-				ammountsOfPurchasedAmmo[(int)curWeaponConfig.idItem] = (int)curWeaponConfig.clipSize;
+				amountsOfPurchasedAmmo[curWeaponConfig.idItem] = curWeaponConfig.clipSize;
 			}
 
 			// This must stay paired with the update above. EndMission reads timesOfPurchasingAmmo
-			// only after checking the key in ammountsOfPurchasedAmmo.
-			if (timesOfPurchasingAmmo.ContainsKey((int)curWeaponConfig.idItem))
+			// only after checking the key in amountsOfPurchasedAmmo.
+			if (timesOfPurchasingAmmo.ContainsKey(curWeaponConfig.idItem))
 			{
-				timesOfPurchasingAmmo[(int)curWeaponConfig.idItem] = timesOfPurchasingAmmo[(int)curWeaponConfig.idItem] + 1;
+				timesOfPurchasingAmmo[curWeaponConfig.idItem] = timesOfPurchasingAmmo[curWeaponConfig.idItem] + 1;
 			}
 			else
 			{
-				timesOfPurchasingAmmo[(int)curWeaponConfig.idItem] = 1;
+				timesOfPurchasingAmmo[curWeaponConfig.idItem] = 1;
 			}
 		}
 	}
@@ -620,19 +619,19 @@ public class AnalyticsTracker : MonoBehaviour {
 			if (curGun1Config != null)
 			{
 				// A weapon with no ammo bought this mission keeps 0 for both amount and times.
-				if (ammountsOfPurchasedAmmo.ContainsKey((int)curGun1Config.idItem))
+				if (amountsOfPurchasedAmmo.ContainsKey(curGun1Config.idItem))
 				{
-					gun1PurchasedAmount = ammountsOfPurchasedAmmo[(int)curGun1Config.idItem];
-					gun1PurchasedTimes = timesOfPurchasingAmmo[(int)curGun1Config.idItem];
+					gun1PurchasedAmount = amountsOfPurchasedAmmo[curGun1Config.idItem];
+					gun1PurchasedTimes = timesOfPurchasingAmmo[curGun1Config.idItem];
 				}
 			}
 			
 			if (curGun2Config != null)
 			{
-				if (ammountsOfPurchasedAmmo.ContainsKey((int)curGun2Config.idItem))
+				if (amountsOfPurchasedAmmo.ContainsKey(curGun2Config.idItem))
 				{
-					gun2PurchasedAmount = ammountsOfPurchasedAmmo[(int)curGun2Config.idItem];
-					gun2PurchasedTimes = timesOfPurchasingAmmo[(int)curGun2Config.idItem];
+					gun2PurchasedAmount = amountsOfPurchasedAmmo[curGun2Config.idItem];
+					gun2PurchasedTimes = timesOfPurchasingAmmo[curGun2Config.idItem];
 				}
 			}
 			string state;
@@ -954,9 +953,9 @@ public class AnalyticsTracker : MonoBehaviour {
 			
 			// Per-mission counters are reset here. Ammo, grenade, aid-kit and gift counts cover
 			// only the mission that starts now.
-			if (ammountsOfPurchasedAmmo != null)
+			if (amountsOfPurchasedAmmo != null)
 			{
-				ammountsOfPurchasedAmmo.Clear();
+				amountsOfPurchasedAmmo.Clear();
 			}
 
 			if (timesOfPurchasingAmmo != null)
