@@ -60,15 +60,15 @@ public class BulletShotRegistry : MonoBehaviour
 	/// </summary>
 	private IEnumerator ChayHitShot(float time)
 	{
-		TweenScale AnimScaleCash = lbHS.GetComponent<TweenScale>();
+		TweenScale scaleTween = lbHS.GetComponent<TweenScale>();
 
-		if (AnimScaleCash == null)
+		if (scaleTween == null)
 		{
 			yield break;
 		}
-		AnimScaleCash.ResetToBeginning();
+		scaleTween.ResetToBeginning();
 		yield return new WaitForSeconds(time);
-		AnimScaleCash.Play(true);
+		scaleTween.Play(true);
 	}
 
 	/// <summary>
@@ -76,15 +76,15 @@ public class BulletShotRegistry : MonoBehaviour
 	/// </summary>
 	private IEnumerator ChaylbZBKill(float time)
 	{
-		TweenScale AnimScaleCash = lbZBKill.GetComponent<TweenScale>();
+		TweenScale scaleTween = lbZBKill.GetComponent<TweenScale>();
 
-		if (AnimScaleCash == null)
+		if (scaleTween == null)
 		{
 			yield break;
 		}
-		AnimScaleCash.ResetToBeginning();
+		scaleTween.ResetToBeginning();
 		yield return new WaitForSeconds(time);
-		AnimScaleCash.Play(true);
+		scaleTween.Play(true);
 	}
 
 	[HideInInspector]
@@ -310,12 +310,12 @@ public class BulletShotRegistry : MonoBehaviour
 			goWin.SetActiveRecursively(true);
 			PlayerPrefs.SetInt("QuestOpen",1);
 			PlayerPrefs.SetInt("Close",0);
-			TweenAlpha alphAnim2 = goWin.GetComponentInChildren<TweenAlpha>();
-			if (alphAnim2 != null)
+			TweenAlpha alphaTween = goWin.GetComponentInChildren<TweenAlpha>();
+			if (alphaTween != null)
 			{
-				alphAnim2.active = true;
-				alphAnim2.ResetToBeginning();
-				alphAnim2.Play(true);
+				alphaTween.active = true;
+				alphaTween.ResetToBeginning();
+				alphaTween.Play(true);
 			}
 		}
 		else
@@ -387,12 +387,12 @@ public class BulletShotRegistry : MonoBehaviour
 		goMain.SetActiveRecursively(true);
 		goBtnQuit.SetActiveRecursively(false);
 
-		TweenAlpha a1 = goMain.GetComponent<TweenAlpha>();
-		if (a1 != null)
+		TweenAlpha alphaTween = goMain.GetComponent<TweenAlpha>();
+		if (alphaTween != null)
 		{
-			a1.active = true;
-			a1.ResetToBeginning();
-			a1.Play(true);
+			alphaTween.active = true;
+			alphaTween.ResetToBeginning();
+			alphaTween.Play(true);
 		}
 
 		// Defaults stay on screen if no battle config is found.
@@ -414,12 +414,12 @@ public class BulletShotRegistry : MonoBehaviour
 			lbLevel.text = cfg.battleInfoID.ToString();
 			payMoney = cfg.paymoney;
 			// Boost slot 4 doubles both money rewards.
-			if (SingletonMono<GameController>.instance.curBoostItemUsed[4])
+			if (SingletonMono<GameController>.instance.curBoostItemUsed[(int)BoostItemType.DoubleGold])
 			{
 				payMoney *= 2;
 			}
 			gameMoney = cfg.gamemoney;
-			if (SingletonMono<GameController>.instance.curBoostItemUsed[4])
+			if (SingletonMono<GameController>.instance.curBoostItemUsed[(int)BoostItemType.DoubleGold])
 			{
 				gameMoney *= 2;
 			}
@@ -440,8 +440,7 @@ public class BulletShotRegistry : MonoBehaviour
 				SingletonMono<GameController>.instance.RemoveMission(SingletonMono<GameController>.instance.curMissionSelect);
 				StartCoroutine(ShowBtnQuit(3.5f));
 				SingletonMono<GameController>.instance.questManager.Counter(QuestType.WinBattle);
-				GameController singletonMono = SingletonMono<GameController>.instance;
-				singletonMono.consWin++;
+				SingletonMono<GameController>.instance.consWin++;
 				SingletonMono<GameController>.instance.questManager.CheckProperty(QuestType.ConsWin, SingletonMono<GameController>.instance.consWin);
 				if (!SingletonMono<BattleManager>.instance.isAttacked)
 				{
@@ -462,8 +461,7 @@ public class BulletShotRegistry : MonoBehaviour
 				}
 				if (SingletonMono<GameController>.instance.player.curHP == SingletonMono<GameController>.instance.player.maxHP)
 				{
-					GameController singletonMono2 = SingletonMono<GameController>.instance;
-					singletonMono2.consWinFullHP++;
+					SingletonMono<GameController>.instance.consWinFullHP++;
 					SingletonMono<GameController>.instance.achievementManager.CheckProperty(AchievementType.WinSeriesFullHP, SingletonMono<GameController>.instance.consWinFullHP);
 				}
 				else
@@ -495,15 +493,12 @@ public class BulletShotRegistry : MonoBehaviour
 					// A loss pays a share scaled by the kill ratio. For example, at 50 percent
 					// with 200 money and 30 of 60 kills, 0.5 × 200 × 0.5 = 50. The ushort cast
 					// drops the fraction.
-					payMoney = (ushort)((int)DefaultValues.Default_PercentGetMoneyLose / 100f * payMoney * ((float)zombieKilled / totalZombie));
-					gameMoney = (ushort)((int)DefaultValues.Default_PercentGetMoneyLose / 100f * gameMoney * ((float)zombieKilled / totalZombie));
+					payMoney = (ushort)(DefaultValues.Default_PercentGetMoneyLose / 100f * payMoney * ((float)zombieKilled / totalZombie));
+					gameMoney = (ushort)(DefaultValues.Default_PercentGetMoneyLose / 100f * gameMoney * ((float)zombieKilled / totalZombie));
 				}
-				GameController singletonMono3 = SingletonMono<GameController>.instance;
-				singletonMono3.countLose++;
-				GameController singletonMono4 = SingletonMono<GameController>.instance;
-				singletonMono4.countLoseToSale++;
-				GameController singletonMono5 = SingletonMono<GameController>.instance;
-				singletonMono5.countLoseToAd++;
+				SingletonMono<GameController>.instance.countLose++;
+				SingletonMono<GameController>.instance.countLoseToSale++;
+				SingletonMono<GameController>.instance.countLoseToAd++;
 				StartCoroutine(ShowBtnQuit(2.5f));
 				SingletonMono<GameController>.instance.questManager.Counter(QuestType.Rampage);
 				SingletonMono<GameController>.instance.consWin = 0;
@@ -530,16 +525,16 @@ public class BulletShotRegistry : MonoBehaviour
 			StartCoroutine(RunLikeGameZBK_HS(0.5f, zombieKilled, lbZBKill));
 			StartCoroutine(RunLikeGameZBK_HS(1f, headShots, lbHS));
 
-			RewardData zombieKill = new RewardData();
-			zombieKill.typeGift = GiftType.GameMoney;
-			zombieKill.value = 0;
-			zombieKill.number = gameMoney;
-			SingletonMono<BattleManager>.instance.AddTotalReward(zombieKill);
-			zombieKill = new RewardData();
-			zombieKill.typeGift = GiftType.PayMoney;
-			zombieKill.value = 0;
-			zombieKill.number = payMoney;
-			SingletonMono<BattleManager>.instance.AddTotalReward(zombieKill);
+			RewardData moneyReward = new RewardData();
+			moneyReward.typeGift = GiftType.GameMoney;
+			moneyReward.value = 0;
+			moneyReward.number = gameMoney;
+			SingletonMono<BattleManager>.instance.AddTotalReward(moneyReward);
+			moneyReward = new RewardData();
+			moneyReward.typeGift = GiftType.PayMoney;
+			moneyReward.value = 0;
+			moneyReward.number = payMoney;
+			SingletonMono<BattleManager>.instance.AddTotalReward(moneyReward);
 			// Rewards and drops are shown in ascending typeGift order.
 			SingletonMono<BattleManager>.instance.totalReward.Sort((x, y) => ((byte)x.typeGift).CompareTo((byte)y.typeGift));
 			SingletonMono<BattleManager>.instance.itemDrops.Sort((x, y) => ((byte)x.typeGift).CompareTo((byte)y.typeGift));
