@@ -30,7 +30,7 @@ public class MissionInfoPanel : MonoBehaviour
     public GameObject goEquiped_lable;
    
 
-    Vector3 temp = Vector3.zero;
+    Vector3 hatShieldScale = Vector3.zero;
 
     public UILabel lbBonus;
     public GameObject[] arrStarA;
@@ -299,8 +299,8 @@ public class MissionInfoPanel : MonoBehaviour
             // sizing.
             if (picZB.spriteName == "Shield" || picZB.spriteName == "Hat")
             {
-                temp = new Vector3(1.421553f, 1.421553f, 1.421553f);
-                picZB.gameObject.transform.localScale = temp;
+                hatShieldScale = new Vector3(1.421553f, 1.421553f, 1.421553f);
+                picZB.gameObject.transform.localScale = hatShieldScale;
             }
             else
             {
@@ -320,15 +320,13 @@ public class MissionInfoPanel : MonoBehaviour
 
             RefreshBtnRecommend();
 
-            UITweener[] allTween = transform.GetComponentsInChildren<UITweener>();
-            foreach (UITweener t in allTween)
+            foreach (UITweener t in transform.GetComponentsInChildren<UITweener>())
             {
                 t.ResetToBeginning();
                 t.Play(true);
             }
 
-            TextEffect[] allEffText = transform.GetComponentsInChildren<TextEffect>();
-            foreach (TextEffect t in allEffText)
+            foreach (TextEffect t in transform.GetComponentsInChildren<TextEffect>())
             {
                 t.PlayEffText(false);
             }
@@ -378,9 +376,9 @@ public class MissionInfoPanel : MonoBehaviour
     ZombieRecord zbBoss = Singleton<ConfigManager>.instance.configZombie.GetZombieRecord(battle.bossID);
     if (zbBoss != null)
     {
-    if (zbBoss.zombieType == 19)
+    if (zbBoss.zombieType == (int)ZombieType.Troll)
     return "TROLL";
-    if (zbBoss.zombieType == 9)
+    if (zbBoss.zombieType == (int)ZombieType.Rocky)
     return "ROCKY";
     }
     }
@@ -414,19 +412,19 @@ public class MissionInfoPanel : MonoBehaviour
     ZombieRecord paramZombie = Singleton<ConfigManager>.instance.configZombie.GetZombieRecord(z.IDZombie);
     if (paramZombie == null)
     continue;
-    if ((int)paramZombie.zombieType == 13 && !curReturn.Contains("Dog"))
+    if (paramZombie.zombieType == (int)ZombieType.Dog && !curReturn.Contains("Dog"))
     curReturn += "Dog;";
-    if ((int)paramZombie.zombieType == 16 && !curReturn.Contains("Venom"))
+    if (paramZombie.zombieType == (int)ZombieType.Venom && !curReturn.Contains("Venom"))
     curReturn += "Venom;";
-    if ((int)paramZombie.zombieType == 6 && !curReturn.Contains("spider"))
+    if (paramZombie.zombieType == (int)ZombieType.Spider && !curReturn.Contains("spider"))
     curReturn += "spider;";
-    if ((int)paramZombie.zombieType == 15 && !curReturn.Contains("Desmodus"))
+    if (paramZombie.zombieType == (int)ZombieType.Desmodus && !curReturn.Contains("Desmodus"))
     curReturn += "Desmodus;";
-    if ((int)paramZombie.zombieType == 18 && !curReturn.Contains("Boomer"))
+    if (paramZombie.zombieType == (int)ZombieType.Boomer && !curReturn.Contains("Boomer"))
     curReturn += "Boomer;";
-    if ((int)paramZombie.zombieType == 19 && !curReturn.Contains("Troll"))
+    if (paramZombie.zombieType == (int)ZombieType.Troll && !curReturn.Contains("Troll"))
     curReturn += "Troll;";
-    if ((int)paramZombie.zombieType == 20 && !curReturn.Contains("Toad"))
+    if (paramZombie.zombieType == (int)ZombieType.Toad && !curReturn.Contains("Toad"))
     curReturn += "Toad;";
 
     }
