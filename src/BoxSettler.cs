@@ -24,8 +24,7 @@ public class BoxSettler : MonoBehaviour
             limitTime += Time.deltaTime;
             if (limitTime > 0.1f)
             {
-                var vector = cucBox.transform.position;
-                var pos = new Vector3(vector.x, 0.1f, cucBox.transform.position.z);
+                var pos = new Vector3(cucBox.transform.position.x, 0.1f, cucBox.transform.position.z);
                 cucBox.transform.position = pos;
                 limitTime = 0f;
                 // With isOneTime set, the box is pinned once only.

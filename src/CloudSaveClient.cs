@@ -93,8 +93,7 @@ public class CloudSaveClient : MonoBehaviour {
 			// SaveToCloud reports failure.
 			SingletonMono<GameController>.instance.userData.isSynchonized = true;
 			JsonNode stats = SingletonMono<GameController>.instance.userData.ToJsonClass();
-			string strData = string.Empty;
-			strData = stats.ToString();
+			string strData = stats.ToString();
 			SingletonMono<GameController>.instance.gPGSManager.SaveToCloud(
 				strData,
 				(ret) => {

@@ -13,8 +13,7 @@ public class HospitalLoading : ZombieLoading
 	public override void Update(int step)
 	{
 		base.Update(step);
-		int num = step;
-		switch (num)
+		switch (step)
 		{
 		// Steps 95 to 98 set up the map systems after the scene from step 50 has loaded. Step 99
 		// starts the action phase.
@@ -40,11 +39,11 @@ public class HospitalLoading : ZombieLoading
 			this.manager.lbcaption.text = string.Empty;
 			break;
 		default:
-			if (num == 50)
+			if (step == 50)
 			{
 				this.manager.lbcaption.text = "Load Hospital";
 				// Loads the scene at build index 2.
-				UnityEngine.Application.LoadLevel(2);
+				UnityEngine.Application.LoadLevel((int)SceneId.Hospital);
 			}
 			break;
 		}

@@ -214,8 +214,7 @@ public class LoadingManager : SingletonMono<LoadingManager>, ILoadingHandler, IL
 	    			LoadingTipRecord configLoadingTip = Singleton<ConfigManager>.instance.configLoadingTip.GetRecord();
 	    			if (configLoadingTip!=null)
 	    			{
-	    				UnityEngine.Color color =new UnityEngine.Color(1,1,1,1);
-	    				FadeManager.Instance.fadingTexture2.color= color;
+	    				FadeManager.Instance.fadingTexture2.color= new UnityEngine.Color(1,1,1,1);
 	    				FadeManager.Instance.fadingTexture.enabled = false;
 	    				FadeManager.Instance.fadingTexture2.spriteName = "11-19-UI";
 	    				progressPanel.loadingTipController.MyEnable(configLoadingTip);
