@@ -21,11 +21,11 @@ public struct BattleIconSlot{
     /// </summary>
     public BattleIconSlot(int battleInfoID) {
         this.battleInfoID = battleInfoID;
-        var temp= SingletonMono<GameController>.instance.GetConfigByID(battleInfoID);
-        if (temp != null)
+        var config= SingletonMono<GameController>.instance.GetConfigByID(battleInfoID);
+        if (config != null)
         {
             iconID = 0;
-            idPosition = temp.idPosition;
+            idPosition = config.idPosition;
         }
         else
         { 
@@ -35,9 +35,9 @@ public struct BattleIconSlot{
     }
 
 	public void RecheckID(){
-		var temp = SingletonMono<GameController>.instance.GetConfigByID(battleInfoID);
-		if( temp != null && temp.idPosition != idPosition){
-			idPosition = temp.idPosition;
+		var config = SingletonMono<GameController>.instance.GetConfigByID(battleInfoID);
+		if( config != null && config.idPosition != idPosition){
+			idPosition = config.idPosition;
 		}
 	}
 }

@@ -10,7 +10,7 @@ public class GiftRouteRewardTable : GConfigDataTable<SkillEffectRecord>
     {
     }
 
-    public SkillEffectRecord GetRadomReward()
+    public SkillEffectRecord GetRandomReward()
     {
         if (records.Count != 0)
         {
@@ -37,7 +37,7 @@ public class GiftRouteRewardTable : GConfigDataTable<SkillEffectRecord>
         {
             return null;
         }
-        return GetRadomReward();
+        return GetRandomReward();
     }
 
     protected override void OnDataLoaded()

@@ -91,16 +91,16 @@ public class MeshPartGenerator : MonoBehaviour {
 		newMesh.vertices = sourceRenderer.sharedMesh.vertices;
 		newMesh.uv = sourceRenderer.sharedMesh.uv;
 		newMesh.normals = sourceRenderer.sharedMesh.normals;
-		List<int> allIndixInSharedMesh = new List<int>();
+		List<int> allIndicesInSharedMesh = new List<int>();
 		// The chosen submeshes are merged into one triangle list, so the new mesh has a single
 		// submesh drawn with one material.
 		for (int i = 0; i < listMesh.Count; i++) {
-			int[] tempIndixofSubmesh = sourceRenderer.sharedMesh.GetTriangles(listMesh[i]);
-			for (int j = 0; j < tempIndixofSubmesh.Length; j++) {
-				allIndixInSharedMesh.Add(tempIndixofSubmesh[j]);
+			int[] submeshIndices = sourceRenderer.sharedMesh.GetTriangles(listMesh[i]);
+			for (int j = 0; j < submeshIndices.Length; j++) {
+				allIndicesInSharedMesh.Add(submeshIndices[j]);
 			}	
 		}
-		newMesh.triangles = allIndixInSharedMesh.ToArray();
+		newMesh.triangles = allIndicesInSharedMesh.ToArray();
 
 		// Tangents are solved after triangles are set, because Solve reads only the triangles now
 		// on the mesh.

@@ -13,16 +13,16 @@ public class MissionWaveConfigTable : GConfigDataTable<MissionWaveRecord>
 	///</summary>
 	public List<MissionWaveRecord> GetConfigByMission(int missionID) {
 		// Rows are kept in file order.
-		List<MissionWaveRecord> temp = new List<MissionWaveRecord>();
+		List<MissionWaveRecord> rows = new List<MissionWaveRecord>();
 		foreach ( MissionWaveRecord cm in this.records ) {
 			if( cm.Mission == missionID) {
-				temp.Add(cm); 
+				rows.Add(cm); 
 			}
 		}
 		// A mission with no rows returns null rather than an empty list.
-		if (temp.Count == 0)
+		if (rows.Count == 0)
 			return null;
-		return temp;
+		return rows;
 	}
 	///<summary>
 	///nhan 1 so(missionID) -> tra ve tong so wave duoc dinh nghia trong ConfigMission
