@@ -78,26 +78,26 @@ public class QuestPanel : SingletonMono<QuestPanel>
 		{
 			return false;
 		}
-		int num = 0;
+		int slot = 0;
 		using (Dictionary<int, QuestMissionData>.ValueCollection.Enumerator enumerator = SingletonMono<GameController>.instance.userData.questMissionData.Values.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
 				QuestMissionData current = enumerator.Current;
-				GameObject gameObject;
-				if (uiItems[num] == null)
+				GameObject itemObject;
+				if (uiItems[slot] == null)
 				{
-					gameObject = (UnityEngine.Object.Instantiate(Resources.Load("Prefab/UI/Quest/QuestItem")) as GameObject);
-					uiItems[num] = gameObject;
+					itemObject = (UnityEngine.Object.Instantiate(Resources.Load("Prefab/UI/Quest/QuestItem")) as GameObject);
+					uiItems[slot] = itemObject;
 				}
 				else
 				{
-					gameObject = uiItems[num];
+					itemObject = uiItems[slot];
 				}
-				QuestItem component = gameObject.GetComponent<QuestItem>();
-				component.useDelay = component.outTimeDelay1;
-				component.ItemQShow(this, current.questId);
-				num++;
+				QuestItem questItem = itemObject.GetComponent<QuestItem>();
+				questItem.useDelay = questItem.outTimeDelay1;
+				questItem.ItemQShow(this, current.questId);
+				slot++;
 			}
 		}
 		return true;
@@ -139,14 +139,12 @@ public class QuestPanel : SingletonMono<QuestPanel>
 		// old/new ratio. Going from 0.25 to 0.5 starts group 101 at x 0.5 and grows it to 1.
 		float sliderValue = progressBarSkull.sliderValue;
 		progressBarSkull.sliderValue = (float)SingletonMono<GameController>.instance.currSkull / (float)missionRecord.numberOfSkull;
-		TweenScale[] componentsInChildren = gameObject.transform.GetComponentsInChildren<TweenScale>();
-		foreach (TweenScale tweenScale in componentsInChildren)
+		foreach (TweenScale tweenScale in gameObject.transform.GetComponentsInChildren<TweenScale>())
 		{
 			if (tweenScale.tweenGroup == 101)
 			{
 				// A new value below 1e-7 starts from 0 instead of dividing by it.
-				Vector3 from = new Vector3((int)(progressBarSkull.sliderValue * 1E+07f) == 0 ? 0f : (sliderValue / progressBarSkull.sliderValue), 1f, 1f);
-				tweenScale.from = from;
+				tweenScale.from = new Vector3((int)(progressBarSkull.sliderValue * 1E+07f) == 0 ? 0f : (sliderValue / progressBarSkull.sliderValue), 1f, 1f);
 				tweenScale.ResetToBeginning();
 				tweenScale.Play(true);
 			}
@@ -162,20 +160,18 @@ public class QuestPanel : SingletonMono<QuestPanel>
 		// The list was not loaded while the dialog was up, and a skip may have raised the rank.
 		_LoadItem();
 		RefreshInfo(SingletonMono<GameController>.instance.level);
-		QuestItem[] componentsInChildren = gridContainer.GetComponentsInChildren<QuestItem>();
-		foreach (QuestItem questItem in componentsInChildren)
+		foreach (QuestItem questItem in gridContainer.GetComponentsInChildren<QuestItem>())
 		{
 			if (questItem.questRecord != null && questItem.questRecord.questId == (int)idQuest)
 			{
 				questItem.useDelay = questItem.outTimeDelay2;
 				questItem.ItemQShow(this, (int)idQuest);
-				UITweener[] componentsInChildren2 = questItem.gameObject.transform.GetComponentsInChildren<UITweener>();
-				foreach (UITweener uITweener in componentsInChildren2)
+				foreach (UITweener tween in questItem.gameObject.transform.GetComponentsInChildren<UITweener>())
 				{
-					if (uITweener.tweenGroup == 0)
+					if (tween.tweenGroup == 0)
 					{
-						uITweener.ResetToBeginning();
-						uITweener.Play(true);
+						tween.ResetToBeginning();
+						tween.Play(true);
 					}
 				}
 				break;
@@ -223,16 +219,16 @@ public class QuestPanel : SingletonMono<QuestPanel>
 		spPic.spriteName = string.Empty;
 		lbTip.text = string.Empty;
 		spPic.gameObject.transform.localScale = Vector3.one;
-		int num = 0;
-		bool flag = false;
+		int hintTextId = 0;
+		bool isTextHint = false;
 		QuestRecord2 quest = Singleton<ConfigManager>.instance.configQuestType.GetQuest(questRecord.questType);
 		if (quest != null)
 		{
-			num = quest.questHintIDString;
+			hintTextId = quest.questHintIDString;
 		}
 		// The type checks below run in order, but their type groups do not overlap, so at most one
 		// of them applies.
-		if (questRecord.questType == 18 || questRecord.questType == 19)
+		if (questRecord.questType == (int)QuestType.KillingZombie_Type || questRecord.questType == (int)QuestType.KillingZombie_Type_Head)
 		{
 			switch (questRecord.idObject)
 			{
@@ -301,7 +297,7 @@ public class QuestPanel : SingletonMono<QuestPanel>
 				break;
 			}
 		}
-		if (questRecord.questType == 23 || questRecord.questType == 22)
+		if (questRecord.questType == (int)QuestType.KillingFree_Boss_Grenades || questRecord.questType == (int)QuestType.BossKiller)
 		{
 			spPic.spriteName = "ROCKY";
 			lbNameZBTip.text = "Rocky The Boss";
@@ -319,53 +315,53 @@ public class QuestPanel : SingletonMono<QuestPanel>
 			lbNameZBTip.text = "nitro tank";
 			spPic.MakePixelPerfect();
 		}
-		if (questRecord.questType == 41)
+		if (questRecord.questType == (int)QuestType.Rampage)
 		{
 			lbNameZBTip.text = "Hint";
-			flag = true;
+			isTextHint = true;
 			lbTip.text = "Kill 2 or more zombies at the same time. Tip: use shotgun, magnum with boost or use grenade.";
 			// A text-only hint still needs a non-empty sprite name to count as showable, so a
 			// placeholder name is set and the picture is scaled to zero.
 			spPic.spriteName = "123";
 			spPic.gameObject.transform.localScale = Vector3.zero;
 		}
-		if (questRecord.questType == 46)
+		if (questRecord.questType == (int)QuestType.WinOnlyUseGrenades)
 		{
 			lbNameZBTip.text = "Hint";
-			flag = true;
+			isTextHint = true;
 			lbTip.text = "after using gun, throw grenade to kill all remaining zombies";
 			spPic.spriteName = "123";
 			spPic.gameObject.transform.localScale = Vector3.zero;
 		}
-		if (questRecord.questType == 49)
+		if (questRecord.questType == (int)QuestType.ShotOffHat)
 		{
 			lbNameZBTip.text = "Hint";
-			flag = true;
+			isTextHint = true;
 			lbTip.text = "shoot the hat off before killing them";
 			spPic.spriteName = "123";
 			spPic.gameObject.transform.localScale = Vector3.zero;
 		}
-		if (questRecord.questType == 48)
+		if (questRecord.questType == (int)QuestType.ShotOffShield)
 		{
 			lbNameZBTip.text = "Hint";
-			flag = true;
+			isTextHint = true;
 			lbTip.text = "don't use Magnum, it can pierce through shield";
 			spPic.spriteName = "123";
 			spPic.gameObject.transform.localScale = Vector3.zero;
 		}
-		if (questRecord.questType == 4)
+		if (questRecord.questType == (int)QuestType.GameMoney)
 		{
 			lbNameZBTip.text = "Hint";
-			flag = true;
+			isTextHint = true;
 			lbTip.text = "FreeGold";
 			spPic.spriteName = "123";
 			spPic.gameObject.transform.localScale = Vector3.zero;
 		}
 		// The localized hint replaces the built-in text only for text-hint types that have a
 		// configured id.
-		if (num != 0 && flag)
+		if (hintTextId != 0 && isTextHint)
 		{
-			lbTip.text = EffectPaths.GetString(num);
+			lbTip.text = EffectPaths.GetString(hintTextId);
 		}
 		curTipquestid = questRecord.questId;
 		if (spPic.spriteName == string.Empty)
@@ -378,22 +374,20 @@ public class QuestPanel : SingletonMono<QuestPanel>
 	public void MoveAllOut()
 	{
 		// Plays the exit tweens: group 2 on the panel, and groups 2 and 4 on the rank icon.
-		UITweener[] componentsInChildren = gameObject.transform.GetComponentsInChildren<UITweener>();
-		foreach (UITweener uITweener in componentsInChildren)
+		foreach (UITweener tween in gameObject.transform.GetComponentsInChildren<UITweener>())
 		{
-			if (uITweener.tweenGroup == 2)
+			if (tween.tweenGroup == 2)
 			{
-				uITweener.ResetToBeginning();
-				uITweener.Play(true);
+				tween.ResetToBeginning();
+				tween.Play(true);
 			}
 		}
-		componentsInChildren = rankIconControl.transform.GetComponentsInChildren<UITweener>();
-		foreach (UITweener uITweener2 in componentsInChildren)
+		foreach (UITweener tween in rankIconControl.transform.GetComponentsInChildren<UITweener>())
 		{
-			if (uITweener2.tweenGroup == 2 || uITweener2.tweenGroup == 4)
+			if (tween.tweenGroup == 2 || tween.tweenGroup == 4)
 			{
-				uITweener2.ResetToBeginning();
-				uITweener2.Play(true);
+				tween.ResetToBeginning();
+				tween.Play(true);
 			}
 		}
 	}
@@ -416,8 +410,7 @@ public class QuestPanel : SingletonMono<QuestPanel>
 
 	public void QuestPanelUpdateReward()
 	{
-		QuestItem[] componentsInChildren = gridContainer.GetComponentsInChildren<QuestItem>();
-		foreach (QuestItem questItem in componentsInChildren)
+		foreach (QuestItem questItem in gridContainer.GetComponentsInChildren<QuestItem>())
 		{
 			questItem.ItemQuestUpdateReward();
 		}
@@ -461,7 +454,7 @@ public class QuestPanel : SingletonMono<QuestPanel>
 		}
 		if (level + 1 == DefaultValues.Default_LevelGetArmor)
 		{
-			listUnlockItemControl[indexRewardControl].ShowpArmor();
+			listUnlockItemControl[indexRewardControl].ShowArmor();
 			indexRewardControl++;
 		}
 		LevelUpgradeData configByLevel = Singleton<ConfigManager>.instance.configLevelUp.GetConfigByLevel((byte)(level + 1));
@@ -480,12 +473,12 @@ public class QuestPanel : SingletonMono<QuestPanel>
 			}
 			if (configByLevel.payMoney != 0)
 			{
-				listUnlockItemControl[indexRewardControl].ShowpMoney("jinbi2", configByLevel.payMoney);
+				listUnlockItemControl[indexRewardControl].ShowMoney("jinbi2", configByLevel.payMoney);
 				indexRewardControl++;
 			}
 			if (configByLevel.gameMoney != 0)
 			{
-				listUnlockItemControl[indexRewardControl].ShowpMoney("chaopiao2", configByLevel.gameMoney);
+				listUnlockItemControl[indexRewardControl].ShowMoney("chaopiao2", configByLevel.gameMoney);
 				indexRewardControl++;
 			}
 			// Past maxLevelConfig the rank name gets a numeric suffix: with 50 and a next level of
@@ -506,8 +499,7 @@ public class QuestPanel : SingletonMono<QuestPanel>
 		}
 		// Snaps the reward strip to its first slot before any scrolling, and counts slots from it.
 		tempPosShowIndex = 0;
-		TweenPosition[] componentsInChildren = gameObject.transform.GetComponentsInChildren<TweenPosition>();
-		foreach (TweenPosition tweenPosition in componentsInChildren)
+		foreach (TweenPosition tweenPosition in gameObject.transform.GetComponentsInChildren<TweenPosition>())
 		{
 			if (tweenPosition.tweenGroup == 100)
 			{
@@ -541,16 +533,15 @@ public class QuestPanel : SingletonMono<QuestPanel>
 		SingletonMono<MainUIManager>.instance.ShowShow(gameObject);
 		gameObject.SetActiveRecursively(true);
 		rankIconControl.InitPos();
-		UISlider[] componentsInChildren = gameObject.GetComponentsInChildren<UISlider>();
-		foreach (UISlider uISlider in componentsInChildren)
+		foreach (UISlider slider in gameObject.GetComponentsInChildren<UISlider>())
 		{
-			float sliderValue = uISlider.sliderValue;
+			float sliderValue = slider.sliderValue;
 			// Moving the value and restoring it makes each slider repaint even when its value is
 			// unchanged.
-			uISlider.sliderValue += 1f;
-			uISlider.sliderValue = sliderValue;
+			slider.sliderValue += 1f;
+			slider.sliderValue = sliderValue;
 		}
-		bool flag = false;
+		bool isSkipOffered = false;
 		using (Dictionary<int, QuestMissionData>.ValueCollection.Enumerator enumerator = SingletonMono<GameController>.instance.userData.questMissionData.Values.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
@@ -562,47 +553,42 @@ public class QuestPanel : SingletonMono<QuestPanel>
 				// quest list is not reloaded while it is up.
 				if (current.oneTimeOffer >= quest.battleSkip && current.currCounter < current.counterObjective)
 				{
-					object[] values = new object[1] { quest.questId };
-					SingletonMono<MainUIManager>.instance.Show<GUISkipQuest>(SingletonMono<MainUIManager>.instance.guiSkipQuest, values);
-					flag = true;
+					SingletonMono<MainUIManager>.instance.Show<GUISkipQuest>(SingletonMono<MainUIManager>.instance.guiSkipQuest, new object[1] { quest.questId });
+					isSkipOffered = true;
 					SingletonMono<GameController>.instance.userData.questMissionData[current.questId].oneTimeOffer = 0;
 					break;
 				}
 			}
 		}
-		if (!flag)
+		if (!isSkipOffered)
 		{
 			_LoadItem();
 		}
 		RefreshInfo(SingletonMono<GameController>.instance.level);
-		UITweener[] componentsInChildren2 = gameObject.transform.GetComponentsInChildren<UITweener>();
-		UITweener[] array = componentsInChildren2;
+		UITweener[] tweens = gameObject.transform.GetComponentsInChildren<UITweener>();
 		// All matching tweens are disabled in one pass before any of them is restarted in the
 		// next.
-		foreach (UITweener uITweener in array)
+		foreach (UITweener tween in tweens)
 		{
-			if (uITweener.tweenGroup == 0 || uITweener.tweenGroup == 1 || uITweener.tweenGroup == 12)
+			if (tween.tweenGroup == 0 || tween.tweenGroup == 1 || tween.tweenGroup == 12)
 			{
-				uITweener.enabled = false;
+				tween.enabled = false;
 			}
 		}
-		array = componentsInChildren2;
-		foreach (UITweener uITweener2 in array)
+		foreach (UITweener tween in tweens)
 		{
-			if (uITweener2.tweenGroup == 0 || uITweener2.tweenGroup == 1 || uITweener2.tweenGroup == 12)
+			if (tween.tweenGroup == 0 || tween.tweenGroup == 1 || tween.tweenGroup == 12)
 			{
-				uITweener2.ResetToBeginning();
-				uITweener2.Play(true);
+				tween.ResetToBeginning();
+				tween.Play(true);
 			}
 		}
-		componentsInChildren2 = rankIconControl.transform.GetComponentsInChildren<UITweener>();
-		array = componentsInChildren2;
-		foreach (UITweener uITweener3 in array)
+		foreach (UITweener tween in rankIconControl.transform.GetComponentsInChildren<UITweener>())
 		{
-			if (uITweener3.tweenGroup == 0 || uITweener3.tweenGroup == 1)
+			if (tween.tweenGroup == 0 || tween.tweenGroup == 1)
 			{
-				uITweener3.ResetToBeginning();
-				uITweener3.Play(true);
+				tween.ResetToBeginning();
+				tween.Play(true);
 			}
 		}
 		SingletonMono<MainUIManager>.instance.mapGO.SetActive(false);
@@ -635,8 +621,7 @@ public class QuestPanel : SingletonMono<QuestPanel>
 		if (indexRewardControl >= 2)
 		{
 			tempPosShowIndex++;
-			TweenPosition[] componentsInChildren = gameObject.transform.GetComponentsInChildren<TweenPosition>();
-			foreach (TweenPosition tweenPosition in componentsInChildren)
+			foreach (TweenPosition tweenPosition in gameObject.transform.GetComponentsInChildren<TweenPosition>())
 			{
 				if (tweenPosition.tweenGroup == 100)
 				{
@@ -666,13 +651,12 @@ public class QuestPanel : SingletonMono<QuestPanel>
 
 	private void UpdateNumSkullDelay()
 	{
-		UITweener[] componentsInChildren = gameObject.transform.GetComponentsInChildren<UITweener>();
-		foreach (UITweener uITweener in componentsInChildren)
+		foreach (UITweener tween in gameObject.transform.GetComponentsInChildren<UITweener>())
 		{
-			if (uITweener.tweenGroup == 11)
+			if (tween.tweenGroup == 11)
 			{
-				uITweener.ResetToBeginning();
-				uITweener.Play(true);
+				tween.ResetToBeginning();
+				tween.Play(true);
 			}
 		}
 	}

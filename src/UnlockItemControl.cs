@@ -16,15 +16,15 @@ public class UnlockItemControl : MonoBehaviour
 	/// <summary>
 	/// Boost reward: item icon at native size, "x" and count, plus the given info text.
 	/// </summary>
-	internal void ShowBoost(string p, int p_2, string temp)
+	internal void ShowBoost(string iconName, int count, string info)
 	{
 		iconGun.gameObject.SetActiveRecursively(false);
 		iconItem.gameObject.SetActiveRecursively(true);
-		iconItem.spriteName = p;
+		iconItem.spriteName = iconName;
 		EffectPaths.CheckAtlatHaveSprite(iconItem);
 		iconItem.MakePixelPerfect();
-		lbInfo.text = temp;
-		lbNum.text = p_2.ToString();
+		lbInfo.text = info;
+		lbNum.text = count.ToString();
 		lbX.text = "x";
 	}
 
@@ -38,14 +38,13 @@ public class UnlockItemControl : MonoBehaviour
 		iconGun.spriteName = gunpic;
 		EffectPaths.CheckAtlatHaveSprite(iconGun);
 		iconGun.MakePixelPerfect();
-		Vector3 localScale = new Vector3(1f, 1f, 1f);
-		iconGun.transform.localScale = localScale;
+		iconGun.transform.localScale = new Vector3(1f, 1f, 1f);
 		lbInfo.text = "Unlock gun";
 		lbNum.text = string.Empty;
 		lbX.text = string.Empty;
 	}
 
-	internal void ShowpArmor()
+	internal void ShowArmor()
 	{
 		iconGun.gameObject.SetActiveRecursively(true);
 		iconItem.gameObject.SetActiveRecursively(false);
@@ -54,8 +53,7 @@ public class UnlockItemControl : MonoBehaviour
 		// Armor uses a fixed 300×160 size instead of native size, and the -1 x scale mirrors it
 		// horizontally.
 		iconGun.SetDimensions(300, 160);
-		Vector3 localScale = new Vector3(-1f, 1f, 1f);
-		iconGun.transform.localScale = localScale;
+		iconGun.transform.localScale = new Vector3(-1f, 1f, 1f);
 		lbInfo.text = "Unlock armor";
 		lbNum.text = string.Empty;
 		lbX.text = string.Empty;
@@ -64,15 +62,15 @@ public class UnlockItemControl : MonoBehaviour
 	/// <summary>
 	/// Money reward: the count is shown without "x" and with no info text.
 	/// </summary>
-	internal void ShowpMoney(string p, int p_2)
+	internal void ShowMoney(string iconName, int count)
 	{
 		iconGun.gameObject.SetActiveRecursively(false);
 		iconItem.gameObject.SetActiveRecursively(true);
-		iconItem.spriteName = p;
+		iconItem.spriteName = iconName;
 		EffectPaths.CheckAtlatHaveSprite(iconItem);
 		iconItem.MakePixelPerfect();
 		lbInfo.text = string.Empty;
-		lbNum.text = p_2.ToString();
+		lbNum.text = count.ToString();
 		lbX.text = string.Empty;
 	}
 }
