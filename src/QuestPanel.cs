@@ -445,11 +445,11 @@ public class QuestPanel : SingletonMono<QuestPanel>
 		CurrSkullChange();
 		indexRewardControl = 0;
 		int typeItem = 0;
-		string nextNameGunpicGunUnlock = Singleton<ConfigManager>.instance.configItem.GetNextNameGunpicGunUnlock(level, out typeItem);
+		string nextGunPic = Singleton<ConfigManager>.instance.configItem.GetNextNameGunpicGunUnlock(level, out typeItem);
 		// An empty name means no gun unlocks next, and an item already owned is not offered.
-		if (nextNameGunpicGunUnlock != string.Empty && !SingletonMono<GameController>.instance.userData.unlockinventory.ContainsKey(typeItem))
+		if (nextGunPic != string.Empty && !SingletonMono<GameController>.instance.userData.unlockinventory.ContainsKey(typeItem))
 		{
-			listUnlockItemControl[indexRewardControl].ShowGun(nextNameGunpicGunUnlock);
+			listUnlockItemControl[indexRewardControl].ShowGun(nextGunPic);
 			indexRewardControl++;
 		}
 		if (level + 1 == DefaultValues.Default_LevelGetArmor)
@@ -457,39 +457,39 @@ public class QuestPanel : SingletonMono<QuestPanel>
 			listUnlockItemControl[indexRewardControl].ShowArmor();
 			indexRewardControl++;
 		}
-		LevelUpgradeData configByLevel = Singleton<ConfigManager>.instance.configLevelUp.GetConfigByLevel((byte)(level + 1));
-		if (configByLevel != null)
+		LevelUpgradeData nextLevelData = Singleton<ConfigManager>.instance.configLevelUp.GetConfigByLevel((byte)(level + 1));
+		if (nextLevelData != null)
 		{
-			if (configByLevel.iconName != string.Empty && configByLevel.boostNum != 0)
+			if (nextLevelData.iconName != string.Empty && nextLevelData.boostNum != 0)
 			{
-				ShopPriceRecord configByTypeA = Singleton<ConfigManager>.instance.configPayment.GetConfigByTypeA(configByLevel.boostID);
+				ShopPriceRecord boostPrice = Singleton<ConfigManager>.instance.configPayment.GetConfigByTypeA(nextLevelData.boostID);
 				string textNotice = "unlock";
-				if (configByTypeA != null)
+				if (boostPrice != null)
 				{
-					textNotice = EffectPaths.GetString((int)configByTypeA.idText);
+					textNotice = EffectPaths.GetString((int)boostPrice.idText);
 				}
-				listUnlockItemControl[indexRewardControl].ShowBoost(configByLevel.iconName, configByLevel.boostNum, textNotice);
+				listUnlockItemControl[indexRewardControl].ShowBoost(nextLevelData.iconName, nextLevelData.boostNum, textNotice);
 				indexRewardControl++;
 			}
-			if (configByLevel.payMoney != 0)
+			if (nextLevelData.payMoney != 0)
 			{
-				listUnlockItemControl[indexRewardControl].ShowMoney("jinbi2", configByLevel.payMoney);
+				listUnlockItemControl[indexRewardControl].ShowMoney("jinbi2", nextLevelData.payMoney);
 				indexRewardControl++;
 			}
-			if (configByLevel.gameMoney != 0)
+			if (nextLevelData.gameMoney != 0)
 			{
-				listUnlockItemControl[indexRewardControl].ShowMoney("chaopiao2", configByLevel.gameMoney);
+				listUnlockItemControl[indexRewardControl].ShowMoney("chaopiao2", nextLevelData.gameMoney);
 				indexRewardControl++;
 			}
 			// Past maxLevelConfig the rank name gets a numeric suffix: with 50 and a next level of
 			// 53 it ends in 3.
 			if (level + 1 > Singleton<ConfigManager>.instance.configLevelUp.maxLevelConfig)
 			{
-				lbNameRank.text = EffectPaths.GetString((int)configByLevel.idNameRank) + (level + 1 - Singleton<ConfigManager>.instance.configLevelUp.maxLevelConfig);
+				lbNameRank.text = EffectPaths.GetString(nextLevelData.idNameRank) + (level + 1 - Singleton<ConfigManager>.instance.configLevelUp.maxLevelConfig);
 			}
 			else
 			{
-				lbNameRank.text = EffectPaths.GetString((int)configByLevel.idNameRank);
+				lbNameRank.text = EffectPaths.GetString(nextLevelData.idNameRank);
 			}
 		}
 		// The placeholder stays visible only when no reward is shown.

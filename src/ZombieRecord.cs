@@ -59,11 +59,11 @@ public class ZombieRecord {
 	/// localScale is left unchanged, and extra parts are ignored.
 	/// </summary>
 	public void ParseData() {
-		string[] arr = strLocalScale.Split(';');
-		if (arr.Length >= 3) {
-			localScale.x = float.Parse(arr[0], CultureInfo.InvariantCulture);
-			localScale.y = float.Parse(arr[1], CultureInfo.InvariantCulture);
-			localScale.z = float.Parse(arr[2], CultureInfo.InvariantCulture);
+		string[] parts = strLocalScale.Split(';');
+		if (parts.Length >= 3) {
+			localScale.x = float.Parse(parts[0], CultureInfo.InvariantCulture);
+			localScale.y = float.Parse(parts[1], CultureInfo.InvariantCulture);
+			localScale.z = float.Parse(parts[2], CultureInfo.InvariantCulture);
 		}
 	}
 }
