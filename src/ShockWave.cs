@@ -45,21 +45,21 @@ public class ShockWave : MonoBehaviour {
     void OnTriggerEnter(Collider collider)
     {
         ZombieBase zombie = collider.GetComponent<ZombieBase>();
-        DestructibleObject carFireExplosion = collider.GetComponent<DestructibleObject>();
+        DestructibleObject destructible = collider.GetComponent<DestructibleObject>();
         // A thrown object's collider sits under its Zombie; a collider at the scene's root has none.
-        Zombie zbVirusShock = collider.transform.parent != null ? collider.transform.parent.GetComponent<Zombie>() : null;
+        Zombie thrownObject = collider.transform.parent != null ? collider.transform.parent.GetComponent<Zombie>() : null;
         if (zombie != null)
         {
             zombie.BeHitSkill(BodyPart.None,SkillType.Fire, damage, transform.position, (zombie.transform.position + Vector3.up - transform.position) * 2f,SkillWeaponType.None, true, this);
 
         }
-        else if (carFireExplosion != null)
+        else if (destructible != null)
         {
-            carFireExplosion.BeHit(Vector3.zero, HitType.Lightning);
+            destructible.BeHit(Vector3.zero, HitType.Lightning);
         }
-        else if (zbVirusShock != null)
+        else if (thrownObject != null)
         {
-            zbVirusShock.Behit(Vector3.zero, this.damage, this.isCrit);
+            thrownObject.Behit(Vector3.zero, this.damage, this.isCrit);
         }
     }
     void Update()

@@ -65,10 +65,10 @@ public class Zombie : MonoBehaviour
         this.currentHealth = health;
         this.cankill = false;
         this.reach = false;
-        ThrowableItem ight = this.obThrow.GetComponent<ThrowableItem>();
-        if (ight != null)
+        ThrowableItem throwable = this.obThrow.GetComponent<ThrowableItem>();
+        if (throwable != null)
         {
-            ight.isActive = false;
+            throwable.isActive = false;
         }
         this.gameObject.SetActiveRecursively(true);
     }
@@ -149,10 +149,10 @@ public class Zombie : MonoBehaviour
     {
         if (GameController.instance.player != null)
         {
-            PlayerHealth idCharacter = GameController.instance.player.GetComponent<PlayerHealth>();
-            if (idCharacter != null)
+            PlayerHealth playerHealth = GameController.instance.player.GetComponent<PlayerHealth>();
+            if (playerHealth != null)
             {
-                idCharacter.BeHit(damage, model, null);
+                playerHealth.BeHit(damage, model, null);
             }
         }
         reach = true;
@@ -182,10 +182,10 @@ public class Zombie : MonoBehaviour
 
     internal void ZombieThrow(Vector3 fromPoint, Vector3 toPoint)
     {
-        ThrowableItem ight = obThrow.GetComponent<ThrowableItem>();
-        if (ight != null)
+        ThrowableItem throwable = obThrow.GetComponent<ThrowableItem>();
+        if (throwable != null)
         {
-            ight.isActive = true;
+            throwable.isActive = true;
         }
         cankill = true;
         desP.y = toPoint.y;
