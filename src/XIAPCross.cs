@@ -23,7 +23,7 @@ public class SkillSpAbConfigTable : GConfigDataTable<SkillStats>
 			{
 				dicData[key] = new Dictionary<int, SkillStats>();
 			}
-			dicData[key][(int)record.level] = record;
+			dicData[key][record.level] = record;
 		}
 	}
 
@@ -393,7 +393,7 @@ public class ReviveController : UnityEngine.MonoBehaviour
 
 	public float maxWid = 642f;
 
-	private int deadCound;
+	private int deadCount;
 
 	private int curShow;
 
@@ -413,7 +413,7 @@ public class ReviveController : UnityEngine.MonoBehaviour
 		isCheckAutoDie = false;
 		MeltaNix.GameController.instance.player.CameraLose();
 		Hide();
-		deadCound++;
+		deadCount++;
 		MeltaNix.MainUIManager.instance.Show<ResultPanel>(MeltaNix.MainUIManager.instance.uiResultControl, new object[0]);
 		MeltaNix.GameController.instance.trackingManager.EndMission(AnalyticsTracker.BattleResult.LOST);
 	}
@@ -472,9 +472,9 @@ public class ReviveController : UnityEngine.MonoBehaviour
 
 	internal void Show()
 	{
-		// curShow is set only in Start and deadCound grows on each decline, so after the first
+		// curShow is set only in Start and deadCount grows on each decline, so after the first
 		// decline the offer is not shown again.
-		if (curShow == deadCound)
+		if (curShow == deadCount)
 		{
 			currTime = timeAlive;
 			isCheckAutoDie = true;
@@ -490,7 +490,7 @@ public class ReviveController : UnityEngine.MonoBehaviour
 	private void Start()
 	{
 		priceSP.text = "10";
-		curShow = deadCound;
+		curShow = deadCount;
 	}
 
 	private void Update()
