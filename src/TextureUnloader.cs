@@ -6,32 +6,32 @@ public class TextureUnloader : MonoBehaviour {
 	public List<reloadTexture> mapNeedReload = new List<reloadTexture>();
 	public bool enableUnload = true;
 	
-	private IEnumerator boTex()
+	private IEnumerator UnloadTexturesDelayed()
 	{
 		// Waits one second before unloading the textures.
 		yield return new WaitForSeconds(1.0f);
-		botTextCommand();
+		UnloadTextures();
 	}
     
     public void boTexture1() 
     {
     	if(enableUnload)
-    		StartCoroutine(boTex());
+    		StartCoroutine(UnloadTexturesDelayed());
     }
     
-    private void botTextCommand()
+    private void UnloadTextures()
     {
     	for (int i=0; i<mapsMaterial.Length; i++) {
     		if(mapsMaterial[i] != null)
     		{
 
-				var tempTextuure = mapsMaterial[i].mainTexture;
-				if( tempTextuure!= null){
+				var texture = mapsMaterial[i].mainTexture;
+				if( texture!= null){
 					// During the tutorial the "Ui_PicBoss" texture is kept loaded.
-					if(!(TutorialManager.isTutorialPlay && tempTextuure.name == "Ui_PicBoss"))
-						Resources.UnloadAsset(tempTextuure);
+					if(!(TutorialManager.isTutorialPlay && texture.name == "Ui_PicBoss"))
+						Resources.UnloadAsset(texture);
 				}
-				tempTextuure = null;
+				texture = null;
 			}
 		}
     }
