@@ -54,7 +54,7 @@ public class OverHeatView : MonoBehaviour
     /// </summary>
     void OnCoolDownGunClick()
     {
-        Action okAction = delegate()
+        Action noAction = delegate()
             {
                 SingletonMono<MessageBox>.instance.Hide();
             };
@@ -82,7 +82,7 @@ public class OverHeatView : MonoBehaviour
                 SingletonMono<MainUIManager>.instance.Show<NotEnoughMoneyDialog>(SingletonMono<MainUIManager>.instance.dialogNotEnoughController, MoneyTypes.eTypeMoney.GameMoney);
             }
         },
-            okAction,
+            noAction,
             new ShopItemInfo(
             false),
             coolDownPrice,
@@ -194,9 +194,9 @@ public class OverHeatView : MonoBehaviour
 
         int damage = 0;
 
-        var levelO = GameController.instance.GetOverHeatLevel(idGunOH, out damage, myProgress.value * 100);
+        var level = GameController.instance.GetOverHeatLevel(idGunOH, out damage, myProgress.value * 100);
 
-        switch (levelO)
+        switch (level)
         {
             case LevelOverHeat.Level1:
                 myProgress.foregroundWidget.color = Color.green;

@@ -45,7 +45,7 @@ public class PrisonLoading : ZombieLoading
                 break;
             case 50:
                 manager.lbcaption.text = "Load Prison";
-                Application.LoadLevel(4);
+                Application.LoadLevel((int)SceneId.Prison);
                 break;
         }
     }

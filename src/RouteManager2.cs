@@ -18,9 +18,9 @@ public class RouteManager2 : SingletonMono<RouteManager2>
     public void Init()
     {
         routes = this.gameObject.GetComponentsInChildren< MovementRoute>();
-        foreach (MovementRoute p in routes)
+        foreach (MovementRoute route in routes)
         {
-            p.CalculateSegments();
+            route.CalculateSegments();
         }
     }
 }

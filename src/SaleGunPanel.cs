@@ -69,9 +69,9 @@ public class SaleGunPanel : MonoBehaviour {
                 priceOld.text = WeaponInfo.priceUnlock.ToString();
                 // The discount is truncated, not rounded: unlock 200 and sale 150 give 0.25, shown
                 // as "25%".
-                float p = ((float)(WeaponInfo.priceUnlock - WeaponInfo.priceSale) / WeaponInfo.priceUnlock);
-                p *= 100;
-                percent.text = ((int)p).ToString() + "%";
+                float discount = ((float)(WeaponInfo.priceUnlock - WeaponInfo.priceSale) / WeaponInfo.priceUnlock);
+                discount *= 100;
+                percent.text = ((int)discount).ToString() + "%";
             }
         }
     }
