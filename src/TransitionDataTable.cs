@@ -11,7 +11,7 @@ public class TransitionDataTable : GConfigDataTable<TransitionRecord>
     /// <summary>
     /// Uses the "id" index that OnDataLoaded rebuilds after every load.
     /// </summary>
-    public TransitionRecord GetConfigGunByID(int ID)
+    public TransitionRecord GetConfigByID(int ID)
     {
         return FindRecordByIndex<int>("id", ID);
     }
