@@ -165,13 +165,13 @@ namespace MeltaNix
 				}
 				else
 				{
-					var tmp = Random.Range(1, 3);
+					var armAttack = Random.Range(1, 3);
 					if (curLArmHP <= 0)
 					{
-						tmp += 2;
+						armAttack += 2;
 					}
 
-					attType = (AttackType) tmp;
+					attType = (AttackType) armAttack;
 				}
 			}
 			else if (stateManager is ZombieCrawlState)
@@ -835,9 +835,9 @@ namespace MeltaNix
 					Vector3 pointHit = Vector3.zero;
 					if (radius > 0)
 					{
-						Vector3 ff;
+						Vector3 onAxis;
 						result = fastCollider.IsCylindricalIntersect(
-						fromPoint, toPoint, radius, out ff, out pointHit);
+						fromPoint, toPoint, radius, out onAxis, out pointHit);
 					}
 					else
 					{
@@ -877,11 +877,11 @@ namespace MeltaNix
 		{
 			bool result = false;
 			Vector3 pointHit = Vector3.zero;
-			Vector3 tmpPos;
+			Vector3 onAxis;
 			if (radius > 0)
 			{
 				result = headCollider.IsCylindricalIntersect(
-					fromPoint, toPoint, radius, out tmpPos, out pointHit);
+					fromPoint, toPoint, radius, out onAxis, out pointHit);
 			}
 			else
 			{
@@ -1061,11 +1061,11 @@ namespace MeltaNix
 			}
 		}
 
-		internal void DeadImmediate(Vector3 vector3, BodyPart part)
+		internal void DeadImmediate(Vector3 explosionPos, BodyPart part)
 		{
 			livingState = LivingState.ZOMBIE_DYING;
 			isDeadImmediate = true;
-			posEffexplore = vector3;
+			posEffexplore = explosionPos;
 			partDead = part;
 			if (zombieSbApEffControl != null)
 			{
@@ -1130,14 +1130,14 @@ namespace MeltaNix
 			float dametaken = gun.dame_taken;
 			Vector3 position = SingletonMono<GameController>.instance.player.transform.position;
 			Vector3 zombiePosition = transform.position;
-			float moveSpeed = zombieConfig.endurance;
+			float endurance = zombieConfig.endurance;
 			dir.Normalize();
 			// The launch speed of a dropped limb grows with gun damage and falls with distance and
 			// endurance, then is compressed by a log. For damage 100, distance 10 and endurance 1,
-			// num is 10, and log10(1000)*10 gives a speed of 30.
-			float num = dametaken / Vector3.Distance(position, zombiePosition) / moveSpeed;
-			num = Mathf.Log10(num * 100f) * 10f;
-			Vector3 vel = new Vector3(dir.x * num, dir.y * num, dir.z * num);
+			// the ratio is 10, and log10(1000)*10 gives a speed of 30.
+			float speed = dametaken / Vector3.Distance(position, zombiePosition) / endurance;
+			speed = Mathf.Log10(speed * 100f) * 10f;
+			Vector3 vel = new Vector3(dir.x * speed, dir.y * speed, dir.z * speed);
 			var zombieType = (ZombieType) zombieConfig.zombieType;
 			GameObject partObj = null;
 			switch (zombieType)
@@ -1248,10 +1248,10 @@ namespace MeltaNix
 				var smesh = transform.FindChild(meshName);
 				if (smesh != null && Singleton<ZombieMeshConfig>.instance.SupportLOD(ZOMBIE_TYPE, i))
 				{
-					var tritMng = smesh.GetComponent<MeshPartGenerator>();
-					if (tritMng != null)
+					var partGenerator = smesh.GetComponent<MeshPartGenerator>();
+					if (partGenerator != null)
 					{
-						return tritMng.GenerateMissingMesh(index);
+						return partGenerator.GenerateMissingMesh(index);
 					}
 				}
 			}
@@ -1396,10 +1396,10 @@ namespace MeltaNix
 				{
 					if (Singleton<ZombieMeshConfig>.instance.SupportLOD(ZOMBIE_TYPE, i))
 					{
-						var tritMng = smesh.GetComponent<MeshPartGenerator>();
-						if (tritMng != null)
+						var partGenerator = smesh.GetComponent<MeshPartGenerator>();
+						if (partGenerator != null)
 						{
-							tritMng.GenerateMeshes();
+							partGenerator.GenerateMeshes();
 						}
 						else
 						{
@@ -1432,10 +1432,10 @@ namespace MeltaNix
 		public bool isBehindWall()
 		{
 			var origin = SingletonMono<GameController>.instance.player.mainCamera.transform.position;
-			var dd = headCollider.transform.position - origin;
+			var toHead = headCollider.transform.position - origin;
 			// 16384 is a layer mask bit. The ray stops at the head, so only blockers between the
 			// camera and the head count.
-			return Physics.Raycast(origin, dd, dd.magnitude, 16384);
+			return Physics.Raycast(origin, toHead, toHead.magnitude, 16384);
 		}
 
 		public bool IsBulletHit(
@@ -2044,8 +2044,7 @@ namespace MeltaNix
 				if (listHpShow.Count > indexShowHPBar)
 				{
 					var hp = listHpShow[indexShowHPBar];
-					var dd = listHpShow[indexShowHPBar];
-					SingletonMono<HpBarManager>.instance.ShowHPBarZB(gameObject, hp.value, dd.hpType);
+					SingletonMono<HpBarManager>.instance.ShowHPBarZB(gameObject, hp.value, hp.hpType);
 					indexShowHPBar++;
 				}
 			}
