@@ -981,7 +981,7 @@ namespace MeltaNix
 				SingletonMono<BattleManager>.instance.deadByShotBody += 1;
 				if (part == BodyPart.Head)
 				{
-					SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillingZombie_Type_Head, (int)zombieConfig.zombieType);
+					SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillingZombie_Type_Head, zombieConfig.zombieType);
 					// A headshot kill is taken back out of the body-shot count, so deadByShotBody
 					// counts non-head kills only.
 					SingletonMono<BattleManager>.instance.deadByShotBody -= 1;
@@ -990,15 +990,15 @@ namespace MeltaNix
 				BulletShotRegistry.zombieKilled += 1;
 				SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillZombies);
 				SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillingZombie_Type,
-					(int) zombieConfig.zombieType);
+					zombieConfig.zombieType);
 				if (SingletonMono<GameController>.instance.player.IsPow())
 				{
 					SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillZombieInRageMode,
-						(int) zombieConfig.zombieType);
+						zombieConfig.zombieType);
 				}
 
 				SingletonMono<GameController>.instance.questManager.Counter(QuestType.BossKiller,
-					(int) zombieConfig.zombieType);
+					zombieConfig.zombieType);
 				if (skill == SkillType.None || skillType == SkillWeaponType.FireMiniGrenade ||
 				    skill == SkillType.Fire && skillType == SkillWeaponType.None)
 				{
@@ -1015,13 +1015,13 @@ namespace MeltaNix
 				if (skillType == SkillWeaponType.Fire)
 				{
 					SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillingFree_Boss_Grenades,
-						(int) zombieConfig.zombieType);
+						zombieConfig.zombieType);
 				}
 
 				if (SingletonMono<BattleManager>.instance.isPlayerLowHP)
 				{
 					SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillZB_LowHP,
-						(int) zombieConfig.zombieType);
+						zombieConfig.zombieType);
 				}
 
 				SingletonMono<GameController>.instance.achievementManager.Counter(AchievementType.KillZombie);
@@ -1150,31 +1150,31 @@ namespace MeltaNix
 						// misspart is a bit mask of parts already missing. A limb is spawned again
 						// only if neither of its two bits is set, so a part is never dropped
 						// twice.
-						if ((16 & (int)misspart) != 16 && (8 & (int)misspart) != 8)
+						if ((misspart & BodyPart.LeftArmBelow) != BodyPart.LeftArmBelow && (misspart & BodyPart.LeftArmUpper) != BodyPart.LeftArmUpper)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.HandL, this, out partObj);
 							RigibodyDropPart(partObj, vel);
 						}
 
-						if ((64 & (int)misspart) != 64 && (32 & (int)misspart) != 32)
+						if ((misspart & BodyPart.RightArmBelow) != BodyPart.RightArmBelow && (misspart & BodyPart.RightArmUpper) != BodyPart.RightArmUpper)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.HandR, this, out partObj);
 							RigibodyDropPart(partObj, vel);
 						}
 
-						if ((1 & (int)misspart) != 1)
+						if ((misspart & BodyPart.Head) != BodyPart.Head)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.Head, this, out partObj);
 							RigibodyDropPart(partObj, vel);
 						}
 
-						if ((256 & (int)misspart) != 256 && (128 & (int)misspart) != 128)
+						if ((misspart & BodyPart.LeftLegBelow) != BodyPart.LeftLegBelow && (misspart & BodyPart.LeftLegUpper) != BodyPart.LeftLegUpper)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.LegL, this, out partObj);
 							RigibodyDropPart(partObj, vel);
 						}
 
-						if ((1024 & (int)misspart) != 1024 && (512 & (int)misspart) != 512)
+						if ((misspart & BodyPart.RightLegBelow) != BodyPart.RightLegBelow && (misspart & BodyPart.RightLegUpper) != BodyPart.RightLegUpper)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.LegR, this, out partObj);
 							RigibodyDropPart(partObj, vel);
