@@ -25,32 +25,28 @@ namespace MeltaNix
             {
                 return null;
             }
-            Dictionary<int, UpgradeItemConfigRecord> dictionary;
+            Dictionary<int, UpgradeItemConfigRecord> levelConfigs;
             if (this.dicIDItemLevelConfig.ContainsKey(idItem))
             {
-                dictionary = this.dicIDItemLevelConfig[idItem];
+                levelConfigs = this.dicIDItemLevelConfig[idItem];
             }
             else
             {
                 // The per-item level cache is built on first request and later also holds the
                 // extrapolated levels.
-                dictionary = new Dictionary<int, UpgradeItemConfigRecord>();
-                this.dicIDItemLevelConfig[idItem] = dictionary;
-                using (List<UpgradeItemConfigRecord>.Enumerator enumerator = base.records.GetEnumerator())
+                levelConfigs = new Dictionary<int, UpgradeItemConfigRecord>();
+                this.dicIDItemLevelConfig[idItem] = levelConfigs;
+                foreach (UpgradeItemConfigRecord record in base.records)
                 {
-                    while (enumerator.MoveNext())
+                    if (record.idItem == idItem)
                     {
-                        UpgradeItemConfigRecord current = enumerator.Current;
-                        if (current.idItem == idItem)
-                        {
-                            dictionary[current.level] = current;
-                        }
+                        levelConfigs[record.level] = record;
                     }
                 }
             }
-            if (dictionary.ContainsKey(level))
+            if (levelConfigs.ContainsKey(level))
             {
-                return dictionary[level];
+                return levelConfigs[level];
             }
             // Above the top listed level, the top record is cloned and each loop value is added
             // (level - max) times. With max 10, level 13 and loop price 500, the price becomes the
@@ -72,12 +68,12 @@ namespace MeltaNix
             // ammo below do the same.
             if (config.price < 0)
             {
-                config.price = 0x7fffffff;
+                config.price = int.MaxValue;
             }
             config.damage += (level - maxLevelByIdConfig) * loopConfig.damage;
             if (config.damage < 0)
             {
-                config.damage = 0x7fffffff;
+                config.damage = int.MaxValue;
             }
             // Rank requirement rises by param1 for each block of param2 levels past max plus the
             // offset. param4 is the offset, used only when param3 is non-zero. With max 10, no
@@ -96,28 +92,28 @@ namespace MeltaNix
             config.SoLuongDanTangOH100 += (level - maxLevelByIdConfig) * loopConfig.SoLuongDanTangOH100;
             if (config.SoLuongDanTangOH100 < 0)
             {
-                config.SoLuongDanTangOH100 = 0x7fffffff;
+                config.SoLuongDanTangOH100 = int.MaxValue;
             }
             // GiaSuaSungOH100 is unsigned. The increment is computed in int, and if it overflows
             // the field is set to int.MaxValue.
             steps = (level - maxLevelByIdConfig) * loopConfig.GiaSuaSungOH100;
             if (steps < 0)
             {
-                steps = 0x7fffffff;
-                config.GiaSuaSungOH100 = 0x7fffffff;
+                steps = int.MaxValue;
+                config.GiaSuaSungOH100 = int.MaxValue;
             }
             else
             {
                 config.GiaSuaSungOH100 += (uint)steps;
             }
-            dictionary[level] = config;
+            levelConfigs[level] = config;
             return config;
         }
 
         public int GetConfigLevelMaxById(int idItem)
         {
             // No upper level limit applies to any item.
-            return 0x7fffffff;
+            return int.MaxValue;
         }
 
         /// <summary>
@@ -131,15 +127,11 @@ namespace MeltaNix
             {
                 return this.maxLevelById[idItem];
             }
-            using (List<UpgradeItemConfigRecord>.Enumerator enumerator = base.records.GetEnumerator())
+            foreach (UpgradeItemConfigRecord record in base.records)
             {
-                while (enumerator.MoveNext())
+                if ((record.idItem == idItem) && (maxLevel < record.level))
                 {
-                    UpgradeItemConfigRecord current = enumerator.Current;
-                    if ((current.idItem == idItem) && (maxLevel < current.level))
-                    {
-                        maxLevel = current.level;
-                    }
+                    maxLevel = record.level;
                 }
             }
             this.maxLevelById[idItem] = maxLevel;
