@@ -19,10 +19,10 @@ namespace MeltaNix
         protected override void FindZombies(UnityEngine.GameObject behitObject, Vector3 pointHit)
         {
             Vector3 position = pointHit;
-            ZombieBase componet = null;
+            ZombieBase hitZombie = null;
             if (behitObject != null)
             {
-                componet = behitObject.GetComponent<ZombieBase>();
+                hitZombie = behitObject.GetComponent<ZombieBase>();
             }
             if (this.zombiesAffected != null)
             {
@@ -33,24 +33,20 @@ namespace MeltaNix
                 this.zombiesAffected = new List<ZombieHitInfo>();
             }
             float areaOfEffect = this.fireSpABConfig.areaOfEffect;
-            if (componet != null)
+            if (hitZombie != null)
             {
-                this.zombiesAffected.Add(new ZombieHitInfo(0f, componet));
+                this.zombiesAffected.Add(new ZombieHitInfo(0f, hitZombie));
             }
             Vector3 zombiePosition = Vector3.zero;
-            using (List<ZombieBase>.Enumerator enumerator = SingletonMono<GameController>.instance.zombilePool.zombiesSpawned.GetEnumerator())
+            foreach (ZombieBase zombie in SingletonMono<GameController>.instance.zombilePool.zombiesSpawned)
             {
-                while (enumerator.MoveNext())
+                // Skip the directly hit zombie here so it is not added a second time.
+                if ((hitZombie != zombie) && zombie.IsInitialized())
                 {
-                    ZombieBase current = enumerator.Current;
-                    // Skip the directly hit zombie here so it is not added a second time.
-                    if ((componet != current) && current.IsInitialized())
+                    zombiePosition = zombie.transform.position;
+                    if (FendaRel.VectorExtensions.Approx(position, zombiePosition, areaOfEffect) && !zombie.isDead())
                     {
-                        zombiePosition = current.transform.position;
-                        if (FendaRel.VectorExtensions.Approx(position, zombiePosition, areaOfEffect) && !current.isDead())
-                        {
-                            this.zombiesAffected.Add(new ZombieHitInfo(Vector3.Distance(position, zombiePosition), current));
-                        }
+                        this.zombiesAffected.Add(new ZombieHitInfo(Vector3.Distance(position, zombiePosition), zombie));
                     }
                 }
             }
@@ -135,25 +131,21 @@ namespace MeltaNix
                 fullEffectCount = 0;
             }
             int index = 0;
-            using (List<ZombieHitInfo>.Enumerator enumerator = this.zombiesAffected.GetEnumerator())
+            foreach (ZombieHitInfo hit in this.zombiesAffected)
             {
-                while (enumerator.MoveNext())
-                {
-                    ZombieHitInfo current = enumerator.Current;
-                    // index is incremented before the compare, so it counts from 1. With
-                    // fullEffectCount 3, zombies 1 to 3 get true and the fourth gets false.
-                    index++;
-                    current.zombie.zombieSbApEffControl.InitializeSpAb(this.fireSpABConfig, pointHit, this.skilltype, index <= fullEffectCount);
-                }
+                // index is incremented before the compare, so it counts from 1. With
+                // fullEffectCount 3, zombies 1 to 3 get true and the fourth gets false.
+                index++;
+                hit.zombie.zombieSbApEffControl.InitializeSpAb(this.fireSpABConfig, pointHit, this.skilltype, index <= fullEffectCount);
             }
             // The Step3 effect is optional; an empty name spawns nothing.
             string skillSpAbEff = Singleton<ConfigManager>.instance.configSkillSpAbEff.GetSkillSpAbEff(this.skilltype, SkillEffectStep.Step3);
             if (!string.IsNullOrEmpty(skillSpAbEff))
             {
-                UnityEngine.GameObject gameObject = SingletonMono<HpBarManager>.instance.SpawnEff(skillSpAbEff);
-                if (gameObject != null)
+                UnityEngine.GameObject effect = SingletonMono<HpBarManager>.instance.SpawnEff(skillSpAbEff);
+                if (effect != null)
                 {
-                    gameObject.transform.position = pointHit;
+                    effect.transform.position = pointHit;
                 }
             }
             if (this.onfinishedUserSpAb != null)
