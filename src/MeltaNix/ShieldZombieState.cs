@@ -128,7 +128,7 @@ public class ShieldZombieState : StateManagerBase {
 			animManager.SetInteger("CurrentState", (int)currentStateManager);
 			animManager.SetInteger("NextState", (int)nextStateManager);
 			animManager.SetInteger("AppearType", (int)appearType);
-			animManager.SetInteger("MoveType", (int)moveType);
+			animManager.SetInteger("MoveType", moveType);
 		}
 		SetMoveSpeed(zombie.moveSpeed);
 	}

@@ -253,11 +253,11 @@ namespace MeltaNix {
 		/// ... Hat 13).
 		/// </summary>
 		protected int GetPartNum(BodyPart part) {
-			int num = 0;
+			int partNum = 0;
 			for (int bits = (int) part; bits != 0; bits >>= 1) {
-				num++;
+				partNum++;
 			}
-			return num;
+			return partNum;
 		}
 
 		protected bool IsZombiePart(BodyPart part) {

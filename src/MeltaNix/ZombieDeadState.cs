@@ -101,7 +101,7 @@ namespace MeltaNix
                 this.animManager.SetInteger("CurrentState", (int) this.currentStateManager);
                 this.animManager.SetInteger("NextState", (int) this.nextStateManager);
                 this.animManager.SetInteger("AppearType", (int) this.appearType);
-                this.animManager.SetInteger("MoveType", (int) this.moveType);
+                this.animManager.SetInteger("MoveType", this.moveType);
             }
             // Called even without an animator; SetMoveSpeed does its own null check.
             this.SetMoveSpeed(this.zombie.moveSpeed);
