@@ -16,15 +16,14 @@ namespace MeltaNix
         /// </summary>
         public float GetSpeed(int zombieType, AnimationKind animType, SpeedKind speedType)
         {
-            ZombieSpawnRecord tmpDistance = GetStepDistancebyTypes(zombieType, animType, speedType);
+            ZombieSpawnRecord step = GetStepDistancebyTypes(zombieType, animType, speedType);
 
-            return tmpDistance.distance/tmpDistance.time;
+            return step.distance/step.time;
         }
 
         public ZombieSpawnRecord GetStepDistance(int id)
         {
-            ZombieSpawnRecord data = FindRecordByIndex("id", id);
-            return data;
+            return FindRecordByIndex("id", id);
         }
 
         public ZombieSpawnRecord GetStepDistancebyTypes(int zombieType, AnimationKind animType, SpeedKind speedType)

@@ -55,13 +55,13 @@ namespace MeltaNix {
 					oldPos = Vector2.zero;
 				}
 
-				Vector2 delta_cud = Vector2.zero;
+				Vector2 stickDelta = Vector2.zero;
 				if (Input.GetAxis("Horizontal") != 0 || Input.GetAxis("Vertical") != 0) {
 					// Axis values are doubled. For example, a full stick deflection of 1 gives a
 					// delta of 2.
-					delta_cud = new Vector2(Input.GetAxis("Horizontal") * 2, Input.GetAxis("Vertical") * 2);
-					if (player != null && delta_cud != Vector2.zero) {
-						player.GetComponent<PlayerHealth>().UpdateCamera(delta_cud, smoothType);
+					stickDelta = new Vector2(Input.GetAxis("Horizontal") * 2, Input.GetAxis("Vertical") * 2);
+					if (player != null && stickDelta != Vector2.zero) {
+						player.GetComponent<PlayerHealth>().UpdateCamera(stickDelta, smoothType);
 					}
 				}
 			}

@@ -22,10 +22,10 @@ namespace MeltaNix {
 			string kind = Singleton<ConfigManager>.instance.configZombie.GetZombieRecord(zombieId).name;
 			ZombieBase zombie = zombiesSpawned.Find(z => !z.gameObject.activeSelf && z.name == kind);
 			if (zombie == null) {
-				GameObject obj = Instantiate(Resources.Load("Prefab/Zombie/" + kind)) as GameObject;
-				obj.name = kind;
-				obj.transform.parent = transform;
-				zombie = obj.GetComponent<ZombieBase>();
+				GameObject zombieObject = Instantiate(Resources.Load("Prefab/Zombie/" + kind)) as GameObject;
+				zombieObject.name = kind;
+				zombieObject.transform.parent = transform;
+				zombie = zombieObject.GetComponent<ZombieBase>();
 				zombiesSpawned.Add(zombie);
 			}
 			zombie.transform.position = pos;
