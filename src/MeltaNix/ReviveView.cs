@@ -24,8 +24,7 @@ namespace MeltaNix
             reviveUI = guiObject.GetComponent<ReviveController>();
 
             // Placed far above the scene at y 1000 so it stays out of the game view.
-            var objPosition = new Vector3(0, 1000, -0.2436011f);
-            guiObject.transform.position = objPosition;
+            guiObject.transform.position = new Vector3(0, 1000, -0.2436011f);
 
             return base.Init();
         }

@@ -18,7 +18,7 @@ namespace MeltaNix
 			}
 			currentStep = step;
 			manager.lbcaption.text = "Load Subway Station";
-			UnityEngine.Application.LoadLevel(5);
+			UnityEngine.Application.LoadLevel((int)SceneId.Subway_Station);
 		}
 	}
 }
