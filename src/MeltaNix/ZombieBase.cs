@@ -165,13 +165,13 @@ namespace MeltaNix
 				}
 				else
 				{
-					var tmp = Random.Range(1, 3);
+					var armAttack = Random.Range(1, 3);
 					if (curLArmHP <= 0)
 					{
-						tmp += 2;
+						armAttack += 2;
 					}
 
-					attType = (AttackType) tmp;
+					attType = (AttackType) armAttack;
 				}
 			}
 			else if (stateManager is ZombieCrawlState)
@@ -835,9 +835,9 @@ namespace MeltaNix
 					Vector3 pointHit = Vector3.zero;
 					if (radius > 0)
 					{
-						Vector3 ff;
+						Vector3 onAxis;
 						result = fastCollider.IsCylindricalIntersect(
-						fromPoint, toPoint, radius, out ff, out pointHit);
+						fromPoint, toPoint, radius, out onAxis, out pointHit);
 					}
 					else
 					{
@@ -877,11 +877,11 @@ namespace MeltaNix
 		{
 			bool result = false;
 			Vector3 pointHit = Vector3.zero;
-			Vector3 tmpPos;
+			Vector3 onAxis;
 			if (radius > 0)
 			{
 				result = headCollider.IsCylindricalIntersect(
-					fromPoint, toPoint, radius, out tmpPos, out pointHit);
+					fromPoint, toPoint, radius, out onAxis, out pointHit);
 			}
 			else
 			{
@@ -981,7 +981,7 @@ namespace MeltaNix
 				SingletonMono<BattleManager>.instance.deadByShotBody += 1;
 				if (part == BodyPart.Head)
 				{
-					SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillingZombie_Type_Head, (int)zombieConfig.zombieType);
+					SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillingZombie_Type_Head, zombieConfig.zombieType);
 					// A headshot kill is taken back out of the body-shot count, so deadByShotBody
 					// counts non-head kills only.
 					SingletonMono<BattleManager>.instance.deadByShotBody -= 1;
@@ -990,15 +990,15 @@ namespace MeltaNix
 				BulletShotRegistry.zombieKilled += 1;
 				SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillZombies);
 				SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillingZombie_Type,
-					(int) zombieConfig.zombieType);
+					zombieConfig.zombieType);
 				if (SingletonMono<GameController>.instance.player.IsPow())
 				{
 					SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillZombieInRageMode,
-						(int) zombieConfig.zombieType);
+						zombieConfig.zombieType);
 				}
 
 				SingletonMono<GameController>.instance.questManager.Counter(QuestType.BossKiller,
-					(int) zombieConfig.zombieType);
+					zombieConfig.zombieType);
 				if (skill == SkillType.None || skillType == SkillWeaponType.FireMiniGrenade ||
 				    skill == SkillType.Fire && skillType == SkillWeaponType.None)
 				{
@@ -1015,13 +1015,13 @@ namespace MeltaNix
 				if (skillType == SkillWeaponType.Fire)
 				{
 					SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillingFree_Boss_Grenades,
-						(int) zombieConfig.zombieType);
+						zombieConfig.zombieType);
 				}
 
 				if (SingletonMono<BattleManager>.instance.isPlayerLowHP)
 				{
 					SingletonMono<GameController>.instance.questManager.Counter(QuestType.KillZB_LowHP,
-						(int) zombieConfig.zombieType);
+						zombieConfig.zombieType);
 				}
 
 				SingletonMono<GameController>.instance.achievementManager.Counter(AchievementType.KillZombie);
@@ -1061,11 +1061,11 @@ namespace MeltaNix
 			}
 		}
 
-		internal void DeadImmediate(Vector3 vector3, BodyPart part)
+		internal void DeadImmediate(Vector3 explosionPos, BodyPart part)
 		{
 			livingState = LivingState.ZOMBIE_DYING;
 			isDeadImmediate = true;
-			posEffexplore = vector3;
+			posEffexplore = explosionPos;
 			partDead = part;
 			if (zombieSbApEffControl != null)
 			{
@@ -1130,14 +1130,14 @@ namespace MeltaNix
 			float dametaken = gun.dame_taken;
 			Vector3 position = SingletonMono<GameController>.instance.player.transform.position;
 			Vector3 zombiePosition = transform.position;
-			float moveSpeed = zombieConfig.endurance;
+			float endurance = zombieConfig.endurance;
 			dir.Normalize();
 			// The launch speed of a dropped limb grows with gun damage and falls with distance and
 			// endurance, then is compressed by a log. For damage 100, distance 10 and endurance 1,
-			// num is 10, and log10(1000)*10 gives a speed of 30.
-			float num = dametaken / Vector3.Distance(position, zombiePosition) / moveSpeed;
-			num = Mathf.Log10(num * 100f) * 10f;
-			Vector3 vel = new Vector3(dir.x * num, dir.y * num, dir.z * num);
+			// the ratio is 10, and log10(1000)*10 gives a speed of 30.
+			float speed = dametaken / Vector3.Distance(position, zombiePosition) / endurance;
+			speed = Mathf.Log10(speed * 100f) * 10f;
+			Vector3 vel = new Vector3(dir.x * speed, dir.y * speed, dir.z * speed);
 			var zombieType = (ZombieType) zombieConfig.zombieType;
 			GameObject partObj = null;
 			switch (zombieType)
@@ -1150,31 +1150,31 @@ namespace MeltaNix
 						// misspart is a bit mask of parts already missing. A limb is spawned again
 						// only if neither of its two bits is set, so a part is never dropped
 						// twice.
-						if ((16 & (int)misspart) != 16 && (8 & (int)misspart) != 8)
+						if ((misspart & BodyPart.LeftArmBelow) != BodyPart.LeftArmBelow && (misspart & BodyPart.LeftArmUpper) != BodyPart.LeftArmUpper)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.HandL, this, out partObj);
 							RigibodyDropPart(partObj, vel);
 						}
 
-						if ((64 & (int)misspart) != 64 && (32 & (int)misspart) != 32)
+						if ((misspart & BodyPart.RightArmBelow) != BodyPart.RightArmBelow && (misspart & BodyPart.RightArmUpper) != BodyPart.RightArmUpper)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.HandR, this, out partObj);
 							RigibodyDropPart(partObj, vel);
 						}
 
-						if ((1 & (int)misspart) != 1)
+						if ((misspart & BodyPart.Head) != BodyPart.Head)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.Head, this, out partObj);
 							RigibodyDropPart(partObj, vel);
 						}
 
-						if ((256 & (int)misspart) != 256 && (128 & (int)misspart) != 128)
+						if ((misspart & BodyPart.LeftLegBelow) != BodyPart.LeftLegBelow && (misspart & BodyPart.LeftLegUpper) != BodyPart.LeftLegUpper)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.LegL, this, out partObj);
 							RigibodyDropPart(partObj, vel);
 						}
 
-						if ((1024 & (int)misspart) != 1024 && (512 & (int)misspart) != 512)
+						if ((misspart & BodyPart.RightLegBelow) != BodyPart.RightLegBelow && (misspart & BodyPart.RightLegUpper) != BodyPart.RightLegUpper)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.LegR, this, out partObj);
 							RigibodyDropPart(partObj, vel);
@@ -1248,10 +1248,10 @@ namespace MeltaNix
 				var smesh = transform.FindChild(meshName);
 				if (smesh != null && Singleton<ZombieMeshConfig>.instance.SupportLOD(ZOMBIE_TYPE, i))
 				{
-					var tritMng = smesh.GetComponent<MeshPartGenerator>();
-					if (tritMng != null)
+					var partGenerator = smesh.GetComponent<MeshPartGenerator>();
+					if (partGenerator != null)
 					{
-						return tritMng.GenerateMissingMesh(index);
+						return partGenerator.GenerateMissingMesh(index);
 					}
 				}
 			}
@@ -1396,10 +1396,10 @@ namespace MeltaNix
 				{
 					if (Singleton<ZombieMeshConfig>.instance.SupportLOD(ZOMBIE_TYPE, i))
 					{
-						var tritMng = smesh.GetComponent<MeshPartGenerator>();
-						if (tritMng != null)
+						var partGenerator = smesh.GetComponent<MeshPartGenerator>();
+						if (partGenerator != null)
 						{
-							tritMng.GenerateMeshes();
+							partGenerator.GenerateMeshes();
 						}
 						else
 						{
@@ -1432,10 +1432,10 @@ namespace MeltaNix
 		public bool isBehindWall()
 		{
 			var origin = SingletonMono<GameController>.instance.player.mainCamera.transform.position;
-			var dd = headCollider.transform.position - origin;
+			var toHead = headCollider.transform.position - origin;
 			// 16384 is a layer mask bit. The ray stops at the head, so only blockers between the
 			// camera and the head count.
-			return Physics.Raycast(origin, dd, dd.magnitude, 16384);
+			return Physics.Raycast(origin, toHead, toHead.magnitude, 16384);
 		}
 
 		public bool IsBulletHit(
@@ -2044,8 +2044,7 @@ namespace MeltaNix
 				if (listHpShow.Count > indexShowHPBar)
 				{
 					var hp = listHpShow[indexShowHPBar];
-					var dd = listHpShow[indexShowHPBar];
-					SingletonMono<HpBarManager>.instance.ShowHPBarZB(gameObject, hp.value, dd.hpType);
+					SingletonMono<HpBarManager>.instance.ShowHPBarZB(gameObject, hp.value, hp.hpType);
 					indexShowHPBar++;
 				}
 			}
