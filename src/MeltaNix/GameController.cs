@@ -1044,10 +1044,9 @@ namespace MeltaNix
             InitDataPlayerDefault();
             if (isLoadData)
             {
-                bool isSuccess = SingletonMono<GameController>.instance.LoadGame();
                 // A failed load is recorded here so that SaveGameLocal later refuses to write over
                 // the save on the device with partly loaded data.
-                isDataLoadOK = isSuccess;
+                isDataLoadOK = SingletonMono<GameController>.instance.LoadGame();
             }
             else
             {
@@ -1058,10 +1057,10 @@ namespace MeltaNix
             GunSaleManager.listIDGun.Clear();
 
             animLoader = new AnimationLoader();
-            CurrentSceneTracker data = SingletonMono<CurrentSceneTracker>.instance;
+            CurrentSceneTracker sceneTracker = SingletonMono<CurrentSceneTracker>.instance;
             // Starting in a scene other than the city or the map means the game was launched
             // straight into a battle scene. It then goes to fast login instead of the splash flow.
-            if (data.sceneID != SceneId.DeathzoneCity && data.sceneID != SceneId.Map)
+            if (sceneTracker.sceneID != SceneId.DeathzoneCity && sceneTracker.sceneID != SceneId.Map)
             {
                 gameNextState = GameState.GAME_STATE_FASTLOGIN;
             }
@@ -1635,8 +1634,7 @@ namespace MeltaNix
             yield return new WaitForSeconds(waitingTime);
             // Destroys every object, clears the static cache and then reloads scene 0, so the game
             // restarts with no objects left from the last session.
-            GameObject[] allGOs = FindObjectsOfType<GameObject>();
-            foreach (GameObject o in allGOs)
+            foreach (GameObject o in FindObjectsOfType<GameObject>())
             {
                 Destroy(o);
             }
@@ -1968,8 +1966,7 @@ namespace MeltaNix
 
         public BattleIconSlot GetCurMissionSelect()
         {
-            BattleIconSlot mission = new BattleIconSlot(SingletonMono<GameController>.instance.curMissionSelect);
-            return mission;
+            return new BattleIconSlot(SingletonMono<GameController>.instance.curMissionSelect);
         }
 
         public UpgradeItemConfigRecord GetDefaultGun()
@@ -2325,10 +2322,9 @@ namespace MeltaNix
                 (Instantiate(Resources.Load("Prefab/Player/Player")) as GameObject).GetComponent<PlayerController>();
             explorerPrefab = (Resources.Load("Prefab/Zombie/Explorer") as GameObject).transform;
 
-            Vector3 pp = SingletonMono<PlayerSpawnPoint>.instance.transform.position;
-            Vector3 tmp = pp;
+            Vector3 spawnPosition = SingletonMono<PlayerSpawnPoint>.instance.transform.position;
 
-            player.transform.position = tmp;
+            player.transform.position = spawnPosition;
 
             player.transform.localEulerAngles = SingletonMono<PlayerSpawnPoint>.instance.transform.localEulerAngles;
 
@@ -3662,10 +3658,9 @@ namespace MeltaNix
                 }
 
                 BattleIconSlot mission = userData.dicMission[keyRemove];
-                if (listCurPosMission.Contains((int)mission.idPosition))
+                if (listCurPosMission.Contains(mission.idPosition))
                 {
-                    BattleIconSlot value = userData.dicMission[keyRemove];
-                    listCurPosMission.Remove((int)value.idPosition);
+                    listCurPosMission.Remove(mission.idPosition);
                 }
 
                 userData.dicMission.Remove(keyRemove);
@@ -4304,8 +4299,7 @@ namespace MeltaNix
 
                 // Build config in resource assign.
                 VersionConfigLoader buildConfig = new VersionConfigLoader();
-                TextAsset tb = Resources.Load("Version/Build") as TextAsset;
-                buildConfig.LoadConfig(tb);
+                buildConfig.LoadConfig(Resources.Load("Version/Build") as TextAsset);
                 // The build version comes from the bundled Version/Build resource and is compared
                 // with serverVersion from the remote config.
                 this.buildVersion = int.Parse(buildConfig.currentConfigStore.buildVersion);
