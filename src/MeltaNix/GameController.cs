@@ -739,11 +739,11 @@ namespace MeltaNix
 
         public void AddBoostItems(BoostItemType boostItems, int amount)
         {
-            int data = (int)boostItems;
+            int boostIndex = (int)boostItems;
             int curAmount = 0;
-            if (userData.inventoryBoostItem.ContainsKey(data))
+            if (userData.inventoryBoostItem.ContainsKey(boostIndex))
             {
-                curAmount = userData.inventoryBoostItem[data];
+                curAmount = userData.inventoryBoostItem[boostIndex];
             }
 
             // NeverReload and Unknow act as one-off flags. Once the player owns any, further
@@ -758,7 +758,7 @@ namespace MeltaNix
 
             curAmount += amount;
 
-            userData.inventoryBoostItem[data] = curAmount;
+            userData.inventoryBoostItem[boostIndex] = curAmount;
 
             if (InventoryBoostItemChange != null)
             {
@@ -1225,11 +1225,11 @@ namespace MeltaNix
 
         public bool CheckHaveBoostItems(BoostItemType boostItems)
         {
-            int data = (int)boostItems;
+            int boostIndex = (int)boostItems;
             int curAmount = 0;
-            if (userData.inventoryBoostItem.ContainsKey(data))
+            if (userData.inventoryBoostItem.ContainsKey(boostIndex))
             {
-                curAmount = userData.inventoryBoostItem[data];
+                curAmount = userData.inventoryBoostItem[boostIndex];
             }
 
             if (curAmount <= 0)
@@ -2558,9 +2558,9 @@ namespace MeltaNix
         /// A mission counts as a boss mission when its battle type is "B" or its battle has a boss
         /// ID set.
         /// </summary>
-        private bool IsBossMission(BattleIconSlot misssionInfo)
+        private bool IsBossMission(BattleIconSlot missionInfo)
         {
-            BattleConfig config = Singleton<ConfigManager>.instance.configBattle.GetConfigByID(misssionInfo.battleInfoID);
+            BattleConfig config = Singleton<ConfigManager>.instance.configBattle.GetConfigByID(missionInfo.battleInfoID);
             if (config != null && (config.type == "B" || config.bossID != 0))
             {
                 return true;
@@ -3352,13 +3352,13 @@ namespace MeltaNix
             return newData;
         }
 
-        private void MoveOverSelect(Vector3 vector3)
+        private void MoveOverSelect(Vector3 position)
         {
             if (tweenerMoveOver != null && !tweenerMoveOver.isComplete)
             {
                 tweenerMoveOver.Complete();
             }
-            tweenerMoveOver = HOTween.To(goOver.transform, 0.1f, new TweenParms().Prop("position", vector3).Ease(EaseType.Linear));
+            tweenerMoveOver = HOTween.To(goOver.transform, 0.1f, new TweenParms().Prop("position", position).Ease(EaseType.Linear));
         }
 
         public void NotifyEnd()
@@ -3509,7 +3509,7 @@ namespace MeltaNix
         /// Returns the hundredths of a second as digits with no leading zero. For example, 1.05 s
         /// gives "5" and 1.25 s gives "25".
         /// </summary>
-        public string ParseMilisecond(float second)
+        public string ParseMillisecond(float second)
         {
             float remainMillisecond = second % 1;
             if (remainMillisecond != 0)
@@ -4252,13 +4252,13 @@ namespace MeltaNix
         {
             if (strData != null && strData != string.Empty)
             {
-                JsonNode admobConfigNode = JsonParser.Parse(strData.Trim());
-                JsonNode admobsNode = JsonNode.Parse(admobConfigNode["admob"].ToString());
+                JsonNode configNode = JsonParser.Parse(strData.Trim());
+                JsonNode admobsNode = JsonNode.Parse(configNode["admob"].ToString());
 
-                JsonNode versionNode = JsonNode.Parse(admobConfigNode["version"].ToString());
-                JsonNode popupNode = JsonNode.Parse(admobConfigNode["popup"].ToString());
-                JsonNode imageurlNode = JsonNode.Parse(admobConfigNode["imageurl"].ToString());
-                JsonNode desturlNode = JsonNode.Parse(admobConfigNode["desturl"].ToString());
+                JsonNode versionNode = JsonNode.Parse(configNode["version"].ToString());
+                JsonNode popupNode = JsonNode.Parse(configNode["popup"].ToString());
+                JsonNode imageurlNode = JsonNode.Parse(configNode["imageurl"].ToString());
+                JsonNode desturlNode = JsonNode.Parse(configNode["desturl"].ToString());
 
                 // Each config array is indexed by platform: 0 for Android and the Windows editor,
                 // 1 for iOS, 2 for WP8. Other platforms turn the popup off.
@@ -4370,11 +4370,11 @@ namespace MeltaNix
 
         public bool SubBoostItems(BoostItemType boostItems, int amount)
         {
-            int data = (int)boostItems;
+            int boostIndex = (int)boostItems;
             int curAmount = 0;
-            if (userData.inventoryBoostItem.ContainsKey(data))
+            if (userData.inventoryBoostItem.ContainsKey(boostIndex))
             {
-                curAmount = userData.inventoryBoostItem[data];
+                curAmount = userData.inventoryBoostItem[boostIndex];
             }
 
             // For NeverReload and Unknow, owning at least one counts as success, and nothing is
@@ -4395,7 +4395,7 @@ namespace MeltaNix
                 return false;
             }
 
-            userData.inventoryBoostItem[data] = curAmount;
+            userData.inventoryBoostItem[boostIndex] = curAmount;
 
             if (InventoryBoostItemChange != null)
             {
@@ -4447,32 +4447,32 @@ namespace MeltaNix
         {
             // Each spawn delay gets up to one extra random second, so zombies do not all appear at
             // the same moment.
-            float tmp = UnityEngine.Random.Range(0f, 1f);
+            float randomDelay = UnityEngine.Random.Range(0f, 1f);
             switch (type)
             {
                 case ZombieAppearType.Normal:
-                    return 1.0f + tmp;
+                    return 1.0f + randomDelay;
 
                 case ZombieAppearType.ClimbUp:
                 case ZombieAppearType.ClimbUpRightLeft:
-                    return 4.0f + tmp;
+                    return 4.0f + randomDelay;
 
                 case ZombieAppearType.Falldown:
                 case ZombieAppearType.FalldownLeft:
-                    return 4.0f + tmp;
+                    return 4.0f + randomDelay;
 
                 case ZombieAppearType.JumpLeft:
                 case ZombieAppearType.JumpRight:
-                    return 3.5f + tmp;
+                    return 3.5f + randomDelay;
 
                 case ZombieAppearType.CreepOutTop:
                 case ZombieAppearType.CreepOutButtom:
                 case ZombieAppearType.CreepOutLeft:
                 case ZombieAppearType.CreepOutRight:
-                    return 3.5f + tmp;
+                    return 3.5f + randomDelay;
 
                 default:
-                    return 0 + tmp;
+                    return 0 + randomDelay;
             }
         }
 
@@ -4562,15 +4562,15 @@ namespace MeltaNix
                             userData.isSynchonized = PlayerPrefs.GetInt("isSynchonized") == 1;
                         }
 
-                        int countBatle = 0;
+                        int battleCount = 0;
                         if (PlayerPrefs.HasKey("playBatleTime"))
                         {
-                            countBatle = PlayerPrefs.GetInt("playBatleTime");
+                            battleCount = PlayerPrefs.GetInt("playBatleTime");
                         }
 
                         // A player who has never fought is asked about loading cloud data unless
                         // they already said no. Anyone with battles behind them is not asked.
-                        if (countBatle == 0)
+                        if (battleCount == 0)
                         {
                             if (PlayerPrefs.HasKey("isAskedLoadData"))
                             {
@@ -4919,7 +4919,7 @@ namespace MeltaNix
         /// </summary>
         public void UpgradeCurrentArmor()
         {
-            bool check = false;
+            bool canUpgrade = false;
             int level = 0;
             ArmorConfigRecord record = null;
             if (this.userData.armor.ContainsKey(this.userData.curArmor))
@@ -4936,10 +4936,10 @@ namespace MeltaNix
                 }
                 if (record.CanUpgrade(level))
                 {
-                    check = true;
+                    canUpgrade = true;
                 }
             }
-            if (check)
+            if (canUpgrade)
             {
                 SingletonMono<MessageBox>.instance.Show(MessageBoxType.Question,
                                 EffectPaths.GetString(3005), EffectPaths.GetString(3007), () =>
