@@ -146,7 +146,7 @@ namespace MeltaNix
         public int biasMultiKill = 2;
         public int biasMegaKill = 5;
         public List<int> listCurPosMission = new List<int>();
-        public float percentLoseReward = 30f;
+        public float percentLoseReward = DefaultValues.Default_PercentGetMoneyLose;
         public List<GameObject> listBtnBack = new List<GameObject>();
         public bool cameraAnim = true;
         public System.Random random = new System.Random((int)System.DateTime.Now.Ticks & 65535);
@@ -908,7 +908,7 @@ namespace MeltaNix
             {
                 // Icon ID and position are narrowed to a byte, so values above 255 wrap around.
                 BattleIconSlot mission = new BattleIconSlot(battleInfoID, (byte)iconID, (byte)idPosition);
-                userData.dicMission[(int)mission.idPosition] = mission;
+                userData.dicMission[mission.idPosition] = mission;
                 if (!listCurPosMission.Contains(idPosition))
                 {
                     listCurPosMission.Add(idPosition);
@@ -1618,7 +1618,7 @@ namespace MeltaNix
             {
                 if ((SingletonMono<GameController>.instance.userData.tutorialStep >= Singleton<ConfigManager>.instance.configTutorial.GetEndTuto()) &&
                     (SingletonMono<GameController>.instance.gameCurState != GameState.GAME_STATE_LOADING_MAP) &&
-                    ((int)SingletonMono<GameController>.instance.gameCurState <= (int)GameState.GAME_STATE_ACTION_PHRASE))
+                    (SingletonMono<GameController>.instance.gameCurState <= GameState.GAME_STATE_ACTION_PHRASE))
                 {
                     goPopup.SetActive(true);
                 }
@@ -1639,7 +1639,7 @@ namespace MeltaNix
                 Destroy(o);
             }
             StaticCache.Clear();
-            Application.LoadLevel(0);
+            Application.LoadLevel((int)SceneId.DeathzoneCity);
         }
 
         public void DoPreApplicationQuit()
@@ -1793,7 +1793,7 @@ namespace MeltaNix
                             {
                                 mission.idPosition = byte.Parse(arrC[2]);
                             }
-                            dicMission[(int)mission.idPosition] = mission;
+                            dicMission[mission.idPosition] = mission;
                         }
                     }
                 }
@@ -2488,13 +2488,13 @@ namespace MeltaNix
             }
 
             // Misc
-            userData.inventoryBoostItem[6] = 0;
-            userData.inventoryBoostItem[4] = 0;
-            userData.inventoryBoostItem[5] = 0;
-            userData.inventoryBoostItem[2] = 0;
-            userData.inventoryBoostItem[3] = 0;
-            userData.inventoryBoostItem[1] = 0;
-            userData.inventoryBoostItem[0] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.DoubleFatalRate] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.DoubleGold] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.DoubleXP] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.IncreaseDamage50] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.IncreaseFireSpeed30] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.NeverReload] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.NoLimitBullet] = 0;
 
             userData.sensitivity = 1f;
             // The free-spin arrays always hold three slots, and saved arrays of any other length
@@ -3273,18 +3273,18 @@ namespace MeltaNix
                 for (int i = 0; i < len; i++)
                 {
                     BattleIconSlot mission = new BattleIconSlot(
-                        (int)ushort.Parse(arrayData[4 * i + 1]),
+                        ushort.Parse(arrayData[4 * i + 1]),
                         byte.Parse(arrayData[4 * i + 2]),
                         byte.Parse(arrayData[4 * i + 3])
                     );
                     // Duplicate positions do not throw. The last row wins.
-                    if (newData.ContainsKey((int)mission.idPosition))
+                    if (newData.ContainsKey(mission.idPosition))
                     {
-                        newData[(int)mission.idPosition] = mission;
+                        newData[mission.idPosition] = mission;
                     }
                     else
                     {
-                        newData.Add((int)mission.idPosition, mission);
+                        newData.Add(mission.idPosition, mission);
                     }
                 }
             }
