@@ -146,7 +146,7 @@ namespace MeltaNix
         public int biasMultiKill = 2;
         public int biasMegaKill = 5;
         public List<int> listCurPosMission = new List<int>();
-        public float percentLoseReward = 30f;
+        public float percentLoseReward = DefaultValues.Default_PercentGetMoneyLose;
         public List<GameObject> listBtnBack = new List<GameObject>();
         public bool cameraAnim = true;
         public System.Random random = new System.Random((int)System.DateTime.Now.Ticks & 65535);
@@ -739,11 +739,11 @@ namespace MeltaNix
 
         public void AddBoostItems(BoostItemType boostItems, int amount)
         {
-            int data = (int)boostItems;
+            int boostIndex = (int)boostItems;
             int curAmount = 0;
-            if (userData.inventoryBoostItem.ContainsKey(data))
+            if (userData.inventoryBoostItem.ContainsKey(boostIndex))
             {
-                curAmount = userData.inventoryBoostItem[data];
+                curAmount = userData.inventoryBoostItem[boostIndex];
             }
 
             // NeverReload and Unknow act as one-off flags. Once the player owns any, further
@@ -758,7 +758,7 @@ namespace MeltaNix
 
             curAmount += amount;
 
-            userData.inventoryBoostItem[data] = curAmount;
+            userData.inventoryBoostItem[boostIndex] = curAmount;
 
             if (InventoryBoostItemChange != null)
             {
@@ -908,7 +908,7 @@ namespace MeltaNix
             {
                 // Icon ID and position are narrowed to a byte, so values above 255 wrap around.
                 BattleIconSlot mission = new BattleIconSlot(battleInfoID, (byte)iconID, (byte)idPosition);
-                userData.dicMission[(int)mission.idPosition] = mission;
+                userData.dicMission[mission.idPosition] = mission;
                 if (!listCurPosMission.Contains(idPosition))
                 {
                     listCurPosMission.Add(idPosition);
@@ -1044,10 +1044,9 @@ namespace MeltaNix
             InitDataPlayerDefault();
             if (isLoadData)
             {
-                bool isSuccess = SingletonMono<GameController>.instance.LoadGame();
                 // A failed load is recorded here so that SaveGameLocal later refuses to write over
                 // the save on the device with partly loaded data.
-                isDataLoadOK = isSuccess;
+                isDataLoadOK = SingletonMono<GameController>.instance.LoadGame();
             }
             else
             {
@@ -1058,10 +1057,10 @@ namespace MeltaNix
             GunSaleManager.listIDGun.Clear();
 
             animLoader = new AnimationLoader();
-            CurrentSceneTracker data = SingletonMono<CurrentSceneTracker>.instance;
+            CurrentSceneTracker sceneTracker = SingletonMono<CurrentSceneTracker>.instance;
             // Starting in a scene other than the city or the map means the game was launched
             // straight into a battle scene. It then goes to fast login instead of the splash flow.
-            if (data.sceneID != SceneId.DeathzoneCity && data.sceneID != SceneId.Map)
+            if (sceneTracker.sceneID != SceneId.DeathzoneCity && sceneTracker.sceneID != SceneId.Map)
             {
                 gameNextState = GameState.GAME_STATE_FASTLOGIN;
             }
@@ -1226,11 +1225,11 @@ namespace MeltaNix
 
         public bool CheckHaveBoostItems(BoostItemType boostItems)
         {
-            int data = (int)boostItems;
+            int boostIndex = (int)boostItems;
             int curAmount = 0;
-            if (userData.inventoryBoostItem.ContainsKey(data))
+            if (userData.inventoryBoostItem.ContainsKey(boostIndex))
             {
-                curAmount = userData.inventoryBoostItem[data];
+                curAmount = userData.inventoryBoostItem[boostIndex];
             }
 
             if (curAmount <= 0)
@@ -1619,7 +1618,7 @@ namespace MeltaNix
             {
                 if ((SingletonMono<GameController>.instance.userData.tutorialStep >= Singleton<ConfigManager>.instance.configTutorial.GetEndTuto()) &&
                     (SingletonMono<GameController>.instance.gameCurState != GameState.GAME_STATE_LOADING_MAP) &&
-                    ((int)SingletonMono<GameController>.instance.gameCurState <= (int)GameState.GAME_STATE_ACTION_PHRASE))
+                    (SingletonMono<GameController>.instance.gameCurState <= GameState.GAME_STATE_ACTION_PHRASE))
                 {
                     goPopup.SetActive(true);
                 }
@@ -1635,13 +1634,12 @@ namespace MeltaNix
             yield return new WaitForSeconds(waitingTime);
             // Destroys every object, clears the static cache and then reloads scene 0, so the game
             // restarts with no objects left from the last session.
-            GameObject[] allGOs = FindObjectsOfType<GameObject>();
-            foreach (GameObject o in allGOs)
+            foreach (GameObject o in FindObjectsOfType<GameObject>())
             {
                 Destroy(o);
             }
             StaticCache.Clear();
-            Application.LoadLevel(0);
+            Application.LoadLevel((int)SceneId.DeathzoneCity);
         }
 
         public void DoPreApplicationQuit()
@@ -1795,7 +1793,7 @@ namespace MeltaNix
                             {
                                 mission.idPosition = byte.Parse(arrC[2]);
                             }
-                            dicMission[(int)mission.idPosition] = mission;
+                            dicMission[mission.idPosition] = mission;
                         }
                     }
                 }
@@ -1968,8 +1966,7 @@ namespace MeltaNix
 
         public BattleIconSlot GetCurMissionSelect()
         {
-            BattleIconSlot mission = new BattleIconSlot(SingletonMono<GameController>.instance.curMissionSelect);
-            return mission;
+            return new BattleIconSlot(SingletonMono<GameController>.instance.curMissionSelect);
         }
 
         public UpgradeItemConfigRecord GetDefaultGun()
@@ -2325,10 +2322,9 @@ namespace MeltaNix
                 (Instantiate(Resources.Load("Prefab/Player/Player")) as GameObject).GetComponent<PlayerController>();
             explorerPrefab = (Resources.Load("Prefab/Zombie/Explorer") as GameObject).transform;
 
-            Vector3 pp = SingletonMono<PlayerSpawnPoint>.instance.transform.position;
-            Vector3 tmp = pp;
+            Vector3 spawnPosition = SingletonMono<PlayerSpawnPoint>.instance.transform.position;
 
-            player.transform.position = tmp;
+            player.transform.position = spawnPosition;
 
             player.transform.localEulerAngles = SingletonMono<PlayerSpawnPoint>.instance.transform.localEulerAngles;
 
@@ -2492,13 +2488,13 @@ namespace MeltaNix
             }
 
             // Misc
-            userData.inventoryBoostItem[6] = 0;
-            userData.inventoryBoostItem[4] = 0;
-            userData.inventoryBoostItem[5] = 0;
-            userData.inventoryBoostItem[2] = 0;
-            userData.inventoryBoostItem[3] = 0;
-            userData.inventoryBoostItem[1] = 0;
-            userData.inventoryBoostItem[0] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.DoubleFatalRate] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.DoubleGold] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.DoubleXP] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.IncreaseDamage50] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.IncreaseFireSpeed30] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.NeverReload] = 0;
+            userData.inventoryBoostItem[(int)BoostItemType.NoLimitBullet] = 0;
 
             userData.sensitivity = 1f;
             // The free-spin arrays always hold three slots, and saved arrays of any other length
@@ -2562,9 +2558,9 @@ namespace MeltaNix
         /// A mission counts as a boss mission when its battle type is "B" or its battle has a boss
         /// ID set.
         /// </summary>
-        private bool IsBossMission(BattleIconSlot misssionInfo)
+        private bool IsBossMission(BattleIconSlot missionInfo)
         {
-            BattleConfig config = Singleton<ConfigManager>.instance.configBattle.GetConfigByID(misssionInfo.battleInfoID);
+            BattleConfig config = Singleton<ConfigManager>.instance.configBattle.GetConfigByID(missionInfo.battleInfoID);
             if (config != null && (config.type == "B" || config.bossID != 0))
             {
                 return true;
@@ -3277,18 +3273,18 @@ namespace MeltaNix
                 for (int i = 0; i < len; i++)
                 {
                     BattleIconSlot mission = new BattleIconSlot(
-                        (int)ushort.Parse(arrayData[4 * i + 1]),
+                        ushort.Parse(arrayData[4 * i + 1]),
                         byte.Parse(arrayData[4 * i + 2]),
                         byte.Parse(arrayData[4 * i + 3])
                     );
                     // Duplicate positions do not throw. The last row wins.
-                    if (newData.ContainsKey((int)mission.idPosition))
+                    if (newData.ContainsKey(mission.idPosition))
                     {
-                        newData[(int)mission.idPosition] = mission;
+                        newData[mission.idPosition] = mission;
                     }
                     else
                     {
-                        newData.Add((int)mission.idPosition, mission);
+                        newData.Add(mission.idPosition, mission);
                     }
                 }
             }
@@ -3356,13 +3352,13 @@ namespace MeltaNix
             return newData;
         }
 
-        private void MoveOverSelect(Vector3 vector3)
+        private void MoveOverSelect(Vector3 position)
         {
             if (tweenerMoveOver != null && !tweenerMoveOver.isComplete)
             {
                 tweenerMoveOver.Complete();
             }
-            tweenerMoveOver = HOTween.To(goOver.transform, 0.1f, new TweenParms().Prop("position", vector3).Ease(EaseType.Linear));
+            tweenerMoveOver = HOTween.To(goOver.transform, 0.1f, new TweenParms().Prop("position", position).Ease(EaseType.Linear));
         }
 
         public void NotifyEnd()
@@ -3513,7 +3509,7 @@ namespace MeltaNix
         /// Returns the hundredths of a second as digits with no leading zero. For example, 1.05 s
         /// gives "5" and 1.25 s gives "25".
         /// </summary>
-        public string ParseMilisecond(float second)
+        public string ParseMillisecond(float second)
         {
             float remainMillisecond = second % 1;
             if (remainMillisecond != 0)
@@ -3662,10 +3658,9 @@ namespace MeltaNix
                 }
 
                 BattleIconSlot mission = userData.dicMission[keyRemove];
-                if (listCurPosMission.Contains((int)mission.idPosition))
+                if (listCurPosMission.Contains(mission.idPosition))
                 {
-                    BattleIconSlot value = userData.dicMission[keyRemove];
-                    listCurPosMission.Remove((int)value.idPosition);
+                    listCurPosMission.Remove(mission.idPosition);
                 }
 
                 userData.dicMission.Remove(keyRemove);
@@ -4257,13 +4252,13 @@ namespace MeltaNix
         {
             if (strData != null && strData != string.Empty)
             {
-                JsonNode admobConfigNode = JsonParser.Parse(strData.Trim());
-                JsonNode admobsNode = JsonNode.Parse(admobConfigNode["admob"].ToString());
+                JsonNode configNode = JsonParser.Parse(strData.Trim());
+                JsonNode admobsNode = JsonNode.Parse(configNode["admob"].ToString());
 
-                JsonNode versionNode = JsonNode.Parse(admobConfigNode["version"].ToString());
-                JsonNode popupNode = JsonNode.Parse(admobConfigNode["popup"].ToString());
-                JsonNode imageurlNode = JsonNode.Parse(admobConfigNode["imageurl"].ToString());
-                JsonNode desturlNode = JsonNode.Parse(admobConfigNode["desturl"].ToString());
+                JsonNode versionNode = JsonNode.Parse(configNode["version"].ToString());
+                JsonNode popupNode = JsonNode.Parse(configNode["popup"].ToString());
+                JsonNode imageurlNode = JsonNode.Parse(configNode["imageurl"].ToString());
+                JsonNode desturlNode = JsonNode.Parse(configNode["desturl"].ToString());
 
                 // Each config array is indexed by platform: 0 for Android and the Windows editor,
                 // 1 for iOS, 2 for WP8. Other platforms turn the popup off.
@@ -4304,8 +4299,7 @@ namespace MeltaNix
 
                 // Build config in resource assign.
                 VersionConfigLoader buildConfig = new VersionConfigLoader();
-                TextAsset tb = Resources.Load("Version/Build") as TextAsset;
-                buildConfig.LoadConfig(tb);
+                buildConfig.LoadConfig(Resources.Load("Version/Build") as TextAsset);
                 // The build version comes from the bundled Version/Build resource and is compared
                 // with serverVersion from the remote config.
                 this.buildVersion = int.Parse(buildConfig.currentConfigStore.buildVersion);
@@ -4376,11 +4370,11 @@ namespace MeltaNix
 
         public bool SubBoostItems(BoostItemType boostItems, int amount)
         {
-            int data = (int)boostItems;
+            int boostIndex = (int)boostItems;
             int curAmount = 0;
-            if (userData.inventoryBoostItem.ContainsKey(data))
+            if (userData.inventoryBoostItem.ContainsKey(boostIndex))
             {
-                curAmount = userData.inventoryBoostItem[data];
+                curAmount = userData.inventoryBoostItem[boostIndex];
             }
 
             // For NeverReload and Unknow, owning at least one counts as success, and nothing is
@@ -4401,7 +4395,7 @@ namespace MeltaNix
                 return false;
             }
 
-            userData.inventoryBoostItem[data] = curAmount;
+            userData.inventoryBoostItem[boostIndex] = curAmount;
 
             if (InventoryBoostItemChange != null)
             {
@@ -4453,32 +4447,32 @@ namespace MeltaNix
         {
             // Each spawn delay gets up to one extra random second, so zombies do not all appear at
             // the same moment.
-            float tmp = UnityEngine.Random.Range(0f, 1f);
+            float randomDelay = UnityEngine.Random.Range(0f, 1f);
             switch (type)
             {
                 case ZombieAppearType.Normal:
-                    return 1.0f + tmp;
+                    return 1.0f + randomDelay;
 
                 case ZombieAppearType.ClimbUp:
                 case ZombieAppearType.ClimbUpRightLeft:
-                    return 4.0f + tmp;
+                    return 4.0f + randomDelay;
 
                 case ZombieAppearType.Falldown:
                 case ZombieAppearType.FalldownLeft:
-                    return 4.0f + tmp;
+                    return 4.0f + randomDelay;
 
                 case ZombieAppearType.JumpLeft:
                 case ZombieAppearType.JumpRight:
-                    return 3.5f + tmp;
+                    return 3.5f + randomDelay;
 
                 case ZombieAppearType.CreepOutTop:
                 case ZombieAppearType.CreepOutButtom:
                 case ZombieAppearType.CreepOutLeft:
                 case ZombieAppearType.CreepOutRight:
-                    return 3.5f + tmp;
+                    return 3.5f + randomDelay;
 
                 default:
-                    return 0 + tmp;
+                    return 0 + randomDelay;
             }
         }
 
@@ -4568,15 +4562,15 @@ namespace MeltaNix
                             userData.isSynchonized = PlayerPrefs.GetInt("isSynchonized") == 1;
                         }
 
-                        int countBatle = 0;
+                        int battleCount = 0;
                         if (PlayerPrefs.HasKey("playBatleTime"))
                         {
-                            countBatle = PlayerPrefs.GetInt("playBatleTime");
+                            battleCount = PlayerPrefs.GetInt("playBatleTime");
                         }
 
                         // A player who has never fought is asked about loading cloud data unless
                         // they already said no. Anyone with battles behind them is not asked.
-                        if (countBatle == 0)
+                        if (battleCount == 0)
                         {
                             if (PlayerPrefs.HasKey("isAskedLoadData"))
                             {
@@ -4925,7 +4919,7 @@ namespace MeltaNix
         /// </summary>
         public void UpgradeCurrentArmor()
         {
-            bool check = false;
+            bool canUpgrade = false;
             int level = 0;
             ArmorConfigRecord record = null;
             if (this.userData.armor.ContainsKey(this.userData.curArmor))
@@ -4942,10 +4936,10 @@ namespace MeltaNix
                 }
                 if (record.CanUpgrade(level))
                 {
-                    check = true;
+                    canUpgrade = true;
                 }
             }
-            if (check)
+            if (canUpgrade)
             {
                 SingletonMono<MessageBox>.instance.Show(MessageBoxType.Question,
                                 EffectPaths.GetString(3005), EffectPaths.GetString(3007), () =>
