@@ -126,11 +126,11 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
             // stays shown.
             if (itemY < BottomBoundaryObject.transform.position.y || itemY > TopBoundaryObject.transform.position.y)
             {
-                items[i].HideForPerfomance();
+                items[i].HideForPerformance();
             }
             else
             {
-                items[i].ShowForPerfomance();
+                items[i].ShowForPerformance();
             }
         }
     }

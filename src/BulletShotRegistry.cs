@@ -305,7 +305,7 @@ public class BulletShotRegistry : MonoBehaviour
 		if (SingletonMono<GameController>.instance.IsWin)
 		{
 			SingletonMono<MainUIManager>.instance.Hide<RadarController>(SingletonMono<MainUIManager>.instance.radaController, new object[0]);
-			SingletonMono<MainUIManager>.instance.mainUIController.mainUIEvent.VisibleAll();
+			SingletonMono<MainUIManager>.instance.mainUIController.mainUIEvent.HideAllCrosshairs();
 			SingletonMono<SoundManager>.instance.PlayAudio2D(EffectPaths.GetPathEffByID(EffectId.P_Winner));
 			goWin.SetActiveRecursively(true);
 			PlayerPrefs.SetInt("QuestOpen",1);
@@ -321,7 +321,7 @@ public class BulletShotRegistry : MonoBehaviour
 		else
 		{
 			SingletonMono<MainUIManager>.instance.Hide<RadarController>(SingletonMono<MainUIManager>.instance.radaController, new object[0]);
-			SingletonMono<MainUIManager>.instance.mainUIController.mainUIEvent.VisibleAll();
+			SingletonMono<MainUIManager>.instance.mainUIController.mainUIEvent.HideAllCrosshairs();
 			SingletonMono<SoundManager>.instance.PlayAudio2D(EffectPaths.GetPathEffByID(EffectId.P_Defeat));
 			goLos.SetActiveRecursively(true);
 		}

@@ -4,9 +4,9 @@ public class ComboController : UiPanel
 {
     public Combo combo;
 
-    public override void Hide(params object[] params2)
+    public override void Hide(params object[] args)
     {
-        base.Hide(params2);
+        base.Hide(args);
     }
 
     public override GameObject Init()
@@ -18,9 +18,9 @@ public class ComboController : UiPanel
         return base.Init();
     }
 
-    public override void Show(params object[] params2)
+    public override void Show(params object[] args)
     {
         combo.ShowMe();
-        base.Show(params2);
+        base.Show(args);
     }
 }

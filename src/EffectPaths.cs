@@ -105,7 +105,7 @@ public static class EffectPaths
 	/// <summary>
 	/// Moves the sprite to a loaded atlas that has its sprite when its own atlas lacks it.
 	/// </summary>
-	public static void CheckAtlatHaveSprite(UISprite sprite)
+	public static void CheckAtlasHaveSprite(UISprite sprite)
 	{
 		if (sprite.atlas != null && sprite.atlas.GetSprite(sprite.spriteName) != null)
 		{

@@ -75,7 +75,7 @@ public class FacebookRewardController : MonoBehaviour
 
     /// <summary>
     /// The first invite pays gold (receiveGoldInvited); every later invite pays cash
-    /// (receivCashInvited), as FBAddFriendClick offers. isFirstInvited is set after the payout, so
+    /// (receiveCashInvited), as FBAddFriendClick offers. isFirstInvited is set after the payout, so
     /// the payout branch reads the flag's value from before this call.
     /// </summary>
     private void GetGoldInvitedFB()
@@ -85,10 +85,10 @@ public class FacebookRewardController : MonoBehaviour
 
         if (SingletonMono<GameController>.instance.isFirstInvited)
         {
-            SingletonMono<GameController>.instance.AddGameMoney(SingletonMono<GameController>.instance.receivCashInvited);
+            SingletonMono<GameController>.instance.AddGameMoney(SingletonMono<GameController>.instance.receiveCashInvited);
             SingletonMono<GameController>.instance.SaveGame();
             SingletonMono<MessageBox>.instance.Show(MessageBoxType.OKBtnOnly, "Notice", EffectPaths.GetString(5080)
-                + " " + SingletonMono<GameController>.instance.receivCashInvited, () => { SingletonMono<MessageBox>.instance.Hide(); });
+                + " " + SingletonMono<GameController>.instance.receiveCashInvited, () => { SingletonMono<MessageBox>.instance.Hide(); });
         }
         else
         {

@@ -30,7 +30,7 @@ public class GiftRouteRewardTable : GConfigDataTable<SkillEffectRecord>
         return null;
     }
 
-    public SkillEffectRecord GetRadomZombieGiftReward(float percent)
+    public SkillEffectRecord GetRandomZombieGiftReward(float percent)
     {
         // The roll is 0..99, so a percent of 100 always reaches the weighted draw and 0 never.
         if (GameController.instance.random.Next(0, 100) >= percent)

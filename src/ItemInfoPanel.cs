@@ -31,7 +31,7 @@ public class ItemInfoPanel : MonoBehaviour
         if (guninfo!=null)
         {
             picsp.spriteName = guninfo.picName;
-            EffectPaths.CheckAtlatHaveSprite(picsp);
+            EffectPaths.CheckAtlasHaveSprite(picsp);
             namelb.text = EffectPaths.GetString((int)guninfo.idName);
 
 

@@ -315,7 +315,7 @@ public class MissionInfoPanel : MonoBehaviour
             picGunRecommend.spriteName = "Empty";
             if (paramGunRecom != null)
                 picGunRecommend.spriteName = paramGunRecom.picName;
-            EffectPaths.CheckAtlatHaveSprite(picGunRecommend);
+            EffectPaths.CheckAtlasHaveSprite(picGunRecommend);
             picGunRecommend.MakePixelPerfect();
 
             RefreshBtnRecommend();

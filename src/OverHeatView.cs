@@ -289,7 +289,7 @@ public class OverHeatView : MonoBehaviour
             {
                 picSprite.spriteName = itemConfig.picName;
 
-                EffectPaths.CheckAtlatHaveSprite(picSprite);
+                EffectPaths.CheckAtlasHaveSprite(picSprite);
 
                 picSprite.MakePixelPerfect();
 

@@ -3,9 +3,9 @@ using UnityEngine;
 public class ReplayControl : UiPanel
 {
     ReplayPanel guiReplay;
-    public override void Hide(params object[] params2)
+    public override void Hide(params object[] args)
     {
-        base.Hide(params2);
+        base.Hide(args);
     }
 
     /// <summary>
@@ -24,9 +24,9 @@ public class ReplayControl : UiPanel
     /// <summary>
     /// Requires Init first, since guiReplay is only set there.
     /// </summary>
-    public override void Show(params object[] params2)
+    public override void Show(params object[] args)
     {
         guiReplay.Show();
-        base.Show(params2);
+        base.Show(args);
     }
 }

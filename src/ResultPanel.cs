@@ -14,9 +14,9 @@ public class ResultPanel : UiPanel
         return guiObject;
     }
 
-    public override void Show(params object[] params2)
+    public override void Show(params object[] args)
     {
-        base.Show(params2);
+        base.Show(args);
         result.ShowMe();
     }
 }

@@ -40,7 +40,7 @@ public class SaleGunPanel : MonoBehaviour {
             {
                 this.gameObject.SetActiveRecursively(true);
                 iconGun.spriteName = WeaponInfo.picName;
-                EffectPaths.CheckAtlatHaveSprite(iconGun);
+                EffectPaths.CheckAtlasHaveSprite(iconGun);
                 iconGun.MakePixelPerfect();
                 namegun.text = EffectPaths.GetString((int)WeaponInfo.idName);
                 // A price type of 2 shows the game-money icon; any other value shows the pay-money

@@ -37,7 +37,7 @@ public class ShopItemView : SingletonMono<ShopItemView>
         {
             pic.spriteName = itemConfig.picName;
 
-            EffectPaths.CheckAtlatHaveSprite(pic);
+            EffectPaths.CheckAtlasHaveSprite(pic);
 
 
             // Pixel-perfect sizing is applied only when the atlas actually has the sprite.

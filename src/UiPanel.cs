@@ -25,13 +25,13 @@ public class UiPanel
         return guiObject;
     }
 
-    public virtual void Show(params object[] params2)
+    public virtual void Show(params object[] args)
     {
         guiObject.SetActive(true);
         isShowing = true;
     }
 
-    public virtual void Hide(params object[] params2)
+    public virtual void Hide(params object[] args)
     {
         guiObject.SetActive(false);
         isShowing = false;

@@ -21,7 +21,7 @@ public class UnlockItemControl : MonoBehaviour
 		iconGun.gameObject.SetActiveRecursively(false);
 		iconItem.gameObject.SetActiveRecursively(true);
 		iconItem.spriteName = iconName;
-		EffectPaths.CheckAtlatHaveSprite(iconItem);
+		EffectPaths.CheckAtlasHaveSprite(iconItem);
 		iconItem.MakePixelPerfect();
 		lbInfo.text = info;
 		lbNum.text = count.ToString();
@@ -36,7 +36,7 @@ public class UnlockItemControl : MonoBehaviour
 		iconGun.gameObject.SetActiveRecursively(true);
 		iconItem.gameObject.SetActiveRecursively(false);
 		iconGun.spriteName = gunpic;
-		EffectPaths.CheckAtlatHaveSprite(iconGun);
+		EffectPaths.CheckAtlasHaveSprite(iconGun);
 		iconGun.MakePixelPerfect();
 		iconGun.transform.localScale = new Vector3(1f, 1f, 1f);
 		lbInfo.text = "Unlock gun";
@@ -49,7 +49,7 @@ public class UnlockItemControl : MonoBehaviour
 		iconGun.gameObject.SetActiveRecursively(true);
 		iconItem.gameObject.SetActiveRecursively(false);
 		iconGun.spriteName = "ItemArmor";
-		EffectPaths.CheckAtlatHaveSprite(iconGun);
+		EffectPaths.CheckAtlasHaveSprite(iconGun);
 		// Armor uses a fixed 300×160 size instead of native size, and the -1 x scale mirrors it
 		// horizontally.
 		iconGun.SetDimensions(300, 160);
@@ -67,7 +67,7 @@ public class UnlockItemControl : MonoBehaviour
 		iconGun.gameObject.SetActiveRecursively(false);
 		iconItem.gameObject.SetActiveRecursively(true);
 		iconItem.spriteName = iconName;
-		EffectPaths.CheckAtlatHaveSprite(iconItem);
+		EffectPaths.CheckAtlasHaveSprite(iconItem);
 		iconItem.MakePixelPerfect();
 		lbInfo.text = string.Empty;
 		lbNum.text = count.ToString();

@@ -182,7 +182,7 @@ public class CrosshairTarget : UnityEngine.MonoBehaviour
 		}
 	}
 
-	public void Visible()
+	public void Hide()
 	{
 		if (tweener1 != null)
 		{
@@ -261,9 +261,9 @@ public class PrefabGuiPanel : UiPanel
 	{
 	}
 
-	public override void Hide(params object[] params2)
+	public override void Hide(params object[] args)
 	{
-		base.Hide(params2);
+		base.Hide(args);
 	}
 
 	public override UnityEngine.GameObject Init()
@@ -274,16 +274,16 @@ public class PrefabGuiPanel : UiPanel
 		return base.Init();
 	}
 
-	public override void Show(params object[] params2)
+	public override void Show(params object[] args)
 	{
-		if (null != params2)
+		if (null != args)
 		{
 			// The first argument must be a boxed int. A null argument list skips the inner panel
 			// switch.
-			int panelIndex = (int)params2[0];
+			int panelIndex = (int)args[0];
 			guiEvent.Show(panelIndex);
 		}
-		base.Show(params2);
+		base.Show(args);
 	}
 }
 

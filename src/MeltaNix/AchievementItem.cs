@@ -38,12 +38,12 @@ namespace MeltaNix
             btnClaim.SetActive(progress >= achieRecord.counter && !GameController.instance.userData.listAchievedId.Contains(achievementId));
         }
 
-        public void HideForPerfomance()
+        public void HideForPerformance()
         {
             content.SetActive(false);
         }
 
-        public void ShowForPerfomance()
+        public void ShowForPerformance()
         {
             content.SetActive(true);
         }

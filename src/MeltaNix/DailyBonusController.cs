@@ -19,7 +19,7 @@ namespace MeltaNix
             return guiObject;
         }
 
-        public override void Show(params object[] params2)
+        public override void Show(params object[] args)
         {
             guiObject.SetActive(false);
             dialog.ShowMe(DateTime.Now);

@@ -21,15 +21,15 @@ namespace MeltaNix
             return guiObject;
         }
 
-        public override void Show(params object[] params2)
+        public override void Show(params object[] args)
         {
-            questId = (int)params2[0];
-            base.Show(params2);
+            questId = (int)args[0];
+            base.Show(args);
         }
 
-        public override void Hide(params object[] params2)
+        public override void Hide(params object[] args)
         {
-            base.Hide(params2);
+            base.Hide(args);
             if (OnClosed != null)
             {
                 OnClosed(questId);

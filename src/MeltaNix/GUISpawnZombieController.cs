@@ -17,16 +17,16 @@ namespace MeltaNix
             return guiObject;
         }
 
-        public override void Show(params object[] params2)
+        public override void Show(params object[] args)
         {
-            base.Show(params2);
+            base.Show(args);
             quality.Show();
         }
 
-        public override void Hide(params object[] params2)
+        public override void Hide(params object[] args)
         {
             quality.Hide();
-            base.Hide(params2);
+            base.Hide(args);
         }
     }
 }

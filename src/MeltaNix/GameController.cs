@@ -128,7 +128,7 @@ namespace MeltaNix
         public readonly int receiveGoldLiked = 10;
         public readonly int numPeopleInvitedMax = 5;
         public readonly int receiveGoldInvited = 10;
-        public readonly int receivCashInvited = 5000;
+        public readonly int receiveCashInvited = 5000;
         [HideInInspector]
         public GPGSManager gPGSManager = new GPGSManager();
         public DataNetworkTransfer.UserSaveData userData = new DataNetworkTransfer.UserSaveData();
@@ -1750,7 +1750,7 @@ namespace MeltaNix
             else
             {
                 string strFB = string.Format(EffectPaths.GetString(5075), numPeopleInvited.ToString(), numPeopleInvitedMax.ToString());
-                sr_GuiFreeGoldFB.Show(false, false, EffectPaths.GetString(5078), strFB, receivCashInvited.ToString());
+                sr_GuiFreeGoldFB.Show(false, false, EffectPaths.GetString(5078), strFB, receiveCashInvited.ToString());
             }
         }
 

@@ -94,11 +94,11 @@ namespace MeltaNix
         /// <summary>
         /// Hides every crosshair.
         /// </summary>
-        public void VisibleAll()
+        public void HideAllCrosshairs()
         {
             foreach (CrosshairTarget crosshair in GetComponentsInChildren<CrosshairTarget>())
             {
-                crosshair.Visible();
+                crosshair.Hide();
             }
         }
     }

@@ -15,10 +15,10 @@ namespace MeltaNix
             return guiObject;
         }
 
-        public override void Show(params object[] params2)
+        public override void Show(params object[] args)
         {
-            base.Show(params2);
-            bool gold = (MoneyTypes.eTypeMoney)params2[0] == MoneyTypes.eTypeMoney.PayMoney;
+            base.Show(args);
+            bool gold = (MoneyTypes.eTypeMoney)args[0] == MoneyTypes.eTypeMoney.PayMoney;
             guiObject.GetComponentInChildren<UILabel>().text = EffectPaths.GetString(gold ? 3014 : 3015);
         }
     }

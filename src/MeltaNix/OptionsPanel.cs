@@ -22,9 +22,9 @@ namespace MeltaNix
             return guiObject;
         }
 
-        public override void Show(params object[] params2)
+        public override void Show(params object[] args)
         {
-            base.Show(params2);
+            base.Show(args);
             settings.Show();
         }
     }

@@ -16,9 +16,9 @@ namespace MeltaNix
             return guiObject;
         }
 
-        public override void Show(params object[] params2)
+        public override void Show(params object[] args)
         {
-            base.Show(params2);
+            base.Show(args);
             gameMenu.Show();
         }
     }

@@ -11,9 +11,9 @@ namespace MeltaNix
     {
         private PlayerSettingGui guiEvent;
 
-        public override void Hide(params object[] params2)
+        public override void Hide(params object[] args)
         {
-            base.Hide(params2);
+            base.Hide(args);
         }
 
         public override UnityEngine.GameObject Init()
@@ -27,10 +27,10 @@ namespace MeltaNix
             return base.Init();
         }
 
-        public override void Show(params object[] params2)
+        public override void Show(params object[] args)
         {
             this.guiEvent.Show();
-            base.Show(params2);
+            base.Show(args);
         }
     }
 }

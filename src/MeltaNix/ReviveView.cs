@@ -10,9 +10,9 @@ namespace MeltaNix
         {
         }
 
-        public override void Hide(params object[] params2)
+        public override void Hide(params object[] args)
         {
-            base.Hide(params2);
+            base.Hide(args);
             reviveUI.Hide();
         }
 
@@ -29,12 +29,12 @@ namespace MeltaNix
             return base.Init();
         }
 
-        public override void Show(params object[] params2)
+        public override void Show(params object[] args)
         {
             // The controller is shown before the panel base logic, but on Hide it is hidden after.
             reviveUI.Show();
 
-            base.Show(params2);
+            base.Show(args);
         }
     }
 }

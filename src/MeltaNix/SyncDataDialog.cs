@@ -18,12 +18,12 @@ namespace MeltaNix
             return guiObject;
         }
 
-        public override void Show(params object[] params2)
+        public override void Show(params object[] args)
         {
-            bool load = (SyncDialogMode)params2[0] == SyncDialogMode.BtnLoadData;
+            bool load = (SyncDialogMode)args[0] == SyncDialogMode.BtnLoadData;
             guiObject.transform.Find("BtnLoadData").gameObject.SetActive(load);
             guiObject.transform.Find("BtnSaveData").gameObject.SetActive(!load);
-            base.Show(params2);
+            base.Show(args);
         }
 
         private void Confirm(bool load)

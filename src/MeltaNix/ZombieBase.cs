@@ -747,7 +747,7 @@ namespace MeltaNix
 
 				if (firstDeath && giftDropEnabled)
 				{
-					var gift = Singleton<ConfigManager>.instance.configGiftReward.GetRadomZombieGiftReward(zombieConfig.giftPercent);
+					var gift = Singleton<ConfigManager>.instance.configGiftReward.GetRandomZombieGiftReward(zombieConfig.giftPercent);
 					if (gift != null)
 					{
 						SingletonMono<MainUIManager>.instance.giftController.gift.CreateGift(gift, transform.position);
@@ -928,7 +928,7 @@ namespace MeltaNix
 			{
 				if (giftDropEnabled)
 				{
-					var gift = Singleton<ConfigManager>.instance.configGiftReward.GetRadomZombieGiftReward(zombieConfig.giftPercent);
+					var gift = Singleton<ConfigManager>.instance.configGiftReward.GetRandomZombieGiftReward(zombieConfig.giftPercent);
 					if (gift != null)
 					{
 						SingletonMono<MainUIManager>.instance.giftController.gift.CreateGift(gift, transform.position);

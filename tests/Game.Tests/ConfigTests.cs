@@ -34,10 +34,10 @@ public class ConfigTests : GameTest
 	{
 		Boot();
 		GiftRouteRewardTable gifts = ConfigManager.instance.configGiftReward;
-		var picks = Enumerable.Range(0, 1000).Select(i => gifts.GetRadomZombieGiftReward(100f)).ToList();
+		var picks = Enumerable.Range(0, 1000).Select(i => gifts.GetRandomZombieGiftReward(100f)).ToList();
 		Assert.All(picks, p => Assert.NotNull(p));
 		Assert.InRange(picks.Count(p => p.ID == 1), 600, 800);
-		Assert.All(Enumerable.Range(0, 200), i => Assert.Null(gifts.GetRadomZombieGiftReward(0f)));
+		Assert.All(Enumerable.Range(0, 200), i => Assert.Null(gifts.GetRandomZombieGiftReward(0f)));
 	}
 
 	[Fact]
