@@ -104,55 +104,37 @@ public class BulletShotRegistry : MonoBehaviour
 	{
 		yield return new WaitForSeconds(time);
 
-		List<GameObject>.Enumerator e = SingletonMono<BattleManager>.instance.itemDropGOs.GetEnumerator();
-		try
+		foreach (GameObject go in SingletonMono<BattleManager>.instance.itemDropGOs)
 		{
-			while (e.MoveNext())
-			{
-				GameObject go = e.Current;
-				go.active = true;
-			}
-		}
-		finally
-		{
-			e.Dispose();
+			go.active = true;
 		}
 
-		List<RewardData>.Enumerator e2 = SingletonMono<BattleManager>.instance.itemDrops.GetEnumerator();
-		try
+		foreach (RewardData itemDrop in SingletonMono<BattleManager>.instance.itemDrops)
 		{
-			while (e2.MoveNext())
+			switch (itemDrop.typeGift)
 			{
-				RewardData itemDrop = e2.Current;
-				switch (itemDrop.typeGift)
-				{
-				case GiftType.ExpPlus:
-					UILabel lbTmp = itemDrop.goAct.GetComponentInChildren<UILabel>();
-					lbTmp.color = Color.yellow;
-					lbTmp.text = itemDrop.number.ToString();
-					
-					break;
-				case GiftType.ExpUsed:
-					break;
-				case GiftType.GameMoney:
-					break;
-				case GiftType.PayMoney:
-					break;
-				case GiftType.ObtainGun:
-					break;
-				}
-				// Each item waits time/10 before it pops, e.g. 1.5s gives 0.15s between items.
-				yield return new WaitForSeconds(time / 10f);
-				TweenScale ts = itemDrop.goAct.GetComponent<TweenScale>();
-				ts.ResetToBeginning();
-				ts.Play(true);
-				// Random offset scatters the drops so they do not stack on one spot.
-				itemDrop.goAct.transform.localPosition = new Vector3(UnityEngine.Random.Range(-30f, 30f), UnityEngine.Random.Range(-15f, 15f), 0f);
+			case GiftType.ExpPlus:
+				UILabel lbTmp = itemDrop.goAct.GetComponentInChildren<UILabel>();
+				lbTmp.color = Color.yellow;
+				lbTmp.text = itemDrop.number.ToString();
+				
+				break;
+			case GiftType.ExpUsed:
+				break;
+			case GiftType.GameMoney:
+				break;
+			case GiftType.PayMoney:
+				break;
+			case GiftType.ObtainGun:
+				break;
 			}
-		}
-		finally
-		{
-			e2.Dispose();
+			// Each item waits time/10 before it pops, e.g. 1.5s gives 0.15s between items.
+			yield return new WaitForSeconds(time / 10f);
+			TweenScale ts = itemDrop.goAct.GetComponent<TweenScale>();
+			ts.ResetToBeginning();
+			ts.Play(true);
+			// Random offset scatters the drops so they do not stack on one spot.
+			itemDrop.goAct.transform.localPosition = new Vector3(UnityEngine.Random.Range(-30f, 30f), UnityEngine.Random.Range(-15f, 15f), 0f);
 		}
 		yield break;
 	}
@@ -162,71 +144,53 @@ public class BulletShotRegistry : MonoBehaviour
 		yield return new WaitForSeconds(time);
 		
 		// Shows the reward slots, then fills them one by one in totalReward order.
-		List<GameObject>.Enumerator e = SingletonMono<BattleManager>.instance.goTotalRewards.GetEnumerator();
-		try
+		foreach (GameObject go in SingletonMono<BattleManager>.instance.goTotalRewards)
 		{
-			while (e.MoveNext())
-			{
-				GameObject go = e.Current;
-				go.active = true;
-			}
-		}
-		finally
-		{
-			e.Dispose();
+			go.active = true;
 		}
 		yield return new WaitForSeconds(time / 10f);
-		List<RewardData>.Enumerator e2 = SingletonMono<BattleManager>.instance.totalReward.GetEnumerator();
-		try
+		foreach (RewardData reward in SingletonMono<BattleManager>.instance.totalReward)
 		{
-			while (e2.MoveNext())
+			Debug.LogError(reward.typeGift+" "+reward.value+" "+reward.number);
+			switch (reward.typeGift)
 			{
-				RewardData reward = e2.Current;
-				Debug.LogError(reward.typeGift+" "+reward.value+" "+reward.number);
-				switch (reward.typeGift)
-				{
-				case GiftType.ExpPlus:
-					Debug.LogError(reward.number);
-					break;
-				case GiftType.ExpUsed:
-					// The shown amounts are also stored on BattleManager; game money is paid through
-					// GamePay and pay money straight away.
-					SingletonMono<BattleManager>.instance.xpUsed = reward.number;
-					UILabel lbTmpXP = reward.goAct.GetComponentInChildren<UILabel>();
-					lbTmpXP.color = Color.red;
-					lbTmpXP.text = EffectPaths.GetStringFormatNum(reward.number);
-					break;
-				case GiftType.GameMoney:
-					SingletonMono<BattleManager>.instance.gm = reward.number;
-					if (GamePay.instance != null) {
-						GamePay.instance.Add(reward.number);
-					}
-					UILabel lbTmpGM = reward.goAct.GetComponentInChildren<UILabel>();
-					lbTmpGM.color = Color.yellow;
-					lbTmpGM.text = EffectPaths.GetStringFormatNum(reward.number);
-					break;
-				case GiftType.PayMoney:
-					SingletonMono<BattleManager>.instance.pm = reward.number;
-					SingletonMono<GameController>.instance.AddPayMoney(reward.number);
-					UILabel lbTmpPM = reward.goAct.GetComponentInChildren<UILabel>();
-					lbTmpPM.color = Color.yellow;
-					lbTmpPM.text = EffectPaths.GetStringFormatNum(reward.number);
-					break;
-				case GiftType.ObtainGun:
-					break;
+			case GiftType.ExpPlus:
+				Debug.LogError(reward.number);
+				break;
+			case GiftType.ExpUsed:
+				// The shown amounts are also stored on BattleManager; game money is paid through
+				// GamePay and pay money straight away.
+				SingletonMono<BattleManager>.instance.xpUsed = reward.number;
+				UILabel lbTmpXP = reward.goAct.GetComponentInChildren<UILabel>();
+				lbTmpXP.color = Color.red;
+				lbTmpXP.text = EffectPaths.GetStringFormatNum(reward.number);
+				break;
+			case GiftType.GameMoney:
+				SingletonMono<BattleManager>.instance.gm = reward.number;
+				if (GamePay.instance != null) {
+					GamePay.instance.Add(reward.number);
 				}
-				yield return new WaitForSeconds(time / 10f);
-				TweenScale ts = reward.goAct.GetComponent<TweenScale>();
-				ts.ResetToBeginning();
-				ts.Play(true);
-				// Vertical position depends on screen height, e.g. 1080 high gives -179 + 540 =
-				// 361.
-				reward.goAct.transform.localPosition = new Vector3(0f, -179 + (float)Screen.height / 2);
+				UILabel lbTmpGM = reward.goAct.GetComponentInChildren<UILabel>();
+				lbTmpGM.color = Color.yellow;
+				lbTmpGM.text = EffectPaths.GetStringFormatNum(reward.number);
+				break;
+			case GiftType.PayMoney:
+				SingletonMono<BattleManager>.instance.pm = reward.number;
+				SingletonMono<GameController>.instance.AddPayMoney(reward.number);
+				UILabel lbTmpPM = reward.goAct.GetComponentInChildren<UILabel>();
+				lbTmpPM.color = Color.yellow;
+				lbTmpPM.text = EffectPaths.GetStringFormatNum(reward.number);
+				break;
+			case GiftType.ObtainGun:
+				break;
 			}
-		}
-		finally
-		{
-			e2.Dispose();
+			yield return new WaitForSeconds(time / 10f);
+			TweenScale ts = reward.goAct.GetComponent<TweenScale>();
+			ts.ResetToBeginning();
+			ts.Play(true);
+			// Vertical position depends on screen height, e.g. 1080 high gives -179 + 540 =
+			// 361.
+			reward.goAct.transform.localPosition = new Vector3(0f, -179 + (float)Screen.height / 2);
 		}
 		yield break;
 	}

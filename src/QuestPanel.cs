@@ -79,26 +79,22 @@ public class QuestPanel : SingletonMono<QuestPanel>
 			return false;
 		}
 		int slot = 0;
-		using (Dictionary<int, QuestMissionData>.ValueCollection.Enumerator enumerator = SingletonMono<GameController>.instance.userData.questMissionData.Values.GetEnumerator())
+		foreach (QuestMissionData questData in SingletonMono<GameController>.instance.userData.questMissionData.Values)
 		{
-			while (enumerator.MoveNext())
+			GameObject itemObject;
+			if (uiItems[slot] == null)
 			{
-				QuestMissionData current = enumerator.Current;
-				GameObject itemObject;
-				if (uiItems[slot] == null)
-				{
-					itemObject = (UnityEngine.Object.Instantiate(Resources.Load("Prefab/UI/Quest/QuestItem")) as GameObject);
-					uiItems[slot] = itemObject;
-				}
-				else
-				{
-					itemObject = uiItems[slot];
-				}
-				QuestItem questItem = itemObject.GetComponent<QuestItem>();
-				questItem.useDelay = questItem.outTimeDelay1;
-				questItem.ItemQShow(this, current.questId);
-				slot++;
+				itemObject = (UnityEngine.Object.Instantiate(Resources.Load("Prefab/UI/Quest/QuestItem")) as GameObject);
+				uiItems[slot] = itemObject;
 			}
+			else
+			{
+				itemObject = uiItems[slot];
+			}
+			QuestItem questItem = itemObject.GetComponent<QuestItem>();
+			questItem.useDelay = questItem.outTimeDelay1;
+			questItem.ItemQShow(this, questData.questId);
+			slot++;
 		}
 		return true;
 	}
@@ -542,22 +538,18 @@ public class QuestPanel : SingletonMono<QuestPanel>
 			slider.sliderValue = sliderValue;
 		}
 		bool isSkipOffered = false;
-		using (Dictionary<int, QuestMissionData>.ValueCollection.Enumerator enumerator = SingletonMono<GameController>.instance.userData.questMissionData.Values.GetEnumerator())
+		foreach (QuestMissionData questData in SingletonMono<GameController>.instance.userData.questMissionData.Values)
 		{
-			while (enumerator.MoveNext())
+			QuestRecord quest = Singleton<ConfigManager>.instance.configQuest.GetQuest(questData.questId);
+			// The first unfinished quest whose offer counter has reached battleSkip opens the
+			// skip dialog. Resetting the counter to 0 keeps the dialog from reopening, and the
+			// quest list is not reloaded while it is up.
+			if (questData.oneTimeOffer >= quest.battleSkip && questData.currCounter < questData.counterObjective)
 			{
-				QuestMissionData current = enumerator.Current;
-				QuestRecord quest = Singleton<ConfigManager>.instance.configQuest.GetQuest(current.questId);
-				// The first unfinished quest whose offer counter has reached battleSkip opens the
-				// skip dialog. Resetting the counter to 0 keeps the dialog from reopening, and the
-				// quest list is not reloaded while it is up.
-				if (current.oneTimeOffer >= quest.battleSkip && current.currCounter < current.counterObjective)
-				{
-					SingletonMono<MainUIManager>.instance.Show<GUISkipQuest>(SingletonMono<MainUIManager>.instance.guiSkipQuest, new object[1] { quest.questId });
-					isSkipOffered = true;
-					SingletonMono<GameController>.instance.userData.questMissionData[current.questId].oneTimeOffer = 0;
-					break;
-				}
+				SingletonMono<MainUIManager>.instance.Show<GUISkipQuest>(SingletonMono<MainUIManager>.instance.guiSkipQuest, new object[1] { quest.questId });
+				isSkipOffered = true;
+				SingletonMono<GameController>.instance.userData.questMissionData[questData.questId].oneTimeOffer = 0;
+				break;
 			}
 		}
 		if (!isSkipOffered)
