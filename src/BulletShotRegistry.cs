@@ -537,7 +537,7 @@ public class BulletShotRegistry : MonoBehaviour
 
 	private void UpdateNumZBK_HS(TweenEvent p_callbackData)
 	{
-		UILabel lbC = (UILabel)((object[])p_callbackData.parms)[0];
+		UILabel lbC = (UILabel)p_callbackData.parms[0];
 		lbC.text = EffectPaths.GetStringFormatNum((int)(tempNum));
 	}
 }

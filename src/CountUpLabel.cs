@@ -71,7 +71,7 @@ public class CountUpLabel : MonoBehaviour {
 	}
 	
 	private void UpdateNum(TweenEvent p_callbackData){
-		UILabel lbC = (UILabel)((object[])p_callbackData.parms)[0];
+		UILabel lbC = (UILabel)p_callbackData.parms[0];
 		
 		lbC.text = EffectPaths.GetStringFormatNum((int)(desNum));
 	}

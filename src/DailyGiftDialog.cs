@@ -61,7 +61,7 @@ public class DailyGiftDialog : MonoBehaviour
                 ShopPriceRecord configByTypeA = Singleton<ConfigManager>.instance.configPayment.GetConfigByTypeA(gift.config.type);
                 if (configByTypeA != null && configByTypeA.idText != 0)
                 {
-                    nameItemGot.text = EffectPaths.GetString((int)configByTypeA.idText);
+                    nameItemGot.text = EffectPaths.GetString(configByTypeA.idText);
                 }
                 else
                 {

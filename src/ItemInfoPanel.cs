@@ -32,7 +32,7 @@ public class ItemInfoPanel : MonoBehaviour
         {
             picsp.spriteName = guninfo.picName;
             EffectPaths.CheckAtlasHaveSprite(picsp);
-            namelb.text = EffectPaths.GetString((int)guninfo.idName);
+            namelb.text = EffectPaths.GetString(guninfo.idName);
 
 
             if (picsp.atlas.GetSprite(picsp.spriteName) != null)

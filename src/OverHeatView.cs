@@ -295,7 +295,7 @@ public class OverHeatView : MonoBehaviour
 
                 if (nameItem != null)
                 {
-                    nameItem.text = EffectPaths.GetString((int)itemConfig.idName);
+                    nameItem.text = EffectPaths.GetString(itemConfig.idName);
                 }
             }
         }

@@ -462,7 +462,7 @@ public class QuestPanel : SingletonMono<QuestPanel>
 				string textNotice = "unlock";
 				if (boostPrice != null)
 				{
-					textNotice = EffectPaths.GetString((int)boostPrice.idText);
+					textNotice = EffectPaths.GetString(boostPrice.idText);
 				}
 				listUnlockItemControl[indexRewardControl].ShowBoost(nextLevelData.iconName, nextLevelData.boostNum, textNotice);
 				indexRewardControl++;

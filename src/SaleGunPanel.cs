@@ -42,7 +42,7 @@ public class SaleGunPanel : MonoBehaviour {
                 iconGun.spriteName = WeaponInfo.picName;
                 EffectPaths.CheckAtlasHaveSprite(iconGun);
                 iconGun.MakePixelPerfect();
-                namegun.text = EffectPaths.GetString((int)WeaponInfo.idName);
+                namegun.text = EffectPaths.GetString(WeaponInfo.idName);
                 // A price type of 2 shows the game-money icon; any other value shows the pay-money
                 // icon.
                 if (WeaponInfo.priceTypeUnlock == 2)

@@ -45,7 +45,7 @@ public class ShopItemView : SingletonMono<ShopItemView>
             {
                 pic.MakePixelPerfect();
             }
-            name.text = EffectPaths.GetString((int)itemConfig.idName);
+            name.text = EffectPaths.GetString(itemConfig.idName);
 
             if (GameController.instance.userData.inventory.ContainsKey(itemConfig.idItem))
             {

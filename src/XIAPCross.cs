@@ -177,7 +177,7 @@ public class CrosshairTarget : UnityEngine.MonoBehaviour
 			position = MeltaNix.MainUIManager.instance._UIcamera.camera.ScreenToWorldPoint(position);
 			// Depth comes from zOrder alone, so crosshairs stack by order. For example, zOrder 3
 			// gives z = 0.00003.
-			position.z = (float)zOrder * 1E-05f;
+			position.z = zOrder * 1E-05f;
 			transform.position = position;
 		}
 	}
@@ -328,7 +328,7 @@ public class TutorialConfigTable : GConfigDataTable<TutorialConfig>
 		{
 			if (config.des.Contains("EndPhaseONE"))
 			{
-				stepEndPhase1 = (int)config.step;
+				stepEndPhase1 = config.step;
 				return stepEndPhase1;
 			}
 		}
@@ -405,7 +405,7 @@ public class ReviveController : UnityEngine.MonoBehaviour
 
 	private void CalculateRevive()
 	{
-		priceSP.text = EffectPaths.GetStringFormatNum((long)price).ToString();
+		priceSP.text = EffectPaths.GetStringFormatNum(price).ToString();
 	}
 
 	private void CancleClick()

@@ -149,7 +149,7 @@ namespace MeltaNix
                 // An unknown idGun leaves the name empty, so only "The" shows.
                 if (gunConfig != null)
                 {
-                    nameGun = EffectPaths.GetString((int)gunConfig.idName);
+                    nameGun = EffectPaths.GetString(gunConfig.idName);
                 }
                 this.lbNameWithThe.text = string.Concat(new string[] { "[ffffff]", EffectPaths.GetString("The"), "  [ffbf3a]", nameGun, "[ffffff]" });
                 // Turns off the currency icon that does not match the price type.
