@@ -55,7 +55,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
             item.onReceivedAchievement -= OnAchievementReceived;
             poolAchi.Despawn(item.transform, false);
         }
-        MainUIManager.instance.HideHide(base.gameObject);
+        MainUIManager.instance.HideSubPanel(base.gameObject);
     }
 
     public void OnBtnExitClick()
@@ -230,7 +230,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
             GameController.instance.subMapState = SubMapState.MAP_STATE_ACHIEVEMENT;
             GameController.instance.CheckForHidingAd();
         }
-        MainUIManager.instance.ShowShow(base.gameObject);
+        MainUIManager.instance.ShowSubPanel(base.gameObject);
         RefreshSkull();
         if (listAdded == null)
         {

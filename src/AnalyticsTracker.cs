@@ -678,7 +678,7 @@ public class AnalyticsTracker : MonoBehaviour {
 			Dictionary<string, string> dictionaryParam = new Dictionary<string, string>();
 			dictionaryParam.Add("UserId", userId);
 			dictionaryParam.Add("Slot", spinningSlot.ToString());
-			// Reports the cost saved by StartSpining for the same slot. The slot index must be in
+			// Reports the cost saved by StartSpinning for the same slot. The slot index must be in
 			// 0..2.
 			dictionaryParam.Add("Payment", spinningCosts[(int)spinningSlot].ToString());
 			dictionaryParam.Add("Gift", giftType);
@@ -996,7 +996,7 @@ public class AnalyticsTracker : MonoBehaviour {
 		}
 	}
 
-	public void StartSpining(SpinningSlot spinningSlot, SpinningCost spinningCost)
+	public void StartSpinning(SpinningSlot spinningSlot, SpinningCost spinningCost)
 	{
 		if (!SingletonMono<GameController>.instance.userData.skipTracking)
 		{

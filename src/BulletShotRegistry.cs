@@ -418,7 +418,7 @@ public class BulletShotRegistry : MonoBehaviour
 				{
 					SingletonMono<GameController>.instance.questManager.Counter(QuestType.WinOnlyHeadShot);
 				}
-				SingletonMono<GameController>.instance.questManager.CheckProperty2(QuestType.WinWithXXBullet, SingletonMono<BattleManager>.instance.numberOfShootedAmmo);
+				SingletonMono<GameController>.instance.questManager.CheckPropertyAtMost(QuestType.WinWithXXBullet, SingletonMono<BattleManager>.instance.numberOfShootedAmmo);
 				if ((SingletonMono<BattleManager>.instance.numberOfShootedAmmo == 0))
 				{
 					SingletonMono<GameController>.instance.questManager.Counter(QuestType.WinOnlyUseGrenades);

@@ -26,7 +26,7 @@ public class LoadingManager : SingletonMono<LoadingManager>, ILoadingHandler, IL
 	public Transform loadingCamera;
 	
 	bool isReady =false;
-	bool isReady2 = false;
+	bool isPreviewDone = false;
 	
 	public bool isReviewZombies =  true;
 	///<summary>
@@ -115,7 +115,7 @@ public class LoadingManager : SingletonMono<LoadingManager>, ILoadingHandler, IL
                 progressPanel.SetObject(this);
                 touchToPlay.SetActive(false);
                 isReady = false;
-                isReady2 = false;
+                isPreviewDone = false;
             }	
 			_LoadToScene();		
 		}
@@ -133,7 +133,7 @@ public class LoadingManager : SingletonMono<LoadingManager>, ILoadingHandler, IL
 			progressPanel.gameObject.SetActive(false);
 			touchToPlay.SetActive(false);
 			isReady = false;
-			isReady2 = false;
+			isPreviewDone = false;
 		}
 		// LoadingSceneEnd stays subscribed, while OnLoadedBattle fires once only after a
 		// ZombieLoading and is then cleared.
@@ -185,9 +185,9 @@ public class LoadingManager : SingletonMono<LoadingManager>, ILoadingHandler, IL
 		return (loadScene == SceneId.End || endLoading == true);	
 	}
 	
-	public void IsReadyPlay2()
+	public void PreviewDone()
 	{
-		isReady2 = true;
+		isPreviewDone = true;
 	}
 	
 	///<summary>
@@ -259,12 +259,12 @@ public class LoadingManager : SingletonMono<LoadingManager>, ILoadingHandler, IL
 					currentLoading.Update(step);				
 				}
 				// A ZombieLoading pauses on its last step until the player touches to play and the
-				// preview is done (isReady2).
+				// preview is done (isPreviewDone).
 				if(currentLoading is ZombieLoading)
 				{
 					if(step == currentLoading.numberLoadingSteps-1)
 					{				
-						if(isReady && isReady2)
+						if(isReady && isPreviewDone)
 						{
 							step++;
 						}
@@ -272,7 +272,7 @@ public class LoadingManager : SingletonMono<LoadingManager>, ILoadingHandler, IL
 						{
 							
 							// The first touch opens the zombie preview and hides the loading UI;
-							// IsReadyPlay2 then lets the last step finish.
+							// PreviewDone then lets the last step finish.
 							if(isReviewZombies )
 							{ 
 								if(touchToPlay.active)
@@ -284,7 +284,7 @@ public class LoadingManager : SingletonMono<LoadingManager>, ILoadingHandler, IL
 								}
 							}
                             else {
-                                isReady2 = true;
+                                isPreviewDone = true;
 
                             }
 						}

@@ -442,7 +442,7 @@ public class MissionInfoPanel : MonoBehaviour
             SingletonMono<GameController>.instance.subMapState = SubMapState.MAP_STATE_NONE;
             SingletonMono<GameController>.instance.CheckForShowingAd();
         }
-        SingletonMono<MainUIManager>.instance.HideHide(gameObject);  
+        SingletonMono<MainUIManager>.instance.HideSubPanel(gameObject);  
         curMissionSelect = 0;
         SingletonMono<NpcDialogController>.instance.OnBtnQuit();
       
@@ -470,7 +470,7 @@ public class MissionInfoPanel : MonoBehaviour
             SingletonMono<GameController>.instance.subMapState = SubMapState.MAP_STATE_BATLE;
             SingletonMono<GameController>.instance.CheckForHidingAd();
         }
-        SingletonMono<MainUIManager>.instance.ShowShow(gameObject);
+        SingletonMono<MainUIManager>.instance.ShowSubPanel(gameObject);
         gameObject.SetActiveRecursively(true);
     }
 }

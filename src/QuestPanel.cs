@@ -184,7 +184,7 @@ public class QuestPanel : SingletonMono<QuestPanel>
 			SingletonMono<GameController>.instance.subMapState = SubMapState.MAP_STATE_NONE;
 			SingletonMono<GameController>.instance.CheckForShowingAd();
 		}
-		SingletonMono<MainUIManager>.instance.HideHide(gameObject);
+		SingletonMono<MainUIManager>.instance.HideSubPanel(gameObject);
 		if (SingletonMono<GameController>.instance.isShowRate)
 		{
 			SingletonMono<GameController>.instance.isShowRate = false;
@@ -526,7 +526,7 @@ public class QuestPanel : SingletonMono<QuestPanel>
 		}
 		// OnEnable keeps the panel open only with QuestOpen set.
 		PlayerPrefs.SetInt("QuestOpen", 1);
-		SingletonMono<MainUIManager>.instance.ShowShow(gameObject);
+		SingletonMono<MainUIManager>.instance.ShowSubPanel(gameObject);
 		gameObject.SetActiveRecursively(true);
 		rankIconControl.InitPos();
 		foreach (UISlider slider in gameObject.GetComponentsInChildren<UISlider>())

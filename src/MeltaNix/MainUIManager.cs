@@ -60,7 +60,7 @@ namespace MeltaNix
             GameController.instance.ShowNotify(EffectPaths.GetString(3012));
         }
 
-        public void ShowShow(GameObject panel)
+        public void ShowSubPanel(GameObject panel)
         {
             panel.SetActive(true);
         }
@@ -68,7 +68,7 @@ namespace MeltaNix
         /// <summary>
         /// Closes a map sub-panel and brings the map back.
         /// </summary>
-        public void HideHide(GameObject panel)
+        public void HideSubPanel(GameObject panel)
         {
             panel.SetActive(false);
             mapGO.SetActive(true);

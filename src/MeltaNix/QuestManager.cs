@@ -60,7 +60,7 @@ namespace MeltaNix
         /// <summary>
         /// A quest of the type is done when value is at most its objective (e.g. bullets fired).
         /// </summary>
-        public void CheckProperty2(QuestType type, int value)
+        public void CheckPropertyAtMost(QuestType type, int value)
         {
             SetProgress(type, value, false);
         }

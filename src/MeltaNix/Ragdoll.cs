@@ -47,7 +47,7 @@ namespace MeltaNix {
 		/// <summary>
 		/// Leaves only the given share of gravity acting on the bones.
 		/// </summary>
-		public void BalanceGraviy(float gravityScale) {
+		public void BalanceGravity(float gravityScale) {
 			foreach (Rigidbody body in bodies) {
 				body.AddForce(Vector3.up * (Gravity * body.mass * (1f - gravityScale)));
 			}

@@ -232,7 +232,7 @@ namespace MeltaNix
 						if (curBodyHP > 0)
 						{
 							curBodyHP -= damage;
-							if (curBodyHP <= 0 && isSpecicalState())
+							if (curBodyHP <= 0 && isSpecialState())
 							{
 								// In a special state (changing state or appearing) a part can drop
 								// to 1 but not to 0. This keeps the zombie alive through the
@@ -262,7 +262,7 @@ namespace MeltaNix
 								// A limb that reaches zero adds to numOfDeadPart exactly once,
 								// because the outer check skips limbs already at zero. Three lost
 								// limbs make isDead true.
-								if (!isSpecicalState())
+								if (!isSpecialState())
 								{
 									curLArmHP = 0;
 									numOfDeadPart++;
@@ -288,7 +288,7 @@ namespace MeltaNix
 							curRArmHP -= damage;
 							if (curRArmHP <= 0)
 							{
-								if (!isSpecicalState())
+								if (!isSpecialState())
 								{
 									curRArmHP = 0;
 									numOfDeadPart++;
@@ -314,7 +314,7 @@ namespace MeltaNix
 							curLLegHP -= damage;
 							if (curLLegHP <= 0)
 							{
-								if (!isSpecicalState())
+								if (!isSpecialState())
 								{
 									curLLegHP = 0;
 									numOfDeadPart++;
@@ -340,7 +340,7 @@ namespace MeltaNix
 							curRLegHP -= damage;
 							if (curRLegHP <= 0)
 							{
-								if (!isSpecicalState())
+								if (!isSpecialState())
 								{
 									curRLegHP = 0;
 									numOfDeadPart++;
@@ -493,7 +493,7 @@ namespace MeltaNix
 
 					var dis = Vector3.Distance(SingletonMono<GameController>.instance.player.transform.position,
 						transform.position);
-					if ((myRagdollState & RagdollState.DeadSpecialState) != 0 && isSpecicalState())
+					if ((myRagdollState & RagdollState.DeadSpecialState) != 0 && isSpecialState())
 					{
 						if (myRagdollEff != null)
 						{
@@ -695,7 +695,7 @@ namespace MeltaNix
 					zombieSbApEffControl.DeActiveEffect();
 				}
 
-				if ((myRagdollState & RagdollState.DeadSpecialState) != 0 && isSpecicalState())
+				if ((myRagdollState & RagdollState.DeadSpecialState) != 0 && isSpecialState())
 				{
 					if (myRagdollEff != null)
 					{
@@ -1153,31 +1153,31 @@ namespace MeltaNix
 						if ((misspart & BodyPart.LeftArmBelow) != BodyPart.LeftArmBelow && (misspart & BodyPart.LeftArmUpper) != BodyPart.LeftArmUpper)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.HandL, this, out partObj);
-							RigibodyDropPart(partObj, vel);
+							RigidbodyDropPart(partObj, vel);
 						}
 
 						if ((misspart & BodyPart.RightArmBelow) != BodyPart.RightArmBelow && (misspart & BodyPart.RightArmUpper) != BodyPart.RightArmUpper)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.HandR, this, out partObj);
-							RigibodyDropPart(partObj, vel);
+							RigidbodyDropPart(partObj, vel);
 						}
 
 						if ((misspart & BodyPart.Head) != BodyPart.Head)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.Head, this, out partObj);
-							RigibodyDropPart(partObj, vel);
+							RigidbodyDropPart(partObj, vel);
 						}
 
 						if ((misspart & BodyPart.LeftLegBelow) != BodyPart.LeftLegBelow && (misspart & BodyPart.LeftLegUpper) != BodyPart.LeftLegUpper)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.LegL, this, out partObj);
-							RigibodyDropPart(partObj, vel);
+							RigidbodyDropPart(partObj, vel);
 						}
 
 						if ((misspart & BodyPart.RightLegBelow) != BodyPart.RightLegBelow && (misspart & BodyPart.RightLegUpper) != BodyPart.RightLegUpper)
 						{
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.LegR, this, out partObj);
-							RigibodyDropPart(partObj, vel);
+							RigidbodyDropPart(partObj, vel);
 						}
 					}
 					else
@@ -1203,7 +1203,7 @@ namespace MeltaNix
 							Singleton<ZombieModelLoader>.instance.LoadModel(zombieType, ZombiePartSlot.LegR, this, out partObj);
 						}
 
-						RigibodyDropPart(partObj, vel);
+						RigidbodyDropPart(partObj, vel);
 					}
 
 					break;
@@ -1222,7 +1222,7 @@ namespace MeltaNix
 					{
 						// Gravity on ragdolls is reduced while the zombie is slowed or frozen, to
 						// match the slowed animation.
-						myRagdoll.BalanceGraviy(0.01f);
+						myRagdoll.BalanceGravity(0.01f);
 					}
 				}
 			}
@@ -1632,7 +1632,7 @@ namespace MeltaNix
 			return (!beingFrozen && !SlowMotionState.isSlowMotion && !beingSlow);
 		}
 
-		public bool isSpecicalState()
+		public bool isSpecialState()
 		{
 			if (stateManager.currentState == ZombieStateType.ChangeState || stateManager.IsLock(StateLock.ChangingState) ||
 			    stateManager.currentState == ZombieStateType.Appear || stateManager.IsLock(StateLock.Appear))
@@ -1747,7 +1747,7 @@ namespace MeltaNix
 					zombieSbApEffControl.DeActiveEffect();
 				}
 
-				if ((myRagdollState & RagdollState.DeadSpecialState) != 0 && isSpecicalState())
+				if ((myRagdollState & RagdollState.DeadSpecialState) != 0 && isSpecialState())
 				{
 					if (myRagdollEff != null)
 					{
@@ -1794,7 +1794,7 @@ namespace MeltaNix
 			beingSlow = false;
 		}
 
-		private void RigibodyDropPart(GameObject partObj, Vector3 vel)
+		private void RigidbodyDropPart(GameObject partObj, Vector3 vel)
 		{
 			if (partObj != null)
 			{
@@ -1967,7 +1967,7 @@ namespace MeltaNix
 				curHeadHP -= damage;
 				if (curHeadHP <= 0)
 				{
-					if (!isSpecicalState())
+					if (!isSpecialState())
 					{
 						curHeadHP = 0;
 					}

@@ -56,7 +56,7 @@ namespace MeltaNix
 		public override void Hide(params object[] args)
 		{
 			base.Hide(args);
-			SingletonMono<LoadingManager>.instance.IsReadyPlay2();
+			SingletonMono<LoadingManager>.instance.PreviewDone();
 		}
 	}
 }
