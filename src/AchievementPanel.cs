@@ -83,7 +83,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
 
     private void OnAchievementReceived(int achieveId)
     {
-        base.gameObject.SetActive(value: true);
+        base.gameObject.SetActive(true);
         draggablePanel.enableMove = true;
         Resort();
         // Id 0 schedules a visibility recheck. Update fires when frameCount equals
@@ -109,7 +109,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
                 break;
             }
         }
-        base.gameObject.SetActive(value: true);
+        base.gameObject.SetActive(true);
         // Scrolling stays locked until OnAchievementReceived turns it back on.
         draggablePanel.enableMove = false;
         RefreshSkull();
@@ -295,7 +295,7 @@ public class AchievementPanel : SingletonMono<AchievementPanel>
                 row++;
             }
         }
-        base.gameObject.SetActive(value: true);
+        base.gameObject.SetActive(true);
         foreach (UITweener tweener in base.gameObject.transform.GetComponentsInChildren<UITweener>())
         {
             tweener.ResetToBeginning();

@@ -268,7 +268,7 @@ public class BulletShotRegistry : MonoBehaviour
 		CytarenSdk.Instance.ShowInterstitial();
 		if (SingletonMono<GameController>.instance.IsWin)
 		{
-			SingletonMono<MainUIManager>.instance.Hide<RadarController>(SingletonMono<MainUIManager>.instance.radaController, new object[0]);
+			SingletonMono<MainUIManager>.instance.Hide<RadarController>(SingletonMono<MainUIManager>.instance.radaController);
 			SingletonMono<MainUIManager>.instance.mainUIController.mainUIEvent.HideAllCrosshairs();
 			SingletonMono<SoundManager>.instance.PlayAudio2D(EffectPaths.GetPathEffByID(EffectId.P_Winner));
 			goWin.SetActiveRecursively(true);
@@ -284,7 +284,7 @@ public class BulletShotRegistry : MonoBehaviour
 		}
 		else
 		{
-			SingletonMono<MainUIManager>.instance.Hide<RadarController>(SingletonMono<MainUIManager>.instance.radaController, new object[0]);
+			SingletonMono<MainUIManager>.instance.Hide<RadarController>(SingletonMono<MainUIManager>.instance.radaController);
 			SingletonMono<MainUIManager>.instance.mainUIController.mainUIEvent.HideAllCrosshairs();
 			SingletonMono<SoundManager>.instance.PlayAudio2D(EffectPaths.GetPathEffByID(EffectId.P_Defeat));
 			goLos.SetActiveRecursively(true);

@@ -85,7 +85,7 @@ public class DailyGiftDialog : MonoBehaviour
 
     public void HideMe()
     {
-        base.gameObject.SetActive(value: false);
+        base.gameObject.SetActive(false);
     }
 
     public void Init()

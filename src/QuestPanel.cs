@@ -546,7 +546,7 @@ public class QuestPanel : SingletonMono<QuestPanel>
 			// quest list is not reloaded while it is up.
 			if (questData.oneTimeOffer >= quest.battleSkip && questData.currCounter < questData.counterObjective)
 			{
-				SingletonMono<MainUIManager>.instance.Show<GUISkipQuest>(SingletonMono<MainUIManager>.instance.guiSkipQuest, new object[1] { quest.questId });
+				SingletonMono<MainUIManager>.instance.Show<GUISkipQuest>(SingletonMono<MainUIManager>.instance.guiSkipQuest, quest.questId);
 				isSkipOffered = true;
 				SingletonMono<GameController>.instance.userData.questMissionData[questData.questId].oneTimeOffer = 0;
 				break;

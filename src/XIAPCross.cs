@@ -414,7 +414,7 @@ public class ReviveController : UnityEngine.MonoBehaviour
 		MeltaNix.GameController.instance.player.CameraLose();
 		Hide();
 		deadCount++;
-		MeltaNix.MainUIManager.instance.Show<ResultPanel>(MeltaNix.MainUIManager.instance.uiResultControl, new object[0]);
+		MeltaNix.MainUIManager.instance.Show<ResultPanel>(MeltaNix.MainUIManager.instance.uiResultControl);
 		MeltaNix.GameController.instance.trackingManager.EndMission(AnalyticsTracker.BattleResult.LOST);
 	}
 
@@ -432,7 +432,7 @@ public class ReviveController : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			MeltaNix.MainUIManager.instance.ShowNotice(new object[0]);
+			MeltaNix.MainUIManager.instance.ShowNotice();
 			return;
 		}
 		isCheckAutoDie = false;

@@ -151,7 +151,7 @@ namespace MeltaNix
                 {
                     nameGun = EffectPaths.GetString(gunConfig.idName);
                 }
-                this.lbNameWithThe.text = string.Concat(new string[] { "[ffffff]", EffectPaths.GetString("The"), "  [ffbf3a]", nameGun, "[ffffff]" });
+                this.lbNameWithThe.text = "[ffffff]" + EffectPaths.GetString("The") + "  [ffbf3a]" + nameGun + "[ffffff]";
                 // Turns off the currency icon that does not match the price type.
                 if (priceTypeQuestion == PriceType.PriceTypeGame)
                 {
