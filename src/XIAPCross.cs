@@ -90,7 +90,7 @@ public class CrosshairTarget : UnityEngine.MonoBehaviour
 
 	private HitTarget myTarget = null;
 
-	private Holoville.HOTween.Tweener tweener1;
+	private Holoville.HOTween.Tweener scaleTweener;
 
 	private int zOrder = 0;
 
@@ -122,9 +122,9 @@ public class CrosshairTarget : UnityEngine.MonoBehaviour
 		// does nothing.
 		if (myTarget != null && myTarget == target)
 		{
-			if (tweener1 != null)
+			if (scaleTweener != null)
 			{
-				tweener1.Kill();
+				scaleTweener.Kill();
 			}
 			myTarget = null;
 			crosshair.gameObject.SetActiveRecursively(false);
@@ -144,15 +144,15 @@ public class CrosshairTarget : UnityEngine.MonoBehaviour
 			myTarget = target;
 			this.zOrder = zOrder;
 			UpdateTargetPosition();
-			if (tweener1 != null)
+			if (scaleTweener != null)
 			{
-				tweener1.Kill();
+				scaleTweener.Kill();
 			}
 			// Pops the crosshair from a tenth of its size to full size over 0.25 seconds.
 			temp = new UnityEngine.Vector3(0.1f, 0.1f, 0.1f);
 			crosshair.transform.localScale = temp;
 			crosshair.gameObject.SetActiveRecursively(true);
-			tweener1 = Holoville.HOTween.HOTween.To(crosshair.transform, 0.25f, new Holoville.HOTween.TweenParms().Prop("localScale", UnityEngine.Vector3.one).Ease(Holoville.HOTween.EaseType.EaseInQuad));
+			scaleTweener = Holoville.HOTween.HOTween.To(crosshair.transform, 0.25f, new Holoville.HOTween.TweenParms().Prop("localScale", UnityEngine.Vector3.one).Ease(Holoville.HOTween.EaseType.EaseInQuad));
 		}
 	}
 
@@ -184,9 +184,9 @@ public class CrosshairTarget : UnityEngine.MonoBehaviour
 
 	public void Hide()
 	{
-		if (tweener1 != null)
+		if (scaleTweener != null)
 		{
-			tweener1.Kill();
+			scaleTweener.Kill();
 		}
 		crosshair.gameObject.SetActiveRecursively(false);
 	}

@@ -14,7 +14,7 @@ public class PaymentManager : SingletonMono<PaymentManager>
     {
         curIAPUserID = SingletonMono<GameController>.instance.userData.udid;
     LoadPayment();
-    paymnetStore = AnalyticsTracker.PaymentStore.GOOGLE_PLAY;
+    paymentStore = AnalyticsTracker.PaymentStore.GOOGLE_PLAY;
         if (Resources.Load("unibillInventory") == null) this.gameObject.SetActive(false);
         Biller.onPurchased += onPurchased;
         Biller.onFailed += onFailed;
@@ -345,7 +345,7 @@ public class PaymentManager : SingletonMono<PaymentManager>
     PaymentState curState;
 
     private PurchasableItem[] items;
-    private AnalyticsTracker.PaymentStore paymnetStore;
+    private AnalyticsTracker.PaymentStore paymentStore;
     private int curItemidx = -1;
     /// <summary>
     /// Save payment data
@@ -414,7 +414,7 @@ public class PaymentManager : SingletonMono<PaymentManager>
     #region Unibill
     public void purchaseItemClick(ShopItemIndex itemidx)
     {
-        SingletonMono<GameController>.instance.trackingManager.StartIAPSession(items[(int)itemidx], paymnetStore);
+        SingletonMono<GameController>.instance.trackingManager.StartIAPSession(items[(int)itemidx], paymentStore);
         curState = PaymentState.PAYMENT_STATE_INIT;
         curItemidx = (int)itemidx;
         
@@ -690,7 +690,7 @@ public class PaymentManager : SingletonMono<PaymentManager>
         {
             SingletonMono<MessageBox>.instance.Hide();
         });
-        SingletonMono<GameController>.instance.trackingManager.EndIAPSession(AnalyticsTracker.PurchaseResult.SUCCEEDED, item, itemCur, paymnetStore);
+        SingletonMono<GameController>.instance.trackingManager.EndIAPSession(AnalyticsTracker.PurchaseResult.SUCCEEDED, item, itemCur, paymentStore);
     }
 
     #region Unibill event handler
@@ -707,14 +707,14 @@ public class PaymentManager : SingletonMono<PaymentManager>
     {
         curState = PaymentState.PAYMENT_STATE_PURCHASE_FAILED;        
         Debug.Log("Purchase failed: " + item.Id);
-        SingletonMono<GameController>.instance.trackingManager.EndIAPSession(AnalyticsTracker.PurchaseResult.FAILED, item, null, paymnetStore);
+        SingletonMono<GameController>.instance.trackingManager.EndIAPSession(AnalyticsTracker.PurchaseResult.FAILED, item, null, paymentStore);
     }
 
     void onCancelled(PurchasableItem item)
     {
         curState = PaymentState.PAYMENT_STATE_PURCHASE_CANCEL;        
         Debug.Log("Purchase canceled: " + item.Id);
-        SingletonMono<GameController>.instance.trackingManager.EndIAPSession(AnalyticsTracker.PurchaseResult.CANCELLED, item, null, paymnetStore);
+        SingletonMono<GameController>.instance.trackingManager.EndIAPSession(AnalyticsTracker.PurchaseResult.CANCELLED, item, null, paymentStore);
     }
 
     void onTransactionsRestored(bool success)
