@@ -24,8 +24,8 @@ namespace MeltaNix
         /// <summary>
         /// GunConfig.isDefault values of the guns equipped in slot 1 and slot 2.
         /// </summary>
-        public const int Default_AldreadyEqui1 = 1;
-        public const int Default_AldreadyEqui2 = 2;
+        public const int Default_AlreadyEqui1 = 1;
+        public const int Default_AlreadyEqui2 = 2;
 
         /// <summary>
         /// The keys of equipedItems.

@@ -2476,12 +2476,12 @@ namespace MeltaNix
                 userData.unlockinventory[itemRecord.idItem] = this.level;
                 userData.ammoInventory[itemRecord.idItem] = DefaultValues.Default_Ammo;
 
-                if (itemRecord.isDefault == DefaultValues.Default_AldreadyEqui1)
+                if (itemRecord.isDefault == DefaultValues.Default_AlreadyEqui1)
                 {
                     userData.equipedItems[DefaultValues.Default_SlotEqui1] = itemRecord.idItem;
                 }
 
-                if (itemRecord.isDefault == DefaultValues.Default_AldreadyEqui2)
+                if (itemRecord.isDefault == DefaultValues.Default_AlreadyEqui2)
                 {
                     userData.equipedItems[DefaultValues.Default_SlotEqui2] = itemRecord.idItem;
                 }

@@ -106,7 +106,7 @@ namespace MeltaNix {
 								Despawn();
 							}
 							else if (isDeadImmediate) {
-								EffectManager.instance.PlayEffectExplosionZombie(posEffexplore);
+								EffectManager.instance.PlayEffectExplosionZombie(posEffExplode);
 								SoundManager.instance.ZombieExplosivePart(partDead);
 								Despawn();
 							}

@@ -89,7 +89,7 @@ namespace MeltaNix
 		public bool willStartAction;
 		[HideInInspector] public AppearType zombieAppType;
 		[HideInInspector] public Vector3 zombieStartPos;
-		protected Vector3 posEffexplore;
+		protected Vector3 posEffExplode;
 		[HideInInspector] protected float originalSpeed;
 		protected LivingState livingState;
 		protected BodyPart partDead;
@@ -473,7 +473,7 @@ namespace MeltaNix
 			// LeftArmUpper (8) or LeftArmBelow (16) marks 24.
 			foreach (var part in beHitPart)
 			{
-				if (isExplore(part) && (misspart & part) == BodyPart.None)
+				if (isExploded(part) && (misspart & part) == BodyPart.None)
 				{
 					var bits = (int) part;
 					misspart |= (BodyPart) (bits == 1 ? 1 : (bits & 0x2AA) != 0 ? bits * 3 : bits / 2 * 3);
@@ -561,7 +561,7 @@ namespace MeltaNix
 				{
 					for (var i = 0; i < beHitPart.Count; ++i)
 					{
-						stateManager.BeHit(beHitPart[i], SkillType.None, isExplore(beHitPart[i]));
+						stateManager.BeHit(beHitPart[i], SkillType.None, isExploded(beHitPart[i]));
 					}
 
 					beHitPart.Clear();
@@ -578,7 +578,7 @@ namespace MeltaNix
 							    beHitPart[i] == BodyPart.RightLegUpper ||
 							    beHitPart[i] == BodyPart.RightLegBelow)
 							{
-								if (isExplore(beHitPart[i]))
+								if (isExploded(beHitPart[i]))
 								{
 									hasIceCashInLeg = true;
 								}
@@ -595,7 +595,7 @@ namespace MeltaNix
 
 						for (var i = 0; i < beHitPart.Count; ++i)
 						{
-							stateManager.BeHit(beHitPart[i], SkillType.None, isExplore(beHitPart[i]));
+							stateManager.BeHit(beHitPart[i], SkillType.None, isExploded(beHitPart[i]));
 						}
 
 						beHitPart.Clear();
@@ -1065,7 +1065,7 @@ namespace MeltaNix
 		{
 			livingState = LivingState.ZOMBIE_DYING;
 			isDeadImmediate = true;
-			posEffexplore = explosionPos;
+			posEffExplode = explosionPos;
 			partDead = part;
 			if (zombieSbApEffControl != null)
 			{
@@ -1540,7 +1540,7 @@ namespace MeltaNix
 			return curTotalHP > 0 && curHeadHP <= 0 && curBodyHP > 0 && numOfDeadPart < 3;
 		}
 
-		public bool isExplore(BodyPart part)
+		public bool isExploded(BodyPart part)
 		{
 			switch (part)
 			{

@@ -36,7 +36,7 @@ public class FlowTests : GameTest
 		Assert.Equal(DefaultValues.Default_GameMoney, Game.gameMoney);
 		Assert.Equal(DefaultValues.Default_PayMoney, Game.payMoney);
 		Assert.Equal(1, Game.level);
-		Assert.Equal(DefaultValues.Default_AldreadyEqui1, Game.userData.equipedItems[DefaultValues.Default_SlotEqui1]);
+		Assert.Equal(DefaultValues.Default_AlreadyEqui1, Game.userData.equipedItems[DefaultValues.Default_SlotEqui1]);
 	}
 
 	[Fact]
@@ -127,7 +127,7 @@ public class FlowTests : GameTest
 		Assert.False(PlayerPrefs.HasKey("inventory"));
 		Assert.Equal(DefaultValues.Default_GameMoney, Game.gameMoney);
 		Assert.False(Game.userData.inventory.ContainsKey(2));
-		Assert.True(Game.userData.inventory.ContainsKey(DefaultValues.Default_AldreadyEqui1));
+		Assert.True(Game.userData.inventory.ContainsKey(DefaultValues.Default_AlreadyEqui1));
 		Run("quit");
 		Engine.Reset();
 		Boot();
